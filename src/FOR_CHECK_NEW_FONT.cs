@@ -14,7 +14,7 @@ public class FOR_CHECK_NEW_FONT
 		if (texts == null)
 		{
 			texts = new TextAsset();
-			if (Global.LanguageType == Global.eLanguageType.JP)
+			if (Global.LanguageType == Global.eLanguageType.JA)
 			{
 				texts = Resources.Load("Language/JA/message/TEST_message_scan_w_J") as TextAsset;
 			}

@@ -52,6 +52,14 @@ public class MENU_BAYBADGE_
     }
 
     /// <summary>
+    /// Error messages by their line.
+    /// </summary>
+    public enum ERRINFO_
+    {
+        ERR2 = MENU_BAYBADGE_L.ERROR_2,
+    }
+
+    /// <summary>
     /// Cached after the first load, so a later language change needs Destroy before it shows.
     /// </summary>
     private static TextAsset texts;

@@ -29,6 +29,27 @@ public class MENU_DELDATA_  {
   }
 
   /// <summary>
+  /// Lines of the delete-save menu.
+  /// </summary>
+  public enum SVFLD_DELMSG_{
+    MSG_MAIN0   = MENU_DELDATA_L.RG_0,
+    MSG_MAIN1   = MENU_DELDATA_L.RG_1,
+    MSG_MAIN2   = MENU_DELDATA_L.RG_2,
+    MSG_MAIN3   = MENU_DELDATA_L.RG_3,
+    MSG_MAIN4   = MENU_DELDATA_L.RG_4,
+  }
+
+  /// <summary>
+  /// Lines of the broken-save and read or write failure messages.
+  /// </summary>
+  public enum SVFLD_BROKENMSG_{
+    MSG_MAIN_START  = MENU_DELDATA_L.DESTROY_DATA_RG_0,
+    MSG_MAIN_END    = MENU_DELDATA_L.DESTROY_DATA_RG_1,
+    MSG_READERR     = MENU_DELDATA_L.READ_FAIL,
+    MSG_WRITERR     = MENU_DELDATA_L.WRITE_FAIL,
+  }
+
+  /// <summary>
   /// Cached after the first load. A language change needs Destroy before it takes effect.
   /// </summary>
   private static TextAsset texts;

@@ -317,6 +317,14 @@ public class MENU_SYSTEM_  {
   }
 
   /// <summary>
+  /// Lines of the first-save messages.
+  /// </summary>
+  public enum SYSTEMMSG_{
+    SAVEDATA_INIT_123     = MENU_SYSTEM_L.BACKUP_INIT01,
+    SAVEDATA_INIT_FINISH  = MENU_SYSTEM_L.BACKUP_INIT02,
+  }
+
+  /// <summary>
   /// Holds the loaded resource for the whole run. It is loaded only on the first GetMessage call,
   /// using the language selected at that moment.
   /// </summary>

@@ -38,6 +38,10 @@ public class StateFuncs
             this.mStartFunc = inStartFunc;
         }
 
+        public StateFuncBase(string inName, StateFuncs.dStateFunc inUpdateFunc) : this(inName, inUpdateFunc, null)
+        {
+        }
+
         public void Start()
         {
             if (this.mStartFunc != null)

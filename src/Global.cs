@@ -1,0 +1,16 @@
+/// <summary>
+/// Game-wide settings and state shared by every screen.
+/// </summary>
+public class Global
+{
+	/// <summary>
+	/// Text language; each text table picks its JA or EN file by it.
+	/// </summary>
+	public enum eLanguageType
+	{
+		JA,
+		EN,
+	}
+
+	public static eLanguageType LanguageType { get; set; }
+}

@@ -1,0 +1,153 @@
+// Stand-in for the Unity engine's services (Time, Screen, Application, Debug, Input, Resources):
+// only the members that the game's files call, with the fixed behaviour the host needs.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		// Fixed, so runs repeat exactly.
+		public static float deltaTime { get { return 1f / 60f; } }
+		public static int frameCount { get { return EngineLoop.Frame; } }
+		public static float time { get { return EngineLoop.Frame / 60f; } }
+		public static float realtimeSinceStartup { get { return time; } }
+	}
+
+	public static class Screen
+	{
+		public static int width { get { return 960; } }
+		public static int height { get { return 640; } }
+	}
+
+	public static class Application
+	{
+		// The host sets the home folder; the save file lands in <home>/Documents.
+		public static string Home = "userdata";
+
+		public static string dataPath { get { return Path.Combine(Path.GetFullPath(Home), "Game.app", "Data"); } }
+
+		public static void LoadLevel(string name) { EngineLoop.RequestLoad(name); }
+
+		public static string loadedLevelName { get { return EngineLoop.SceneName; } }
+
+		public static void OpenURL(string url) { EngineLoop.Trace("OpenURL " + url); }
+	}
+
+	public static class Debug
+	{
+		public static void Log(object message) { EngineLoop.Trace("Log " + message); }
+		public static void LogWarning(object message) { EngineLoop.Trace("Warning " + message); }
+		public static void LogError(object message) { EngineLoop.Trace("Error " + message); }
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position;
+		public Vector2 deltaPosition;
+		public TouchPhase phase;
+	}
+
+	/// <summary>
+	/// The host's scripted touches, as a phone reports them: screen pixels, origin bottom left.
+	/// </summary>
+	public static class Input
+	{
+		private struct Event { public int frame; public string kind; public Vector2 pos; }
+
+		private static readonly List<Event> sScript = new List<Event>();
+		private static readonly List<Touch> sTouches = new List<Touch>();
+		private static bool sDown;
+		private static Vector2 sPos;
+
+		public static void ClearScript() { sScript.Clear(); sTouches.Clear(); sDown = false; }
+
+		/// <summary>Adds one event: kind is down, move or up; x, y in screen pixels.</summary>
+		public static void AddEvent(int frame, string kind, float x, float y)
+		{
+			sScript.Add(new Event { frame = frame, kind = kind, pos = new Vector2(x, y) });
+		}
+
+		internal static void BeginFrame(int frame)
+		{
+			sTouches.Clear();
+			bool hadTouch = sDown;
+			Touch t = new Touch { position = sPos, phase = TouchPhase.Stationary };
+			foreach (Event e in sScript)
+			{
+				if (e.frame != frame) continue;
+				t.deltaPosition = e.pos - sPos;
+				t.position = sPos = e.pos;
+				if (e.kind == "down") { t.phase = TouchPhase.Began; sDown = true; }
+				else if (e.kind == "move" && sDown) t.phase = TouchPhase.Moved;
+				else if (e.kind == "up" && sDown) { t.phase = TouchPhase.Ended; sDown = false; hadTouch = true; }
+			}
+			if (sDown || hadTouch) sTouches.Add(t);
+		}
+
+		public static int touchCount { get { return sTouches.Count; } }
+
+		public static Touch GetTouch(int index) { return sTouches[index]; }
+	}
+
+	public class TextAsset : Object
+	{
+		internal string mText = "";
+
+		public string text { get { return mText; } }
+	}
+
+	public static class Resources
+	{
+		private static readonly string[] sTextExtensions = { ".txt", ".bytes", ".csv", ".xml", ".json" };
+
+		// Resources.Load looks here; the build copies src/Resources next to the program.
+		public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+		public static Object Load(string path)
+		{
+			Object text = LoadText(path);
+			if (text != null) return text;
+			// Art that no file serves is a blank placeholder.
+			return path.StartsWith("Textures", StringComparison.OrdinalIgnoreCase)
+				? EngineLoop.Placeholder(typeof(Texture2D), path)
+				: EngineLoop.Placeholder(typeof(GameObject), path);
+		}
+
+		public static Object Load(string path, Type type)
+		{
+			if (type == typeof(TextAsset)) return LoadText(path);
+			return EngineLoop.Placeholder(type, path);
+		}
+
+		// Case-insensitive, as the game's paths differ in case from the files.
+		private static TextAsset LoadText(string path)
+		{
+			string dir = Root;
+			string[] parts = path.Replace('\\', '/').Split('/');
+			for (int i = 0; i < parts.Length; i++)
+			{
+				if (!Directory.Exists(dir)) return null;
+				string found = null;
+				if (i < parts.Length - 1)
+				{
+					foreach (string d in Directory.GetDirectories(dir))
+						if (string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase)) { found = d; break; }
+				}
+				else
+				{
+					foreach (string f in Directory.GetFiles(dir))
+						if (string.Equals(Path.GetFileNameWithoutExtension(f), parts[i], StringComparison.OrdinalIgnoreCase)
+							&& Array.IndexOf(sTextExtensions, Path.GetExtension(f).ToLowerInvariant()) >= 0) { found = f; break; }
+				}
+				if (found == null) return null;
+				dir = found;
+			}
+			return new TextAsset { name = parts[parts.Length - 1], mText = File.ReadAllText(dir) };
+		}
+	}
+}

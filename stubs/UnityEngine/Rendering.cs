@@ -1,0 +1,118 @@
+// Stand-in for the Unity engine's camera, renderer, texture and immediate-mode GUI types: plain
+// holders (there is no renderer); GUI draws are recorded for the host's screen dump.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// An orthographic camera over the fixed 960x640 screen.
+	/// </summary>
+	public class Camera : Behaviour
+	{
+		public float orthographicSize = 5f;
+		public bool orthographic = true;
+
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject go in EngineLoop.AllObjects())
+				{
+					Camera c = go.GetComponent<Camera>();
+					if (c != null && go.tag == "MainCamera" && go.activeInHierarchy) return c;
+				}
+				return null;
+			}
+		}
+
+		public int pixelWidth { get { return Screen.width; } }
+		public int pixelHeight { get { return Screen.height; } }
+		public Rect pixelRect { get { return new Rect(0, 0, pixelWidth, pixelHeight); } }
+
+		private float UnitsPerPixel { get { return 2f * orthographicSize / pixelHeight; } }
+
+		public Vector3 ScreenToWorldPoint(Vector3 p)
+		{
+			Vector3 c = transform.position;
+			return new Vector3(c.x + (p.x - pixelWidth / 2f) * UnitsPerPixel, c.y + (p.y - pixelHeight / 2f) * UnitsPerPixel, c.z + p.z);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 c = transform.position;
+			return new Vector3((p.x - c.x) / UnitsPerPixel + pixelWidth / 2f, (p.y - c.y) / UnitsPerPixel + pixelHeight / 2f, p.z - c.z);
+		}
+
+		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z); }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material material = new Material();
+	}
+
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+
+		public Material() { }
+
+		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
+	}
+
+	public class Texture : Object
+	{
+		public int width;
+		public int height;
+	}
+
+	public class Texture2D : Texture
+	{
+		private readonly Color[] mPixels;
+
+		// A blank placeholder for missing art.
+		internal Texture2D() { mPixels = new Color[0]; }
+
+		public Texture2D(int width, int height)
+		{
+			this.width = width;
+			this.height = height;
+			mPixels = new Color[width * height];
+		}
+
+		public void SetPixel(int x, int y, Color color) { mPixels[y * width + x] = color; }
+
+		public Color GetPixel(int x, int y) { return mPixels[y * width + x]; }
+
+		public void Apply() { }
+	}
+
+	public class GUIStyleState
+	{
+		public Texture2D background;
+	}
+
+	public class GUIStyle
+	{
+		public GUIStyleState normal = new GUIStyleState();
+	}
+
+	/// <summary>
+	/// Immediate-mode GUI: each call made in OnGUI is recorded as one line of the frame's screen.
+	/// </summary>
+	public static class GUI
+	{
+		internal static readonly List<string> sDraws = new List<string>();
+
+		public static int depth;
+
+		public static void Label(Rect position, Texture image, GUIStyle style)
+		{
+			Texture2D t = image as Texture2D;
+			string what = t != null && t.width == 1 && t.height == 1 ? "colour " + t.GetPixel(0, 0) : "texture " + image?.name;
+			sDraws.Add("GUI.Label " + position + " " + what);
+		}
+	}
+}

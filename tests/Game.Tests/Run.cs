@@ -1,0 +1,23 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the program as the host does: boot objects, then the scene, then frames.
+/// </summary>
+public static class Run
+{
+	public static void Boot(string scene)
+	{
+		EngineLoop.Reset();
+		EngineLoop.TraceSink = null;
+		Scenes.Boot();
+		EngineLoop.LoadScene(scene);
+	}
+
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++) EngineLoop.RunFrame();
+	}
+}
