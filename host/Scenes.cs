@@ -12,6 +12,10 @@ public static class Scenes
 	{
 		// The title screen has not joined yet: the scene holds only the boot objects.
 		{ "UI_Title", () => { } },
+		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
+		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
+		// A scene that runs TestFontSprite's demo entry.
+		{ "TestFontSprite", () => EngineLoop.RunCode(TestFontSprite.EntryTestFontSprite) },
 	};
 
 	public static Action Find(string name)

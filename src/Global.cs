@@ -13,4 +13,12 @@ public class Global
 	}
 
 	public static eLanguageType LanguageType { get; set; }
+
+	/// <summary>
+	/// The screen fade of the boot scene.
+	/// </summary>
+	public static CameraFade CameraFade
+	{
+		get { return CameraFade.Instance; }
+	}
 }

@@ -35,6 +35,21 @@ namespace UnityEngine
 		public static void OpenURL(string url) { EngineLoop.Trace("OpenURL " + url); }
 	}
 
+	/// <summary>
+	/// Seeded the same way at each start, so runs repeat exactly.
+	/// </summary>
+	public static class Random
+	{
+		private static System.Random sRandom = new System.Random(0);
+
+		public static int seed { set { sRandom = new System.Random(value); } }
+
+		public static float Range(float min, float max) { return min + (float)sRandom.NextDouble() * (max - min); }
+
+		// The maximum is exclusive, as in Unity.
+		public static int Range(int min, int max) { return max <= min ? min : sRandom.Next(min, max); }
+	}
+
 	public static class Debug
 	{
 		public static void Log(object message) { EngineLoop.Trace("Log " + message); }

@@ -44,12 +44,50 @@ namespace UnityEngine
 		}
 
 		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z); }
+
+		public Color backgroundColor;
+		public RenderTexture targetTexture;
+		public int cullingMask = -1;
+
+		// There is no renderer: a render draws nothing.
+		public void Render() { }
+	}
+
+	public class GUILayer : Behaviour { }
+
+	public class GUIText : Behaviour
+	{
+		public string text = "";
+		public int fontSize;
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material material = new Material();
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class MeshFilter : Component
+	{
+		public Mesh mesh = new Mesh();
+	}
+
+	public class Mesh : Object
+	{
+		public Vector3[] vertices = new Vector3[0];
+		public Color[] colors = new Color[0];
+		public Vector2[] uv = new Vector2[0];
+		public int[] triangles = new int[0];
+
+		public void Clear()
+		{
+			vertices = new Vector3[0];
+			colors = new Color[0];
+			uv = new Vector2[0];
+			triangles = new int[0];
+		}
 	}
 
 	public class Material : Object
@@ -60,13 +98,26 @@ namespace UnityEngine
 		public Material() { }
 
 		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
+
+		private readonly System.Collections.Generic.Dictionary<string, float> mFloats = new System.Collections.Generic.Dictionary<string, float>();
+
+		public void SetFloat(string propertyName, float value) { mFloats[propertyName] = value; }
 	}
 
 	public class Texture : Object
 	{
+		private static int sNextNativeID;
+		private readonly int mNativeID = sNextNativeID++;
+
 		public int width;
 		public int height;
+
+		public int GetNativeTextureID() { return mNativeID; }
 	}
+
+	public class RenderTexture : Texture { }
+
+	public enum TextureFormat { ARGB32 }
 
 	public class Texture2D : Texture
 	{
@@ -74,6 +125,8 @@ namespace UnityEngine
 
 		// A blank placeholder for missing art.
 		internal Texture2D() { mPixels = new Color[0]; }
+
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
 		public Texture2D(int width, int height)
 		{
@@ -92,11 +145,16 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Texture2D background;
+		public Color textColor;
 	}
+
+	public enum FontStyle { Normal, Bold }
 
 	public class GUIStyle
 	{
 		public GUIStyleState normal = new GUIStyleState();
+		public int fontSize;
+		public FontStyle fontStyle;
 	}
 
 	/// <summary>
@@ -114,5 +172,9 @@ namespace UnityEngine
 			string what = t != null && t.width == 1 && t.height == 1 ? "colour " + t.GetPixel(0, 0) : "texture " + image?.name;
 			sDraws.Add("GUI.Label " + position + " " + what);
 		}
+
+		public static void Label(Rect position, Texture image) { Label(position, image, null); }
+
+		public static void Label(Rect position, string text, GUIStyle style) { sDraws.Add("GUI.Label " + position + " \"" + text + "\""); }
 	}
 }

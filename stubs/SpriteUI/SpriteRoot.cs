@@ -1,0 +1,135 @@
+// Replacement for the third-party sprite/GUI library: the base sprite (SpriteRoot, SpriteBase),
+// written from the game's calls. Art is a blank placeholder; hide/show, colour, offset and anchor
+// are kept, and the host's screen dump lists the visible sprites and texts.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SpriteRoot : MonoBehaviour
+{
+	public enum ANCHOR_METHOD
+	{
+		UPPER_LEFT,
+		MIDDLE_CENTER,
+		BOTTOM_LEFT,
+		TEXTURE_OFFSET,
+	}
+
+	public ANCHOR_METHOD anchor = ANCHOR_METHOD.TEXTURE_OFFSET;
+
+	public bool pixelPerfect;
+
+	/// <summary>Size in world units.</summary>
+	public float width;
+
+	public float height;
+
+	protected bool mHidden;
+
+	protected Vector3 mOffset;
+
+	protected Color mColor = Color.white;
+
+	/// <summary>Resources path of the template this sprite was made from.</summary>
+	internal string mTemplatePath;
+
+	static SpriteRoot()
+	{
+		EngineLoop.ScreenParts.Add(ScreenDump);
+	}
+
+	public ANCHOR_METHOD Anchor
+	{
+		get { return anchor; }
+		set { anchor = value; }
+	}
+
+	/// <summary>The camera the sprite is drawn through.</summary>
+	public Camera CalcCamera { get; set; }
+
+	public void SetCamera(Camera c)
+	{
+		CalcCamera = c;
+	}
+
+	public void SetAnchor(ANCHOR_METHOD a)
+	{
+		anchor = a;
+	}
+
+	public virtual void Hide(bool parts_hide_flg)
+	{
+		mHidden = parts_hide_flg;
+	}
+
+	public bool IsHidden()
+	{
+		return mHidden;
+	}
+
+	/// <summary>Moves the drawn quad away from the transform.</summary>
+	public void SetOffset(Vector3 o)
+	{
+		mOffset = o;
+	}
+
+	public Vector3 offset
+	{
+		get { return mOffset; }
+	}
+
+	public void SetColor(Color c)
+	{
+		mColor = c;
+	}
+
+	public Color Color
+	{
+		get { return mColor; }
+		set { mColor = value; }
+	}
+
+	public void Delete()
+	{
+		Object.Destroy(gameObject);
+	}
+
+	/// <summary>Drawn, in the game's top-down 960x640 screen pixels.</summary>
+	internal Vector2 ScreenPosition
+	{
+		get
+		{
+			Camera cam = CalcCamera ?? Camera.main;
+			Vector3 p = transform.position + mOffset;
+			if (cam == null) return p;
+			Vector3 s = cam.WorldToScreenPoint(p);
+			return new Vector2(s.x, Screen.height - s.y);
+		}
+	}
+
+	internal bool IsVisible
+	{
+		get { return !mHidden && mColor.a > 0f && gameObject.activeInHierarchy; }
+	}
+
+	protected virtual string Describe()
+	{
+		return "sprite " + (mTemplatePath ?? name);
+	}
+
+	private static IEnumerable<string> ScreenDump()
+	{
+		foreach (GameObject go in EngineLoop.AllObjects())
+		{
+			foreach (SpriteRoot s in go.GetComponents<SpriteRoot>())
+			{
+				if (!s.IsVisible) continue;
+				Vector2 p = s.ScreenPosition;
+				yield return string.Format("{0} at ({1:F0}, {2:F0}){3}", s.Describe(), p.x, p.y, s.mColor.a < 1f ? string.Format(" alpha {0:F2}", s.mColor.a) : "");
+			}
+		}
+	}
+}
+
+public class SpriteBase : SpriteRoot
+{
+}
