@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Game-wide settings and state shared by every screen.
 /// </summary>
@@ -20,5 +22,13 @@ public class Global
 	public static CameraFade CameraFade
 	{
 		get { return CameraFade.Instance; }
+	}
+
+	/// <summary>
+	/// Where downloaded data (BGM) is read from: the app's raw data folder.
+	/// </summary>
+	public static string GetAssetBundleBasePath()
+	{
+		return "file://" + Application.dataPath + "/Raw/";
 	}
 }
