@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	private const string Usage = "usage: Host [SCENE] [--frames N] [--input FILE] [--lang EN|JA] [--home DIR] [--dump N]";
+	private const string Usage = "usage: Host [SCENE] [--frames N] [--input FILE] [--lang EN|JA] [--home DIR] [--dump N] [--signed-in]";
 
 	public static int Main(string[] args)
 	{
@@ -27,6 +27,7 @@ public static class Program
 					case "--lang": Global.LanguageType = (Global.eLanguageType)Enum.Parse(typeof(Global.eLanguageType), args[++i], true); break;
 					case "--home": Application.Home = args[++i]; break;
 					case "--dump": dump = int.Parse(args[++i]); break;
+					case "--signed-in": Social.SignedIn = true; break;
 					default:
 						if (args[i].StartsWith("-")) throw new ArgumentException("unknown option " + args[i]);
 						scene = args[i];

@@ -25,6 +25,72 @@ public class Global
 	}
 
 	/// <summary>
+	/// Values that depend on the device's screen.
+	/// </summary>
+	public class Variable
+	{
+		/// <summary>
+		/// Orthographic size of the game camera (480 on a phone).
+		/// </summary>
+		public float CameraSize
+		{
+			get { return CalcCamera.GetCamera.orthographicSize; }
+		}
+	}
+
+	public static Variable GetVariable { get; } = new Variable();
+
+	/// <summary>
+	/// When true, the GUI moves sideways instead of locking the screen while the keyboard shows.
+	/// </summary>
+	public static bool GUIMoveH { get; set; }
+
+	private static FieldParam sFieldParam = new FieldParam();
+
+	public static FieldParam GetFieldParam()
+	{
+		return sFieldParam;
+	}
+
+	public static void SetFieldParam(FieldParam inParam)
+	{
+		sFieldParam = inParam;
+	}
+
+	public static MiscParam GetMiscParam()
+	{
+		return MiscParam.GetMiscParam;
+	}
+
+	public static void SetMiscParam(MiscParam inParam)
+	{
+		MiscParam.Set(inParam);
+	}
+
+	public static void SetPlayerParam(PlayerParam inParam)
+	{
+		PlayerParam.Set(inParam);
+	}
+
+	/// <summary>
+	/// Screens with smooth scrolling run at 60 frames a second; the rest at 30.
+	/// </summary>
+	public static void SetTargetFPS()
+	{
+		Application.targetFrameRate = 60;
+	}
+
+	public static void ClearTargetFPS()
+	{
+		Application.targetFrameRate = 30;
+	}
+
+	public static bool IsGetLowFPSTarget()
+	{
+		return Application.targetFrameRate < 60;
+	}
+
+	/// <summary>
 	/// Where downloaded data (BGM) is read from: the app's raw data folder.
 	/// </summary>
 	public static string GetAssetBundleBasePath()

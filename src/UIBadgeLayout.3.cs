@@ -276,7 +276,7 @@ public partial class UIBadgeLayout : MonoBehaviour
 						mItemListTop = (int)(mItemListTop/itembuttond) * ybaundary;
 						// The overshoot lock is only released once the touch is fully idle, so a
 						// leftover flick cannot restart the scroll.
-						if( mItemslideover && mUITouch.State == EventManager.STATE.NONE && !mUITouch.isFlickDown() && !mUITouch.isFlickUp() )
+						if( mItemslideover && mUITouch.State == UITouchControl.eTouchState.NONE && !mUITouch.isFlickDown() && !mUITouch.isFlickUp() )
 						{
 							mItemslideover = false;
 						}
@@ -287,7 +287,7 @@ public partial class UIBadgeLayout : MonoBehaviour
 		
 		if( mItemOnDrugging )												//バッジドラッグ中
 		{
-			if( mUITouch.State == EventManager.STATE.NONE )
+			if( mUITouch.State == UITouchControl.eTouchState.NONE )
 			{
 				bool touched = false;
 				// A drop counts only if the finger is low enough and the dragged badge's top is

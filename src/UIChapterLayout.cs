@@ -1337,7 +1337,7 @@ public class UIChapterLayout : MonoBehaviour
 					// is in progress.
 					mItemListTop = (int)(mItemListTop / 104) * 104;
 					if( mItemslideover
-					   && (int)mUITouch.State == (int)TouchInfo.eFlick.FLICK_NONE
+					   && (int)mUITouch.State == (int)UITouchControl.eTouchState.NONE
 					   && !mUITouch.isFlickDown() && !mUITouch.isFlickUp() )
 					{
 						mItemslideover = false;

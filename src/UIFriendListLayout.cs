@@ -3221,7 +3221,7 @@ public class UIFriendListLayout : MonoBehaviour
 							mScrollDir = 0;
 							mItemListTop = (int)(mItemListTop / 70) * platedis;
 							if (mItemslideover) {
-								if ((mUITouch.State == UITouchControl.TouchState.TOUCHSTATE_IDLE)&&!mUITouch.isFlickDown()&&!mUITouch.isFlickUp()) {
+								if ((mUITouch.State == UITouchControl.eTouchState.NONE)&&!mUITouch.isFlickDown()&&!mUITouch.isFlickUp()) {
 									mItemslideover = false;
 								}
 							}

@@ -395,7 +395,7 @@ public partial class UIShopLayout : MonoBehaviour
 	{
 		// touch
 		if ((Sh_Work.flg & FLG_DRAG_START)!=0) {
-			if (mUITouch.State == UITouchControl.TOUCH_STATE.UP) {
+			if (mUITouch.State == UITouchControl.eTouchState.NONE) {
 				Sh_Work.flg = (ushort)(Sh_Work.flg & ~FLG_DRAG_START);
 				regiflashenable=false;
 				// The drop counts only inside the till rectangle (824..952, 222..410); a drop
@@ -792,7 +792,7 @@ public partial class UIShopLayout : MonoBehaviour
 							
 							// The overshoot flag stays set until the finger is up and no flick
 							// remains, so a leftover flick cannot restart scrolling.
-							if (mItemslideover && mUITouch.State == UITouchControl.TOUCH_STATE.UP && !mUITouch.isFlickRight()
+							if (mItemslideover && mUITouch.State == UITouchControl.eTouchState.NONE && !mUITouch.isFlickRight()
 							 && !mUITouch.isFlickLeft()) {
 								mItemslideover=false;
 							}

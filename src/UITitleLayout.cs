@@ -2247,7 +2247,7 @@ public class UITitleLayout : MonoBehaviour
             // turns the page, based on which half of the 960-px screen the finger ended in. A
             // shorter move lets pagedraw snap back to 0.
             mScrollOfs = mUITouch.OPosition.x - mScrollStartPos;
-            if (mUITouch.State == UITouchControl.eState.IDLE)
+            if (mUITouch.State == UITouchControl.eTouchState.NONE)
             {
                 if (Mathf.Abs(mScrollStartPos - mUITouch.OPosition.x) > 400)
                 {

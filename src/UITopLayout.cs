@@ -2063,7 +2063,7 @@ public class UITopLayout : UnityEngine.MonoBehaviour
 	{
 		if(isSlideSwitchDrugging)
 		{
-			if(mUITouch.State == TOUCH_POINT.UP)
+			if(mUITouch.State == UITouchControl.eTouchState.NONE)
 			{
 				SlideSwitchActX = mUITouch.OPosition.x - SlideSwitchOfsx;
 
@@ -2099,7 +2099,7 @@ public class UITopLayout : UnityEngine.MonoBehaviour
 		}
 		else if(isSlideSwitchDrugging2)
 		{
-			if(mUITouch.State == TOUCH_POINT.UP)
+			if(mUITouch.State == UITouchControl.eTouchState.NONE)
 			{
 				SlideSwitchActX2 = mUITouch.OPosition.x - SlideSwitchOfsx2;
 				

@@ -30,6 +30,8 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) { EngineLoop.RequestLoad(name); }
 
+		public static int targetFrameRate = 30;
+
 		public static string loadedLevelName { get { return EngineLoop.SceneName; } }
 
 		public static void OpenURL(string url) { EngineLoop.Trace("OpenURL " + url); }
@@ -107,6 +109,9 @@ namespace UnityEngine
 		public static int touchCount { get { return sTouches.Count; } }
 
 		public static Touch GetTouch(int index) { return sTouches[index]; }
+
+		// A phone reports a touch as "Fire1" (mouse button 0) too.
+		public static bool GetButton(string buttonName) { return buttonName == "Fire1" && sDown; }
 	}
 
 	public class TextAsset : Object
@@ -114,6 +119,8 @@ namespace UnityEngine
 		internal string mText = "";
 
 		public string text { get { return mText; } }
+
+		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(mText); } }
 	}
 
 	public static class Resources
@@ -132,6 +139,8 @@ namespace UnityEngine
 				? EngineLoop.Placeholder(typeof(Texture2D), path)
 				: EngineLoop.Placeholder(typeof(GameObject), path);
 		}
+
+		public static void UnloadUnusedAssets() { }
 
 		public static Object Load(string path, Type type)
 		{

@@ -62,6 +62,11 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)EngineLoop.Clone(original, null, null); }
 
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		{
+			return (T)EngineLoop.Clone(original, position, rotation);
+		}
+
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
 		public static Object FindObjectOfType(Type type)
@@ -249,6 +254,7 @@ namespace UnityEngine
 	public class Coroutine : YieldInstruction
 	{
 		internal bool mDone;
+		internal string mMethodName;
 	}
 
 	public class YieldInstruction { }
@@ -270,7 +276,16 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return StartCoroutine((IEnumerator)EngineLoop.Call(this, methodName, null));
+			Coroutine c = StartCoroutine((IEnumerator)EngineLoop.Call(this, methodName, null));
+			c.mMethodName = methodName;
+			return c;
+		}
+
+		/// <summary>Stops the coroutines started by this name, as Unity does.</summary>
+		public void StopCoroutine(string methodName)
+		{
+			foreach (EngineLoop.Routine r in mRoutines.ToArray())
+				if (r.mHandle.mMethodName == methodName) { r.mHandle.mDone = true; mRoutines.Remove(r); }
 		}
 
 		public void StopAllCoroutines() { mRoutines.Clear(); }

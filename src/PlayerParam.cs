@@ -1,0 +1,494 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// The player's save data: progress, Neku and the partners, badges, items and records. The save
+/// file holds it through Serialize and Deserialize, in the order the fields are written there.
+/// </summary>
+public class PlayerParam
+{
+	//-Enum-------------------------------------------------------------------------------------
+
+	/// <summary>
+	/// Chapters 0..21: seven days each for Shiki, Joshua and Beat, then the secret chapter.
+	/// </summary>
+	public enum eChapterType
+	{
+		Shiki_Day1, Shiki_Day2, Shiki_Day3, Shiki_Day4, Shiki_Day5, Shiki_Day6, Shiki_Day7,
+		Joshua_Day1, Joshua_Day2, Joshua_Day3, Joshua_Day4, Joshua_Day5, Joshua_Day6, Joshua_Day7,
+		Beat_Day1, Beat_Day2, Beat_Day3, Beat_Day4, Beat_Day5, Beat_Day6, Beat_Day7,
+		Secret,
+		None,
+	}
+
+	[Flags]
+	public enum eGameFlag
+	{
+		BackupSave	= 1 << 0,
+	}
+
+	[Flags]
+	public enum eMenuFlag
+	{
+		BGMStart	= 1 << 0,
+	}
+
+	public enum ePartnerType
+	{
+		Shiki,
+		Joshua,
+		Beat,
+		None,
+	}
+
+	/// <summary>
+	/// The fifteen brands, in the order of the brand name table.
+	/// </summary>
+	public enum eBrandType
+	{
+		Brand01, Brand02, Brand03, Brand04, Brand05, Brand06, Brand07, Brand08,
+		Brand09, Brand10, Brand11, Brand12, Brand13, Brand14, Brand15,
+		MAX,
+	}
+
+	//-Const------------------------------------------------------------------------------------
+	public const ushort	cEmptyBadge		= 65535;	// 空きバッヂ
+	public const ushort	cEmptyItem		= 9999;		// 空きアイテム
+	public const int	cDeckMax		= 4;
+	public const int	cDeckSlotMax	= 6;
+	public const int	cStockBadgeMax	= 256;
+	public const int	cMasterBadgeMax	= 304;
+	public const int	cEquipMax		= 4;
+	public const int	cChapterMax		= 22;
+	public const int	cQuestMax		= 4;
+	public const int	cNoizeMax		= 96;
+	public const int	cAbilityMax		= 280;
+
+	//-Class------------------------------------------------------------------------------------
+
+	/// <summary>
+	/// Equipped item ids; cEmptyItem is an empty slot.
+	/// </summary>
+	public class EquipInfo
+	{
+		public ushort[] Item = { cEmptyItem, cEmptyItem, cEmptyItem, cEmptyItem };
+	}
+
+	public class NekuInfo
+	{
+		public ushort	LevelNow	= 1;
+		public ushort	LevelMax	= 1;
+		public int		HPMax;
+		public int		AtkBase;
+		public int		DefBase;
+		public EquipInfo	Equip	= new EquipInfo();
+	}
+
+	public class PartnerInfo
+	{
+		public int		AtkBase;
+		public int		DefBase;
+		public EquipInfo	Equip	= new EquipInfo();
+	}
+
+	public class PartnerData
+	{
+		public PartnerInfo[] PartnerArray = { new PartnerInfo(), new PartnerInfo(), new PartnerInfo() };
+	}
+
+	/// <summary>
+	/// A badge set in a deck slot.
+	/// </summary>
+	public struct SetBadgeInfo
+	{
+		public ushort	ID;
+		public ushort	Level;
+	}
+
+	public class DeckBadgeData
+	{
+		public SetBadgeInfo[,] DeckBadgeArray = new SetBadgeInfo[cDeckMax, cDeckSlotMax];
+
+		public DeckBadgeData()
+		{
+			for (int i = 0; i < cDeckMax; i++)
+			{
+				for (int j = 0; j < cDeckSlotMax; j++)
+				{
+					DeckBadgeArray[i, j].ID = cEmptyBadge;
+				}
+			}
+		}
+	}
+
+	public struct StockBadgeInfo
+	{
+		public ushort	ID;
+		public ushort	Level;
+		public bool		IsNowGet;
+		public uint		BPAccess;
+		public uint		BPBattle;
+		public uint		BPSleep;
+		public ushort	BattleCount;
+	}
+
+	public class StockBadgeData
+	{
+		public StockBadgeInfo[] StockBadgeArray = new StockBadgeInfo[cStockBadgeMax];
+
+		public StockBadgeData()
+		{
+			for (int i = 0; i < cStockBadgeMax; i++)
+			{
+				StockBadgeArray[i].ID = cEmptyBadge;
+			}
+		}
+	}
+
+	/// <summary>
+	/// An adventure badge: one entry per badge id, stacking up to 99.
+	/// </summary>
+	public struct MasterBadgeInfo
+	{
+		public ushort	ID;
+		public ushort	Level;
+		public bool		IsNowGet;
+		public int		Num;
+		public ushort	BattleCount;
+	}
+
+	public class MasterBadgeData
+	{
+		public MasterBadgeInfo[] MasterBadgeArray = new MasterBadgeInfo[cMasterBadgeMax];
+
+		public MasterBadgeData()
+		{
+			for (int i = 0; i < cMasterBadgeMax; i++)
+			{
+				MasterBadgeArray[i].ID = cEmptyBadge;
+				MasterBadgeArray[i].Level = 1;
+			}
+		}
+	}
+
+	/// <summary>
+	/// A stocked item: ID is its index (item id - 304) once held, cEmptyItem before.
+	/// </summary>
+	public class StockItemInfo
+	{
+		public ushort	ID	= cEmptyItem;
+		public int		Num;
+		public bool		IsNowGet;
+	}
+
+	public class StockItemData
+	{
+		public StockItemInfo[] StockItemArray = new StockItemInfo[Item.ItemParam.GetItemMax()];
+
+		public StockItemData()
+		{
+			for (int i = 0; i < StockItemArray.Length; i++)
+			{
+				StockItemArray[i] = new StockItemInfo();
+			}
+		}
+	}
+
+	public struct ItemGetInfo
+	{
+		public bool		IsAbilityFlag;
+	}
+
+	public class ItemGetData
+	{
+		public ItemGetInfo[] ItemGetArray = new ItemGetInfo[cAbilityMax];
+	}
+
+	public struct NoizeReportInfo
+	{
+		public ushort	DefeatNum;
+	}
+
+	public class NoizeReportData
+	{
+		public NoizeReportInfo[] Report = new NoizeReportInfo[cNoizeMax];
+	}
+
+	public class NoizeTimeData
+	{
+		public float[] BestTime = new float[cNoizeMax];
+	}
+
+	/// <summary>
+	/// The records shown to friends and sent to the leaderboard.
+	/// </summary>
+	public class ReportData
+	{
+		public uint		EsperPoint;
+		public ushort	NoizeNum;
+		public ushort	MasterBudgeNum;
+		public ushort	ItemNum;
+		public float	TimeAttack;
+	}
+
+	public class PastReportData
+	{
+		public eChapterType	Chapter;
+	}
+
+	public class ChapterQuestInfo
+	{
+		public bool[] IsClear = new bool[cQuestMax];
+	}
+
+	public class ChapterQuestData
+	{
+		public ChapterQuestInfo[] Flags = new ChapterQuestInfo[cChapterMax];
+
+		public ChapterQuestData()
+		{
+			for (int i = 0; i < cChapterMax; i++)
+			{
+				Flags[i] = new ChapterQuestInfo();
+			}
+		}
+	}
+
+	//-Member-----------------------------------------------------------------------------------
+	public eChapterType		ChapterID;
+	public eGameFlag		GameFlag;
+	public eMenuFlag		MenuFlag;
+	public NekuInfo			Neku			= new NekuInfo();
+	public PartnerData		Partner			= new PartnerData();
+	public DeckBadgeData	DeckBadge		= new DeckBadgeData();
+	public StockBadgeData	StockBadge		= new StockBadgeData();
+	public MasterBadgeData	MasterBadge		= new MasterBadgeData();
+	public StockItemData	StockItem		= new StockItemData();
+	public ItemGetData		ItemGet			= new ItemGetData();
+	public NoizeReportData	NoizeReport		= new NoizeReportData();
+	public NoizeTimeData	NoizeTime		= new NoizeTimeData();
+	public ReportData		Report			= new ReportData();
+	public PastReportData	PastReport		= new PastReportData();
+	public ChapterQuestData	ChapterQuest	= new ChapterQuestData();
+
+	private static PlayerParam sPlayerParam = new PlayerParam();
+
+	public static PlayerParam GetPlayerParam
+	{
+		get { return sPlayerParam; }
+	}
+
+	/// <summary>
+	/// Replaces the save data with a new one (Global.SetPlayerParam).
+	/// </summary>
+	internal static void Set(PlayerParam inParam)
+	{
+		sPlayerParam = inParam;
+	}
+
+	//-Method-----------------------------------------------------------------------------------
+
+	/// <summary>
+	/// The partner's data, or null for a type that has none.
+	/// </summary>
+	public PartnerInfo GetPartnerInfo(ePartnerType inPartner)
+	{
+		if (inPartner < ePartnerType.Shiki || inPartner >= ePartnerType.None)
+		{
+			return null;
+		}
+		return Partner.PartnerArray[(int)inPartner];
+	}
+
+	/// <summary>
+	/// Brings the report up to date before a save: the farthest chapter reached (the given one, or
+	/// the current one for None), and the noise, master badge and item counts, which never drop
+	/// below what was recorded.
+	/// </summary>
+	public void SavePastReportDataMake(eChapterType inChapter)
+	{
+		eChapterType chapter = (inChapter == eChapterType.None) ? ChapterID : inChapter;
+		if (chapter != eChapterType.None && chapter > PastReport.Chapter)
+		{
+			PastReport.Chapter = chapter;
+		}
+		Report.NoizeNum = (ushort)ParameterUtility.GetNoizeReportFillNum();
+		Report.MasterBudgeNum = (ushort)ParameterUtility.GetMasterBadgeFillNum();
+		Report.ItemNum = (ushort)ParameterUtility.GetItemListFillNum();
+	}
+
+	public void Serialize(BinaryWriter w)
+	{
+		w.Write((int)ChapterID);
+		w.Write((int)GameFlag);
+		w.Write((int)MenuFlag);
+		WriteNeku(w);
+		foreach (PartnerInfo partner in Partner.PartnerArray)
+		{
+			w.Write(partner.AtkBase);
+			w.Write(partner.DefBase);
+			WriteEquip(w, partner.Equip);
+		}
+		foreach (SetBadgeInfo info in DeckBadge.DeckBadgeArray)
+		{
+			w.Write(info.ID);
+			w.Write(info.Level);
+		}
+		foreach (StockBadgeInfo info in StockBadge.StockBadgeArray)
+		{
+			w.Write(info.ID);
+			w.Write(info.Level);
+			w.Write(info.IsNowGet);
+			w.Write(info.BPAccess);
+			w.Write(info.BPBattle);
+			w.Write(info.BPSleep);
+			w.Write(info.BattleCount);
+		}
+		foreach (MasterBadgeInfo info in MasterBadge.MasterBadgeArray)
+		{
+			w.Write(info.ID);
+			w.Write(info.Level);
+			w.Write(info.IsNowGet);
+			w.Write(info.Num);
+			w.Write(info.BattleCount);
+		}
+		foreach (StockItemInfo info in StockItem.StockItemArray)
+		{
+			w.Write(info.ID);
+			w.Write(info.Num);
+			w.Write(info.IsNowGet);
+		}
+		foreach (ItemGetInfo info in ItemGet.ItemGetArray)
+		{
+			w.Write(info.IsAbilityFlag);
+		}
+		foreach (NoizeReportInfo info in NoizeReport.Report)
+		{
+			w.Write(info.DefeatNum);
+		}
+		foreach (float time in NoizeTime.BestTime)
+		{
+			w.Write(time);
+		}
+		w.Write(Report.EsperPoint);
+		w.Write(Report.NoizeNum);
+		w.Write(Report.MasterBudgeNum);
+		w.Write(Report.ItemNum);
+		w.Write(Report.TimeAttack);
+		w.Write((int)PastReport.Chapter);
+		foreach (ChapterQuestInfo info in ChapterQuest.Flags)
+		{
+			foreach (bool clear in info.IsClear)
+			{
+				w.Write(clear);
+			}
+		}
+	}
+
+	public void Deserialize(BinaryReader r)
+	{
+		ChapterID = (eChapterType)r.ReadInt32();
+		GameFlag = (eGameFlag)r.ReadInt32();
+		MenuFlag = (eMenuFlag)r.ReadInt32();
+		ReadNeku(r);
+		foreach (PartnerInfo partner in Partner.PartnerArray)
+		{
+			partner.AtkBase = r.ReadInt32();
+			partner.DefBase = r.ReadInt32();
+			ReadEquip(r, partner.Equip);
+		}
+		for (int i = 0; i < cDeckMax; i++)
+		{
+			for (int j = 0; j < cDeckSlotMax; j++)
+			{
+				DeckBadge.DeckBadgeArray[i, j].ID = r.ReadUInt16();
+				DeckBadge.DeckBadgeArray[i, j].Level = r.ReadUInt16();
+			}
+		}
+		for (int i = 0; i < cStockBadgeMax; i++)
+		{
+			StockBadge.StockBadgeArray[i].ID = r.ReadUInt16();
+			StockBadge.StockBadgeArray[i].Level = r.ReadUInt16();
+			StockBadge.StockBadgeArray[i].IsNowGet = r.ReadBoolean();
+			StockBadge.StockBadgeArray[i].BPAccess = r.ReadUInt32();
+			StockBadge.StockBadgeArray[i].BPBattle = r.ReadUInt32();
+			StockBadge.StockBadgeArray[i].BPSleep = r.ReadUInt32();
+			StockBadge.StockBadgeArray[i].BattleCount = r.ReadUInt16();
+		}
+		for (int i = 0; i < cMasterBadgeMax; i++)
+		{
+			MasterBadge.MasterBadgeArray[i].ID = r.ReadUInt16();
+			MasterBadge.MasterBadgeArray[i].Level = r.ReadUInt16();
+			MasterBadge.MasterBadgeArray[i].IsNowGet = r.ReadBoolean();
+			MasterBadge.MasterBadgeArray[i].Num = r.ReadInt32();
+			MasterBadge.MasterBadgeArray[i].BattleCount = r.ReadUInt16();
+		}
+		foreach (StockItemInfo info in StockItem.StockItemArray)
+		{
+			info.ID = r.ReadUInt16();
+			info.Num = r.ReadInt32();
+			info.IsNowGet = r.ReadBoolean();
+		}
+		for (int i = 0; i < cAbilityMax; i++)
+		{
+			ItemGet.ItemGetArray[i].IsAbilityFlag = r.ReadBoolean();
+		}
+		for (int i = 0; i < cNoizeMax; i++)
+		{
+			NoizeReport.Report[i].DefeatNum = r.ReadUInt16();
+		}
+		for (int i = 0; i < cNoizeMax; i++)
+		{
+			NoizeTime.BestTime[i] = r.ReadSingle();
+		}
+		Report.EsperPoint = r.ReadUInt32();
+		Report.NoizeNum = r.ReadUInt16();
+		Report.MasterBudgeNum = r.ReadUInt16();
+		Report.ItemNum = r.ReadUInt16();
+		Report.TimeAttack = r.ReadSingle();
+		PastReport.Chapter = (eChapterType)r.ReadInt32();
+		foreach (ChapterQuestInfo info in ChapterQuest.Flags)
+		{
+			for (int j = 0; j < cQuestMax; j++)
+			{
+				info.IsClear[j] = r.ReadBoolean();
+			}
+		}
+	}
+
+	private void WriteNeku(BinaryWriter w)
+	{
+		w.Write(Neku.LevelNow);
+		w.Write(Neku.LevelMax);
+		w.Write(Neku.HPMax);
+		w.Write(Neku.AtkBase);
+		w.Write(Neku.DefBase);
+		WriteEquip(w, Neku.Equip);
+	}
+
+	private void ReadNeku(BinaryReader r)
+	{
+		Neku.LevelNow = r.ReadUInt16();
+		Neku.LevelMax = r.ReadUInt16();
+		Neku.HPMax = r.ReadInt32();
+		Neku.AtkBase = r.ReadInt32();
+		Neku.DefBase = r.ReadInt32();
+		ReadEquip(r, Neku.Equip);
+	}
+
+	private static void WriteEquip(BinaryWriter w, EquipInfo inEquip)
+	{
+		foreach (ushort id in inEquip.Item)
+		{
+			w.Write(id);
+		}
+	}
+
+	private static void ReadEquip(BinaryReader r, EquipInfo inEquip)
+	{
+		for (int i = 0; i < cEquipMax; i++)
+		{
+			inEquip.Item[i] = r.ReadUInt16();
+		}
+	}
+}
