@@ -47,6 +47,8 @@ public static class Program
 			return 2;
 		}
 
+		// The app's folders, as the device has them.
+		Directory.CreateDirectory(Path.Combine(Application.Home, "Documents"));
 		Scenes.Boot();
 		EngineLoop.LoadScene(scene);
 		for (int f = 1; f <= frames; f++)

@@ -10,8 +10,9 @@ public static class Scenes
 {
 	public static readonly Dictionary<string, Action> Table = new Dictionary<string, Action>
 	{
-		// The title screen has not joined yet: the scene holds only the boot objects.
-		{ "UI_Title", () => { } },
+		{ "UI_Title", () => new GameObject("UITitleLayout", typeof(UITitleLayout)) },
+		// The field scene (FieldManager.Enter) has not joined yet: it holds no roots.
+		{ FieldManager.cSceneName, () => { } },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
 		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
 		// A scene that runs TestFontSprite's demo entry.

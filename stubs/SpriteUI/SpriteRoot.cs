@@ -124,6 +124,7 @@ public class SpriteRoot : MonoBehaviour
 			{
 				if (!s.IsVisible) continue;
 				Vector2 p = s.ScreenPosition;
+				if (p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height) continue;
 				yield return string.Format("{0} at ({1:F0}, {2:F0}){3}", s.Describe(), p.x, p.y, s.mColor.a < 1f ? string.Format(" alpha {0:F2}", s.mColor.a) : "");
 			}
 		}

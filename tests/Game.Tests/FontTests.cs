@@ -12,7 +12,7 @@ public class FontTests
 	[Fact]
 	public void TestFontSpritePrintsTextAndReportsTheMeasuredHeightByDevice()
 	{
-		Run.Boot("UI_Title");
+		Run.Boot(null);
 		GameObject font = TestFontSprite.iOSFontInit(32);
 		TestFontSprite.iOSFontSetAreaUI(font, 200, 300, false);
 		TestFontSprite.iOSFontPrint(font, "ab\ncd", new Vector2(100, 100), Color.white);

@@ -82,7 +82,7 @@ public class FrameworkTests
 	[Fact]
 	public void CameraFadeRunByTheFrameLoopReachesItsColourAndCallsItsEndDelegateOnce()
 	{
-		Run.Boot("UI_Title");
+		Run.Boot(null);
 		int ended = 0;
 		CameraFade.Instance.StartFade(Color.clear, 0.1f, () => ended++);
 		Run.Frames(3);

@@ -8,12 +8,13 @@ using Xunit;
 /// </summary>
 public static class Run
 {
+	/// <summary>A null scene runs the boot objects alone.</summary>
 	public static void Boot(string scene)
 	{
 		EngineLoop.Reset();
 		EngineLoop.TraceSink = null;
 		Scenes.Boot();
-		EngineLoop.LoadScene(scene);
+		if (scene != null) EngineLoop.LoadScene(scene);
 	}
 
 	public static void Frames(int count)

@@ -13,7 +13,7 @@ public class SoundTests
 	[Fact]
 	public void PlayBGMLoadsPlaysTheBlankSoundForItsLengthAndDestroysTheObject()
 	{
-		Run.Boot("UI_Title");
+		Run.Boot(null);
 		SoundManager.PlayBGM(SoundManager.eBGMLabel.title);
 		SoundObject bgm = SoundManager.GetSoundManager().CurrentBGM;
 		Assert.IsType<BGMObject>(bgm);
@@ -38,7 +38,7 @@ public class SoundTests
 	[Fact]
 	public void StopBGMStopsTheSoundAndPlaySETracesTheEffect()
 	{
-		Run.Boot("UI_Title");
+		Run.Boot(null);
 		SoundManager.PlayBGM(SoundManager.eBGMLabel.MscDepart + 2);
 		SoundObject bgm = SoundManager.GetSoundManager().CurrentBGM;
 		Run.Frames(3);

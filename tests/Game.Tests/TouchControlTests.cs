@@ -6,7 +6,7 @@ public class TouchControlTests
 	// Screen pixels have y up; the layout (and these rects) y down: layout y = 640 - screen y.
 	private static UITouchControl Touch(params (int frame, string kind, float x, float y)[] events)
 	{
-		Run.Boot("UI_Title");
+		Run.Boot(null);
 		foreach (var e in events) Input.AddEvent(e.frame, e.kind, e.x, e.y);
 		UITouchControl touch = new UITouchControl();
 		touch.Start();
