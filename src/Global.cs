@@ -6,12 +6,13 @@ using UnityEngine;
 public class Global
 {
 	/// <summary>
-	/// Text language; each text table picks its JA or EN file by it.
+	/// Text language; each text table picks its JA or EN file by it, and EN for any other.
 	/// </summary>
 	public enum eLanguageType
 	{
 		JA,
 		EN,
+		FRANCE,
 	}
 
 	public static eLanguageType LanguageType { get; set; }

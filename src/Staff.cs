@@ -383,7 +383,7 @@ public class Staff : MonoBehaviour
 
             mBaseOffsetY = 0;
         }
-        if (Global.LanguageType != Language.FRANCE)
+        if (Global.LanguageType != Global.eLanguageType.FRANCE)
         {
             // Every language but French has the text made 10% smaller. 48 becomes 43 and 44
             // becomes 39, with the (int) cast cutting off the fraction.
@@ -454,7 +454,7 @@ public class Staff : MonoBehaviour
     /// </summary>
     private SpriteText getInstantiate()
     {
-        if (Global.LanguageType == Language.FRANCE)
+        if (Global.LanguageType == Global.eLanguageType.FRANCE)
             return Instantiate(textbase) as SpriteText;
         else
             return Instantiate(textbaseE) as SpriteText;

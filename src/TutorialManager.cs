@@ -640,7 +640,7 @@ public class TutorialManager : MonoBehaviour
     {
 		
 		string subject_name;
-		if(Global.LanguageType == Global.eLanguageType.JP){
+		if(Global.LanguageType == Global.eLanguageType.JA){
 			subject_name = "Textures/BG/tutBG_000";
 		}else{
 			subject_name = "Textures/BG/N_tutBG_000";

@@ -476,7 +476,7 @@ public partial class UINRepLayout : MonoBehaviour {
 	}
 	private SpriteText	getInstantiate()
 	{
-		if(Global.LanguageType == Global.LANGUAGE.LANGUAGE_JP){
+		if(Global.LanguageType == Global.eLanguageType.JA){
 			return Instantiate(basetext) as SpriteText;
 		}else{
 			return Instantiate(basetextE) as SpriteText;

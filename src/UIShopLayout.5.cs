@@ -98,7 +98,7 @@ public partial class UIShopLayout : MonoBehaviour {
 	}
 
 	private SpriteText getInstantiate() {
-		if(Global.LanguageType == SystemData.Language.JAPANESE) {
+		if(Global.LanguageType == Global.eLanguageType.JA) {
 	   		return GameObject.Instantiate(textbase) as SpriteText;
 		} else {
 	   		return GameObject.Instantiate(textbaseE) as SpriteText;

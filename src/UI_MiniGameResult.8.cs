@@ -112,7 +112,7 @@ public partial class UI_MiniGameResult : MonoBehaviour
 						if(j1==0)
 						{
 							player1bp_spr[j1].transform.position = calcoffset(new Vector3(606, numposy[i], 15.8f));
-							if(Global.LanguageType==Global.eLanguage.JP)
+							if(Global.LanguageType==Global.eLanguageType.JA)
 							{
 								player1bp_spr[j1].PlayAnim(is_winer?33:32);
 							}
@@ -152,7 +152,7 @@ public partial class UI_MiniGameResult : MonoBehaviour
 							player2bp_spr[j1].transform.position = calcoffset(new Vector3(606, numposy[i], 15.8f));
 							// is_winer can only be true when i is 0, so rows 2 to 4 always use the
 							// non-winner label and numpatB digits.
-							if (Global.LanguageType == Global.eLanguage.JP)
+							if (Global.LanguageType == Global.eLanguageType.JA)
                             {
                                 player2bp_spr[j1].PlayAnim(32);
                             }
@@ -180,7 +180,7 @@ public partial class UI_MiniGameResult : MonoBehaviour
 						if(j1==0)
 						{
 							player3bp_spr[j1].transform.position = calcoffset(new Vector3(606, numposy[i], 15.8f));
-							if (Global.LanguageType == Global.eLanguage.JP)
+							if (Global.LanguageType == Global.eLanguageType.JA)
                             {
                                 player3bp_spr[j1].PlayAnim(32);
                             }
@@ -208,7 +208,7 @@ public partial class UI_MiniGameResult : MonoBehaviour
 						if(j1==0)
 						{
 							player4bp_spr[j1].transform.position = calcoffset(new Vector3(606, numposy[i], 15.8f));
-							if (Global.LanguageType == Global.eLanguage.JP)
+							if (Global.LanguageType == Global.eLanguageType.JA)
                             {
                                 player4bp_spr[j1].PlayAnim(32);
                             }

@@ -370,7 +370,7 @@ public class N_STAFFROLE_
 		if (texts == null)
 		{
 			texts = new TextAsset();
-			if (Global.LanguageType == Global.eLanguageType.JP)
+			if (Global.LanguageType == Global.eLanguageType.JA)
 			{
 				// Resources.Load with "as" yields null for a missing asset. The text read below
 				// then throws, and the cache stays null, so every later call retries the load.

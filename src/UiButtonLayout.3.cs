@@ -110,7 +110,7 @@ public partial class UIButtonLayout :MonoBehaviour{
 	/// </returns>
 	private SpriteText getInstantiate()
 	{
-		if (Global.LanguageType == Global.Language.JPN) return Instantiate(texttexturebase) as SpriteText;
+		if (Global.LanguageType == Global.eLanguageType.JA) return Instantiate(texttexturebase) as SpriteText;
 		else return Instantiate(texttexturebaseE) as SpriteText;
 	}
 
