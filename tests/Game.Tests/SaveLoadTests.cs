@@ -59,4 +59,31 @@ public class SaveLoadTests
 		File.WriteAllBytes(path, data);
 		Assert.Equal(eLoadResult.FileBroken, BackUpProcess.LoadProcess());
 	}
+
+	[Fact]
+	public void AutoSaveReportsNewAndUntoldAchievementsOnlyWhenSignedIn()
+	{
+		NewHome();
+		Run.Boot(null);
+		Global.SetPlayerParam(new PlayerParam());
+		Global.SetMiscParam(new MiscParam());
+		MiscParam misc = MiscParam.GetMiscParam;
+		misc.makeGameCenterText();
+		ParameterUtility.ItemGet(265, ParameterUtility.eItemGetFlag.MasterBadge);
+		Assert.Equal(eSaveResult.Success, BackUpProcess.AutoSaveProcess());
+		Assert.DoesNotContain(EngineLoop.Log, l => l.Contains("Game Center"));
+
+		misc.IsSocialAuthed = true;
+		misc.AchieveBackup = MiscParam.eAchievement.ClearSiki;
+		BackUpProcess.AutoSaveProcess();
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("achievement " + misc.achievestr[0] + " 100"));
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("achievement " + misc.achievestr[1] + " 100"));
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("score 0 to " + MiscParam.LeaderBoardID));
+		Assert.Equal(MiscParam.eAchievement.FirstWin | MiscParam.eAchievement.ClearSiki, misc.AchieveBackup);
+
+		// Once told, an achievement is not reported again.
+		EngineLoop.Log.Clear();
+		BackUpProcess.AutoSaveProcess();
+		Assert.DoesNotContain(EngineLoop.Log, l => l.Contains("achievement_"));
+	}
 }
