@@ -10,9 +10,9 @@ namespace UnityEngine
 	{
 		// Fixed, so runs repeat exactly.
 		public static float deltaTime { get { return 1f / 60f; } }
-		public static int frameCount { get { return EngineLoop.Frame; } }
-		public static float time { get { return EngineLoop.Frame / 60f; } }
+		internal static float time { get { return EngineLoop.Frame / 60f; } }
 		public static float realtimeSinceStartup { get { return time; } }
+
 	}
 
 	public static class Screen
@@ -31,8 +31,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { EngineLoop.RequestLoad(name); }
 
 		public static int targetFrameRate = 30;
-
-		public static string loadedLevelName { get { return EngineLoop.SceneName; } }
 
 		public static void OpenURL(string url) { EngineLoop.Trace("OpenURL " + url); }
 	}
@@ -55,8 +53,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { EngineLoop.Trace("Log " + message); }
-		public static void LogWarning(object message) { EngineLoop.Trace("Warning " + message); }
-		public static void LogError(object message) { EngineLoop.Trace("Error " + message); }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }

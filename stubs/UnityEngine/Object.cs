@@ -45,8 +45,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t) { EngineLoop.QueueDestroy(obj); }
 
-		public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -65,18 +63,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			return (T)EngineLoop.Clone(original, position, rotation);
-		}
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (GameObject go in EngineLoop.AllObjects())
-			{
-				Component c = go.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
 		}
 
 		// Copies the object's fields (Instantiate of an asset that is not a GameObject).
@@ -129,13 +115,6 @@ namespace UnityEngine
 			if (value) EngineLoop.AwakeTree(this);
 		}
 
-		public void SetActiveRecursively(bool value)
-		{
-			mActiveSelf = value;
-			foreach (Transform child in transform) child.gameObject.SetActiveRecursively(value);
-			if (value) EngineLoop.AwakeTree(this);
-		}
-
 		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -179,18 +158,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>() where T : class
-		{
-			T own = GetComponent<T>();
-			if (own != null) return own;
-			foreach (Transform child in transform)
-			{
-				T found = child.gameObject.GetComponentInChildren<T>();
-				if (found != null) return found;
-			}
-			return null;
-		}
-
 		public T[] GetComponentsInChildren<T>() where T : class
 		{
 			List<T> list = new List<T>(GetComponents<T>());
@@ -204,13 +171,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
-		public void SendMessage(string methodName, object value)
-		{
-			foreach (Component c in mComponents.ToArray())
-				if (c is MonoBehaviour mb) EngineLoop.Call(mb, methodName, value);
-		}
 	}
 
 	public class Component : Object
@@ -237,11 +197,6 @@ namespace UnityEngine
 
 		public T[] GetComponents<T>() where T : class { return mGameObject.GetComponents<T>(); }
 
-		public T GetComponentInChildren<T>() where T : class { return mGameObject.GetComponentInChildren<T>(); }
-
-		public T[] GetComponentsInChildren<T>() where T : class { return mGameObject.GetComponentsInChildren<T>(); }
-
-		public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -290,8 +245,6 @@ namespace UnityEngine
 
 		public void StopAllCoroutines() { mRoutines.Clear(); }
 
-		public void Invoke(string methodName, float time) { EngineLoop.Call(this, methodName, null); }
-
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -316,10 +269,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return mParent == null ? this : mParent.root; } }
-
-		public int childCount { get { return mChildren.Count; } }
-
-		public Transform GetChild(int index) { return mChildren[index]; }
 
 		public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
 
@@ -370,10 +319,5 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 		}
 
-		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
-
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
-		public void Translate(Vector3 translation) { position = position + rotation * translation; }
 	}
 }

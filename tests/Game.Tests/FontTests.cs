@@ -35,7 +35,7 @@ public class FontTests
 	{
 		Run.Boot("TestCube");
 		Run.Frames(1);
-		SystemFontRenderer renderer = Object.FindObjectOfType<SystemFontRenderer>();
+		SystemFontRenderer renderer = GameObject.Find("TestCube").GetComponent<SystemFontRenderer>();
 		renderer.text = "abcdefgh";
 		renderer.textureWidth = 32;
 		Run.Frames(1);
