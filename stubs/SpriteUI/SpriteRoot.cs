@@ -93,6 +93,16 @@ public class SpriteRoot : MonoBehaviour
 		Object.Destroy(gameObject);
 	}
 
+	/// <summary>World units per screen pixel through the sprite's camera.</summary>
+	internal float UnitsPerPixel
+	{
+		get
+		{
+			Camera cam = CalcCamera ?? Camera.main;
+			return cam == null ? 1f : 2f * cam.orthographicSize / cam.pixelHeight;
+		}
+	}
+
 	/// <summary>Drawn, in the game's top-down 960x640 screen pixels.</summary>
 	internal Vector2 ScreenPosition
 	{

@@ -89,9 +89,7 @@ public class SpriteText : SpriteRoot
 	{
 		get
 		{
-			Camera cam = CalcCamera ?? Camera.main;
-			float unitsPerPixel = cam == null ? 1f : 2f * cam.orthographicSize / cam.pixelHeight;
-			return TotalWidth / unitsPerPixel;
+			return TotalWidth / UnitsPerPixel;
 		}
 	}
 

@@ -32,10 +32,8 @@ public class UIButton : AutoSpriteBase
 	{
 		get
 		{
-			Camera cam = CalcCamera ?? Camera.main;
-			float unitsPerPixel = cam == null ? 1f : 2f * cam.orthographicSize / cam.pixelHeight;
-			float w = width * transform.lossyScale.x / unitsPerPixel;
-			float h = height * transform.lossyScale.y / unitsPerPixel;
+			float w = width * transform.lossyScale.x / UnitsPerPixel;
+			float h = height * transform.lossyScale.y / UnitsPerPixel;
 			Vector2 c = ScreenPosition;
 			return new Rect(c.x - w / 2f, c.y - h / 2f, w, h);
 		}
