@@ -80,6 +80,10 @@ public static class Program
 				string[] xy = p[2].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 				Input.AddEvent(frame, p[1], float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
 			}
+			else if (p[1] == "text")
+			{
+				Input.AddText(frame, p.Length > 2 ? p[2] : "");
+			}
 			else
 			{
 				throw new ArgumentException("bad input line: " + line);

@@ -96,6 +96,16 @@ public class MiscParam
 	public eAchievement				GetAchieve;
 	public string[]					achievestr		= new string[cAchievementMax];
 	public ExchangeData[]			friendData		= new ExchangeData[cFriendMax];
+	/// <summary>
+	/// The menu BGM (a SoundManager.eBGMLabel) chosen in the item screen.
+	/// </summary>
+	public ushort					menuBGM;
+	/// <summary>
+	/// The hashtag search: its keyword, whether the hashtag is hidden, whether friends' tweets show.
+	/// </summary>
+	public string[]					TwitterKeywords	= { string.Empty };
+	public bool						IsHashHide;
+	public bool						IsFriendTweetView;
 
 	public MiscParam()
 	{
@@ -125,6 +135,19 @@ public class MiscParam
 		GetAchieve = AchieveBackup;
 	}
 
+	/// <summary>
+	/// The number of friends met by exchange.
+	/// </summary>
+	public int GetFriendNum()
+	{
+		int num = 0;
+		foreach (ExchangeData data in friendData)
+		{
+			if (data.uniqueID != string.Empty) num++;
+		}
+		return num;
+	}
+
 	public void Serialize(BinaryWriter w)
 	{
 		w.Write((int)AchieveBackup);
@@ -133,6 +156,13 @@ public class MiscParam
 		{
 			w.Write(data.uniqueID);
 		}
+		w.Write(menuBGM);
+		foreach (string keyword in TwitterKeywords)
+		{
+			w.Write(keyword ?? string.Empty);
+		}
+		w.Write(IsHashHide);
+		w.Write(IsFriendTweetView);
 	}
 
 	public void Deserialize(BinaryReader r)
@@ -143,5 +173,12 @@ public class MiscParam
 		{
 			data.uniqueID = r.ReadString();
 		}
+		menuBGM = r.ReadUInt16();
+		for (int i = 0; i < TwitterKeywords.Length; i++)
+		{
+			TwitterKeywords[i] = r.ReadString();
+		}
+		IsHashHide = r.ReadBoolean();
+		IsFriendTweetView = r.ReadBoolean();
 	}
 }

@@ -51,6 +51,40 @@ public class PlayerParam
 		MAX,
 	}
 
+	/// <summary>
+	/// Same order as UITopLayout.DIFFICULTY_.
+	/// </summary>
+	public enum eDifficultyType
+	{
+		EASY,
+		NORMAL,
+		HARD,
+		ULTIMATE,
+	}
+
+	/// <summary>
+	/// The areas, in the order of the area name table (MENU_MAP_): 0..20 have brand trends,
+	/// mk001..mk013 are the special-brand areas.
+	/// </summary>
+	public enum eFieldType
+	{
+		ce001, ce002, ce003, ce004, no001, no002, no003, no004, no005, no006,
+		no008, no009, no010, ea001, ea002, ea003, so001, so002, we001, we003,
+		we004, we005, mk001, mk002, mk003, mk004, mk005, mk006, mk007, mk008,
+		mk009, mk010, mk011, mk012, mk013, ex001, ex002, ex003, ex004, ex005,
+		ex006, mk000,
+		MAX,
+	}
+
+	/// <summary>
+	/// Per-area menu map flags. Bit 0 marks an area whose name is known.
+	/// </summary>
+	[Flags]
+	public enum eMenuMapFlag
+	{
+		Exclamation	= 1 << 1,
+	}
+
 	//-Const------------------------------------------------------------------------------------
 	public const ushort	cEmptyBadge		= 65535;	// 空きバッヂ
 	public const ushort	cEmptyItem		= 9999;		// 空きアイテム
@@ -63,6 +97,8 @@ public class PlayerParam
 	public const int	cQuestMax		= 4;
 	public const int	cNoizeMax		= 96;
 	public const int	cAbilityMax		= 280;
+	public const int	cTrendMapMax	= 21;
+	public const int	cTrendBrandMax	= 13;
 
 	//-Class------------------------------------------------------------------------------------
 
@@ -78,9 +114,13 @@ public class PlayerParam
 	{
 		public ushort	LevelNow	= 1;
 		public ushort	LevelMax	= 1;
+		public uint		Exp;
 		public int		HPMax;
 		public int		AtkBase;
 		public int		DefBase;
+		public eDifficultyType	Difficulty;
+		public uint		Yen;
+		public ushort	Luck;
 		public EquipInfo	Equip	= new EquipInfo();
 	}
 
@@ -254,6 +294,40 @@ public class PlayerParam
 		}
 	}
 
+	/// <summary>
+	/// An area's brand ranking, first place first.
+	/// </summary>
+	public class TrendInfo
+	{
+		public eBrandType[] Ranking = new eBrandType[cTrendBrandMax];
+
+		public TrendInfo()
+		{
+			for (int i = 0; i < cTrendBrandMax; i++)
+			{
+				Ranking[i] = (eBrandType)i;
+			}
+		}
+	}
+
+	public class TrendData
+	{
+		public TrendInfo[] TrendInfoArray = new TrendInfo[cTrendMapMax];
+
+		public TrendData()
+		{
+			for (int i = 0; i < cTrendMapMax; i++)
+			{
+				TrendInfoArray[i] = new TrendInfo();
+			}
+		}
+	}
+
+	public class MenuMapFlagData
+	{
+		public eMenuMapFlag[] MenuMapFlagArray = new eMenuMapFlag[(int)eFieldType.MAX];
+	}
+
 	//-Member-----------------------------------------------------------------------------------
 	public eChapterType		ChapterID;
 	public eGameFlag		GameFlag;
@@ -270,6 +344,9 @@ public class PlayerParam
 	public ReportData		Report			= new ReportData();
 	public PastReportData	PastReport		= new PastReportData();
 	public ChapterQuestData	ChapterQuest	= new ChapterQuestData();
+	public eFieldType		MenuMap;
+	public MenuMapFlagData	MenuMapFlags	= new MenuMapFlagData();
+	public TrendData		Trend			= new TrendData();
 
 	private static PlayerParam sPlayerParam = new PlayerParam();
 
@@ -315,6 +392,14 @@ public class PlayerParam
 		Report.NoizeNum = (ushort)ParameterUtility.GetNoizeReportFillNum();
 		Report.MasterBudgeNum = (ushort)ParameterUtility.GetMasterBadgeFillNum();
 		Report.ItemNum = (ushort)ParameterUtility.GetItemListFillNum();
+	}
+
+	/// <summary>
+	/// The one brand that a special-brand area (mk001..mk013) sells, in area order.
+	/// </summary>
+	public static eBrandType GetPorkCityEnableBrand(eFieldType inField)
+	{
+		return (eBrandType)(inField - eFieldType.mk001);
 	}
 
 	public void Serialize(BinaryWriter w)
@@ -381,6 +466,18 @@ public class PlayerParam
 			foreach (bool clear in info.IsClear)
 			{
 				w.Write(clear);
+			}
+		}
+		w.Write((int)MenuMap);
+		foreach (eMenuMapFlag flag in MenuMapFlags.MenuMapFlagArray)
+		{
+			w.Write((int)flag);
+		}
+		foreach (TrendInfo info in Trend.TrendInfoArray)
+		{
+			foreach (eBrandType brand in info.Ranking)
+			{
+				w.Write((int)brand);
 			}
 		}
 	}
@@ -454,15 +551,31 @@ public class PlayerParam
 				info.IsClear[j] = r.ReadBoolean();
 			}
 		}
+		MenuMap = (eFieldType)r.ReadInt32();
+		for (int i = 0; i < (int)eFieldType.MAX; i++)
+		{
+			MenuMapFlags.MenuMapFlagArray[i] = (eMenuMapFlag)r.ReadInt32();
+		}
+		foreach (TrendInfo info in Trend.TrendInfoArray)
+		{
+			for (int j = 0; j < cTrendBrandMax; j++)
+			{
+				info.Ranking[j] = (eBrandType)r.ReadInt32();
+			}
+		}
 	}
 
 	private void WriteNeku(BinaryWriter w)
 	{
 		w.Write(Neku.LevelNow);
 		w.Write(Neku.LevelMax);
+		w.Write(Neku.Exp);
 		w.Write(Neku.HPMax);
 		w.Write(Neku.AtkBase);
 		w.Write(Neku.DefBase);
+		w.Write((int)Neku.Difficulty);
+		w.Write(Neku.Yen);
+		w.Write(Neku.Luck);
 		WriteEquip(w, Neku.Equip);
 	}
 
@@ -470,9 +583,13 @@ public class PlayerParam
 	{
 		Neku.LevelNow = r.ReadUInt16();
 		Neku.LevelMax = r.ReadUInt16();
+		Neku.Exp = r.ReadUInt32();
 		Neku.HPMax = r.ReadInt32();
 		Neku.AtkBase = r.ReadInt32();
 		Neku.DefBase = r.ReadInt32();
+		Neku.Difficulty = (eDifficultyType)r.ReadInt32();
+		Neku.Yen = r.ReadUInt32();
+		Neku.Luck = r.ReadUInt16();
 		ReadEquip(r, Neku.Equip);
 	}
 

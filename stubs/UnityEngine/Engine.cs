@@ -70,7 +70,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class Input
 	{
-		private struct Event { public int frame; public string kind; public Vector2 pos; }
+		private struct Event { public int frame; public string kind; public Vector2 pos; public string text; }
 
 		private static readonly List<Event> sScript = new List<Event>();
 		private static readonly List<Touch> sTouches = new List<Touch>();
@@ -85,9 +85,19 @@ namespace UnityEngine
 			sScript.Add(new Event { frame = frame, kind = kind, pos = new Vector2(x, y) });
 		}
 
+		/// <summary>Adds one line typed on the on-screen keyboard.</summary>
+		public static void AddText(int frame, string text)
+		{
+			sScript.Add(new Event { frame = frame, kind = "text", text = text });
+		}
+
 		internal static void BeginFrame(int frame)
 		{
 			sTouches.Clear();
+			foreach (Event e in sScript)
+			{
+				if (e.frame == frame && e.kind == "text") TouchScreenKeyboard.Type(e.text);
+			}
 			bool hadTouch = sDown;
 			Touch t = new Touch { position = sPos, phase = TouchPhase.Stationary };
 			foreach (Event e in sScript)
@@ -108,6 +118,37 @@ namespace UnityEngine
 
 		// A phone reports a touch as "Fire1" (mouse button 0) too.
 		public static bool GetButton(string buttonName) { return buttonName == "Fire1" && sDown; }
+	}
+
+	public enum TouchScreenKeyboardType { Default }
+
+	/// <summary>
+	/// The on-screen keyboard: a text line of the script, typed while it is open, ends it (done).
+	/// </summary>
+	public class TouchScreenKeyboard
+	{
+		private static TouchScreenKeyboard sOpen;
+
+		public string text;
+		public bool done;
+		public bool active;
+
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
+		{
+			sOpen = new TouchScreenKeyboard { text = text, active = true };
+			EngineLoop.Trace("keyboard open \"" + text + "\"");
+			return sOpen;
+		}
+
+		internal static void Type(string text)
+		{
+			if (sOpen == null) return;
+			sOpen.text = text;
+			sOpen.done = true;
+			sOpen.active = false;
+			sOpen = null;
+			EngineLoop.Trace("keyboard done \"" + text + "\"");
+		}
 	}
 
 	public class TextAsset : Object
