@@ -33,12 +33,16 @@ public class PlayerParam
 		BGMStart	= 1 << 0,
 	}
 
+	/// <summary>
+	/// None is 0: the screens test Partner != 0 for "has a partner" and index their per-character
+	/// tables by it (0 Neku, then Shiki, Joshua, Beat).
+	/// </summary>
 	public enum ePartnerType
 	{
+		None,
 		Shiki,
 		Joshua,
 		Beat,
-		None,
 	}
 
 	/// <summary>
@@ -103,11 +107,15 @@ public class PlayerParam
 	//-Class------------------------------------------------------------------------------------
 
 	/// <summary>
-	/// Equipped item ids; cEmptyItem is an empty slot.
+	/// Equipped item ids; cEmptyItem is an empty slot. Food is the food eaten (the item screen's
+	/// food slot), Stomack what is left of it to digest and StomackMax what can still be eaten today.
 	/// </summary>
 	public class EquipInfo
 	{
 		public ushort[] Item = { cEmptyItem, cEmptyItem, cEmptyItem, cEmptyItem };
+		public ushort	Food		= cEmptyItem;
+		public ushort	Stomack;
+		public ushort	StomackMax;
 	}
 
 	public class NekuInfo
@@ -116,19 +124,23 @@ public class PlayerParam
 		public ushort	LevelMax	= 1;
 		public uint		Exp;
 		public int		HPMax;
-		public int		AtkBase;
-		public int		DefBase;
+		public ushort	AtkBase;
+		public ushort	DefBase;
 		public eDifficultyType	Difficulty;
 		public uint		Yen;
 		public ushort	Luck;
 		public EquipInfo	Equip	= new EquipInfo();
+		public ePartnerType	Partner;
+		public ushort	Brave;
 	}
 
 	public class PartnerInfo
 	{
-		public int		AtkBase;
-		public int		DefBase;
+		public ushort	AtkBase;
+		public ushort	DefBase;
 		public EquipInfo	Equip	= new EquipInfo();
+		public ushort	Brave;
+		public ushort	Sync;
 	}
 
 	public class PartnerData
@@ -217,7 +229,7 @@ public class PlayerParam
 	public class StockItemInfo
 	{
 		public ushort	ID	= cEmptyItem;
-		public int		Num;
+		public ushort	Num;
 		public bool		IsNowGet;
 	}
 
@@ -347,6 +359,7 @@ public class PlayerParam
 	public eFieldType		MenuMap;
 	public MenuMapFlagData	MenuMapFlags	= new MenuMapFlagData();
 	public TrendData		Trend			= new TrendData();
+	public uint				equipEnterTime;
 
 	private static PlayerParam sPlayerParam = new PlayerParam();
 
@@ -370,11 +383,11 @@ public class PlayerParam
 	/// </summary>
 	public PartnerInfo GetPartnerInfo(ePartnerType inPartner)
 	{
-		if (inPartner < ePartnerType.Shiki || inPartner >= ePartnerType.None)
+		if (inPartner < ePartnerType.Shiki || inPartner > ePartnerType.Beat)
 		{
 			return null;
 		}
-		return Partner.PartnerArray[(int)inPartner];
+		return Partner.PartnerArray[(int)inPartner - 1];
 	}
 
 	/// <summary>
@@ -413,6 +426,8 @@ public class PlayerParam
 			w.Write(partner.AtkBase);
 			w.Write(partner.DefBase);
 			WriteEquip(w, partner.Equip);
+			w.Write(partner.Brave);
+			w.Write(partner.Sync);
 		}
 		foreach (SetBadgeInfo info in DeckBadge.DeckBadgeArray)
 		{
@@ -480,6 +495,7 @@ public class PlayerParam
 				w.Write((int)brand);
 			}
 		}
+		w.Write(equipEnterTime);
 	}
 
 	public void Deserialize(BinaryReader r)
@@ -490,9 +506,11 @@ public class PlayerParam
 		ReadNeku(r);
 		foreach (PartnerInfo partner in Partner.PartnerArray)
 		{
-			partner.AtkBase = r.ReadInt32();
-			partner.DefBase = r.ReadInt32();
+			partner.AtkBase = r.ReadUInt16();
+			partner.DefBase = r.ReadUInt16();
 			ReadEquip(r, partner.Equip);
+			partner.Brave = r.ReadUInt16();
+			partner.Sync = r.ReadUInt16();
 		}
 		for (int i = 0; i < cDeckMax; i++)
 		{
@@ -523,7 +541,7 @@ public class PlayerParam
 		foreach (StockItemInfo info in StockItem.StockItemArray)
 		{
 			info.ID = r.ReadUInt16();
-			info.Num = r.ReadInt32();
+			info.Num = r.ReadUInt16();
 			info.IsNowGet = r.ReadBoolean();
 		}
 		for (int i = 0; i < cAbilityMax; i++)
@@ -563,6 +581,7 @@ public class PlayerParam
 				info.Ranking[j] = (eBrandType)r.ReadInt32();
 			}
 		}
+		equipEnterTime = r.ReadUInt32();
 	}
 
 	private void WriteNeku(BinaryWriter w)
@@ -577,6 +596,8 @@ public class PlayerParam
 		w.Write(Neku.Yen);
 		w.Write(Neku.Luck);
 		WriteEquip(w, Neku.Equip);
+		w.Write((int)Neku.Partner);
+		w.Write(Neku.Brave);
 	}
 
 	private void ReadNeku(BinaryReader r)
@@ -585,12 +606,14 @@ public class PlayerParam
 		Neku.LevelMax = r.ReadUInt16();
 		Neku.Exp = r.ReadUInt32();
 		Neku.HPMax = r.ReadInt32();
-		Neku.AtkBase = r.ReadInt32();
-		Neku.DefBase = r.ReadInt32();
+		Neku.AtkBase = r.ReadUInt16();
+		Neku.DefBase = r.ReadUInt16();
 		Neku.Difficulty = (eDifficultyType)r.ReadInt32();
 		Neku.Yen = r.ReadUInt32();
 		Neku.Luck = r.ReadUInt16();
 		ReadEquip(r, Neku.Equip);
+		Neku.Partner = (ePartnerType)r.ReadInt32();
+		Neku.Brave = r.ReadUInt16();
 	}
 
 	private static void WriteEquip(BinaryWriter w, EquipInfo inEquip)
@@ -599,6 +622,9 @@ public class PlayerParam
 		{
 			w.Write(id);
 		}
+		w.Write(inEquip.Food);
+		w.Write(inEquip.Stomack);
+		w.Write(inEquip.StomackMax);
 	}
 
 	private static void ReadEquip(BinaryReader r, EquipInfo inEquip)
@@ -607,5 +633,8 @@ public class PlayerParam
 		{
 			inEquip.Item[i] = r.ReadUInt16();
 		}
+		inEquip.Food = r.ReadUInt16();
+		inEquip.Stomack = r.ReadUInt16();
+		inEquip.StomackMax = r.ReadUInt16();
 	}
 }

@@ -21,7 +21,7 @@ public partial class UIButtonLayout : MonoBehaviour {
 
         // hpAdd is recomputed from the current partner on every call, so it follows a partner
         // switch.
-        Me_Work.status[0].hpAdd = Me_Work.ME_GetHpAdd((ushort)(int)global::param.Neku.Partner);
+        Me_Work.status[0].hpAdd = Me_Work.ME_GetHpAdd((ushort)(int)param.Neku.Partner);
         statusnumspr[5].gameObject.active = true;
         if(Me_Work.status[0].hpAdd<0) {
             // Negative gains are shown red with an explicit minus on the absolute value. Zero and
@@ -39,12 +39,12 @@ public partial class UIButtonLayout : MonoBehaviour {
         // Index 0 is the hero's slot. Attack and brave read the partner's slot only while the
         // partner view is shown. That relies on ePartnerType.None casting to 0, because Partner!=0
         // is used elsewhere as "has partner".
-        int sta = mIsPartner ? (int)global::param.Neku.Partner : (int)PlayerParam.ePartnerType.None;
+        int sta = mIsPartner ? (int)param.Neku.Partner : (int)PlayerParam.ePartnerType.None;
 
         statusnumspr[2].gameObject.active = true;
         // Defence is the hero's value plus the current partner's value in both views. The
         // partner's term does not depend on mIsPartner.
-        int defv = Me_Work.status[0].defNow + Me_Work.status[(int)global::param.Neku.Partner].defNow;
+        int defv = Me_Work.status[0].defNow + Me_Work.status[(int)param.Neku.Partner].defNow;
         statusnumspr[2].Text = "[#000000]"+ defv;
         statusnumspr[2].SetAnchor(SpriteText.Anchor_Pos.Upper_Right);
         statusnumspr[2].SetAlignment( SpriteText.Alignment_Type.Right );
@@ -53,7 +53,7 @@ public partial class UIButtonLayout : MonoBehaviour {
         
 
         statusnumspr[6].gameObject.active = true;
-        int defa = Me_Work.status[0].defAdd + Me_Work.status[(int)global::param.Neku.Partner].defAdd;
+        int defa = Me_Work.status[0].defAdd + Me_Work.status[(int)param.Neku.Partner].defAdd;
         if(defa<0) {
             statusnumspr[6].Text = "[#FF0404]-" + (-defa);
         }else{
@@ -159,7 +159,7 @@ public partial class UIButtonLayout : MonoBehaviour {
     /// only on release: the rect is clicked and is no longer active.
     /// </summary>
     public void PartnerSelFunc() {
-        if(GameClearFlag&&(int)global::param.Neku.Partner!=0) {
+        if(GameClearFlag&&(int)param.Neku.Partner!=0) {
             PlayerParam.ePartnerType ept = PlayerParam.ePartnerType.None;
             if(mUITouch.isClickRect(calctouchoffset(new Rect(314f,4f,82f,62f))) && !mUITouch.isActiveRect(calctouchoffset(new Rect(314f,4f,82f,62f)))) {
                 ept = PlayerParam.ePartnerType.Shiki; SoundManager.PlaySE( SoundManager.eSELabel.Menu_Msystem_cursor ); mUITouch.ResetState();
@@ -172,8 +172,8 @@ public partial class UIButtonLayout : MonoBehaviour {
             }
             // Tapping the partner that is already selected changes nothing. Only a real change
             // replays the plate and icon animations and moves the four corner cursors.
-            if(ept!=PlayerParam.ePartnerType.None && global::param.Neku.Partner != ept) {
-                global::param.Neku.Partner = ept;
+            if(ept!=PlayerParam.ePartnerType.None && param.Neku.Partner != ept) {
+                param.Neku.Partner = ept;
                 playerplatespr2.PlayAnim( isJP ? platenumber[(int)ept] : platenumberE[(int)ept] );
                 playerplatebspr2.PlayAnim( platebnumber[(int)ept] );
                 playericonspr2.PlayAnim( playericonnumber[(int)ept] );
@@ -187,8 +187,8 @@ public partial class UIButtonLayout : MonoBehaviour {
                 StatusTextUpdate();
                 // If the equip cursor is on the new partner's bank while the partner view is
                 // shown, the selected item is refreshed from that partner's list.
-                if(isSetUseCursor && mIsPartner && SetCursorBank==(int)global::param.Neku.Partner) {
-                    Me_Work.selItem.Copy(Me_Work.setLst[(int)global::param.Neku.Partner , SetCursorPos]);
+                if(isSetUseCursor && mIsPartner && SetCursorBank==(int)param.Neku.Partner) {
+                    Me_Work.selItem.Copy(Me_Work.setLst[(int)param.Neku.Partner , SetCursorPos]);
                 }
                 setboxdraw();
             }
@@ -220,7 +220,7 @@ public partial class UIButtonLayout : MonoBehaviour {
     }
 
     public void PlayerIconFunc() {
-        if((int)global::param.Neku.Partner!=0&&mUITouch.isClickRect(calctouchoffset(new Rect(8f,104f,134f,88f))) && !mUITouch.isActiveRect(calctouchoffset(new Rect(8f,104f,134f,88f)))) {
+        if((int)param.Neku.Partner!=0&&mUITouch.isClickRect(calctouchoffset(new Rect(8f,104f,134f,88f))) && !mUITouch.isActiveRect(calctouchoffset(new Rect(8f,104f,134f,88f)))) {
             mOnAnimation = true;
             mPlAnimCount = 1;
             SoundManager.PlaySE( SoundManager.eSELabel.Menu_Msystem_cursor );
@@ -291,8 +291,8 @@ public partial class UIButtonLayout : MonoBehaviour {
                     mIsPartner = true;
 		    playerplatespr2.SetOffset(Vector3.zero);
                     playerplatebspr2.SetOffset(Vector3.zero);
-                    if(isSetUseCursor && SetCursorBank== (int)global::param.Neku.Partner) {
-                        Me_Work.selItem.Copy(Me_Work.setLst[(int)global::param.Neku.Partner , SetCursorPos]);
+                    if(isSetUseCursor && SetCursorBank== (int)param.Neku.Partner) {
+                        Me_Work.selItem.Copy(Me_Work.setLst[(int)param.Neku.Partner , SetCursorPos]);
                     }
                 }else{
                     mIsPartner = false;
@@ -634,7 +634,7 @@ public partial class UIButtonLayout : MonoBehaviour {
         CursorSpr[3].SetOffset(new Vector3( a, -b, 0f));
 
         // The partner-select cursors only pulse while that selector can be used.
-        if(GameClearFlag&&(int)global::param.Neku.Partner!=0) {
+        if(GameClearFlag&&(int)param.Neku.Partner!=0) {
             PselCursorSpr[0].SetOffset(new Vector3( -a, b, 0f));
             PselCursorSpr[1].SetOffset(new Vector3( a, b, 0f));
             PselCursorSpr[2].SetOffset(new Vector3( -a, -b, 0f));

@@ -152,9 +152,9 @@ public partial class UIButtonLayout : MonoBehaviour
 		playericonspr1.transform.position = calcoffset(new Vector3(192, 480-368,	14.5f));
 		playericonspr1.PlayAnim((int)ANIM_.StusPlayer);
 
-		// Partner icon and change marker are created only for partners other than PARTNER_ERAF;
+		// Partner icon and change marker are created only for partners other than None;
 		// these fields stay unset otherwise, so later code must check them.
-		if(param.Neku.Partner != param.ID.PARTNER_ERAF)
+		if(param.Neku.Partner != PlayerParam.ePartnerType.None)
 		{
 			playericonspr2 = ChangeMat(PackedSprite.Instantiate(etcPrefab));
 			playericonspr2.CalcCamera	= CalcCamera.GetCamera;
@@ -167,8 +167,8 @@ public partial class UIButtonLayout : MonoBehaviour
 			playericonchgspr.PlayAnim((int)ANIM_.StusPlayerChangePartner2);
 		}
 		
-		// Partner selection needs both a cleared game and a partner other than PARTNER_ERAF.
-		if((GameClearFlag == true) && (param.Neku.Partner != param.ID.PARTNER_ERAF))
+		// Partner selection needs both a cleared game and a partner other than None.
+		if((GameClearFlag == true) && (param.Neku.Partner != PlayerParam.ePartnerType.None))
 		{
 			partnertextspr = ChangeMat(PackedSprite.Instantiate(etcPrefab));
 			partnertextspr.CalcCamera = CalcCamera.GetCamera;

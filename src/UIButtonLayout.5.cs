@@ -661,7 +661,7 @@ public partial class UIButtonLayout : MonoBehaviour
 		public void ME_PtrSyncAdd(short ieatChr)
 		{
 			// Without a partner nobody receives sync, so eating changes nothing.
-			if( param.Neku.Partner == Neku.ePartner.None )
+			if( param.Neku.Partner == PlayerParam.ePartnerType.None )
 				return;
 
 			short add_mul;

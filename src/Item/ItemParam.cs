@@ -16,6 +16,20 @@ namespace Item
 	}
 
 	/// <summary>
+	/// Items named by their id: the "seal" treasures that raise a partner's attack (x230) or
+	/// defence (x240); x is 2 for Shiki, 3 for Joshua and 4 for Beat.
+	/// </summary>
+	public enum eItemLabel
+	{
+		item_3230	= 716,
+		item_3240	= 717,
+		item_3330	= 724,
+		item_3340	= 725,
+		item_3430	= 732,
+		item_3440	= 733,
+	}
+
+	/// <summary>
 	/// Item master data, read from the tables Data/item_equip, Data/item_food and
 	/// Data/item_treasure (one row per item after a header line, comma separated).
 	/// </summary>
@@ -33,16 +47,29 @@ namespace Item
 			public int						Defence;
 			public int						HP;
 			public PlayerParam.eBrandType	Brand;
+			public int						TextureID;		// アイコン番号
+			public int						Slot;			// 0:頭 1:上 2:下 3:上下 4:靴 5:アクセサリ
+			public int						Brave;			// 装備に要るブレイブ
+			public int						AbilityID;		// AbilityParam.eAbilityID
+			public int						OpenCastID;		// 特性を開く人(0:ネク 1..3:パートナー)
+			public int						OpenLevel;
 		}
 
 		public class FoodData
 		{
 			public int		Price;
+			public int		TextureID;
+			public int		Memory;			// 胃袋の目盛り数
+			public int		TargetParamID;	// 上がる能力(MENU_SYSTEM_ FOOD_TEXT_01 + n)
+			public int		AddValue;
+			public int		BaseSync;		// 同調率の基本値
+			public int[]	PlayerSync;		// 人ごとの味の好み 0..4(4が大好き)
 		}
 
 		public class TreasureData
 		{
 			public int		Price;
+			public int		TextureID;
 		}
 
 		private static EquipData[]		sEquip;
@@ -59,19 +86,21 @@ namespace Item
 			sEquip = new EquipData[rows.Count];
 			for (int i = 0; i < rows.Count; i++)
 			{
-				sEquip[i] = new EquipData { Price = rows[i][0], Attack = rows[i][1], Defence = rows[i][2], HP = rows[i][3], Brand = (PlayerParam.eBrandType)rows[i][4] };
+				sEquip[i] = new EquipData { Price = rows[i][0], Attack = rows[i][1], Defence = rows[i][2], HP = rows[i][3], Brand = (PlayerParam.eBrandType)rows[i][4],
+					TextureID = rows[i][5], Slot = rows[i][6], Brave = rows[i][7], AbilityID = rows[i][8], OpenCastID = rows[i][9], OpenLevel = rows[i][10] };
 			}
 			rows = ReadTable("Data/item_food");
 			sFood = new FoodData[rows.Count];
 			for (int i = 0; i < rows.Count; i++)
 			{
-				sFood[i] = new FoodData { Price = rows[i][0] };
+				sFood[i] = new FoodData { Price = rows[i][0], TextureID = rows[i][1], Memory = rows[i][2], TargetParamID = rows[i][3], AddValue = rows[i][4],
+					BaseSync = rows[i][5], PlayerSync = new int[] { rows[i][6], rows[i][7], rows[i][8], rows[i][9] } };
 			}
 			rows = ReadTable("Data/item_treasure");
 			sTreasure = new TreasureData[rows.Count];
 			for (int i = 0; i < rows.Count; i++)
 			{
-				sTreasure[i] = new TreasureData { Price = rows[i][0] };
+				sTreasure[i] = new TreasureData { Price = rows[i][0], TextureID = rows[i][1] };
 			}
 		}
 
