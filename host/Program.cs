@@ -9,13 +9,14 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	private const string Usage = "usage: Host [SCENE] [--frames N] [--input FILE] [--lang EN|JA] [--home DIR] [--dump N] [--signed-in]";
+	private const string Usage = "usage: Host [SCENE] [--frames N] [--input FILE] [--lang EN|JA] [--home DIR] [--dump N] [--signed-in] [--load]";
 
 	public static int Main(string[] args)
 	{
 		string scene = "UI_Title";
 		int frames = 600;
 		int dump = -1;
+		bool load = false;
 		try
 		{
 			for (int i = 0; i < args.Length; i++)
@@ -28,6 +29,7 @@ public static class Program
 					case "--home": Application.Home = args[++i]; break;
 					case "--dump": dump = int.Parse(args[++i]); break;
 					case "--signed-in": Social.SignedIn = true; break;
+					case "--load": load = true; break;
 					default:
 						if (args[i].StartsWith("-")) throw new ArgumentException("unknown option " + args[i]);
 						scene = args[i];
@@ -50,6 +52,8 @@ public static class Program
 		// The app's folders, as the device has them.
 		Directory.CreateDirectory(Path.Combine(Application.Home, "Documents"));
 		Scenes.Boot();
+		// The save of the home, as the title's Continue loads it, for a scene started after it.
+		if (load) EngineLoop.Trace("load " + SaveLoad.BackUpProcess.LoadProcess());
 		EngineLoop.LoadScene(scene);
 		for (int f = 1; f <= frames; f++)
 		{

@@ -630,10 +630,8 @@ public partial class UIButtonLayout : MonoBehaviour
 				}
 			}
 
-			// When ichrID is 0 the player's slots are counted a second time here, so with partner
-			// index 0 every player HP bonus is doubled; ids above 3 skip this loop and only the
-			// player's gear counts.
-			if( ichrID <= 3 )
+			// The partner's gear (1..3) is added; with no partner (0) the player's gear counts once.
+			if( ichrID >= 1 && ichrID <= 3 )
 			{
 				for (int i=0; i<4; i++)
 				{

@@ -575,9 +575,8 @@ public partial class UIButtonLayout : MonoBehaviour
 				}
 			}
 			this.param.equipEnterTime = num;
-			// Index 437 is a position in the sorted itmLst, not an item ID. A nonzero count there
-			// refills stomachMax as well.
-			if (this.itmLst[437].num > 0)
+			// Holding stock item 437 (item 741) refills stomachMax as well.
+			if (this.param.StockItem.StockItemArray[437].Num > 0)
 			{
 				for (int i = 0; i < 4; i++)
 				{

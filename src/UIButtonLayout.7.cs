@@ -330,6 +330,7 @@ public partial class UIButtonLayout : MonoBehaviour
 			Me_Work.setLst[ichr, islot].num = 1;
 			Me_Work.status[ichr].stomachMax -= sel.stomach;
 			sel.num--;
+			Me_Work.selItem.Copy(sel);
 			Me_Work.ME_PtrSyncAdd((short)ichr);
 			Me_Work.ME_SetFoodTasteVoice((ushort)ichr, (ushort)Me_Work.setLst[ichr, islot].syncAdd[ichr]);
 			SyncTextUpdate();
@@ -352,6 +353,7 @@ public partial class UIButtonLayout : MonoBehaviour
 		Me_Work.setLst[ichr, islot].Copy(sel);
 		Me_Work.setLst[ichr, islot].num = 1;
 		sel.num--;
+		Me_Work.selItem.Copy(sel);
 		Me_Work.ME_UpdateStatusData();
 		StatusTextUpdate();
 		return CHANGE_.SUCCESS;
@@ -379,7 +381,6 @@ public partial class UIButtonLayout : MonoBehaviour
 					if (ret == CHANGE_.SUCCESS)
 					{
 						SoundManager.PlaySE(SoundManager.eSELabel.SE_UI_iconfit);
-						Me_Work.selItem.Copy(Me_Work.itmLst[mItemDrugNo]);
 						setboxdraw();
 					}
 					else
