@@ -449,6 +449,18 @@ public partial class UIButtonLayout : MonoBehaviour
 				mUITouch.ResetState();
 			}
 		}
+		else if ((mUITouch.isFlickUp() || mUITouch.isFlickDown()) && listrect.Contains(mUITouch.StartPosition))
+		{
+			// A flick carries the list on at its speed, which slows each frame; it stops one row
+			// past either end, and the list then settles.
+			mItemStaycount = 0f;
+			mItemListTop += (mUITouch.isFlickUp() ? 1f : -1f) * mUITouch.GetFlickMagY() * 60f * Time.deltaTime;
+			if (mItemListTop < -ybaundary || mItemListTop > itemlisttopmax() + ybaundary)
+			{
+				mItemListTop = Mathf.Clamp(mItemListTop, -ybaundary, itemlisttopmax() + ybaundary);
+				mUITouch.ResetFlick();
+			}
+		}
 		else
 		{
 			mItemStaycount = 0f;
