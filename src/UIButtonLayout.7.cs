@@ -393,7 +393,9 @@ public partial class UIButtonLayout : MonoBehaviour
 				{
 					SoundManager.PlaySE(SoundManager.eSELabel.SE_UI_icondrop);
 				}
+				// The carry that ends here is no flick of the list.
 				mUITouch.ResetState();
+				mUITouch.ResetFlick();
 			}
 			return;
 		}
