@@ -47,11 +47,11 @@ namespace Item
 			public int						Defence;
 			public int						HP;
 			public PlayerParam.eBrandType	Brand;
-			public int						TextureID;		// アイコン番号
-			public int						Slot;			// 0:頭 1:上 2:下 3:上下 4:靴 5:アクセサリ
-			public int						Brave;			// 装備に要るブレイブ
+			public int						TextureID;		// icon (ItemIcon animation)
+			public int						Slot;			// part 0..5: head, top, bottom, over, shoes, accessory
+			public int						Brave;			// brave it takes to wear
 			public int						AbilityID;		// AbilityParam.eAbilityID
-			public int						OpenCastID;		// 特性を開く人(0:ネク 1..3:パートナー)
+			public int						OpenCastID;		// who opens the ability (0 Neku, 1..3 the partners)
 			public int						OpenLevel;
 		}
 
@@ -59,11 +59,11 @@ namespace Item
 		{
 			public int		Price;
 			public int		TextureID;
-			public int		Memory;			// 胃袋の目盛り数
-			public int		TargetParamID;	// 上がる能力(MENU_SYSTEM_ FOOD_TEXT_01 + n)
+			public int		Memory;			// stomach marks it fills
+			public int		TargetParamID;	// stat it raises (MENU_SYSTEM_ FOOD_TEXT_01 + n)
 			public int		AddValue;
-			public int		BaseSync;		// 同調率の基本値
-			public int[]	PlayerSync;		// 人ごとの味の好み 0..4(4が大好き)
+			public int		BaseSync;		// base of the sync gain
+			public int[]	PlayerSync;		// taste of each character, 0..4 (4 the best)
 		}
 
 		public class TreasureData
