@@ -11,6 +11,11 @@ public static class Scenes
 	public static readonly Dictionary<string, Action> Table = new Dictionary<string, Action>
 	{
 		{ "UI_Title", () => new GameObject("UITitleLayout", typeof(UITitleLayout)) },
+		{ "TutorialScene", () =>
+			{
+				new GameObject("TutorialCamera", typeof(Camera), typeof(TutorialCamera));
+				new GameObject("TutorialManager", typeof(TutorialManager));
+			} },
 		// The field scene (FieldManager.Enter) has not joined yet: it holds no roots.
 		{ FieldManager.cSceneName, () => { } },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.

@@ -345,6 +345,7 @@ public class PlayerParam
 	public PastReportData	PastReport		= new PastReportData();
 	public ChapterQuestData	ChapterQuest	= new ChapterQuestData();
 	public eFieldType		MenuMap;
+	public ushort			TutorialCount;			// tutorial scenes seen so far
 	public MenuMapFlagData	MenuMapFlags	= new MenuMapFlagData();
 	public TrendData		Trend			= new TrendData();
 
@@ -469,6 +470,7 @@ public class PlayerParam
 			}
 		}
 		w.Write((int)MenuMap);
+		w.Write(TutorialCount);
 		foreach (eMenuMapFlag flag in MenuMapFlags.MenuMapFlagArray)
 		{
 			w.Write((int)flag);
@@ -552,6 +554,7 @@ public class PlayerParam
 			}
 		}
 		MenuMap = (eFieldType)r.ReadInt32();
+		TutorialCount = r.ReadUInt16();
 		for (int i = 0; i < (int)eFieldType.MAX; i++)
 		{
 			MenuMapFlags.MenuMapFlagArray[i] = (eMenuMapFlag)r.ReadInt32();

@@ -118,6 +118,10 @@ namespace UnityEngine
 
 		// A phone reports a touch as "Fire1" (mouse button 0) too.
 		public static bool GetButton(string buttonName) { return buttonName == "Fire1" && sDown; }
+
+		public static bool GetMouseButton(int button) { return button == 0 && sDown; }
+
+		public static Vector3 mousePosition { get { return sPos; } }
 	}
 
 	public enum TouchScreenKeyboardType { Default }

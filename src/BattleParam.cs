@@ -1,0 +1,48 @@
+using System;
+
+/// <summary>
+/// The battle about to be fought: its id, its enemy sets and the flags the battle reads.
+/// </summary>
+public class BattleParam
+{
+	//-Enum-------------------------------------------------------------------------------------
+	public enum eBattleID
+	{
+		B1_SPB_01, B1_SPB_02, B1_SPB_03,
+		B2_SPB_01, B2_SPB_02, B2_SPB_03,
+		B7_SPB_01, B7_SPB_02,
+		E1_SPB_01, E1_SPB_02, E1_SPB_03, E1_SPB_04, E1_SPB_05,
+		E3_SPB_01,
+		R1_SPB_03,
+		TUTORIAL_02, TUTORIAL_06, TUTORIAL_07, TUTORIAL_08,
+	}
+
+	[Flags]
+	public enum eBattleFlag
+	{
+		NOREPLAY_BGM	= 1 << 0,	// the battle does not start its BGM again
+		NOSTOP_BGM		= 1 << 1,	// the BGM playing before the battle goes on
+	}
+
+	//-Const------------------------------------------------------------------------------------
+	public const int cEnemySetMax = 4;
+
+	//-Member-----------------------------------------------------------------------------------
+	public eBattleID	ID;
+	public int[]		EnemySet			= new int[cEnemySetMax];
+	public int			CurrentEnemySetID;
+
+	private static BattleParam sBattleParam = new BattleParam();
+	private static eBattleFlag sBattleFlag;
+
+	public static BattleParam GetBattleParam
+	{
+		get { return sBattleParam; }
+	}
+
+	//-Method-----------------------------------------------------------------------------------
+	public static void SetBattleFlag(eBattleFlag inFlag)
+	{
+		sBattleFlag |= inFlag;
+	}
+}
