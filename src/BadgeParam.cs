@@ -2,15 +2,53 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Badge master data, read from the table Data/badge (one row per badge id 0..303 after a header
-/// line: YenBase, YenAdd, MaxLevel). A MaxLevel of 1 marks a badge that is only an adventure badge.
+/// line: YenBase, YenAdd, MaxLevel, then the psychic, brand, level-up curve, class, attack, gauge,
+/// boot and reboot values, ability and trigger of the badge screen). A MaxLevel of 1 marks a badge
+/// that is only an adventure badge. PsychicsID and AbilityID 9999 are none.
 /// </summary>
 public class BadgeParam
 {
+	/// <summary>
+	/// Badge class D1..D5; the badge screen counts it from D1 (0..4).
+	/// </summary>
+	public enum eClass
+	{
+		D1 = 1,
+	}
+
+	/// <summary>
+	/// Gauge kind: 0 and PAIR have no gauge, NORMAL and STOCK count uses, the others run on time.
+	/// </summary>
+	public enum eBadgeGaugeType
+	{
+		NORMAL	= 1,
+		STOCK	= 2,
+		PAIR	= 4,
+	}
+
 	public class BadgeData
 	{
 		public int		YenBase;
 		public int		YenAdd;
 		public int		MaxLevel;
+		public int		PsychicsID;
+		public int		PsychicsRank;
+		public int		Brand;
+		public int		LevelUpType;
+		public eClass	Class;
+		public int		AttackBase;
+		public int		AttackAdd;
+		public eBadgeGaugeType	GaugeType;
+		public int		GaugeBase;
+		public int		GaugeAdd;
+		public int		BootType;
+		public int		BootBase;
+		public int		BootAdd;
+		public int		ReBootType;
+		public int		ReBootBase;
+		public int		ReBootAdd;
+		public int		AbilityID;
+		public int		PsychicsTrigger;
 	}
 
 	private static BadgeData[] sBadge;
@@ -23,7 +61,12 @@ public class BadgeParam
 			sBadge = new BadgeData[rows.Count];
 			for (int i = 0; i < rows.Count; i++)
 			{
-				sBadge[i] = new BadgeData { YenBase = rows[i][0], YenAdd = rows[i][1], MaxLevel = rows[i][2] };
+				int[] r = rows[i];
+				sBadge[i] = new BadgeData { YenBase = r[0], YenAdd = r[1], MaxLevel = r[2],
+					PsychicsID = r[3], PsychicsRank = r[4], Brand = r[5], LevelUpType = r[6], Class = (eClass)r[7],
+					AttackBase = r[8], AttackAdd = r[9], GaugeType = (eBadgeGaugeType)r[10], GaugeBase = r[11], GaugeAdd = r[12],
+					BootType = r[13], BootBase = r[14], BootAdd = r[15], ReBootType = r[16], ReBootBase = r[17], ReBootAdd = r[18],
+					AbilityID = r[19], PsychicsTrigger = r[20] };
 			}
 		}
 		return sBadge[inID];

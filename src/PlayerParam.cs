@@ -85,6 +85,49 @@ public class PlayerParam
 		Exclamation	= 1 << 1,
 	}
 
+	/// <summary>
+	/// Order of the badge lists on the badge screen.
+	/// </summary>
+	public enum eBadgeSortType
+	{
+		None,
+		Number,
+		Psychic,
+		BattleCount,
+	}
+
+	/// <summary>
+	/// The slot a set badge works in.
+	/// </summary>
+	public enum eBadgeSlotType
+	{
+		Main,
+		Sub,
+		Always,
+	}
+
+	/// <summary>
+	/// Badge classes counted from BadgeParam.eClass.D1: one Human and one InnerSpirit per deck, an
+	/// Ability badge once, TwoCount and ThreeCount badges up to two and three times.
+	/// </summary>
+	public enum eBadgeClass
+	{
+		Human,
+		InnerSpirit,
+		Ability,
+		TwoCount,
+		ThreeCount,
+	}
+
+	/// <summary>
+	/// What sets off a badge's psychic in battle; None and Always work all the time.
+	/// </summary>
+	public enum eButtleTrgType
+	{
+		None,
+		Always,
+	}
+
 	//-Const------------------------------------------------------------------------------------
 	public const ushort	cEmptyBadge		= 65535;	// 空きバッヂ
 	public const ushort	cEmptyItem		= 9999;		// 空きアイテム
@@ -122,6 +165,10 @@ public class PlayerParam
 		public uint		Yen;
 		public ushort	Luck;
 		public EquipInfo	Equip	= new EquipInfo();
+		public eBadgeSortType	BadgeSortMode;
+		public bool		IsBadgeAutoSort;
+		public bool		IsCheckBadge;		// バッジのクイック売却
+		public ushort	Deck;				// 使用中のデッキ 0..3
 	}
 
 	public class PartnerInfo
@@ -143,6 +190,12 @@ public class PlayerParam
 	{
 		public ushort	ID;
 		public ushort	Level;
+		public ushort	BPBattle;
+		public ushort	BPAccess;
+		public ushort	BPSleep;
+		public eBadgeSlotType	Slot;
+		public bool		IsNowGet;
+		public uint		BattleCount;
 	}
 
 	public class DeckBadgeData
@@ -166,10 +219,26 @@ public class PlayerParam
 		public ushort	ID;
 		public ushort	Level;
 		public bool		IsNowGet;
-		public uint		BPAccess;
-		public uint		BPBattle;
-		public uint		BPSleep;
-		public ushort	BattleCount;
+		public ushort	BPAccess;
+		public ushort	BPBattle;
+		public ushort	BPSleep;
+		public uint		BattleCount;
+	}
+
+	/// <summary>
+	/// The badges set now: a copy of the current deck's row.
+	/// </summary>
+	public class SetBadgeData
+	{
+		public SetBadgeInfo[] SetBadgeArray = new SetBadgeInfo[cDeckSlotMax];
+
+		public SetBadgeData()
+		{
+			for (int i = 0; i < cDeckSlotMax; i++)
+			{
+				SetBadgeArray[i].ID = cEmptyBadge;
+			}
+		}
 	}
 
 	public class StockBadgeData
@@ -193,8 +262,8 @@ public class PlayerParam
 		public ushort	ID;
 		public ushort	Level;
 		public bool		IsNowGet;
-		public int		Num;
-		public ushort	BattleCount;
+		public ushort	Num;
+		public uint		BattleCount;
 	}
 
 	public class MasterBadgeData
@@ -335,6 +404,7 @@ public class PlayerParam
 	public NekuInfo			Neku			= new NekuInfo();
 	public PartnerData		Partner			= new PartnerData();
 	public DeckBadgeData	DeckBadge		= new DeckBadgeData();
+	public SetBadgeData		SetBadge		= new SetBadgeData();
 	public StockBadgeData	StockBadge		= new StockBadgeData();
 	public MasterBadgeData	MasterBadge		= new MasterBadgeData();
 	public StockItemData	StockItem		= new StockItemData();
@@ -416,8 +486,11 @@ public class PlayerParam
 		}
 		foreach (SetBadgeInfo info in DeckBadge.DeckBadgeArray)
 		{
-			w.Write(info.ID);
-			w.Write(info.Level);
+			WriteSetBadge(w, info);
+		}
+		foreach (SetBadgeInfo info in SetBadge.SetBadgeArray)
+		{
+			WriteSetBadge(w, info);
 		}
 		foreach (StockBadgeInfo info in StockBadge.StockBadgeArray)
 		{
@@ -498,27 +571,30 @@ public class PlayerParam
 		{
 			for (int j = 0; j < cDeckSlotMax; j++)
 			{
-				DeckBadge.DeckBadgeArray[i, j].ID = r.ReadUInt16();
-				DeckBadge.DeckBadgeArray[i, j].Level = r.ReadUInt16();
+				DeckBadge.DeckBadgeArray[i, j] = ReadSetBadge(r);
 			}
+		}
+		for (int i = 0; i < cDeckSlotMax; i++)
+		{
+			SetBadge.SetBadgeArray[i] = ReadSetBadge(r);
 		}
 		for (int i = 0; i < cStockBadgeMax; i++)
 		{
 			StockBadge.StockBadgeArray[i].ID = r.ReadUInt16();
 			StockBadge.StockBadgeArray[i].Level = r.ReadUInt16();
 			StockBadge.StockBadgeArray[i].IsNowGet = r.ReadBoolean();
-			StockBadge.StockBadgeArray[i].BPAccess = r.ReadUInt32();
-			StockBadge.StockBadgeArray[i].BPBattle = r.ReadUInt32();
-			StockBadge.StockBadgeArray[i].BPSleep = r.ReadUInt32();
-			StockBadge.StockBadgeArray[i].BattleCount = r.ReadUInt16();
+			StockBadge.StockBadgeArray[i].BPAccess = r.ReadUInt16();
+			StockBadge.StockBadgeArray[i].BPBattle = r.ReadUInt16();
+			StockBadge.StockBadgeArray[i].BPSleep = r.ReadUInt16();
+			StockBadge.StockBadgeArray[i].BattleCount = r.ReadUInt32();
 		}
 		for (int i = 0; i < cMasterBadgeMax; i++)
 		{
 			MasterBadge.MasterBadgeArray[i].ID = r.ReadUInt16();
 			MasterBadge.MasterBadgeArray[i].Level = r.ReadUInt16();
 			MasterBadge.MasterBadgeArray[i].IsNowGet = r.ReadBoolean();
-			MasterBadge.MasterBadgeArray[i].Num = r.ReadInt32();
-			MasterBadge.MasterBadgeArray[i].BattleCount = r.ReadUInt16();
+			MasterBadge.MasterBadgeArray[i].Num = r.ReadUInt16();
+			MasterBadge.MasterBadgeArray[i].BattleCount = r.ReadUInt32();
 		}
 		foreach (StockItemInfo info in StockItem.StockItemArray)
 		{
@@ -577,6 +653,10 @@ public class PlayerParam
 		w.Write(Neku.Yen);
 		w.Write(Neku.Luck);
 		WriteEquip(w, Neku.Equip);
+		w.Write((int)Neku.BadgeSortMode);
+		w.Write(Neku.IsBadgeAutoSort);
+		w.Write(Neku.IsCheckBadge);
+		w.Write(Neku.Deck);
 	}
 
 	private void ReadNeku(BinaryReader r)
@@ -591,6 +671,36 @@ public class PlayerParam
 		Neku.Yen = r.ReadUInt32();
 		Neku.Luck = r.ReadUInt16();
 		ReadEquip(r, Neku.Equip);
+		Neku.BadgeSortMode = (eBadgeSortType)r.ReadInt32();
+		Neku.IsBadgeAutoSort = r.ReadBoolean();
+		Neku.IsCheckBadge = r.ReadBoolean();
+		Neku.Deck = r.ReadUInt16();
+	}
+
+	private static void WriteSetBadge(BinaryWriter w, SetBadgeInfo inInfo)
+	{
+		w.Write(inInfo.ID);
+		w.Write(inInfo.Level);
+		w.Write(inInfo.BPBattle);
+		w.Write(inInfo.BPAccess);
+		w.Write(inInfo.BPSleep);
+		w.Write((int)inInfo.Slot);
+		w.Write(inInfo.IsNowGet);
+		w.Write(inInfo.BattleCount);
+	}
+
+	private static SetBadgeInfo ReadSetBadge(BinaryReader r)
+	{
+		SetBadgeInfo info = new SetBadgeInfo();
+		info.ID = r.ReadUInt16();
+		info.Level = r.ReadUInt16();
+		info.BPBattle = r.ReadUInt16();
+		info.BPAccess = r.ReadUInt16();
+		info.BPSleep = r.ReadUInt16();
+		info.Slot = (eBadgeSlotType)r.ReadInt32();
+		info.IsNowGet = r.ReadBoolean();
+		info.BattleCount = r.ReadUInt32();
+		return info;
 	}
 
 	private static void WriteEquip(BinaryWriter w, EquipInfo inEquip)

@@ -1,4 +1,3 @@
-using Global;
 using UnityEngine;
 
 // Token: 0x0200081D RID: 2077
@@ -30,7 +29,7 @@ public partial class UIBadgeLayout : MonoBehaviour
 				// The battle count is derived from the ID rather than read from a save, e.g. ID
 				// 137 gives 7.
 				this.mstLst[i].btlNum = (uint)(id % 10);
-				this.mstLst[i].grpID = UIBadgeLayout.badgeGrp(id);
+				this.mstLst[i].grpID = this.badgeGrp(id);
 				this.mstLst[i].psyID = (ushort)badgeData.PsychicsID;
 				this.mstLst[i].psyRank = (ushort)badgeData.PsychicsRank;
 				this.mstLst[i].brand = (ushort)badgeData.Brand;
@@ -59,14 +58,14 @@ public partial class UIBadgeLayout : MonoBehaviour
 				this.mstLst[i].mbsPrm[4] = (ushort)BeBadge_Parm.badgeparam[(int)id, 1];
 				this.mstLst[i].mbsPrm[5] = (ushort)BeBadge_Parm.badgeparam[(int)id, 2];
 				this.mstLst[i].mbsPrm[6] = (ushort)BeBadge_Parm.badgeparam[(int)id, 3];
-				this.mstLst[i].bpConst = UIBadgeLayout.Global_CalBdgNextBp(this.mstLst[i].maxLV, this.mstLst[i].lvupType);
+				this.mstLst[i].bpConst = this.Global_CalBdgNextBp(this.mstLst[i].maxLV, this.mstLst[i].lvupType);
 				// The constant BP is split half to battle and a quarter each to access and sleep,
 				// e.g. bpConst 1000 gives 500/250/250. Integer division drops remainders, so the
 				// three parts can sum to less than bpConst.
 				this.mstLst[i].bpBtl = (ushort)((uint)this.mstLst[i].bpConst / 2U);
 				this.mstLst[i].bpAcc = (ushort)((uint)this.mstLst[i].bpConst / 4U);
 				this.mstLst[i].bpSlp = (ushort)((uint)this.mstLst[i].bpConst / 4U);
-				if (UIBadgeLayout.MB_CheckBadgeSlotAlways(this.mstLst[i].psyID, this.mstLst[i].ability, this.mstLst[i].trgType))
+				if (this.MB_CheckBadgeSlotAlways(this.mstLst[i].psyID, this.mstLst[i].ability, this.mstLst[i].trgType))
 				{
 					this.mstLst[i].sc = PlayerParam.eBadgeSlotType.Always;
 				}
@@ -128,15 +127,15 @@ public partial class UIBadgeLayout : MonoBehaviour
 						this.setLst[j, k].nowLv = this.param.DeckBadge.DeckBadgeArray[j, k].Level;
 						// Min, current and max BP are derived values kept alongside the stored
 						// battle/access/sleep BP.
-						this.setLst[j, k].bpMin = UIBadgeLayout.MB_GetBadgeBpMin(this.setLst[j, k].nowLv, (ushort)badgeData.LevelUpType);
-						this.setLst[j, k].bpNow = UIBadgeLayout.MB_GetBadgeBpNow(this.setLst[j, k].bpBtl, this.setLst[j, k].bpAcc, this.setLst[j, k].bpSlp);
-						this.setLst[j, k].bpMax = UIBadgeLayout.MB_GetBadgeBpMax(this.setLst[j, k].nowLv, (ushort)badgeData.MaxLevel, (ushort)badgeData.LevelUpType);
+						this.setLst[j, k].bpMin = this.MB_GetBadgeBpMin(this.setLst[j, k].nowLv, (ushort)badgeData.LevelUpType);
+						this.setLst[j, k].bpNow = this.MB_GetBadgeBpNow(this.setLst[j, k].bpBtl, this.setLst[j, k].bpAcc, this.setLst[j, k].bpSlp);
+						this.setLst[j, k].bpMax = this.MB_GetBadgeBpMax(this.setLst[j, k].nowLv, (ushort)badgeData.MaxLevel, (ushort)badgeData.LevelUpType);
 						// For deck entries, pri records which deck (0..3) the badge belongs to.
 						this.setLst[j, k].pri = (ushort)j;
 						this.setLst[j, k].num = 1;
 						this.setLst[j, k].howGet = (ushort)(this.param.DeckBadge.DeckBadgeArray[j, k].IsNowGet ? 1 : 0);
 						this.setLst[j, k].btlNum = this.param.DeckBadge.DeckBadgeArray[j, k].BattleCount;
-						this.setLst[j, k].grpID = UIBadgeLayout.badgeGrp(id);
+						this.setLst[j, k].grpID = this.badgeGrp(id);
 						this.setLst[j, k].psyID = (ushort)badgeData.PsychicsID;
 						this.setLst[j, k].psyRank = (ushort)badgeData.PsychicsRank;
 						this.setLst[j, k].brand = (ushort)badgeData.Brand;
@@ -165,8 +164,8 @@ public partial class UIBadgeLayout : MonoBehaviour
 						this.setLst[j, k].mbsPrm[4] = (ushort)BeBadge_Parm.badgeparam[(int)id, 1];
 						this.setLst[j, k].mbsPrm[5] = (ushort)BeBadge_Parm.badgeparam[(int)id, 2];
 						this.setLst[j, k].mbsPrm[6] = (ushort)BeBadge_Parm.badgeparam[(int)id, 3];
-						this.setLst[j, k].bpConst = UIBadgeLayout.Global_CalBdgNextBp(this.setLst[j, k].maxLV, this.setLst[j, k].lvupType);
-						if (UIBadgeLayout.MB_CheckBadgeSlotAlways(this.setLst[j, k].psyID, this.setLst[j, k].ability, this.setLst[j, k].trgType))
+						this.setLst[j, k].bpConst = this.Global_CalBdgNextBp(this.setLst[j, k].maxLV, this.setLst[j, k].lvupType);
+						if (this.MB_CheckBadgeSlotAlways(this.setLst[j, k].psyID, this.setLst[j, k].ability, this.setLst[j, k].trgType))
 						{
 							this.setLst[j, k].sc = PlayerParam.eBadgeSlotType.Always;
 						}
@@ -193,14 +192,14 @@ public partial class UIBadgeLayout : MonoBehaviour
 					this.stkLst[num].bpAcc = this.param.StockBadge.StockBadgeArray[i].BPAccess;
 					this.stkLst[num].bpSlp = this.param.StockBadge.StockBadgeArray[i].BPSleep;
 					this.stkLst[num].nowLv = this.param.StockBadge.StockBadgeArray[i].Level;
-					this.stkLst[num].bpMin = UIBadgeLayout.MB_GetBadgeBpMin(this.stkLst[num].nowLv, (ushort)badgeData.LevelUpType);
-					this.stkLst[num].bpNow = UIBadgeLayout.MB_GetBadgeBpNow(this.stkLst[num].bpBtl, this.stkLst[num].bpAcc, this.stkLst[num].bpSlp);
-					this.stkLst[num].bpMax = UIBadgeLayout.MB_GetBadgeBpMax(this.stkLst[num].nowLv, (ushort)badgeData.MaxLevel, (ushort)badgeData.LevelUpType);
+					this.stkLst[num].bpMin = this.MB_GetBadgeBpMin(this.stkLst[num].nowLv, (ushort)badgeData.LevelUpType);
+					this.stkLst[num].bpNow = this.MB_GetBadgeBpNow(this.stkLst[num].bpBtl, this.stkLst[num].bpAcc, this.stkLst[num].bpSlp);
+					this.stkLst[num].bpMax = this.MB_GetBadgeBpMax(this.stkLst[num].nowLv, (ushort)badgeData.MaxLevel, (ushort)badgeData.LevelUpType);
 					this.stkLst[num].pri = 0;
 					this.stkLst[num].num = 1;
 					this.stkLst[num].howGet = (ushort)(this.param.StockBadge.StockBadgeArray[i].IsNowGet ? 1 : 0);
 					this.stkLst[num].btlNum = this.param.StockBadge.StockBadgeArray[i].BattleCount;
-					this.stkLst[num].grpID = UIBadgeLayout.badgeGrp(id);
+					this.stkLst[num].grpID = this.badgeGrp(id);
 					this.stkLst[num].psyID = (ushort)badgeData.PsychicsID;
 					this.stkLst[num].psyRank = (ushort)badgeData.PsychicsRank;
 					this.stkLst[num].brand = (ushort)badgeData.Brand;
@@ -229,8 +228,8 @@ public partial class UIBadgeLayout : MonoBehaviour
 					this.stkLst[num].mbsPrm[4] = (ushort)BeBadge_Parm.badgeparam[(int)id, 1];
 					this.stkLst[num].mbsPrm[5] = (ushort)BeBadge_Parm.badgeparam[(int)id, 2];
 					this.stkLst[num].mbsPrm[6] = (ushort)BeBadge_Parm.badgeparam[(int)id, 3];
-					this.stkLst[num].bpConst = UIBadgeLayout.Global_CalBdgNextBp(this.stkLst[num].maxLV, this.stkLst[num].lvupType);
-					if (UIBadgeLayout.MB_CheckBadgeSlotAlways(this.stkLst[num].psyID, this.stkLst[num].ability, this.stkLst[num].trgType))
+					this.stkLst[num].bpConst = this.Global_CalBdgNextBp(this.stkLst[num].maxLV, this.stkLst[num].lvupType);
+					if (this.MB_CheckBadgeSlotAlways(this.stkLst[num].psyID, this.stkLst[num].ability, this.stkLst[num].trgType))
 					{
 						this.stkLst[num].sc = PlayerParam.eBadgeSlotType.Always;
 					}
@@ -273,7 +272,7 @@ public partial class UIBadgeLayout : MonoBehaviour
 					this.mstLst[num].num = this.param.MasterBadge.MasterBadgeArray[i].Num;
 					this.mstLst[num].howGet = (ushort)(this.param.MasterBadge.MasterBadgeArray[i].IsNowGet ? 1 : 0);
 					this.mstLst[num].btlNum = this.param.MasterBadge.MasterBadgeArray[i].BattleCount;
-					this.mstLst[num].grpID = UIBadgeLayout.badgeGrp(id);
+					this.mstLst[num].grpID = this.badgeGrp(id);
 					this.mstLst[num].psyID = (ushort)badgeData.PsychicsID;
 					this.mstLst[num].psyRank = (ushort)badgeData.PsychicsRank;
 					this.mstLst[num].brand = (ushort)badgeData.Brand;
@@ -302,10 +301,10 @@ public partial class UIBadgeLayout : MonoBehaviour
 					this.mstLst[num].mbsPrm[4] = (ushort)BeBadge_Parm.badgeparam[(int)id, 1];
 					this.mstLst[num].mbsPrm[5] = (ushort)BeBadge_Parm.badgeparam[(int)id, 2];
 					this.mstLst[num].mbsPrm[6] = (ushort)BeBadge_Parm.badgeparam[(int)id, 3];
-					this.mstLst[num].bpConst = UIBadgeLayout.Global_CalBdgNextBp(this.mstLst[num].maxLV, this.mstLst[num].lvupType);
+					this.mstLst[num].bpConst = this.Global_CalBdgNextBp(this.mstLst[num].maxLV, this.mstLst[num].lvupType);
 					// The Always check reads the master data directly. This gives the same result
 					// as reading the fields just copied from it.
-					if (UIBadgeLayout.MB_CheckBadgeSlotAlways((ushort)badgeData.PsychicsID, (ushort)badgeData.AbilityID, (ushort)badgeData.PsychicsTrigger))
+					if (this.MB_CheckBadgeSlotAlways((ushort)badgeData.PsychicsID, (ushort)badgeData.AbilityID, (ushort)badgeData.PsychicsTrigger))
 					{
 						this.mstLst[num].sc = PlayerParam.eBadgeSlotType.Always;
 					}
@@ -331,8 +330,8 @@ public partial class UIBadgeLayout : MonoBehaviour
 			// Loading must come before sorting, and both lists must be sorted before the first 32
 			// stock entries are copied into pst.
 			this.MB_LoadGlobalBadgeData();
-			this.MB_BadgeDataSort(0, (int)this.param.Neku.BadgeSortMode);
-			this.MB_BadgeDataSort(1, (int)this.param.Neku.BadgeSortMode);
+			this.MB_BadgeDataSort(0, this.param.Neku.BadgeSortMode);
+			this.MB_BadgeDataSort(1, this.param.Neku.BadgeSortMode);
 			// pst mirrors the first 32 sorted stock entries, which matches the 32 bdgDraw flags
 			// set in S_Init.
 			for (int i = 0; i < 32; i++)
@@ -343,9 +342,9 @@ public partial class UIBadgeLayout : MonoBehaviour
 			this.movBdg.SetNullData();
 			// Slot count, wallet size and the class-limit item are read once here and cached for
 			// the rest of the menu session.
-			this.expMax = UIBadgeLayout.MB_GetBadgeSlotNum();
-			this.wallet = UIBadgeLayout.MB_GetNekuWalletNum();
-			this.clsLmtCut = UIBadgeLayout.MB_GetClassLimitCutItemHave();
+			this.expMax = this.MB_GetBadgeSlotNum();
+			this.wallet = this.MB_GetNekuWalletNum();
+			this.clsLmtCut = this.MB_GetClassLimitCutItemHave();
 			this.MB_Cal_MstBdgNum();
 		}
 
@@ -643,13 +642,13 @@ public partial class UIBadgeLayout : MonoBehaviour
 		{
 			// Price for a single badge at its current level. Multi-sells multiply this value by
 			// sellNum.
-			uint num = UIBadgeLayout.MB_GetBadgePrice(iselBdg.yenBase, iselBdg.yenAdd, iselBdg.nowLv);
+			uint num = this.MB_GetBadgePrice(iselBdg.yenBase, iselBdg.yenAdd, iselBdg.nowLv);
 			bool flag = false;
 			// With bit 32 set, exactly one badge is sold whatever sellNum is.
 			if ((this.flg & 32) != 0)
 			{
 				this.money += num;
-				UIBadgeLayout.MB_NekuMoneyMaxCheck(this.wallet);
+				this.MB_NekuMoneyMaxCheck(this.wallet);
 				// Badges below max level are single entries and are removed whole. Max-level
 				// badges are stacks and lose one from num.
 				if (iselBdg.nowLv != iselBdg.maxLV)
@@ -676,7 +675,7 @@ public partial class UIBadgeLayout : MonoBehaviour
 					UIBadgeLayout.MenuBadgeData menuBadgeData = new UIBadgeLayout.MenuBadgeData();
 					menuBadgeData.Copy(iselBdg);
 					this.money += num * (uint)this.sellNum;
-					UIBadgeLayout.MB_NekuMoneyMaxCheck(this.wallet);
+					this.MB_NekuMoneyMaxCheck(this.wallet);
 					int num2 = 255;
 					ushort sellNum = this.sellNum;
 					// Clears sellNum stock entries equal to the sold badge, scanning down from
@@ -695,7 +694,7 @@ public partial class UIBadgeLayout : MonoBehaviour
 				else
 				{
 					this.money += num;
-					UIBadgeLayout.MB_NekuMoneyMaxCheck(this.wallet);
+					this.MB_NekuMoneyMaxCheck(this.wallet);
 					iselBdg.SetNullData();
 					flag = true;
 				}
@@ -703,7 +702,7 @@ public partial class UIBadgeLayout : MonoBehaviour
 			else
 			{
 				this.money += num * (uint)this.sellNum;
-				UIBadgeLayout.MB_NekuMoneyMaxCheck(this.wallet);
+				this.MB_NekuMoneyMaxCheck(this.wallet);
 				// Max-level stacks drop by sellNum in one step, and the entry is cleared only when
 				// the count reaches exactly zero.
 				iselBdg.num -= this.sellNum;
@@ -715,8 +714,8 @@ public partial class UIBadgeLayout : MonoBehaviour
 			}
 			// Both lists are re-sorted after any sale, so every index held before this point may
 			// be stale.
-			this.MB_BadgeDataSort(0, (int)this.param.Neku.BadgeSortMode);
-			this.MB_BadgeDataSort(1, (int)this.param.Neku.BadgeSortMode);
+			this.MB_BadgeDataSort(0, this.param.Neku.BadgeSortMode);
+			this.MB_BadgeDataSort(1, this.param.Neku.BadgeSortMode);
 			if (flag)
 			{
 				// Moves the cursor to the first item of the top visible row, with rows 120 units
