@@ -645,7 +645,9 @@ public partial class UIBadgeLayout : MonoBehaviour
 			{
 				for( int j=0;j < 4;j++ )
 				{
-					if( mItemDrugNo == ( listline + i + j ) )										//掴んだポインタを発見した
+					// The held cell is handled here only while the finger is on it; a release (or a
+					// slide off the cell) goes to the tap check below, which selects the badge.
+					if( mItemDrugNo == ( listline + i + j ) && mUITouch.isActiveRect( calctouchoffset( new Rect( tempitemx + itembadged * j , itembuttontop + ybaundary * ( ( i / 4 ) + 1 ) , itembadgewidth , itembadgeheight ) ) ) )	//掴んだポインタを発見した
 					{
 						if( mUITouch.isActiveRect( calctouchoffset( new Rect( tempitemx + itembadged * j , itembuttontop + ybaundary * ( ( i / 4 ) + 1 ) , itembadgewidth , itembadgeheight ) ) ) )
 						{
@@ -840,6 +842,7 @@ public partial class UIBadgeLayout : MonoBehaviour
 				//デッキボードを変化させる
 					deck_plate_b_spr[1].PlayAnim(8+i*2);
 					deck_plate_f_spr[1].PlayAnim(9+i*2);
+					deck_num_spr.PlayAnim((isJP?1:87) + i*2);
 
 
 				//シャッター類をアニメーションさせる

@@ -12,8 +12,8 @@ public partial class UIBadgeLayout : MonoBehaviour {
 	// 売却ウィンドウの＋－ボタンのキーリピート
 	private enum REPKEY {
 		NONE,
-		PLUSKEY,
-		MINUSKEY,
+		LEFTKEY,
+		RIGHTKEY,
 	}
 	// UI_Badge のアニメーション番号（詳細ページ：0-3 日本語、4-7 その他の言語）
 	private enum ANIM_ {
@@ -268,6 +268,329 @@ public partial class UIBadgeLayout : MonoBehaviour {
 					helpwintext[i+3].gameObject.transform.position = calcoffset(new Vector3(hwinx[i+4]+183, hwiny[i+4]+33-8+langtextofsy, 13.94f));
 				}
 			}
+		}
+	}
+
+	void Awake () {
+		Global.SetTargetFPS();
+	}
+
+	void Update () {
+		if(mMainFlg){
+			mUITouch.Update();
+			if(!mOnAnimation){
+				// 開いているウィンドウだけが入力を受ける
+				if(mIsHelpWinOpen){
+					helpwindowfunc();
+				}else if(mIsErrWinOpen){
+					errwindowfunc();
+				}else if(mIsSortWinOpen){
+					sortwindowfunc();
+				}else if(mIsSelWinOpen){
+					selwindowfunc();
+				}else if(mIsDeckSel){
+					deckselfunc();
+				}else{
+					if(!mSetBoxOnDrugging)	itemlistfunc();
+					if(!mItemOnDrugging)	setboxfunc();
+					if(!mItemOnDrugging && !mSetBoxOnDrugging){
+						modefunc();
+						detailfunc();
+						deckselopenfunc();
+						selbtnfunc();
+						backbuttonfuncanddraw();
+					}
+				}
+			}
+		}
+
+		//========================================
+		//終了時処理
+		if(mExitFlg){
+			Global.CameraFade.StartFade(new Color(1,1,1,1), 0.2f, FadeOutDelegate);
+			mExitFlg = false;
+			mMainFlg = false;
+		}
+
+		//ここから描画
+		badgelistdraw();
+		detaildrawoffset();
+		arrowdraw();
+		expnumdraw();
+		setbadgedraw();
+		deckseldraw();
+		selwindowdraw();
+		errwindowdraw();
+		sortwindowdraw();
+		touchiconanim();
+		cursoranim();
+	}
+
+	//----------------------------------------------------------------
+	//デッキのバッジを選択、ドラッグでリストに戻す
+	void setboxfunc(){
+		if(mSetBoxOnDrugging){
+			if(mUITouch.State == UITouchControl.eTouchState.NONE){
+				bool touched = false;
+				//バッジリストに落とした：デッキから外す
+				if(mUITouch.OPosition.x >= 512f && mUITouch.OPosition.y >= 218f){
+					bool ret;
+					if(Mb_Work.MB_ChkMstBdg((ushort)mSetBoxDrugNo)){
+						ret = Mb_Work.S_MstLst_Set(Mb_Work.setLst[Mb_Work.deck,mSetBoxDrugNo]);
+					}else{
+						ret = Mb_Work.S_StkLst_SchBdgSet(Mb_Work.setLst[Mb_Work.deck,mSetBoxDrugNo]);
+					}
+					if(ret){
+						SoundManager.PlaySE(SoundManager.eSELabel.SE_UI_iconset);
+						touched = true;
+						Mb_Work.setLst[Mb_Work.deck,mSetBoxDrugNo].SetNullData();
+						Mb_Work.MB_BadgeDataSort(0, param.Neku.BadgeSortMode);
+						Mb_Work.MB_BadgeDataSort(1, param.Neku.BadgeSortMode);
+						//カーソルはリストの表示先頭へ
+						int top = (int)(mItemListTop / 120f) * 4;
+						if(Mb_Work.mode == 0)	Mb_Work.selBdg.Copy(Mb_Work.stkLst[top]);
+						else					Mb_Work.selBdg.Copy(Mb_Work.mstLst[top]);
+						mItemSelNo		= top;
+						SetCursorMode	= Mb_Work.mode;
+						isSetUseCursor	= false;
+						mDetailDrawID	= 65535;
+					}
+				}
+				if(!touched){
+					SoundManager.PlaySE(SoundManager.eSELabel.SE_UI_icondrop);
+				}
+				mSetBoxOnDrugging	= false;
+				mSetBoxDrugNo		= -1;
+				mSetBoxStaycount	= 0;
+				mUITouch.ResetState();
+			}else{
+				mSetBoxMovingPosition.x = mUITouch.OPosition.x - mSetBoxActiveOffset.x;
+				mSetBoxMovingPosition.y = mUITouch.OPosition.y - mSetBoxActiveOffset.y;
+			}
+			return;
+		}
+		for(int i = 0; i < Mb_Work.expMax; i++){
+			Rect r = calctouchoffset(new Rect(setboxofsx[i], 70f, 96f, 104f));
+			if(Mb_Work.setLst[Mb_Work.deck,i].id == 65535) continue;
+			if(mSetBoxDrugNo == i){
+				if(mUITouch.isActiveRect(r)){
+					//長押しでドラッグ開始
+					if(mSetBoxStaycount >= cSetBoxOnDrug){
+						mSetBoxOnDrugging		= true;
+						mSetBoxStaycount		= 0;
+						Mb_Work.selBdg.Copy(Mb_Work.setLst[Mb_Work.deck,i]);
+						mDetailDrawID			= 65535;
+						mSetBoxMovingPosition	= new Rect(setbadgeposx[i], setbadgeposy, item_w, item_h);
+						mSetBoxActiveOffset.x	= mUITouch.OPosition.x - mSetBoxMovingPosition.x;
+						mSetBoxActiveOffset.y	= mUITouch.OPosition.y - mSetBoxMovingPosition.y;
+						SoundManager.PlaySE(SoundManager.eSELabel.SE_UI_iconfit);
+					}else{
+						mSetBoxStaycount++;
+					}
+				}else{
+					mSetBoxDrugNo = -1;
+					mSetBoxStaycount = 0;
+				}
+			}else if(mUITouch.isTouchOnRect(r)){
+				mSetBoxDrugNo = i;
+				mSetBoxStaycount = 0;
+			}
+			//タップで選択
+			if(mUITouch.isClickRect(r) && !mUITouch.isActiveRect(r)){
+				Mb_Work.selBdg.Copy(Mb_Work.setLst[Mb_Work.deck,i]);
+				isSetUseCursor	= true;
+				SetCursorPos	= i;
+				SetCursorBank	= Mb_Work.deck;
+				mDetailDrawID	= 65535;
+				setcursorpos(new Vector3(setbadgeposx[i]-12, setbadgeposy-12, 14.05f));
+				SoundManager.PlaySE(SoundManager.eSELabel.Menu_Msystem_cursor);
+				mSetBoxDrugNo = -1;
+				mSetBoxStaycount = 0;
+				mUITouch.ResetState();
+			}
+		}
+	}
+
+	//----------------------------------------------------------------
+	//デッキ選択窓を開く（デッキ番号のプレート）
+	void deckselopenfunc(){
+		Rect r = calctouchoffset(new Rect(0f, 70f, 112f, 104f));
+		if(mUITouch.isClickRect(r) && !mUITouch.isActiveRect(r)){
+			mIsDeckSel = true;
+			deckselanimcount = 1f;
+			mOnAnimation = true;
+			deck_sel_spr.transform.position = calcoffset(new Vector3(deckselx, decksely[0], 13.98f));
+			deck_sel_spr.PlayAnim(9);
+			deck_sel_spr.Hide(false);
+			SoundManager.PlaySE(SoundManager.eSELabel.SE_UI_windowopen);
+			mUITouch.ResetState();
+		}
+	}
+
+	//----------------------------------------------------------------
+	//クイック売却の切り替え
+	void selbtnfunc(){
+		Rect r = calctouchoffset(new Rect(824f, 72f, 112f, 48f));
+		if(mUITouch.isClickRect(r) && !mUITouch.isActiveRect(r)){
+			Mb_Work.flg ^= FLG_GBG_AUTO;
+			SoundManager.PlaySE(SoundManager.eSELabel.Menu_Msystem_execute);
+			mUITouch.ResetState();
+		}
+	}
+
+	//----------------------------------------------------------------
+	//売却ウィンドウの挙動と描画
+	void selwindowfunc(){
+		// 売れる枚数：ストックは同じバッジの枚数、マスターはその束の枚数
+		ushort max = (sellFrom == SELLFROM.STOCK) ? Mb_Work.stkBdgAve : Mb_Work.mstLst[sellfromnum].num;
+		//はい：売却
+		Rect ry = calctouchoffset(new Rect(510f, 460f, 260f, 68f));
+		if(mUITouch.isClickRect(ry)){
+			if(!mUITouch.isActiveRect(ry)){
+				SoundManager.PlaySE(SoundManager.eSELabel.Menu_Msystem_execute);		//売却確定音
+				if(sellFrom == SELLFROM.STOCK){
+					Mb_Work.S_DeleteBadge(ref Mb_Work.orgStkLst[sellfromorgnum]);
+					Mb_Work.S_SellBadge(ref Mb_Work.stkLst[sellfromnum]);
+				}else{
+					Mb_Work.S_DeleteBadge(ref Mb_Work.orgMstLst[sellfromorgnum]);
+					Mb_Work.S_SellBadge(ref Mb_Work.mstLst[sellfromnum]);
+				}
+				moneytextupdate();
+				selwinclose();
+			}else{
+				regi_yes_spr.PlayAnim(isJP ? 13: 19);
+			}
+		}else{
+			regi_yes_spr.PlayAnim(isJP ? 12: 18);
+		}
+		//いいえ
+		Rect rn = calctouchoffset(new Rect(190f, 460f, 260f, 68f));
+		if(mUITouch.isClickRect(rn)){
+			if(!mUITouch.isActiveRect(rn)){
+				SoundManager.PlaySE(SoundManager.eSELabel.SE_UI_windowclose);
+				selwinclose();
+			}else{
+				regi_no_spr.PlayAnim(isJP ? 11: 17);
+			}
+		}else{
+			regi_no_spr.PlayAnim(isJP ? 10: FLG_BAR_DRAG2);
+		}
+		//－
+		Rect rm = calctouchoffset(new Rect(262f, 298f, 92f, 72f));
+		if(mUITouch.isClickRect(rm)){
+			if(mUITouch.isActiveRect(rm)){
+				if(repKeyKind != REPKEY.LEFTKEY || (repeatwait -= Time.deltaTime) <= 0f){
+					if(Mb_Work.sellNum > 1){
+						Mb_Work.sellNum--;
+						SoundManager.PlaySE(SoundManager.eSELabel.Menu_Msystem_cursor);
+						sellnumupdate();
+					}
+					regi_minus_spr.PlayAnim(58);
+					if(repKeyKind != REPKEY.LEFTKEY){
+						repKeyKind = REPKEY.LEFTKEY;
+						repeatwait = FirstRepeatCount;
+					}else{
+						repeatwait += RepeatCount;
+					}
+				}
+			}else{
+				regi_minus_spr.PlayAnim(57);
+				repKeyKind = REPKEY.NONE;
+				mUITouch.ResetState();
+			}
+		}else{
+			regi_minus_spr.PlayAnim(57);
+			if(repKeyKind == REPKEY.LEFTKEY) repKeyKind = REPKEY.NONE;
+		}
+		//＋
+		Rect rp = calctouchoffset(new Rect(606f, 298f, 92f, 72f));
+		if(mUITouch.isClickRect(rp)){
+			if(mUITouch.isActiveRect(rp)){
+				if(repKeyKind != REPKEY.RIGHTKEY || (repeatwait -= Time.deltaTime) <= 0f){
+					if(Mb_Work.sellNum < max){
+						Mb_Work.sellNum++;
+						SoundManager.PlaySE(SoundManager.eSELabel.Menu_Msystem_cursor);
+						sellnumupdate();
+					}
+					regi_plus_spr.PlayAnim(60);
+					if(repKeyKind != REPKEY.RIGHTKEY){
+						repKeyKind = REPKEY.RIGHTKEY;
+						repeatwait = FirstRepeatCount;
+					}else{
+						repeatwait += RepeatCount;
+					}
+				}
+			}else{
+				regi_plus_spr.PlayAnim(59);
+				repKeyKind = REPKEY.NONE;
+				mUITouch.ResetState();
+			}
+		}else{
+			regi_plus_spr.PlayAnim(59);
+			if(repKeyKind == REPKEY.RIGHTKEY) repKeyKind = REPKEY.NONE;
+		}
+		bool hide = !mIsSelWinOpen;
+		if(!hide){
+			//ウィンドー背景のスプライト
+			errwin_spr.transform.position = calcoffset(new Vector3(158.0f, 80.0f, 13.98f));
+			errwin_spr.PlayAnim(1);
+		}
+		errwin_spr.Hide(hide);
+		regi_yes_spr.Hide(hide);
+		regi_no_spr.Hide(hide);
+		regi_plus_spr.Hide(hide);
+		regi_minus_spr.Hide(hide);
+		reginametext.Hide(hide);
+		regicommenttext.Hide(hide);
+		regimoneytext.Hide(hide);
+		reginumtext.Hide(hide);
+		badgefloat_spr.Hide(hide);
+	}
+
+	//売却枚数と金額の表示
+	void sellnumupdate(){
+		reginumtext.Text = "[#1C1C1C]" + Mb_Work.sellNum.ToString();
+		regimoneytext.Text = "[#1C1C1C]" + commatext( Mb_Work.MB_GetBadgePrice(Mb_Work.selBdg.yenBase, Mb_Work.selBdg.yenAdd, Mb_Work.selBdg.nowLv) * Mb_Work.sellNum );
+	}
+
+	//売却ウィンドウを閉じる
+	void selwinclose(){
+		mIsSelWinOpen = false;
+		mOnAnimation = true;
+		selwindowanimcount = 1f;
+		sellFrom = SELLFROM.NONE;
+		repKeyKind = REPKEY.NONE;
+		mUITouch.ResetState();
+	}
+
+	//----------------------------------------------------------------
+	//詳細ページのめくりガイド
+	private void touchiconanim(){
+		int[] animdatal = {-4,-8,-12,-16,-20,-16,-12,-8,-4,0};
+		int[] animdatar = {4,8,12,16,20,16,12,8,4,0};
+		lefttouch_spr.SetOffset(new Vector3(animdatal[Mathf.FloorToInt(touchiconanimcount)], 0, 0));
+		righttouch_spr.SetOffset(new Vector3(animdatar[Mathf.FloorToInt(touchiconanimcount)], 0, 0));
+		touchiconanimcount += base_distance*Time.deltaTime;
+		touchiconanimcount %= 10;
+		lefttouch_spr.Hide(!mDetailDrugf);
+		righttouch_spr.Hide(!mDetailDrugf);
+	}
+
+	//カーソルの伸縮
+	private void cursoranim(){
+		float wa;
+		if(cursoranimcount >= 0.2f){
+			wa = 8.0f*((0.2f - (cursoranimcount-0.2f))/0.2f);
+		}else{
+			wa = 8.0f*(cursoranimcount/0.2f);
+		}
+		CursorSpr[0].SetOffset(new Vector3(-wa, wa, 0));
+		CursorSpr[1].SetOffset(new Vector3(wa, wa, 0));
+		CursorSpr[2].SetOffset(new Vector3(-wa, -wa, 0));
+		CursorSpr[3].SetOffset(new Vector3(wa, -wa, 0));
+		cursoranimcount += Time.deltaTime;
+		if(cursoranimcount > 0.4f){
+			cursoranimcount -= 0.4f;
 		}
 	}
 
