@@ -16,6 +16,7 @@ public static class Scenes
 				new GameObject("TutorialCamera", typeof(Camera), typeof(TutorialCamera));
 				new GameObject("TutorialManager", typeof(TutorialManager));
 			} },
+		{ "UI_Badge", () => new GameObject("UIBadgeLayout", typeof(UIBadgeLayout)) },
 		// The field scene (FieldManager.Enter) has not joined yet: it holds no roots.
 		{ FieldManager.cSceneName, () => { } },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
