@@ -347,6 +347,7 @@ public class PlayerParam
 	public eFieldType		MenuMap;
 	public MenuMapFlagData	MenuMapFlags	= new MenuMapFlagData();
 	public TrendData		Trend			= new TrendData();
+	public float			TotalPlayTime;
 
 	private static PlayerParam sPlayerParam = new PlayerParam();
 
@@ -460,6 +461,7 @@ public class PlayerParam
 		w.Write(Report.MasterBudgeNum);
 		w.Write(Report.ItemNum);
 		w.Write(Report.TimeAttack);
+		w.Write(TotalPlayTime);
 		w.Write((int)PastReport.Chapter);
 		foreach (ChapterQuestInfo info in ChapterQuest.Flags)
 		{
@@ -543,6 +545,7 @@ public class PlayerParam
 		Report.MasterBudgeNum = r.ReadUInt16();
 		Report.ItemNum = r.ReadUInt16();
 		Report.TimeAttack = r.ReadSingle();
+		TotalPlayTime = r.ReadSingle();
 		PastReport.Chapter = (eChapterType)r.ReadInt32();
 		foreach (ChapterQuestInfo info in ChapterQuest.Flags)
 		{
