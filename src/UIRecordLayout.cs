@@ -308,7 +308,7 @@ public class UIRecordLayout : MonoBehaviour
 	{
 		ushort Rname = 0;
         // Ten thousand or more gives the top rank name only up to this ceiling. Larger values fall
-        // past every branch except the last and get the lowest name, 10.
+        // to the next branch and get name 1.
         if ((espPoint >= ESP_RANK_1_PT) && 
             (espPoint <= 141421356))
         {
@@ -415,7 +415,7 @@ public class UIRecordLayout : MonoBehaviour
 	private ushort GetApp_EspPoint(uint espPoint)
 	{
 		ushort Rank = 0;
-        // The same ceiling as the rank name applies here. Points above it get grade 5.
+        // The same ceiling as the rank name applies here. Points above it get grade 1.
         if ((espPoint >= ESP_POINT_S_PT) &&
             (espPoint <= 141421356))
         {
@@ -573,8 +573,9 @@ public class UIRecordLayout : MonoBehaviour
 	private string GetNum_timeAttack(uint timeAttack)
 	{
 		// The input is in frames at 60 per second, and the result is shown as
-		// hours:minutes:hundredths. Example: 4000 frames is 1 minute 6 seconds and 40 frames, so
-		// the frames become 40*100/60 = 66 and the text is "0:01:66".
+		// minutes:seconds:hundredths (hour holds the minutes, minute the seconds). Example: 4000
+		// frames is 1 minute 6 seconds and 40 frames, so the frames become 40*100/60 = 66 and the
+		// text is "1:06:66".
 		uint tmpTimeAttack = timeAttack;
 		// At or above 360000 frames (100 minutes) the fixed maximum text is returned without
 		// further division.
