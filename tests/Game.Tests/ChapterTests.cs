@@ -245,6 +245,10 @@ public class ChapterTests
 		Assert.True(Shows("text \"menu_bdgSys_J TOTAL_TIME 1:02\""));
 		Run.Frames(20);
 		Assert.False(Shows("TOTAL_TIME"));
+
+		// Item 712 shows Joshua and Beat before their chapters.
+		Start("UI_Record", p => ParameterUtility.ItemGet(712, ParameterUtility.eItemGetFlag.Default));
+		Assert.True(Shows("UI_Record anim 3 ", "at (622, 320)"));
 	}
 
 	[Fact]
