@@ -17,6 +17,8 @@ public static class Scenes
 				new GameObject("TutorialManager", typeof(TutorialManager));
 			} },
 		{ "UI_Badge", () => new GameObject("UIBadgeLayout", typeof(UIBadgeLayout)) },
+		{ "UI_Chapter", () => new GameObject("UIChapterLayout", typeof(UIChapterLayout)) },
+		{ "UI_Record", () => new GameObject("UIRecordLayout", typeof(UIRecordLayout)) },
 		// The field scene (FieldManager.Enter) has not joined yet: it holds no roots.
 		{ FieldManager.cSceneName, () => { } },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.

@@ -418,6 +418,7 @@ public class PlayerParam
 	public ushort			TutorialCount;			// tutorial scenes seen so far
 	public MenuMapFlagData	MenuMapFlags	= new MenuMapFlagData();
 	public TrendData		Trend			= new TrendData();
+	public float			TotalPlayTime;
 
 	private static PlayerParam sPlayerParam = new PlayerParam();
 
@@ -534,6 +535,7 @@ public class PlayerParam
 		w.Write(Report.MasterBudgeNum);
 		w.Write(Report.ItemNum);
 		w.Write(Report.TimeAttack);
+		w.Write(TotalPlayTime);
 		w.Write((int)PastReport.Chapter);
 		foreach (ChapterQuestInfo info in ChapterQuest.Flags)
 		{
@@ -621,6 +623,7 @@ public class PlayerParam
 		Report.MasterBudgeNum = r.ReadUInt16();
 		Report.ItemNum = r.ReadUInt16();
 		Report.TimeAttack = r.ReadSingle();
+		TotalPlayTime = r.ReadSingle();
 		PastReport.Chapter = (eChapterType)r.ReadInt32();
 		foreach (ChapterQuestInfo info in ChapterQuest.Flags)
 		{
