@@ -50,6 +50,8 @@ public static class Program
 		// The app's folders, as the device has them.
 		Directory.CreateDirectory(Path.Combine(Application.Home, "Documents"));
 		Scenes.Boot();
+		// A run that starts past the title has the home's save loaded, as the title leaves it.
+		if (scene != "UI_Title") SaveLoad.BackUpProcess.LoadProcess();
 		EngineLoop.LoadScene(scene);
 		for (int f = 1; f <= frames; f++)
 		{

@@ -246,6 +246,8 @@ public class PlayerParam
 
 	public struct NoizeReportInfo
 	{
+		public ushort	MinLevel;
+		public ushort	Drop;
 		public ushort	DefeatNum;
 	}
 
@@ -449,6 +451,8 @@ public class PlayerParam
 		}
 		foreach (NoizeReportInfo info in NoizeReport.Report)
 		{
+			w.Write(info.MinLevel);
+			w.Write(info.Drop);
 			w.Write(info.DefeatNum);
 		}
 		foreach (float time in NoizeTime.BestTime)
@@ -532,6 +536,8 @@ public class PlayerParam
 		}
 		for (int i = 0; i < cNoizeMax; i++)
 		{
+			NoizeReport.Report[i].MinLevel = r.ReadUInt16();
+			NoizeReport.Report[i].Drop = r.ReadUInt16();
 			NoizeReport.Report[i].DefeatNum = r.ReadUInt16();
 		}
 		for (int i = 0; i < cNoizeMax; i++)

@@ -745,10 +745,10 @@ public partial class UINRepLayout : MonoBehaviour
 	/// </summary>
 	private void TextTerminate()
 	{
-		this.MENU_BDGNAME_.Destroy();
-		this.MENU_NOIZEVAL_.Destroy();
-		this.MENU_NOIZENAME_.Destroy();
-		this.MENU_NOIZEHELP_.Destroy();
-		this.MENU_HELPMESS_.Destroy();
+		MENU_BDGNAME_.Destroy();
+		MENU_NOIZEVAL_.Destroy();
+		MENU_NOIZENAME_.Destroy();
+		MENU_NOIZEHELP_.Destroy();
+		MENU_HELPMESS_.Destroy();
 	}
 }

@@ -217,5 +217,6 @@ namespace UnityEngine
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 	}
 }
