@@ -19,6 +19,7 @@ public static class Scenes
 		{ "UI_Badge", () => new GameObject("UIBadgeLayout", typeof(UIBadgeLayout)) },
 		{ "UI_Chapter", () => new GameObject("UIChapterLayout", typeof(UIChapterLayout)) },
 		{ "UI_Record", () => new GameObject("UIRecordLayout", typeof(UIRecordLayout)) },
+		{ "UI_NRep", () => new GameObject("UINRepLayout", typeof(UINRepLayout)) },
 		// The field scene (FieldManager.Enter) has not joined yet: it holds no roots.
 		{ FieldManager.cSceneName, () => { } },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
