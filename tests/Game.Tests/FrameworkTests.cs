@@ -76,7 +76,6 @@ public class FrameworkTests
 		Assert.Equal("menu_bdgSys_J BACKUP_INIT01", MENU_SYSTEM_.GetMessage((int)MENU_SYSTEM_.SYSTEMMSG_.SAVEDATA_INIT_123));
 		MENU_DELDATA_.Destroy();
 		MENU_SYSTEM_.Destroy();
-		Global.LanguageType = Global.eLanguageType.EN;
 	}
 
 	[Fact]
