@@ -42,6 +42,25 @@ public class PlayerParam
 	}
 
 	/// <summary>
+	/// Shops by id. A department store (_D) is followed by the shops on its floors (_S1..), which
+	/// UIDepartLayout reaches as the department's id + 1, + 2 and so on.
+	/// </summary>
+	public enum eShopType
+	{
+		CE002_D, CE002_S1, CE002_S2, CE002_S3, CE002_S4,
+		CE004_D, CE004_S1, CE004_S2, CE004_S3,
+		NO001_S1, NO002_S1, NO003_S1,
+		NO004_D, NO004_S1, NO004_S2, NO004_S3, NO004_S4,
+		NO005_D, NO005_S1, NO005_S2, NO005_S3, NO005_S4,
+		NO006_S1, NO006_S2,
+		NO008_D, NO008_S1, NO008_S2, NO008_S3,
+		NO009_D, NO009_S1, NO009_S2, NO009_S3,
+		NO010_S1, EA003_S1, EA003_S2, WE001_S3, WE001_S2, WE001_S1, WE003_S1,
+		WE004_D, WE004_S1, WE004_S2, WE004_S3,
+		MAX,
+	}
+
+	/// <summary>
 	/// The fifteen brands, in the order of the brand name table.
 	/// </summary>
 	public enum eBrandType
@@ -99,6 +118,8 @@ public class PlayerParam
 	public const int	cAbilityMax		= 280;
 	public const int	cTrendMapMax	= 21;
 	public const int	cTrendBrandMax	= 13;
+	public const int	cShopCastMax	= 35;
+	public const int	cShopQuestMax	= 64;
 
 	//-Class------------------------------------------------------------------------------------
 
@@ -122,6 +143,8 @@ public class PlayerParam
 		public uint		Yen;
 		public ushort	Luck;
 		public EquipInfo	Equip	= new EquipInfo();
+		public ePartnerType	Partner	= ePartnerType.None;
+		public ushort	Brave;
 	}
 
 	public class PartnerInfo
@@ -129,6 +152,7 @@ public class PlayerParam
 		public int		AtkBase;
 		public int		DefBase;
 		public EquipInfo	Equip	= new EquipInfo();
+		public ushort	Brave;
 	}
 
 	public class PartnerData
@@ -328,6 +352,37 @@ public class PlayerParam
 		public eMenuMapFlag[] MenuMapFlagArray = new eMenuMapFlag[(int)eFieldType.MAX];
 	}
 
+	/// <summary>
+	/// Which shops are open, by shop id. The chapters that open shops one by one have not joined:
+	/// a new game has every shop open.
+	/// </summary>
+	public class ShopOpenFlagData
+	{
+		public bool[] OpenArray = new bool[(int)eShopType.MAX];
+
+		public ShopOpenFlagData()
+		{
+			for (int i = 0; i < OpenArray.Length; i++)
+			{
+				OpenArray[i] = true;
+			}
+		}
+
+		public bool Get(int inShop)
+		{
+			return OpenArray[inShop];
+		}
+	}
+
+	/// <summary>
+	/// A shop clerk's level (from 1) and friendship.
+	/// </summary>
+	public class ShopCastInfo
+	{
+		public ushort	Level	= 1;
+		public uint		Friendship;
+	}
+
 	//-Member-----------------------------------------------------------------------------------
 	public eChapterType		ChapterID;
 	public eGameFlag		GameFlag;
@@ -347,6 +402,11 @@ public class PlayerParam
 	public eFieldType		MenuMap;
 	public MenuMapFlagData	MenuMapFlags	= new MenuMapFlagData();
 	public TrendData		Trend			= new TrendData();
+	public eShopType		ShopID;
+	public eShopType		ShopIDDP;
+	public ShopOpenFlagData	ShopOpenFlag	= new ShopOpenFlagData();
+	public ShopCastInfo[]	ShopCast		= NewShopCast();
+	public bool[]			ShopQuestFlag	= new bool[cShopQuestMax];
 
 	private static PlayerParam sPlayerParam = new PlayerParam();
 
@@ -364,6 +424,16 @@ public class PlayerParam
 	}
 
 	//-Method-----------------------------------------------------------------------------------
+
+	private static ShopCastInfo[] NewShopCast()
+	{
+		ShopCastInfo[] casts = new ShopCastInfo[cShopCastMax];
+		for (int i = 0; i < cShopCastMax; i++)
+		{
+			casts[i] = new ShopCastInfo();
+		}
+		return casts;
+	}
 
 	/// <summary>
 	/// The partner's data, or null for a type that has none.
@@ -413,6 +483,7 @@ public class PlayerParam
 			w.Write(partner.AtkBase);
 			w.Write(partner.DefBase);
 			WriteEquip(w, partner.Equip);
+			w.Write(partner.Brave);
 		}
 		foreach (SetBadgeInfo info in DeckBadge.DeckBadgeArray)
 		{
@@ -480,6 +551,21 @@ public class PlayerParam
 				w.Write((int)brand);
 			}
 		}
+		w.Write((int)ShopID);
+		w.Write((int)ShopIDDP);
+		foreach (bool open in ShopOpenFlag.OpenArray)
+		{
+			w.Write(open);
+		}
+		foreach (ShopCastInfo cast in ShopCast)
+		{
+			w.Write(cast.Level);
+			w.Write(cast.Friendship);
+		}
+		foreach (bool flag in ShopQuestFlag)
+		{
+			w.Write(flag);
+		}
 	}
 
 	public void Deserialize(BinaryReader r)
@@ -493,6 +579,7 @@ public class PlayerParam
 			partner.AtkBase = r.ReadInt32();
 			partner.DefBase = r.ReadInt32();
 			ReadEquip(r, partner.Equip);
+			partner.Brave = r.ReadUInt16();
 		}
 		for (int i = 0; i < cDeckMax; i++)
 		{
@@ -563,6 +650,21 @@ public class PlayerParam
 				info.Ranking[j] = (eBrandType)r.ReadInt32();
 			}
 		}
+		ShopID = (eShopType)r.ReadInt32();
+		ShopIDDP = (eShopType)r.ReadInt32();
+		for (int i = 0; i < ShopOpenFlag.OpenArray.Length; i++)
+		{
+			ShopOpenFlag.OpenArray[i] = r.ReadBoolean();
+		}
+		foreach (ShopCastInfo cast in ShopCast)
+		{
+			cast.Level = r.ReadUInt16();
+			cast.Friendship = r.ReadUInt32();
+		}
+		for (int i = 0; i < cShopQuestMax; i++)
+		{
+			ShopQuestFlag[i] = r.ReadBoolean();
+		}
 	}
 
 	private void WriteNeku(BinaryWriter w)
@@ -577,6 +679,8 @@ public class PlayerParam
 		w.Write(Neku.Yen);
 		w.Write(Neku.Luck);
 		WriteEquip(w, Neku.Equip);
+		w.Write((int)Neku.Partner);
+		w.Write(Neku.Brave);
 	}
 
 	private void ReadNeku(BinaryReader r)
@@ -591,6 +695,8 @@ public class PlayerParam
 		Neku.Yen = r.ReadUInt32();
 		Neku.Luck = r.ReadUInt16();
 		ReadEquip(r, Neku.Equip);
+		Neku.Partner = (ePartnerType)r.ReadInt32();
+		Neku.Brave = r.ReadUInt16();
 	}
 
 	private static void WriteEquip(BinaryWriter w, EquipInfo inEquip)

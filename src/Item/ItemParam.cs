@@ -8,7 +8,7 @@ namespace Item
 	/// </summary>
 	public enum eItemType
 	{
-		Badge,
+		Badge = 1,
 		Equip,
 		Food,
 		Tresure,
@@ -33,11 +33,20 @@ namespace Item
 			public int						Defence;
 			public int						HP;
 			public PlayerParam.eBrandType	Brand;
+			public int						Brave;
+			public int						Slot;
+			public int						AbilityID;
+			public int						OpenCastID;
+			public int						OpenLevel;
 		}
 
 		public class FoodData
 		{
 			public int		Price;
+			public int		Memory;
+			public int		TargetParamID;
+			public int		AddValue;
+			public int		BaseSync;
 		}
 
 		public class TreasureData
@@ -59,13 +68,13 @@ namespace Item
 			sEquip = new EquipData[rows.Count];
 			for (int i = 0; i < rows.Count; i++)
 			{
-				sEquip[i] = new EquipData { Price = rows[i][0], Attack = rows[i][1], Defence = rows[i][2], HP = rows[i][3], Brand = (PlayerParam.eBrandType)rows[i][4] };
+				sEquip[i] = new EquipData { Price = rows[i][0], Attack = rows[i][1], Defence = rows[i][2], HP = rows[i][3], Brand = (PlayerParam.eBrandType)rows[i][4], Brave = rows[i][5], Slot = rows[i][6], AbilityID = rows[i][7], OpenCastID = rows[i][8], OpenLevel = rows[i][9] };
 			}
 			rows = ReadTable("Data/item_food");
 			sFood = new FoodData[rows.Count];
 			for (int i = 0; i < rows.Count; i++)
 			{
-				sFood[i] = new FoodData { Price = rows[i][0] };
+				sFood[i] = new FoodData { Price = rows[i][0], Memory = rows[i][1], TargetParamID = rows[i][2], AddValue = rows[i][3], BaseSync = rows[i][4] };
 			}
 			rows = ReadTable("Data/item_treasure");
 			sTreasure = new TreasureData[rows.Count];
