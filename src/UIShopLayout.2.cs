@@ -130,7 +130,7 @@ public partial class UIShopLayout : MonoBehaviour
 
                 // Psychics take priority over ability. AbilityID 9999 means neither applies and
                 // shows the placeholder text.
-                if (BadgeParam.GetBadgeData((int)typeItemIndex).PsychicsID != BadgeParam.ePsychicsType.None)
+                if (BadgeParam.GetBadgeData((int)typeItemIndex).PsychicsID != 9999)
                 {
                     this.detailtext[1].Text = "[#000000]" + MENU_BDGPSY_.GetMessage(0 +
                         (int)BadgeParam.GetBadgeData((int)typeItemIndex).PsychicsID);
