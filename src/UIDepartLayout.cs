@@ -387,7 +387,7 @@ public class UIDepartLayout : MonoBehaviour
 			}
             // Open shops are packed into slots from 0 using cnt, so panel index ix and shop ID can
             // differ.
-            for ( int ix = 0; ix<shopNum; ix++ )
+            for ( int ix = 0; cnt<shopNum; ix++ )
 			{
 	          	if( Global_IsShopOpen( ( ushort )( depID + ix + 1 ) ) == true )
 				{
