@@ -592,7 +592,8 @@ public partial class UIShopLayout : MonoBehaviour
 		}
 
 		// ページ送り: mDetailAnimDir の向きに 512 ずつ。ドラッグが短いときは 0 に戻す
-		if (!mDetailDrugf && (mDetailAnimDir != 0 || mDetailXofs != 0)) {
+		// (ドラッグ中のフリックは mDetailDrugf を残すので、送りはそれを待たない)
+		if (mDetailAnimDir != 0 || (!mDetailDrugf && mDetailXofs != 0)) {
 			if (mDetailAnimDir > 0 || (mDetailAnimDir == 0 && mDetailXofs > 0)) {
 				mDetailXofs -= DETAIL_PAGE_SPEED * Time.deltaTime;
 			} else {

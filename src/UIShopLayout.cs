@@ -477,6 +477,12 @@ public partial class UIShopLayout : MonoBehaviour
 				// item drag
 				for (int j1=2;j1<SHOPCAST_MESS_WAIT;j1+=2) {
 					for (int j2=0;j2<2;j2++) {
+						// A release (or a slide off) of the held slot ends the hold first, so that
+						// the tap check below selects the item in this frame.
+						if (mItemDragNo==j1+j2 && !mUITouch.isActiveRect( calctouchoffset( new UnityEngine.Rect((itemxtop+(xbaund*(j1/2))),(cp+(ybaund*j2)),96.0f,96.0f)))) {
+							mItemDragNo=-1;
+							ItemDragCount=0.0f;
+						}
 						if (mItemDragNo==j1+j2) {
 							if (mUITouch.isActiveRect( calctouchoffset( new UnityEngine.Rect((itemxtop+(xbaund*(j1/2))),(cp+(ybaund*j2)),96.0f,96.0f)))) {
 								// Hold threshold counted in 60 Hz frames (8, or 6 on low frame

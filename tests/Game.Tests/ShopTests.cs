@@ -118,16 +118,18 @@ public class ShopTests
 		Run.Frames(120);
 		Assert.True(Shows("Bay_Badge anim 0 ", "at (634, 418)"));
 
+		// 305's detail: three pages (dots 11..13); the right arrow, then a drag to the left.
 		Tap(560, 556);
 		Assert.True(Shows("itemName_J L002"));
-		Assert.True(Shows("ShopDetailPlate anim 0 "));
+		Assert.True(Shows("UI_Shop anim 11 ", "at (160, 600)"));
 		Tap(466, 616);
 		Run.Frames(20);
-		Assert.True(Shows("ShopDetailPlate anim 2 "));
+		Assert.True(Shows("UI_Shop anim 12 ", "at (160, 600)"));
 		Assert.True(Shows("itemHelp_J L002", "at (24, 380)"));
 		Drag(400, 450, 100, 450, 1);
 		Run.Frames(20);
-		Assert.True(Shows("ShopDetailPlate anim 3 "));
+		Assert.True(Shows("UI_Shop anim 13 ", "at (160, 600)"));
+		Assert.True(Shows("ABILITY_NOT", "at (24, 380)"));
 	}
 
 	[Fact]
@@ -238,6 +240,7 @@ public class ShopTests
 		Tap(640, 438);
 		Assert.True(Shows("\"8,000\""));
 		Assert.Equal(1u, Param.Report.EsperPoint);
+		Tap(480, 400);
 
 		Drag(560, 556, cRegiX, cRegiY);
 		Tap(640, 438);
