@@ -38,10 +38,10 @@ public partial class UIShopLayout : MonoBehaviour
 		ITEM_NOGTET
 	}
 
-	// 店員のボイス種類 (SH_SetShopCastVoice)
-	private const int	SHOPVOICE_WELCOME	= 0;
+	// 店員のボイス種類 (SH_SetShopCastVoice: 0 いらっしゃいませ、2 アビリティ発見)
 	private const int	SHOPVOICE_EXIT		= 1;
-	private const int	SHOPVOICE_SEARCH	= 2;
+	// ブレイブの上限
+	private const int	PARAM_BRV_MAX		= 999;
 
 	// MENU_SHOP_ のブロック先頭
 	private const int	SHOPMES_CASTNAME	= 94;
@@ -567,8 +567,8 @@ public partial class UIShopLayout : MonoBehaviour
 	private int getbravemax(ushort ibrave, ushort ilevelMax)
 	{
 		int brave = ibrave + ilevelMax - 1;
-		if (brave > 999) {
-			brave = 999;
+		if (brave > PARAM_BRV_MAX) {
+			brave = PARAM_BRV_MAX;
 		}
 		return brave;
 	}
