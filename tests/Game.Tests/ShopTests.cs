@@ -21,6 +21,11 @@ public class ShopTests
 		Global.SetPlayerParam(new PlayerParam());
 		Global.SetFieldParam(new FieldParam());
 		Global.SetMiscParam(new MiscParam());
+		Global.LanguageType = Global.eLanguageType.JA;
+		MENU_SHOP_.Destroy();
+		MENU_SYSTEM_.Destroy();
+		MENU_ITEMNAME_.Destroy();
+		MENU_ITEMHELP_.Destroy();
 		Param.Neku.Yen = yen;
 		Param.ShopID = shop;
 		foreach (int id in items) ParameterUtility.ItemGet(id, ParameterUtility.eItemGetFlag.Default);
