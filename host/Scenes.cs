@@ -20,6 +20,8 @@ public static class Scenes
 		{ "UI_Chapter", () => new GameObject("UIChapterLayout", typeof(UIChapterLayout)) },
 		{ "UI_Record", () => new GameObject("UIRecordLayout", typeof(UIRecordLayout)) },
 		{ "UI_NRep", () => new GameObject("UINRepLayout", typeof(UINRepLayout)) },
+		{ "UI_Depart", () => new GameObject("UIDepartLayout", typeof(UIDepartLayout)) },
+		{ "UI_Shop", () => new GameObject("UIShopLayout", typeof(UIShopLayout)) },
 		// The field scene (FieldManager.Enter) has not joined yet: it holds no roots.
 		{ FieldManager.cSceneName, () => { } },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
