@@ -11,6 +11,17 @@ public static class Scenes
 	public static readonly Dictionary<string, Action> Table = new Dictionary<string, Action>
 	{
 		{ "UI_Title", () => new GameObject("UITitleLayout", typeof(UITitleLayout)) },
+		{ "TutorialScene", () =>
+			{
+				new GameObject("TutorialCamera", typeof(Camera), typeof(TutorialCamera));
+				new GameObject("TutorialManager", typeof(TutorialManager));
+			} },
+		{ "UI_Badge", () => new GameObject("UIBadgeLayout", typeof(UIBadgeLayout)) },
+		{ "UI_Chapter", () => new GameObject("UIChapterLayout", typeof(UIChapterLayout)) },
+		{ "UI_Record", () => new GameObject("UIRecordLayout", typeof(UIRecordLayout)) },
+		{ "UI_NRep", () => new GameObject("UINRepLayout", typeof(UINRepLayout)) },
+		{ "UI_Depart", () => new GameObject("UIDepartLayout", typeof(UIDepartLayout)) },
+		{ "UI_Shop", () => new GameObject("UIShopLayout", typeof(UIShopLayout)) },
 		// The item and equipment screen (UITopLayout's EQUIP).
 		{ "UI", () => new GameObject("UIButtonLayout", typeof(UIButtonLayout)) },
 		// The field scene (FieldManager.Enter) has not joined yet: it holds no roots.

@@ -791,9 +791,10 @@ public partial class UIButtonLayout : MonoBehaviour
 		itext.Hide(false);
 	}
 
-	private string detailsign(int ival)
+	// "label +n" or "label -n" through the PLUS/MINUS lines' markers, as the shop's detail does.
+	private string detailsign(string ilabel, int ival)
 	{
-		return (ival < 0 ? MENU_SYSTEM_.GetMessage(30) : MENU_SYSTEM_.GetMessage(29)) + Mathf.Abs(ival);
+		return UITextControl.Sprintf(MENU_SYSTEM_.GetMessage(ival < 0 ? 30 : 29), new object[] { ilabel, (uint)Mathf.Abs(ival) });
 	}
 
 	/**
@@ -899,9 +900,9 @@ public partial class UIButtonLayout : MonoBehaviour
 				brandiconspr.Hide(false);
 				detailtext(brandnametext, MENU_BRAND_.GetMessage(sel.brand), 256f, 368f);
 				detailtext(categorytext, MENU_SYSTEM_.GetMessage(65) + " " + MENU_SYSTEM_.GetMessage(66 + sel.part), 256f, 414f);
-				detailtext(atkaddtext, MENU_SYSTEM_.GetMessage(4) + " " + detailsign(sel.atkAdd), 96f, 470f);
-				detailtext(defaddtext, MENU_SYSTEM_.GetMessage(5) + " " + detailsign(sel.defAdd), 256f, 470f);
-				detailtext(hpaddtext, MENU_SYSTEM_.GetMessage(6) + " " + detailsign(sel.hpAdd), 416f, 470f);
+				detailtext(atkaddtext, detailsign(MENU_SYSTEM_.GetMessage(4), sel.atkAdd), 96f, 470f);
+				detailtext(defaddtext, detailsign(MENU_SYSTEM_.GetMessage(5), sel.defAdd), 256f, 470f);
+				detailtext(hpaddtext, detailsign(MENU_SYSTEM_.GetMessage(6), sel.hpAdd), 416f, 470f);
 				detailtext(bravetext, MENU_SYSTEM_.GetMessage(10) + " " + sel.brave, 96f, 520f);
 			}
 			else
@@ -944,8 +945,9 @@ public partial class UIButtonLayout : MonoBehaviour
 			}
 			else if (sel.type == (int)MEWORK.LstCard.POWER)
 			{
-				detailtext(abilitytext, MENU_SYSTEM_.GetMessage(206 + sel.paramID) + " " + detailsign(sel.paramAdd), 256f, 380f);
-				detailtext(help2text, MENU_SYSTEM_.GetMessage(212) + " " + sel.stomach + MENU_SYSTEM_.GetMessage(213), 24f, 430f);
+				// The effect and stomach lines carry markers, filled as the shop's detail fills them.
+				detailtext(abilitytext, UITextControl.Sprintf(MENU_SYSTEM_.GetMessage(206 + sel.paramID), new object[] { (uint)sel.syncBase, (uint)sel.paramAdd }), 256f, 380f);
+				detailtext(help2text, UITextControl.Sprintf(MENU_SYSTEM_.GetMessage(sel.stomach == 1 ? 213 : 212), new object[] { (uint)sel.stomach }), 24f, 430f);
 			}
 			else
 			{

@@ -8,7 +8,7 @@ namespace Item
 	/// </summary>
 	public enum eItemType
 	{
-		Badge,
+		Badge = 1,
 		Equip,
 		Food,
 		Tresure,
@@ -50,8 +50,8 @@ namespace Item
 			public int						TextureID;		// icon (ItemIcon animation)
 			public int						Slot;			// part 0..5: head, top, bottom, over, shoes, accessory
 			public int						Brave;			// brave it takes to wear
-			public int						AbilityID;		// AbilityParam.eAbilityID
-			public int						OpenCastID;		// who opens the ability (0 Neku, 1..3 the partners)
+			public int						AbilityID;		// AbilityParam.eAbilityID; 9999 is none
+			public int						OpenCastID;		// the shop clerk who reveals the ability, from OpenLevel on
 			public int						OpenLevel;
 		}
 
