@@ -11,6 +11,7 @@ public static class Scenes
 	public static readonly Dictionary<string, Action> Table = new Dictionary<string, Action>
 	{
 		{ "UI_Title", () => new GameObject("UITitleLayout", typeof(UITitleLayout)) },
+		{ "UI_Top", () => new GameObject("UITopLayout", typeof(UITopLayout)) },
 		{ "TutorialScene", () =>
 			{
 				new GameObject("TutorialCamera", typeof(Camera), typeof(TutorialCamera));

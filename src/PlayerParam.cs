@@ -182,7 +182,7 @@ public class PlayerParam
 		public int		HPMax;
 		public int		AtkBase;
 		public int		DefBase;
-		public eDifficultyType	Difficulty;
+		public eDifficultyType	Difficulty	= eDifficultyType.NORMAL;
 		public uint		Yen;
 		public ushort	Luck;
 		public EquipInfo	Equip	= new EquipInfo();

@@ -230,7 +230,7 @@ public class BadgeTests
 		p.SetBadge.SetBadgeArray[0].ID = 65535;
 		Tap(885, 36);
 		Run.Frames(30);
-		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel UI_Top: not in the scene table"));
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel UI_Top"));
 		Assert.Equal(0, p.SetBadge.SetBadgeArray[0].ID);
 		Assert.Equal(2, p.SetBadge.SetBadgeArray[0].Level);
 		Assert.True(p.Neku.IsBadgeAutoSort);

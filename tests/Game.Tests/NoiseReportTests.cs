@@ -152,7 +152,7 @@ public class NoiseReportTests
 
 		Tap(880, 30);
 		Run.Frames(30);
-		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel UI_Top: not in the scene table"));
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel UI_Top"));
 	}
 
 	[Fact]
