@@ -16,8 +16,25 @@ public static class Scenes
 				new GameObject("TutorialCamera", typeof(Camera), typeof(TutorialCamera));
 				new GameObject("TutorialManager", typeof(TutorialManager));
 			} },
-		// The field scene (FieldManager.Enter) has not joined yet: it holds no roots.
-		{ FieldManager.cSceneName, () => { } },
+		// The field scene (FieldManager.Enter): its camera (the scene's main camera), the field's
+		// components in the order the data flows (cursor, player body, player, camera, HUD), the
+		// ground under every map (each map is the rectangle 0..1680 x 0..1120, FieldDef; the
+		// player's body walks the XZ plane) and FieldManager last.
+		{ FieldManager.cSceneName, () =>
+			{
+				GameObject camera = new GameObject("FieldCamera", typeof(Camera), typeof(FieldCamera));
+				camera.tag = "MainCamera";
+				new GameObject("FieldCursor", typeof(FieldCursor));
+				new GameObject("FieldPlayerCol", typeof(CharacterController), typeof(FieldPlayerCol));
+				new GameObject("FieldPlayer", typeof(FieldPlayer), typeof(FieldPartner));
+				new GameObject("FieldMarker", typeof(FieldMarker));
+				new GameObject("FieldWall", typeof(FieldWall));
+				new GameObject("FieldUI", typeof(FieldChain), typeof(FieldCockpit), typeof(FieldPhone), typeof(FieldSave), typeof(FieldTalkIcon), typeof(FieldBadge), typeof(FieldScan));
+				BoxCollider ground = new GameObject("FieldGround", typeof(BoxCollider)).GetComponent<BoxCollider>();
+				ground.center = new Vector3(840f, 0f, 560f);
+				ground.size = new Vector3(1680f, 1f, 1120f);
+				new GameObject("FieldManager", typeof(FieldManager));
+			} },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
 		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
 		// A scene that runs TestFontSprite's demo entry.

@@ -20,4 +20,9 @@ public static class ChapterStub
 	{
 		return sFlag[inFlag];
 	}
+
+	public static bool isFlagOFF(int inFlag)
+	{
+		return !sFlag[inFlag];
+	}
 }

@@ -1,7 +1,11 @@
+using SaveLoad;
 using UnityEngine;
 
 /// <summary>
-/// Manager of the field scene. Its static part starts the field from the other screens.
+/// Manager of the field scene. Its static part starts the field from the other screens; the
+/// instance, in the scene `Field` with the field's components, places the player as
+/// FieldParam.EnterMode says, waits for each component's setup, starts them, changes the map on a
+/// map jump and ends them when the field is left for the top menu.
 /// </summary>
 public class FieldManager : MonoBehaviour
 {
@@ -10,7 +14,28 @@ public class FieldManager : MonoBehaviour
 	/// </summary>
 	public const string cSceneName = "Field";
 
+	/// <summary>
+	/// Depth scale of a character at the near (bottom) and far (top) edge of the map's priority
+	/// frame.
+	/// </summary>
+	private const float cBottomScale = 1.0f;
+	private const float cTopScale = 0.8f;
+
 	private static FieldMap.eIdx sStartMap;
+
+	private static FieldManager mFieldManager = null;
+
+	private StateFuncs mStateFunc;
+
+	/// <summary>
+	/// The sprites of the current map's parts (FieldMapParts).
+	/// </summary>
+	private PackedSprite[] mParts;
+
+	public static FieldManager instance
+	{
+		get { return mFieldManager; }
+	}
 
 	/// <summary>
 	/// Resets the field's static state so that the next Enter starts on the map.
@@ -27,5 +52,247 @@ public class FieldManager : MonoBehaviour
 	{
 		Global.GetFieldParam().FldMap = (int)sStartMap;
 		Application.LoadLevel(cSceneName);
+	}
+
+	/// <summary>
+	/// Field units are world units on the XY plane (y up); inZ is the depth.
+	/// </summary>
+	public static Vector3 FieldToWorldPos(Vector2 inPos, float inZ)
+	{
+		return new Vector3(inPos.x, inPos.y, inZ);
+	}
+
+	public static Vector2 WorldToFieldPos(Vector3 inPos)
+	{
+		return new Vector2(inPos.x, inPos.y);
+	}
+
+	/// <summary>
+	/// The highest of mk001..mk013 whose name the player knows (reached), mk001 if none.
+	/// </summary>
+	public static int Seq_Fld_GetMaxMk()
+	{
+		for (int map = (int)FieldMap.eIdx.mk013; map > (int)FieldMap.eIdx.mk001; map--)
+		{
+			if (Seq_Fld_isMapFlg((FieldMap.eIdx)map, PlayerParam.eMenuMapFlag.HelpEnable))
+			{
+				return map;
+			}
+		}
+		return (int)FieldMap.eIdx.mk001;
+	}
+
+	public static int Seq_Fld_GetPartnerTalk()
+	{
+		return Global.GetFieldParam().PartnerTalk;
+	}
+
+	/// <summary>
+	/// The menu map flag of the map's area (PlayerParam.eFieldType of the same name); a map that
+	/// is no menu area has none.
+	/// </summary>
+	public static bool Seq_Fld_isMapFlg(FieldMap.eIdx inMap, PlayerParam.eMenuMapFlag inFlag)
+	{
+		PlayerParam.eFieldType area;
+		if (!System.Enum.TryParse(inMap.ToString(), out area))
+		{
+			return false;
+		}
+		return (PlayerParam.GetPlayerParam.MenuMapFlags.MenuMapFlagArray[(int)area] & inFlag) != 0;
+	}
+
+	/// <summary>
+	/// Depth scale at field height inY: from cBottomScale at the bottom of the priority frame to
+	/// cTopScale at its top.
+	/// </summary>
+	public float GetScale(float inY)
+	{
+		Rect frame = FieldDef.GetPriFrame((int)FieldMap.IdxToNo((FieldMap.eIdx)Global.GetFieldParam().FldMap));
+		return Mathf.Lerp(cBottomScale, cTopScale, (inY - frame.y) / frame.height);
+	}
+
+	void Awake()
+	{
+		mFieldManager = this;
+		mStateFunc = new StateFuncs();
+		mStateFunc.Add(new StateFuncs.StateFuncBase("Setup", State_Setup, null));
+		mStateFunc.Add(new StateFuncs.StateFuncBase("Main", State_Main, null));
+		mStateFunc.Add(new StateFuncs.StateFuncBase("MapChange", State_MapChange, null));
+		mStateFunc.Add(new StateFuncs.StateFuncBase("Leave", State_Leave, null));
+
+		// The components read the player's place in their Start.
+		FieldParam param = Global.GetFieldParam();
+		switch (param.EnterMode)
+		{
+		case FieldParam.FLD_ENTERMODE.NORMAL:
+		case FieldParam.FLD_ENTERMODE.CONTINUE:
+			// A new game or a loaded save (which keeps the map, not the place) starts at the
+			// map's centre, facing down.
+			param.PlayerPos = FieldMap.GetEnterPos(param.FldMap, FieldMapJump.eRoad.ShopStart);
+			param.PlayerDir = FieldMapJump.eDir.D;
+			break;
+		default:
+			// Back from the menu, a battle or the mini-game: where the player left the field.
+			break;
+		}
+		EnterMap();
+	}
+
+	void Start()
+	{
+		mStateFunc.SetState("Setup");
+	}
+
+	void Update()
+	{
+		mStateFunc.Update();
+	}
+
+	private void State_Setup()
+	{
+		if (!FieldCamera.instance.IsSetupEnd() || !FieldCursor.instance.IsSetupEnd() || !FieldMarker.instance.IsSetupEnd()
+		 || !FieldPlayer.instance.IsSetupEnd() || !FieldPlayerCol.instance.IsSetupEnd() || !FieldWall.instance.IsSetupEnd())
+		{
+			return;
+		}
+		FieldCamera.instance.DoStart();
+		FieldCursor.instance.DoStart();
+		FieldMarker.instance.DoStart();
+		FieldPlayer.instance.DoStart();
+		FieldPlayerCol.instance.DoStart();
+		FieldWall.instance.DoStart();
+		FieldCockpit.instance.Entry();
+		FieldPhone.instance.Lock(false);
+
+		FieldParam param = Global.GetFieldParam();
+		switch (param.EnterMode)
+		{
+		case FieldParam.FLD_ENTERMODE.NORMAL:
+		case FieldParam.FLD_ENTERMODE.CONTINUE:
+			FieldSound.FLDSOUND_StartBGM();
+			break;
+		default:
+			// The track from before goes on if it has not played long (FieldSound.S_isRetuen).
+			FieldSound.FLDSOUND_RestartBGM();
+			break;
+		}
+		// A chain battle fought its enemy sets one after another: the count shows over the player.
+		if (param.EnterMode == FieldParam.FLD_ENTERMODE.BATTLE && BattleParam.GetBattleParam.CurrentEnemySetID > 0)
+		{
+			FieldChain.instance.Entry(BattleParam.GetBattleParam.CurrentEnemySetID + 1);
+		}
+		FieldSound.FLDSOUND_PlayEnvironmentSound(FieldDef.GetNpcNum((int)FieldMap.IdxToNo((FieldMap.eIdx)param.FldMap)));
+		Global.CameraFade.StartFade(new Color(1f, 1f, 1f, 0f), 0.2f);
+		mStateFunc.SetState("Main");
+	}
+
+	private void State_Main()
+	{
+		// The phone opens the top menu.
+		if (FieldPhone.instance.IsTouch())
+		{
+			SoundManager.PlaySE(SoundManager.eSELabel.Menu_Msystem_execute);
+			FieldCursor.instance.Lock(true);
+			FieldPhone.instance.Lock(true);
+			FieldPlayerCol.instance.isLock = true;
+			Global.CameraFade.StartFade(new Color(1f, 1f, 1f, 1f), 0.2f, FadeOutDelegateTop);
+			mStateFunc.SetState("Leave");
+		}
+	}
+
+	private void State_MapChange()
+	{
+		if (!FieldMarker.instance.IsMapChangeEnd())
+		{
+			return;
+		}
+		FieldMarker.instance.DoStart();
+		mStateFunc.SetState("Main");
+	}
+
+	private void State_Leave()
+	{
+	}
+
+	private void FadeOutDelegateTop()
+	{
+		Term();
+		Application.LoadLevel("UI_Top");
+		Global.CameraFade.RemoveFadeEndFunction(FadeOutDelegateTop);
+	}
+
+	/// <summary>
+	/// The player crossed an open exit line: the map changes to the line's destination, the player
+	/// stands at the same road's line there, the components follow, and the game is saved.
+	/// </summary>
+	public void MapJump(FieldMapJump.LineDst inLineDst)
+	{
+		FieldParam param = Global.GetFieldParam();
+		param.FldMap = (int)inLineDst.mDstMap;
+		param.PlayerPos = FieldMap.GetEnterPos(param.FldMap, inLineDst.mRoad);
+		EnterMap();
+
+		FieldCamera.instance.MapChange();
+		FieldMarker.instance.MapChange();
+		FieldWall.instance.MapChange();
+		FieldTalkIcon.instance.LeaveAll();
+		FieldPlayerCol.instance.DoStart();
+		FieldPlayer.instance.DoStart();
+
+		FieldSound.FLDSOUND_RestartBGM();
+		FieldSound.FLDSOUND_PlayEnvironmentSound(FieldDef.GetNpcNum((int)FieldMap.IdxToNo((FieldMap.eIdx)param.FldMap)));
+		if (BackUpProcess.AutoSaveProcess() == eSaveResult.Success)
+		{
+			FieldSave.instance.Save();
+		}
+		mStateFunc.SetState("MapChange");
+	}
+
+	/// <summary>
+	/// The current map becomes known (its name shows on the arrows that lead to it), its depth
+	/// frame is taken and its parts are placed.
+	/// </summary>
+	private void EnterMap()
+	{
+		FieldParam param = Global.GetFieldParam();
+		PlayerParam.eFieldType area;
+		if (System.Enum.TryParse(((FieldMap.eIdx)param.FldMap).ToString(), out area))
+		{
+			PlayerParam.GetPlayerParam.MenuMapFlags.MenuMapFlagArray[(int)area] |= PlayerParam.eMenuMapFlag.HelpEnable;
+		}
+		FieldPri.Setup_Pri();
+
+		if (mParts != null)
+		{
+			foreach (PackedSprite part in mParts)
+			{
+				Destroy(part.gameObject);
+			}
+		}
+		mParts = new PackedSprite[FieldMapParts.GetPartsNum(param.FldMap)];
+		for (int i = 0; i < mParts.Length; i++)
+		{
+			Vector3 pos = FieldToWorldPos(FieldMapParts.GetPos(param.FldMap, i), FieldMapParts.GetPri(param.FldMap, i));
+			mParts[i] = PackedSprite.Instantiate(PackedSprite.LoadFromResource("Prefabs/Field/" + FieldMapParts.GetName(param.FldMap, i)), pos, Quaternion.identity);
+			mParts[i].CalcCamera = CalcCamera.GetCamera;
+		}
+	}
+
+	/// <summary>
+	/// Ends the field's components and its city ambience.
+	/// </summary>
+	public void Term()
+	{
+		FieldSound.FLDSOUND_StopEnvironmentSound();
+		FieldCamera.instance.Term();
+		FieldCursor.instance.Term();
+		FieldMarker.instance.Term();
+		FieldPlayer.instance.Term();
+		FieldWall.instance.Term();
+		FieldChain.instance.Term();
+		FieldCockpit.instance.Term();
+		FieldPhone.instance.Term();
+		FieldSave.instance.Term();
+		FieldTalkIcon.instance.Term();
 	}
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 
 /// <summary>
 /// The field's state kept in the save: the current map, how the field is entered, and the
@@ -14,8 +15,21 @@ public class FieldParam
 		NORMAL,
 		CONTINUE,
 		MENU,
+		BATTLE,
 		MARBLESLASH_WIN,
 		MARBLESLASH_LOSE,
+	}
+
+	/// <summary>
+	/// Story flags of the field that outlast a chapter's events (GetGlobalFlg).
+	/// </summary>
+	public enum FLD_GLOBAL_FLG
+	{
+		HATITOUCH_TOOL_SEARCH,
+		HATITOUCH_TOOL_STROKE,
+		HATI_NOISE,
+		PARTNER_ON,
+		DARKRAMEN_CLOSE,
 	}
 
 	public int				FldMap;
@@ -28,6 +42,34 @@ public class FieldParam
 	/// </summary>
 	public uint[]			PigFlg		= new uint[2];
 	public uint[]			BossFlg		= new uint[2];
+	/// <summary>
+	/// The player on the field (field units, y up): position, the step of the last frame
+	/// (PlayerVec, as moved; CharaVec, as aimed) and facing.
+	/// </summary>
+	public Vector2				PlayerPos;
+	public Vector2				PlayerVec;
+	public Vector2				CharaVec;
+	public FieldMapJump.eDir	PlayerDir	= FieldMapJump.eDir.D;
+	public bool					isSpeedUp;
+	/// <summary>
+	/// When false the player walks off the ground too (FieldPlayerCol skips its ground ray).
+	/// </summary>
+	public bool					isEnableCollision	= true;
+	public FieldMapJump.FLD_PASSAGE[]	RoadStatus	= new FieldMapJump.FLD_PASSAGE[System.Enum.GetValues(typeof(FieldMapJump.eRoad)).Length];
+	/// <summary>
+	/// The field BGM last chosen (a SoundManager.eBGMLabel value), -1 for none.
+	/// </summary>
+	public int					BgmOld		= -1;
+	/// <summary>
+	/// The event the partner talks about when the player idles, -1 for none.
+	/// </summary>
+	public int					PartnerTalk	= -1;
+	private uint				mGlobalFlg;
+
+	public bool GetGlobalFlg(FLD_GLOBAL_FLG inFlg)
+	{
+		return (mGlobalFlg & (1u << (int)inFlg)) != 0;
+	}
 
 	public void Serialize(BinaryWriter w)
 	{

@@ -82,6 +82,7 @@ public class PlayerParam
 	[Flags]
 	public enum eMenuMapFlag
 	{
+		HelpEnable	= 1 << 0,
 		Exclamation	= 1 << 1,
 	}
 

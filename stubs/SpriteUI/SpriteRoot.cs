@@ -43,7 +43,7 @@ public class SpriteRoot : MonoBehaviour
 		set { anchor = value; }
 	}
 
-	/// <summary>The camera the sprite is drawn through.</summary>
+	/// <summary>The camera the sprite's pixel size is measured through.</summary>
 	public Camera CalcCamera { get; set; }
 
 	public void SetCamera(Camera c)
@@ -103,12 +103,12 @@ public class SpriteRoot : MonoBehaviour
 		}
 	}
 
-	/// <summary>Drawn, in the game's top-down 960x640 screen pixels.</summary>
+	/// <summary>Drawn through the scene's main camera, in the game's top-down 960x640 screen pixels.</summary>
 	internal Vector2 ScreenPosition
 	{
 		get
 		{
-			Camera cam = CalcCamera ?? Camera.main;
+			Camera cam = Camera.main ?? CalcCamera;
 			Vector3 p = transform.position + mOffset;
 			if (cam == null) return p;
 			Vector3 s = cam.WorldToScreenPoint(p);

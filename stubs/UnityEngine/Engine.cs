@@ -75,6 +75,8 @@ namespace UnityEngine
 		private static readonly List<Event> sScript = new List<Event>();
 		private static readonly List<Touch> sTouches = new List<Touch>();
 		private static bool sDown;
+		private static bool sPressed;
+		private static bool sReleased;
 		private static Vector2 sPos;
 
 		public static void ClearScript() { sScript.Clear(); sTouches.Clear(); sDown = false; }
@@ -98,6 +100,7 @@ namespace UnityEngine
 			{
 				if (e.frame == frame && e.kind == "text") TouchScreenKeyboard.Type(e.text);
 			}
+			sPressed = sReleased = false;
 			bool hadTouch = sDown;
 			Touch t = new Touch { position = sPos, phase = TouchPhase.Stationary };
 			foreach (Event e in sScript)
@@ -105,9 +108,9 @@ namespace UnityEngine
 				if (e.frame != frame) continue;
 				t.deltaPosition = e.pos - sPos;
 				t.position = sPos = e.pos;
-				if (e.kind == "down") { t.phase = TouchPhase.Began; sDown = true; }
+				if (e.kind == "down") { t.phase = TouchPhase.Began; sDown = true; sPressed = true; }
 				else if (e.kind == "move" && sDown) t.phase = TouchPhase.Moved;
-				else if (e.kind == "up" && sDown) { t.phase = TouchPhase.Ended; sDown = false; hadTouch = true; }
+				else if (e.kind == "up" && sDown) { t.phase = TouchPhase.Ended; sDown = false; sReleased = true; hadTouch = true; }
 			}
 			if (sDown || hadTouch) sTouches.Add(t);
 		}
@@ -118,6 +121,10 @@ namespace UnityEngine
 
 		// A phone reports a touch as "Fire1" (mouse button 0) too.
 		public static bool GetButton(string buttonName) { return buttonName == "Fire1" && sDown; }
+
+		public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && sPressed; }
+
+		public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && sReleased; }
 
 		public static bool GetMouseButton(int button) { return button == 0 && sDown; }
 

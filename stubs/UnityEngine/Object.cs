@@ -227,6 +227,9 @@ namespace UnityEngine
 		internal bool mStarted;
 		internal List<EngineLoop.Routine> mRoutines = new List<EngineLoop.Routine>();
 
+		// There is no immediate-mode GUI layout pass; the flag is kept only.
+		public bool useGUILayout = true;
+
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartRoutine(this, routine); }
 
 		public Coroutine StartCoroutine(string methodName)

@@ -16,12 +16,14 @@ namespace UnityEngine
 		{
 			get
 			{
+				// The scene's own main camera (the latest one tagged MainCamera) wins over the boot one.
+				Camera found = null;
 				foreach (GameObject go in EngineLoop.AllObjects())
 				{
 					Camera c = go.GetComponent<Camera>();
-					if (c != null && go.tag == "MainCamera" && go.activeInHierarchy) return c;
+					if (c != null && go.tag == "MainCamera" && go.activeInHierarchy) found = c;
 				}
-				return null;
+				return found;
 			}
 		}
 
