@@ -16,17 +16,17 @@ public static class Scenes
 				new GameObject("TutorialCamera", typeof(Camera), typeof(TutorialCamera));
 				new GameObject("TutorialManager", typeof(TutorialManager));
 			} },
-		// The field scene (FieldManager.Enter): its camera (the scene's main camera), the field's
-		// components in the order the data flows (cursor, player body, player, camera, HUD), the
+		// The field scene (FieldManager.Enter): the field's components in the order the data flows
+		// (cursor, player body, player, camera (the scene's main camera), markers, HUD), the
 		// ground under every map (each map is the rectangle 0..1680 x 0..1120, FieldDef; the
 		// player's body walks the XZ plane) and FieldManager last.
 		{ FieldManager.cSceneName, () =>
 			{
-				GameObject camera = new GameObject("FieldCamera", typeof(Camera), typeof(FieldCamera));
-				camera.tag = "MainCamera";
 				new GameObject("FieldCursor", typeof(FieldCursor));
 				new GameObject("FieldPlayerCol", typeof(CharacterController), typeof(FieldPlayerCol));
 				new GameObject("FieldPlayer", typeof(FieldPlayer), typeof(FieldPartner));
+				GameObject camera = new GameObject("FieldCamera", typeof(Camera), typeof(FieldCamera));
+				camera.tag = "MainCamera";
 				new GameObject("FieldMarker", typeof(FieldMarker));
 				new GameObject("FieldWall", typeof(FieldWall));
 				new GameObject("FieldUI", typeof(FieldChain), typeof(FieldCockpit), typeof(FieldPhone), typeof(FieldSave), typeof(FieldTalkIcon), typeof(FieldBadge), typeof(FieldScan));

@@ -120,6 +120,8 @@ public class FieldManager : MonoBehaviour
 		mStateFunc.Add(new StateFuncs.StateFuncBase("MapChange", State_MapChange, null));
 		mStateFunc.Add(new StateFuncs.StateFuncBase("Leave", State_Leave, null));
 
+		// The ambience of an earlier visit ended with its scene.
+		FieldSound.FLDSOUND_ResetEnvrironmentSound();
 		// The components read the player's place in their Start.
 		FieldParam param = Global.GetFieldParam();
 		switch (param.EnterMode)
