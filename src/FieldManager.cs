@@ -21,8 +21,6 @@ public class FieldManager : MonoBehaviour
 	private const float cBottomScale = 1.0f;
 	private const float cTopScale = 0.8f;
 
-	private static FieldMap.eIdx sStartMap;
-
 	private static FieldManager mFieldManager = null;
 
 	private StateFuncs mStateFunc;
@@ -38,19 +36,20 @@ public class FieldManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Resets the field's static state so that the next Enter starts on the map.
+	/// Resets the field's static state (the city ambience of an earlier stage) for a new stage on
+	/// map inIdx. The map itself stays in FieldParam.FldMap, which ChapterInit or a loaded save may
+	/// set after this call.
 	/// </summary>
 	public static void StaticInit(FieldMap.eIdx inIdx)
 	{
-		sStartMap = inIdx;
+		FieldSound.FLDSOUND_ResetEnvrironmentSound();
 	}
 
 	/// <summary>
-	/// Loads the field scene on the map of StaticInit, as FieldParam.EnterMode says.
+	/// Loads the field scene on FieldParam.FldMap, as FieldParam.EnterMode says.
 	/// </summary>
 	public static void Enter()
 	{
-		Global.GetFieldParam().FldMap = (int)sStartMap;
 		Application.LoadLevel(cSceneName);
 	}
 
@@ -243,6 +242,8 @@ public class FieldManager : MonoBehaviour
 
 		FieldSound.FLDSOUND_RestartBGM();
 		FieldSound.FLDSOUND_PlayEnvironmentSound(FieldDef.GetNpcNum((int)FieldMap.IdxToNo((FieldMap.eIdx)param.FldMap)));
+		// A game in progress from now on: the title offers Continue (as the top menu's autosave).
+		PlayerParam.GetPlayerParam.GameFlag |= PlayerParam.eGameFlag.BackupSave;
 		if (BackUpProcess.AutoSaveProcess() == eSaveResult.Success)
 		{
 			FieldSave.instance.Save();

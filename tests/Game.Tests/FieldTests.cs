@@ -20,6 +20,7 @@ public class FieldTests
 		FieldParam param = Global.GetFieldParam();
 		param.EnterMode = inMode;
 		param.PlayerPos = new Vector2(x, y);
+		param.FldMap = (int)inMap;
 		FieldManager.StaticInit(inMap);
 		Run.Boot(null);
 		FieldManager.Enter();
@@ -70,6 +71,23 @@ public class FieldTests
 			Assert.Same(bgm, SoundManager.GetSoundManager().CurrentBGM);
 			Assert.Equal("LoadLevel Field", EngineLoop.Log.Last(l => l.Contains("LoadLevel")).Split(' ', 2)[1]);
 		}
+	}
+
+	[Fact]
+	public void ContinueFromTheTitleEntersTheSavedMap()
+	{
+		Start(FieldParam.FLD_ENTERMODE.MENU, FieldMap.eIdx.ce002);
+		PlayerParam.GetPlayerParam.GameFlag |= PlayerParam.eGameFlag.BackupSave;
+		SaveLoad.BackUpProcess.SaveProcess();
+		Global.SetPlayerParam(new PlayerParam());
+		Global.SetFieldParam(new FieldParam());
+		Run.Boot("UI_Title");
+		Run.Frames(800);
+		Input.AddEvent(EngineLoop.Frame + 1, "down", 800f, 190f);
+		Input.AddEvent(EngineLoop.Frame + 3, "up", 800f, 190f);
+		Run.Frames(30);
+		Assert.Equal((int)FieldMap.eIdx.ce002, Global.GetFieldParam().FldMap);
+		Assert.True(Shows("sprite Prefabs/Field/ce002_bg "));
 	}
 
 	[Fact]
