@@ -181,6 +181,8 @@ public class FieldTests
 		Touch(1000f, 560f, 5);
 		Assert.False(Shows(cUIField + "15 "));
 
+		Assert.DoesNotContain(EngineLoop.Log, l => l.Contains("Exception"));
+
 		// With item 705 the phone lights and a tap on it leaves for the top menu.
 		ParameterUtility.ItemGet(705, ParameterUtility.eItemGetFlag.Default);
 		Run.Frames(1);
