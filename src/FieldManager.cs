@@ -129,7 +129,7 @@ public class FieldManager : MonoBehaviour
 		case FieldParam.FLD_ENTERMODE.CONTINUE:
 			// A new game or a loaded save (which keeps the map, not the place) starts at the
 			// map's centre, facing down.
-			param.PlayerPos = FieldMap.GetEnterPos(param.FldMap, FieldMapJump.eRoad.ShopStart);
+			param.PlayerPos = FieldMap.GetCenterPos(param.FldMap);
 			param.PlayerDir = FieldMapJump.eDir.D;
 			break;
 		default:

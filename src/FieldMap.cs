@@ -108,6 +108,14 @@ public class FieldMap
 				}
 			}
 		}
+		return GetCenterPos(inMap);
+	}
+
+	/// <summary>
+	/// The centre of map inMap (of its priority frame, FieldDef).
+	/// </summary>
+	public static Vector2 GetCenterPos(int inMap)
+	{
 		Rect frame = FieldDef.GetPriFrame((int)IdxToNo((eIdx)inMap));
 		return new Vector2(frame.x + frame.width / 2f, frame.y + frame.height / 2f);
 	}

@@ -25,9 +25,6 @@ public class FieldParam
 	/// </summary>
 	public enum FLD_GLOBAL_FLG
 	{
-		HATITOUCH_TOOL_SEARCH,
-		HATITOUCH_TOOL_STROKE,
-		HATI_NOISE,
 		PARTNER_ON,
 		DARKRAMEN_CLOSE,
 	}
