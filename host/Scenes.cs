@@ -23,8 +23,25 @@ public static class Scenes
 		{ "UI_NRep", () => new GameObject("UINRepLayout", typeof(UINRepLayout)) },
 		{ "UI_Depart", () => new GameObject("UIDepartLayout", typeof(UIDepartLayout)) },
 		{ "UI_Shop", () => new GameObject("UIShopLayout", typeof(UIShopLayout)) },
-		// The field scene (FieldManager.Enter) has not joined yet: it holds no roots.
-		{ FieldManager.cSceneName, () => { } },
+		// The field scene (FieldManager.Enter): the field's components in the order the data flows
+		// (cursor, player body, player, camera (the scene's main camera), markers, HUD), the
+		// ground under every map (each map is the rectangle 0..1680 x 0..1120, FieldDef; the
+		// player's body walks the XZ plane) and FieldManager last.
+		{ FieldManager.cSceneName, () =>
+			{
+				new GameObject("FieldCursor", typeof(FieldCursor));
+				new GameObject("FieldPlayerCol", typeof(CharacterController), typeof(FieldPlayerCol));
+				new GameObject("FieldPlayer", typeof(FieldPlayer), typeof(FieldPartner));
+				GameObject camera = new GameObject("FieldCamera", typeof(Camera), typeof(FieldCamera));
+				camera.tag = "MainCamera";
+				new GameObject("FieldMarker", typeof(FieldMarker));
+				new GameObject("FieldWall", typeof(FieldWall));
+				new GameObject("FieldUI", typeof(FieldChain), typeof(FieldCockpit), typeof(FieldPhone), typeof(FieldSave), typeof(FieldTalkIcon), typeof(FieldBadge), typeof(FieldScan));
+				BoxCollider ground = new GameObject("FieldGround", typeof(BoxCollider)).GetComponent<BoxCollider>();
+				ground.center = new Vector3(840f, 0f, 560f);
+				ground.size = new Vector3(1680f, 1f, 1120f);
+				new GameObject("FieldManager", typeof(FieldManager));
+			} },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
 		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
 		// A scene that runs TestFontSprite's demo entry.
