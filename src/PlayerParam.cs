@@ -105,6 +105,7 @@ public class PlayerParam
 	[Flags]
 	public enum eMenuMapFlag
 	{
+		HelpEnable	= 1 << 0,
 		Exclamation	= 1 << 1,
 	}
 
@@ -190,7 +191,7 @@ public class PlayerParam
 		public int		HPMax;
 		public ushort	AtkBase;
 		public ushort	DefBase;
-		public eDifficultyType	Difficulty;
+		public eDifficultyType	Difficulty	= eDifficultyType.NORMAL;
 		public uint		Yen;
 		public ushort	Luck;
 		public EquipInfo	Equip	= new EquipInfo();
