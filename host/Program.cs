@@ -9,13 +9,14 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	private const string Usage = "usage: Host [SCENE] [--frames N] [--input FILE] [--lang EN|JA] [--home DIR] [--dump N] [--signed-in]";
+	private const string Usage = "usage: Host [SCENE] [--frames N] [--input FILE] [--lang EN|JA] [--home DIR] [--dump N] [--signed-in] [--link DIR]";
 
 	public static int Main(string[] args)
 	{
 		string scene = "UI_Title";
 		int frames = 600;
 		int dump = -1;
+		EngineLoop.LinkChannel = Environment.GetEnvironmentVariable("GAME_LINK");
 		try
 		{
 			for (int i = 0; i < args.Length; i++)
@@ -28,6 +29,7 @@ public static class Program
 					case "--home": Application.Home = args[++i]; break;
 					case "--dump": dump = int.Parse(args[++i]); break;
 					case "--signed-in": Social.SignedIn = true; break;
+					case "--link": EngineLoop.LinkChannel = args[++i]; break;
 					default:
 						if (args[i].StartsWith("-")) throw new ArgumentException("unknown option " + args[i]);
 						scene = args[i];

@@ -11,6 +11,8 @@ public static class Scenes
 	public static readonly Dictionary<string, Action> Table = new Dictionary<string, Action>
 	{
 		{ "UI_Title", () => new GameObject("UITitleLayout", typeof(UITitleLayout)) },
+		{ "UI_Commu", () => new GameObject("UICommuLayout", typeof(UICommuLayout)) },
+		{ "UI_FriendList", () => new GameObject("UIFriendListLayout", typeof(UIFriendListLayout)) },
 		// The field scene (FieldManager.Enter) has not joined yet: it holds no roots.
 		{ FieldManager.cSceneName, () => { } },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.

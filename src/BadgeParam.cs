@@ -2,7 +2,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Badge master data, read from the table Data/badge (one row per badge id 0..303 after a header
-/// line: YenBase, YenAdd, MaxLevel). A MaxLevel of 1 marks a badge that is only an adventure badge.
+/// line: YenBase, YenAdd, MaxLevel, NameID, LevelUpType). A MaxLevel of 1 marks a badge that is only
+/// an adventure badge; NameID - 1 is the badge's art (Prefabs/Bay/Bay_Badge animation); LevelUpType
+/// (0..7) is its BP curve (ParameterUtility.CalcBadgeNextBP).
 /// </summary>
 public class BadgeParam
 {
@@ -11,6 +13,8 @@ public class BadgeParam
 		public int		YenBase;
 		public int		YenAdd;
 		public int		MaxLevel;
+		public int		NameID;
+		public int		LevelUpType;
 	}
 
 	private static BadgeData[] sBadge;
@@ -23,7 +27,7 @@ public class BadgeParam
 			sBadge = new BadgeData[rows.Count];
 			for (int i = 0; i < rows.Count; i++)
 			{
-				sBadge[i] = new BadgeData { YenBase = rows[i][0], YenAdd = rows[i][1], MaxLevel = rows[i][2] };
+				sBadge[i] = new BadgeData { YenBase = rows[i][0], YenAdd = rows[i][1], MaxLevel = rows[i][2], NameID = rows[i][3], LevelUpType = rows[i][4] };
 			}
 		}
 		return sBadge[inID];

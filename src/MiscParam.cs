@@ -55,11 +55,150 @@ public class MiscParam
 	public const int cFriendMax			= 99;
 
 	/// <summary>
-	/// A friend met by exchange; an empty slot has an empty uniqueID.
+	/// Avatars a profile can pick (charID 0..FRIENDCHARAIDMAX-1), FRIENDANIMMAX to a prefab file
+	/// Prefabs/NPC/NPCza_NNN.
+	/// </summary>
+	public const int	FRIENDCHARAIDMAX	= 32;
+	public const int	FRIENDANIMMAX		= 8;
+
+	/// <summary>
+	/// A friend met by exchange; an empty slot has an empty uniqueID. The same record is what a
+	/// host sends of itself in the exchange (Serialize), and what the save keeps of each friend.
 	/// </summary>
 	public class ExchangeData
 	{
-		public string	uniqueID	= string.Empty;
+		public string	uniqueID			= string.Empty;
+		public string	name				= string.Empty;
+		public string	comment				= string.Empty;
+		public string	twittername			= string.Empty;
+		public string	twitterID			= string.Empty;
+		public bool		isTwitter;
+		/// <summary>
+		/// A locked friend, never overwritten when the list is full.
+		/// </summary>
+		public bool		notEraseFlag;
+		public uint		esperPoint;
+		/// <summary>
+		/// Seconds.
+		/// </summary>
+		public uint		timeAttack;
+		public ushort	noizeNumber;
+		public ushort	masterBadgeNumber;
+		public ushort	itemNumber;
+		public ushort	equipDeck;
+		public ushort	badgeCoverNum;
+		public ushort	charID;
+		/// <summary>
+		/// Per deck slot: the badge art index (65535 empty), the level (-1 at the maximum), the
+		/// slot type (a PlayerParam.eBadgeSlotType) and the BP bar (0..1).
+		/// </summary>
+		public ushort[]	badgeID				= new ushort[PlayerParam.cDeckSlotMax];
+		public short[]	badgeLV				= new short[PlayerParam.cDeckSlotMax];
+		public char[]	badgeSub			= new char[PlayerParam.cDeckSlotMax];
+		public float[]	bpScale				= new float[PlayerParam.cDeckSlotMax];
+		public int		exchangeCount;
+		/// <summary>
+		/// The last exchange: the local date as YYYYMMDD and the time as HHMMSS.
+		/// </summary>
+		public uint		exchangeDate;
+		public uint		exchangeTime;
+
+		/// <summary>
+		/// Empties the slot: every field as a new record has it.
+		/// </summary>
+		public void Delete()
+		{
+			ExchangeData empty = new ExchangeData();
+			foreach (System.Reflection.FieldInfo field in typeof(ExchangeData).GetFields())
+			{
+				field.SetValue(this, field.GetValue(empty));
+			}
+		}
+
+		/// <summary>
+		/// Stamps the exchange with the local date and time.
+		/// </summary>
+		public void ExchangeDateSet()
+		{
+			DateTime now = DateTime.Now;
+			exchangeDate = ParameterUtility.EnterTimeCalc();
+			exchangeTime = (uint)(now.Hour * 10000 + now.Minute * 100 + now.Second);
+		}
+
+		public void Serialize(BinaryWriter w)
+		{
+			w.Write(uniqueID ?? string.Empty);
+			w.Write(name ?? string.Empty);
+			w.Write(comment ?? string.Empty);
+			w.Write(twittername ?? string.Empty);
+			w.Write(twitterID ?? string.Empty);
+			w.Write(isTwitter);
+			w.Write(notEraseFlag);
+			w.Write(esperPoint);
+			w.Write(timeAttack);
+			w.Write(noizeNumber);
+			w.Write(masterBadgeNumber);
+			w.Write(itemNumber);
+			w.Write(equipDeck);
+			w.Write(badgeCoverNum);
+			w.Write(charID);
+			for (int i = 0; i < PlayerParam.cDeckSlotMax; i++)
+			{
+				w.Write(badgeID[i]);
+				w.Write(badgeLV[i]);
+				w.Write((ushort)badgeSub[i]);
+				w.Write(bpScale[i]);
+			}
+			w.Write(exchangeCount);
+			w.Write(exchangeDate);
+			w.Write(exchangeTime);
+		}
+
+		public void Deserialize(BinaryReader r)
+		{
+			uniqueID = r.ReadString();
+			name = r.ReadString();
+			comment = r.ReadString();
+			twittername = r.ReadString();
+			twitterID = r.ReadString();
+			isTwitter = r.ReadBoolean();
+			notEraseFlag = r.ReadBoolean();
+			esperPoint = r.ReadUInt32();
+			timeAttack = r.ReadUInt32();
+			noizeNumber = r.ReadUInt16();
+			masterBadgeNumber = r.ReadUInt16();
+			itemNumber = r.ReadUInt16();
+			equipDeck = r.ReadUInt16();
+			badgeCoverNum = r.ReadUInt16();
+			charID = r.ReadUInt16();
+			for (int i = 0; i < PlayerParam.cDeckSlotMax; i++)
+			{
+				badgeID[i] = r.ReadUInt16();
+				badgeLV[i] = r.ReadInt16();
+				badgeSub[i] = (char)r.ReadUInt16();
+				bpScale[i] = r.ReadSingle();
+			}
+			exchangeCount = r.ReadInt32();
+			exchangeDate = r.ReadUInt32();
+			exchangeTime = r.ReadUInt32();
+		}
+	}
+
+	/// <summary>
+	/// The IEEE CRC-32 of inLength bytes of inData from inStart.
+	/// </summary>
+	public static uint CalcCrc32(byte[] inData, int inStart, int inLength)
+	{
+		uint crc = 0xffffffff;
+		for (int i = inStart; i < inStart + inLength; i++)
+		{
+			crc ^= inData[i];
+			for (int bit = 0; bit < 8; bit++)
+			{
+				crc = ((crc & 1) != 0) ? (crc >> 1) ^ 0xedb88320 : crc >> 1;
+			}
+		}
+		return ~crc;
 	}
 
 	private static MiscParam sMiscParam = new MiscParam();
@@ -106,6 +245,24 @@ public class MiscParam
 	public string[]					TwitterKeywords	= { string.Empty };
 	public bool						IsHashHide;
 	public bool						IsFriendTweetView;
+	/// <summary>
+	/// The player's own profile card: name, comment, avatar, and the social account it may show
+	/// instead of the name.
+	/// </summary>
+	public string					MyAccount		= string.Empty;
+	public string					MyComment		= string.Empty;
+	public ushort					charID;
+	public bool						IsUseTwitter;
+	public string					MyTwitterID		= string.Empty;
+	public string					MyTwitterName	= string.Empty;
+	/// <summary>
+	/// The last friend exchange, for the result screen: the friend's name, the exchange count with
+	/// that friend, the badge points earned, and the friend's index in friendData (-1 for none).
+	/// </summary>
+	public string					lastfriendname	= string.Empty;
+	public int						lastfriendexchangecount;
+	public int						getbadgepoint;
+	public int						nowfriendid		= -1;
 
 	public MiscParam()
 	{
@@ -154,7 +311,7 @@ public class MiscParam
 		w.Write(IsMbsWin);
 		foreach (ExchangeData data in friendData)
 		{
-			w.Write(data.uniqueID);
+			data.Serialize(w);
 		}
 		w.Write(menuBGM);
 		foreach (string keyword in TwitterKeywords)
@@ -163,6 +320,12 @@ public class MiscParam
 		}
 		w.Write(IsHashHide);
 		w.Write(IsFriendTweetView);
+		w.Write(MyAccount ?? string.Empty);
+		w.Write(MyComment ?? string.Empty);
+		w.Write(charID);
+		w.Write(IsUseTwitter);
+		w.Write(MyTwitterID ?? string.Empty);
+		w.Write(MyTwitterName ?? string.Empty);
 	}
 
 	public void Deserialize(BinaryReader r)
@@ -171,7 +334,7 @@ public class MiscParam
 		IsMbsWin = r.ReadBoolean();
 		foreach (ExchangeData data in friendData)
 		{
-			data.uniqueID = r.ReadString();
+			data.Deserialize(r);
 		}
 		menuBGM = r.ReadUInt16();
 		for (int i = 0; i < TwitterKeywords.Length; i++)
@@ -180,5 +343,11 @@ public class MiscParam
 		}
 		IsHashHide = r.ReadBoolean();
 		IsFriendTweetView = r.ReadBoolean();
+		MyAccount = r.ReadString();
+		MyComment = r.ReadString();
+		charID = r.ReadUInt16();
+		IsUseTwitter = r.ReadBoolean();
+		MyTwitterID = r.ReadString();
+		MyTwitterName = r.ReadString();
 	}
 }

@@ -85,6 +85,16 @@ public class PlayerParam
 		Exclamation	= 1 << 1,
 	}
 
+	/// <summary>
+	/// How a badge set in a deck slot works.
+	/// </summary>
+	public enum eBadgeSlotType
+	{
+		Main,
+		Sub,
+		Always,
+	}
+
 	//-Const------------------------------------------------------------------------------------
 	public const ushort	cEmptyBadge		= 65535;	// 空きバッヂ
 	public const ushort	cEmptyItem		= 9999;		// 空きアイテム
@@ -122,6 +132,15 @@ public class PlayerParam
 		public uint		Yen;
 		public ushort	Luck;
 		public EquipInfo	Equip	= new EquipInfo();
+		public ushort	Brave;
+		/// <summary>
+		/// The partner now with Neku: 0 for none, else 1 + the index into Partner.PartnerArray.
+		/// </summary>
+		public ushort	Partner;
+		/// <summary>
+		/// The badge deck in use (0..cDeckMax-1).
+		/// </summary>
+		public ushort	Deck;
 	}
 
 	public class PartnerInfo
@@ -129,6 +148,7 @@ public class PlayerParam
 		public int		AtkBase;
 		public int		DefBase;
 		public EquipInfo	Equip	= new EquipInfo();
+		public ushort	Brave;
 	}
 
 	public class PartnerData
@@ -143,6 +163,26 @@ public class PlayerParam
 	{
 		public ushort	ID;
 		public ushort	Level;
+		public eBadgeSlotType	Slot;
+		public int		BPAccess;
+		public int		BPBattle;
+		public int		BPSleep;
+	}
+
+	/// <summary>
+	/// The badges of the deck in use, one per slot.
+	/// </summary>
+	public class SetBadgeData
+	{
+		public SetBadgeInfo[] SetBadgeArray = new SetBadgeInfo[cDeckSlotMax];
+
+		public SetBadgeData()
+		{
+			for (int i = 0; i < cDeckSlotMax; i++)
+			{
+				SetBadgeArray[i].ID = cEmptyBadge;
+			}
+		}
 	}
 
 	public class DeckBadgeData
@@ -335,6 +375,7 @@ public class PlayerParam
 	public NekuInfo			Neku			= new NekuInfo();
 	public PartnerData		Partner			= new PartnerData();
 	public DeckBadgeData	DeckBadge		= new DeckBadgeData();
+	public SetBadgeData		SetBadge		= new SetBadgeData();
 	public StockBadgeData	StockBadge		= new StockBadgeData();
 	public MasterBadgeData	MasterBadge		= new MasterBadgeData();
 	public StockItemData	StockItem		= new StockItemData();
@@ -413,11 +454,21 @@ public class PlayerParam
 			w.Write(partner.AtkBase);
 			w.Write(partner.DefBase);
 			WriteEquip(w, partner.Equip);
+			w.Write(partner.Brave);
 		}
 		foreach (SetBadgeInfo info in DeckBadge.DeckBadgeArray)
 		{
 			w.Write(info.ID);
 			w.Write(info.Level);
+		}
+		foreach (SetBadgeInfo info in SetBadge.SetBadgeArray)
+		{
+			w.Write(info.ID);
+			w.Write(info.Level);
+			w.Write((int)info.Slot);
+			w.Write(info.BPAccess);
+			w.Write(info.BPBattle);
+			w.Write(info.BPSleep);
 		}
 		foreach (StockBadgeInfo info in StockBadge.StockBadgeArray)
 		{
@@ -493,6 +544,7 @@ public class PlayerParam
 			partner.AtkBase = r.ReadInt32();
 			partner.DefBase = r.ReadInt32();
 			ReadEquip(r, partner.Equip);
+			partner.Brave = r.ReadUInt16();
 		}
 		for (int i = 0; i < cDeckMax; i++)
 		{
@@ -501,6 +553,15 @@ public class PlayerParam
 				DeckBadge.DeckBadgeArray[i, j].ID = r.ReadUInt16();
 				DeckBadge.DeckBadgeArray[i, j].Level = r.ReadUInt16();
 			}
+		}
+		for (int i = 0; i < cDeckSlotMax; i++)
+		{
+			SetBadge.SetBadgeArray[i].ID = r.ReadUInt16();
+			SetBadge.SetBadgeArray[i].Level = r.ReadUInt16();
+			SetBadge.SetBadgeArray[i].Slot = (eBadgeSlotType)r.ReadInt32();
+			SetBadge.SetBadgeArray[i].BPAccess = r.ReadInt32();
+			SetBadge.SetBadgeArray[i].BPBattle = r.ReadInt32();
+			SetBadge.SetBadgeArray[i].BPSleep = r.ReadInt32();
 		}
 		for (int i = 0; i < cStockBadgeMax; i++)
 		{
@@ -577,6 +638,9 @@ public class PlayerParam
 		w.Write(Neku.Yen);
 		w.Write(Neku.Luck);
 		WriteEquip(w, Neku.Equip);
+		w.Write(Neku.Brave);
+		w.Write(Neku.Partner);
+		w.Write(Neku.Deck);
 	}
 
 	private void ReadNeku(BinaryReader r)
@@ -591,6 +655,9 @@ public class PlayerParam
 		Neku.Yen = r.ReadUInt32();
 		Neku.Luck = r.ReadUInt16();
 		ReadEquip(r, Neku.Equip);
+		Neku.Brave = r.ReadUInt16();
+		Neku.Partner = r.ReadUInt16();
+		Neku.Deck = r.ReadUInt16();
 	}
 
 	private static void WriteEquip(BinaryWriter w, EquipInfo inEquip)

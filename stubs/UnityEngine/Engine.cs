@@ -41,13 +41,28 @@ namespace UnityEngine
 	public static class Random
 	{
 		private static System.Random sRandom = new System.Random(0);
+		private static int sSeed;
 
-		public static int seed { set { sRandom = new System.Random(value); } }
+		public static int seed { get { return sSeed; } set { sSeed = value; sRandom = new System.Random(value); } }
 
 		public static float Range(float min, float max) { return min + (float)sRandom.NextDouble() * (max - min); }
 
 		// The maximum is exclusive, as in Unity.
 		public static int Range(int min, int max) { return max <= min ? min : sRandom.Next(min, max); }
+	}
+
+	/// <summary>
+	/// The device is the host's home folder: its name is the device name, and a hash of its full
+	/// path the unique identifier, so two hosts with two homes are two devices.
+	/// </summary>
+	public static class SystemInfo
+	{
+		public static string deviceName { get { return Path.GetFileName(Path.GetFullPath(Application.Home).TrimEnd(Path.DirectorySeparatorChar)); } }
+
+		public static string deviceUniqueIdentifier
+		{
+			get { return Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Path.GetFullPath(Application.Home)))).ToLowerInvariant(); }
+		}
 	}
 
 	public static class Debug
@@ -132,6 +147,9 @@ namespace UnityEngine
 		public string text;
 		public bool done;
 		public bool active;
+
+		// The script's text lines have no input field to hide.
+		public static bool hideInput { get; set; }
 
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
 		{

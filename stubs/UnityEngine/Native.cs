@@ -23,6 +23,11 @@ namespace UnityEngine
 		[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
 		private delegate int IntFn();
 
+		[UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Ansi)]
+		private delegate void TextSetFn(string text);
+
+		private static string sLinkChannel;
+
 		[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
 		private delegate IntPtr TextFn(int id);
 
@@ -54,9 +59,17 @@ namespace UnityEngine
 					sHandle = NativeLibrary.Load(Path.Combine(AppContext.BaseDirectory, LibraryName));
 					Marshal.GetDelegateForFunctionPointer<SetTraceFn>(NativeLibrary.GetExport(sHandle, "StandIn_SetTrace"))(sTrace);
 					sSoundUpdate = NativeLibrary.GetExport(sHandle, "SdSoundSystem_Update");
+					SetLinkChannel(sLinkChannel);
 				}
 				return sHandle;
 			}
+		}
+
+		/// <summary>The local channel of the peer-to-peer plugin: a folder two hosts share.</summary>
+		internal static void SetLinkChannel(string dir)
+		{
+			sLinkChannel = dir;
+			if (sHandle != IntPtr.Zero) Marshal.GetDelegateForFunctionPointer<TextSetFn>(NativeLibrary.GetExport(sHandle, "StandIn_SetLinkChannel"))(dir);
 		}
 
 		/// <summary>The sound plugin's update timer fires once a frame, once the game uses it.</summary>
