@@ -109,9 +109,12 @@ namespace CommRaw
 			_bufferReaded( int player );
 
 		//  Receive
-		[DllImport ("__Internal")]
-		public static extern int
-			_getReceiveBuffer( int player, ref byte[] data );
+		//  The plugin fills the caller's array in place (a ref array would come back one element long).
+		public static int
+			_getReceiveBuffer( int player, ref byte[] data ) { return _getReceiveBufferInto( player, data ); }
+		[DllImport ("__Internal", EntryPoint = "_getReceiveBuffer")]
+		static extern int
+			_getReceiveBufferInto( int player, [In, Out] byte[] data );
 
 		//  Receive data length
 		[DllImport ("__Internal")]

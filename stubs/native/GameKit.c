@@ -203,11 +203,11 @@ int _getReceiveLength(int player)
 	return buffer_ready ? buffer_length : 0;
 }
 
-/* The game passes its array by reference, sized by _getReceiveLength. */
-int _getReceiveBuffer(int player, unsigned char **data)
+/* Fills the game's array, sized by _getReceiveLength. */
+int _getReceiveBuffer(int player, unsigned char *data)
 {
-	if (!buffer_ready || !data || !*data) return 0;
-	memcpy(*data, buffer, (size_t)buffer_length);
+	if (!buffer_ready || !data) return 0;
+	memcpy(data, buffer, (size_t)buffer_length);
 	return buffer_length;
 }
 
