@@ -57,7 +57,8 @@ static void send_to(const struct sockaddr_un *to, char kind, const unsigned char
 	if (length > MAX_PACKET) length = MAX_PACKET;
 	packet[0] = (unsigned char)kind;
 	if (length > 0) memcpy(packet + 1, data, (size_t)length);
-	if (sendto(sock, packet, (size_t)length + 1, 0, (const struct sockaddr *)to, sizeof *to) < 0
+	/* A full receiver drops the packet, as the radio would, rather than wait. */
+	if (sendto(sock, packet, (size_t)length + 1, MSG_DONTWAIT, (const struct sockaddr *)to, sizeof *to) < 0
 		&& (errno == ECONNREFUSED || errno == ENOENT) && to != &peer) {
 		/* A socket left by a host that has gone. */
 		unlink(to->sun_path);
