@@ -42,6 +42,25 @@ public class PlayerParam
 	}
 
 	/// <summary>
+	/// Shops by id. A department store (_D) is followed by the shops on its floors (_S1..), which
+	/// UIDepartLayout reaches as the department's id + 1, + 2 and so on.
+	/// </summary>
+	public enum eShopType
+	{
+		CE002_D, CE002_S1, CE002_S2, CE002_S3, CE002_S4,
+		CE004_D, CE004_S1, CE004_S2, CE004_S3,
+		NO001_S1, NO002_S1, NO003_S1,
+		NO004_D, NO004_S1, NO004_S2, NO004_S3, NO004_S4,
+		NO005_D, NO005_S1, NO005_S2, NO005_S3, NO005_S4,
+		NO006_S1, NO006_S2,
+		NO008_D, NO008_S1, NO008_S2, NO008_S3,
+		NO009_D, NO009_S1, NO009_S2, NO009_S3,
+		NO010_S1, EA003_S1, EA003_S2, WE001_S3, WE001_S2, WE001_S1, WE003_S1,
+		WE004_D, WE004_S1, WE004_S2, WE004_S3,
+		MAX,
+	}
+
+	/// <summary>
 	/// The fifteen brands, in the order of the brand name table.
 	/// </summary>
 	public enum eBrandType
@@ -82,16 +101,50 @@ public class PlayerParam
 	[Flags]
 	public enum eMenuMapFlag
 	{
+		HelpEnable	= 1 << 0,
 		Exclamation	= 1 << 1,
 	}
 
 	/// <summary>
-	/// How a badge set in a deck slot works.
+	/// Order of the badge lists on the badge screen.
+	/// </summary>
+	public enum eBadgeSortType
+	{
+		None,
+		Number,
+		Psychic,
+		BattleCount,
+	}
+
+	/// <summary>
+	/// The slot a set badge works in.
 	/// </summary>
 	public enum eBadgeSlotType
 	{
 		Main,
 		Sub,
+		Always,
+	}
+
+	/// <summary>
+	/// Badge classes counted from BadgeParam.eClass.D1: one Human and one InnerSpirit per deck, an
+	/// Ability badge once, TwoCount and ThreeCount badges up to two and three times.
+	/// </summary>
+	public enum eBadgeClass
+	{
+		Human,
+		InnerSpirit,
+		Ability,
+		TwoCount,
+		ThreeCount,
+	}
+
+	/// <summary>
+	/// What sets off a badge's psychic in battle; None and Always work all the time.
+	/// </summary>
+	public enum eButtleTrgType
+	{
+		None,
 		Always,
 	}
 
@@ -109,6 +162,8 @@ public class PlayerParam
 	public const int	cAbilityMax		= 280;
 	public const int	cTrendMapMax	= 21;
 	public const int	cTrendBrandMax	= 13;
+	public const int	cShopCastMax	= 35;
+	public const int	cShopQuestMax	= 64;
 
 	//-Class------------------------------------------------------------------------------------
 
@@ -128,19 +183,16 @@ public class PlayerParam
 		public int		HPMax;
 		public int		AtkBase;
 		public int		DefBase;
-		public eDifficultyType	Difficulty;
+		public eDifficultyType	Difficulty	= eDifficultyType.NORMAL;
 		public uint		Yen;
 		public ushort	Luck;
 		public EquipInfo	Equip	= new EquipInfo();
+		public ePartnerType	Partner	= ePartnerType.None;
 		public ushort	Brave;
-		/// <summary>
-		/// The partner now with Neku: 0 for none, else 1 + the index into Partner.PartnerArray.
-		/// </summary>
-		public ushort	Partner;
-		/// <summary>
-		/// The badge deck in use (0..cDeckMax-1).
-		/// </summary>
-		public ushort	Deck;
+		public eBadgeSortType	BadgeSortMode;
+		public bool		IsBadgeAutoSort;
+		public bool		IsCheckBadge;		// バッジのクイック売却
+		public ushort	Deck;				// 使用中のデッキ 0..3
 	}
 
 	public class PartnerInfo
@@ -163,26 +215,12 @@ public class PlayerParam
 	{
 		public ushort	ID;
 		public ushort	Level;
+		public ushort	BPBattle;
+		public ushort	BPAccess;
+		public ushort	BPSleep;
 		public eBadgeSlotType	Slot;
-		public int		BPAccess;
-		public int		BPBattle;
-		public int		BPSleep;
-	}
-
-	/// <summary>
-	/// The badges of the deck in use, one per slot.
-	/// </summary>
-	public class SetBadgeData
-	{
-		public SetBadgeInfo[] SetBadgeArray = new SetBadgeInfo[cDeckSlotMax];
-
-		public SetBadgeData()
-		{
-			for (int i = 0; i < cDeckSlotMax; i++)
-			{
-				SetBadgeArray[i].ID = cEmptyBadge;
-			}
-		}
+		public bool		IsNowGet;
+		public uint		BattleCount;
 	}
 
 	public class DeckBadgeData
@@ -206,10 +244,26 @@ public class PlayerParam
 		public ushort	ID;
 		public ushort	Level;
 		public bool		IsNowGet;
-		public uint		BPAccess;
-		public uint		BPBattle;
-		public uint		BPSleep;
-		public ushort	BattleCount;
+		public ushort	BPAccess;
+		public ushort	BPBattle;
+		public ushort	BPSleep;
+		public uint		BattleCount;
+	}
+
+	/// <summary>
+	/// The badges set now: a copy of the current deck's row.
+	/// </summary>
+	public class SetBadgeData
+	{
+		public SetBadgeInfo[] SetBadgeArray = new SetBadgeInfo[cDeckSlotMax];
+
+		public SetBadgeData()
+		{
+			for (int i = 0; i < cDeckSlotMax; i++)
+			{
+				SetBadgeArray[i].ID = cEmptyBadge;
+			}
+		}
 	}
 
 	public class StockBadgeData
@@ -233,8 +287,8 @@ public class PlayerParam
 		public ushort	ID;
 		public ushort	Level;
 		public bool		IsNowGet;
-		public int		Num;
-		public ushort	BattleCount;
+		public ushort	Num;
+		public uint		BattleCount;
 	}
 
 	public class MasterBadgeData
@@ -286,6 +340,8 @@ public class PlayerParam
 
 	public struct NoizeReportInfo
 	{
+		public ushort	MinLevel;
+		public ushort	Drop;
 		public ushort	DefeatNum;
 	}
 
@@ -368,6 +424,37 @@ public class PlayerParam
 		public eMenuMapFlag[] MenuMapFlagArray = new eMenuMapFlag[(int)eFieldType.MAX];
 	}
 
+	/// <summary>
+	/// Which shops are open, by shop id. The chapters that open shops one by one have not joined:
+	/// a new game has every shop open.
+	/// </summary>
+	public class ShopOpenFlagData
+	{
+		public bool[] OpenArray = new bool[(int)eShopType.MAX];
+
+		public ShopOpenFlagData()
+		{
+			for (int i = 0; i < OpenArray.Length; i++)
+			{
+				OpenArray[i] = true;
+			}
+		}
+
+		public bool Get(int inShop)
+		{
+			return OpenArray[inShop];
+		}
+	}
+
+	/// <summary>
+	/// A shop clerk's level (from 1) and friendship.
+	/// </summary>
+	public class ShopCastInfo
+	{
+		public ushort	Level	= 1;
+		public uint		Friendship;
+	}
+
 	//-Member-----------------------------------------------------------------------------------
 	public eChapterType		ChapterID;
 	public eGameFlag		GameFlag;
@@ -386,8 +473,15 @@ public class PlayerParam
 	public PastReportData	PastReport		= new PastReportData();
 	public ChapterQuestData	ChapterQuest	= new ChapterQuestData();
 	public eFieldType		MenuMap;
+	public ushort			TutorialCount;			// tutorial scenes seen so far
 	public MenuMapFlagData	MenuMapFlags	= new MenuMapFlagData();
 	public TrendData		Trend			= new TrendData();
+	public float			TotalPlayTime;
+	public eShopType		ShopID;
+	public eShopType		ShopIDDP;
+	public ShopOpenFlagData	ShopOpenFlag	= new ShopOpenFlagData();
+	public ShopCastInfo[]	ShopCast		= NewShopCast();
+	public bool[]			ShopQuestFlag	= new bool[cShopQuestMax];
 
 	private static PlayerParam sPlayerParam = new PlayerParam();
 
@@ -405,6 +499,16 @@ public class PlayerParam
 	}
 
 	//-Method-----------------------------------------------------------------------------------
+
+	private static ShopCastInfo[] NewShopCast()
+	{
+		ShopCastInfo[] casts = new ShopCastInfo[cShopCastMax];
+		for (int i = 0; i < cShopCastMax; i++)
+		{
+			casts[i] = new ShopCastInfo();
+		}
+		return casts;
+	}
 
 	/// <summary>
 	/// The partner's data, or null for a type that has none.
@@ -458,17 +562,11 @@ public class PlayerParam
 		}
 		foreach (SetBadgeInfo info in DeckBadge.DeckBadgeArray)
 		{
-			w.Write(info.ID);
-			w.Write(info.Level);
+			WriteSetBadge(w, info);
 		}
 		foreach (SetBadgeInfo info in SetBadge.SetBadgeArray)
 		{
-			w.Write(info.ID);
-			w.Write(info.Level);
-			w.Write((int)info.Slot);
-			w.Write(info.BPAccess);
-			w.Write(info.BPBattle);
-			w.Write(info.BPSleep);
+			WriteSetBadge(w, info);
 		}
 		foreach (StockBadgeInfo info in StockBadge.StockBadgeArray)
 		{
@@ -500,6 +598,8 @@ public class PlayerParam
 		}
 		foreach (NoizeReportInfo info in NoizeReport.Report)
 		{
+			w.Write(info.MinLevel);
+			w.Write(info.Drop);
 			w.Write(info.DefeatNum);
 		}
 		foreach (float time in NoizeTime.BestTime)
@@ -511,6 +611,7 @@ public class PlayerParam
 		w.Write(Report.MasterBudgeNum);
 		w.Write(Report.ItemNum);
 		w.Write(Report.TimeAttack);
+		w.Write(TotalPlayTime);
 		w.Write((int)PastReport.Chapter);
 		foreach (ChapterQuestInfo info in ChapterQuest.Flags)
 		{
@@ -520,6 +621,7 @@ public class PlayerParam
 			}
 		}
 		w.Write((int)MenuMap);
+		w.Write(TutorialCount);
 		foreach (eMenuMapFlag flag in MenuMapFlags.MenuMapFlagArray)
 		{
 			w.Write((int)flag);
@@ -530,6 +632,21 @@ public class PlayerParam
 			{
 				w.Write((int)brand);
 			}
+		}
+		w.Write((int)ShopID);
+		w.Write((int)ShopIDDP);
+		foreach (bool open in ShopOpenFlag.OpenArray)
+		{
+			w.Write(open);
+		}
+		foreach (ShopCastInfo cast in ShopCast)
+		{
+			w.Write(cast.Level);
+			w.Write(cast.Friendship);
+		}
+		foreach (bool flag in ShopQuestFlag)
+		{
+			w.Write(flag);
 		}
 	}
 
@@ -550,36 +667,30 @@ public class PlayerParam
 		{
 			for (int j = 0; j < cDeckSlotMax; j++)
 			{
-				DeckBadge.DeckBadgeArray[i, j].ID = r.ReadUInt16();
-				DeckBadge.DeckBadgeArray[i, j].Level = r.ReadUInt16();
+				DeckBadge.DeckBadgeArray[i, j] = ReadSetBadge(r);
 			}
 		}
 		for (int i = 0; i < cDeckSlotMax; i++)
 		{
-			SetBadge.SetBadgeArray[i].ID = r.ReadUInt16();
-			SetBadge.SetBadgeArray[i].Level = r.ReadUInt16();
-			SetBadge.SetBadgeArray[i].Slot = (eBadgeSlotType)r.ReadInt32();
-			SetBadge.SetBadgeArray[i].BPAccess = r.ReadInt32();
-			SetBadge.SetBadgeArray[i].BPBattle = r.ReadInt32();
-			SetBadge.SetBadgeArray[i].BPSleep = r.ReadInt32();
+			SetBadge.SetBadgeArray[i] = ReadSetBadge(r);
 		}
 		for (int i = 0; i < cStockBadgeMax; i++)
 		{
 			StockBadge.StockBadgeArray[i].ID = r.ReadUInt16();
 			StockBadge.StockBadgeArray[i].Level = r.ReadUInt16();
 			StockBadge.StockBadgeArray[i].IsNowGet = r.ReadBoolean();
-			StockBadge.StockBadgeArray[i].BPAccess = r.ReadUInt32();
-			StockBadge.StockBadgeArray[i].BPBattle = r.ReadUInt32();
-			StockBadge.StockBadgeArray[i].BPSleep = r.ReadUInt32();
-			StockBadge.StockBadgeArray[i].BattleCount = r.ReadUInt16();
+			StockBadge.StockBadgeArray[i].BPAccess = r.ReadUInt16();
+			StockBadge.StockBadgeArray[i].BPBattle = r.ReadUInt16();
+			StockBadge.StockBadgeArray[i].BPSleep = r.ReadUInt16();
+			StockBadge.StockBadgeArray[i].BattleCount = r.ReadUInt32();
 		}
 		for (int i = 0; i < cMasterBadgeMax; i++)
 		{
 			MasterBadge.MasterBadgeArray[i].ID = r.ReadUInt16();
 			MasterBadge.MasterBadgeArray[i].Level = r.ReadUInt16();
 			MasterBadge.MasterBadgeArray[i].IsNowGet = r.ReadBoolean();
-			MasterBadge.MasterBadgeArray[i].Num = r.ReadInt32();
-			MasterBadge.MasterBadgeArray[i].BattleCount = r.ReadUInt16();
+			MasterBadge.MasterBadgeArray[i].Num = r.ReadUInt16();
+			MasterBadge.MasterBadgeArray[i].BattleCount = r.ReadUInt32();
 		}
 		foreach (StockItemInfo info in StockItem.StockItemArray)
 		{
@@ -593,6 +704,8 @@ public class PlayerParam
 		}
 		for (int i = 0; i < cNoizeMax; i++)
 		{
+			NoizeReport.Report[i].MinLevel = r.ReadUInt16();
+			NoizeReport.Report[i].Drop = r.ReadUInt16();
 			NoizeReport.Report[i].DefeatNum = r.ReadUInt16();
 		}
 		for (int i = 0; i < cNoizeMax; i++)
@@ -604,6 +717,7 @@ public class PlayerParam
 		Report.MasterBudgeNum = r.ReadUInt16();
 		Report.ItemNum = r.ReadUInt16();
 		Report.TimeAttack = r.ReadSingle();
+		TotalPlayTime = r.ReadSingle();
 		PastReport.Chapter = (eChapterType)r.ReadInt32();
 		foreach (ChapterQuestInfo info in ChapterQuest.Flags)
 		{
@@ -613,6 +727,7 @@ public class PlayerParam
 			}
 		}
 		MenuMap = (eFieldType)r.ReadInt32();
+		TutorialCount = r.ReadUInt16();
 		for (int i = 0; i < (int)eFieldType.MAX; i++)
 		{
 			MenuMapFlags.MenuMapFlagArray[i] = (eMenuMapFlag)r.ReadInt32();
@@ -623,6 +738,21 @@ public class PlayerParam
 			{
 				info.Ranking[j] = (eBrandType)r.ReadInt32();
 			}
+		}
+		ShopID = (eShopType)r.ReadInt32();
+		ShopIDDP = (eShopType)r.ReadInt32();
+		for (int i = 0; i < ShopOpenFlag.OpenArray.Length; i++)
+		{
+			ShopOpenFlag.OpenArray[i] = r.ReadBoolean();
+		}
+		foreach (ShopCastInfo cast in ShopCast)
+		{
+			cast.Level = r.ReadUInt16();
+			cast.Friendship = r.ReadUInt32();
+		}
+		for (int i = 0; i < cShopQuestMax; i++)
+		{
+			ShopQuestFlag[i] = r.ReadBoolean();
 		}
 	}
 
@@ -638,8 +768,11 @@ public class PlayerParam
 		w.Write(Neku.Yen);
 		w.Write(Neku.Luck);
 		WriteEquip(w, Neku.Equip);
+		w.Write((int)Neku.Partner);
 		w.Write(Neku.Brave);
-		w.Write(Neku.Partner);
+		w.Write((int)Neku.BadgeSortMode);
+		w.Write(Neku.IsBadgeAutoSort);
+		w.Write(Neku.IsCheckBadge);
 		w.Write(Neku.Deck);
 	}
 
@@ -655,9 +788,38 @@ public class PlayerParam
 		Neku.Yen = r.ReadUInt32();
 		Neku.Luck = r.ReadUInt16();
 		ReadEquip(r, Neku.Equip);
+		Neku.Partner = (ePartnerType)r.ReadInt32();
 		Neku.Brave = r.ReadUInt16();
-		Neku.Partner = r.ReadUInt16();
+		Neku.BadgeSortMode = (eBadgeSortType)r.ReadInt32();
+		Neku.IsBadgeAutoSort = r.ReadBoolean();
+		Neku.IsCheckBadge = r.ReadBoolean();
 		Neku.Deck = r.ReadUInt16();
+	}
+
+	private static void WriteSetBadge(BinaryWriter w, SetBadgeInfo inInfo)
+	{
+		w.Write(inInfo.ID);
+		w.Write(inInfo.Level);
+		w.Write(inInfo.BPBattle);
+		w.Write(inInfo.BPAccess);
+		w.Write(inInfo.BPSleep);
+		w.Write((int)inInfo.Slot);
+		w.Write(inInfo.IsNowGet);
+		w.Write(inInfo.BattleCount);
+	}
+
+	private static SetBadgeInfo ReadSetBadge(BinaryReader r)
+	{
+		SetBadgeInfo info = new SetBadgeInfo();
+		info.ID = r.ReadUInt16();
+		info.Level = r.ReadUInt16();
+		info.BPBattle = r.ReadUInt16();
+		info.BPAccess = r.ReadUInt16();
+		info.BPSleep = r.ReadUInt16();
+		info.Slot = (eBadgeSlotType)r.ReadInt32();
+		info.IsNowGet = r.ReadBoolean();
+		info.BattleCount = r.ReadUInt32();
+		return info;
 	}
 
 	private static void WriteEquip(BinaryWriter w, EquipInfo inEquip)

@@ -826,14 +826,13 @@ public class UICommuLayout : MonoBehaviour
                 {
                     PlayerParam.GetPlayerParam.Neku.Brave = 999;
                 }
-                // Partner is stored 1-based, with 0 meaning none, so the array index is Partner -
-                // 1.
-                if (PlayerParam.GetPlayerParam.Neku.Partner != 0)
+                // The current partner, if there is one, indexes PartnerArray (ePartnerType order).
+                if (PlayerParam.GetPlayerParam.Neku.Partner != PlayerParam.ePartnerType.None)
                 {
-                    PlayerParam.GetPlayerParam.Partner.PartnerArray[PlayerParam.GetPlayerParam.Neku.Partner - 1].Brave += (ushort)espd;
-                    if (PlayerParam.GetPlayerParam.Partner.PartnerArray[PlayerParam.GetPlayerParam.Neku.Partner - 1].Brave > 999)
+                    PlayerParam.GetPlayerParam.Partner.PartnerArray[(int)PlayerParam.GetPlayerParam.Neku.Partner].Brave += (ushort)espd;
+                    if (PlayerParam.GetPlayerParam.Partner.PartnerArray[(int)PlayerParam.GetPlayerParam.Neku.Partner].Brave > 999)
                     {
-                        PlayerParam.GetPlayerParam.Partner.PartnerArray[PlayerParam.GetPlayerParam.Neku.Partner - 1].Brave = 999;
+                        PlayerParam.GetPlayerParam.Partner.PartnerArray[(int)PlayerParam.GetPlayerParam.Neku.Partner].Brave = 999;
                     }
                 }
             }

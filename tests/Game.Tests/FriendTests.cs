@@ -7,8 +7,19 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-public class FriendTests
+public class FriendTests : IDisposable
 {
+	// The other tests run in the default language: leave it, and no English tables behind (those of
+	// these screens and of the top menu the friend list goes back to).
+	public void Dispose()
+	{
+		Global.LanguageType = Global.eLanguageType.JA;
+		MENU_SYSTEM_.Destroy();
+		MENU_HELPMESS_.Destroy();
+		MENU_MAP_.Destroy();
+		MENU_BRAND_.Destroy();
+	}
+
 	// A new home and fresh params; the scene in English.
 	private static string Start(string scene, string link = null)
 	{
@@ -274,7 +285,7 @@ public class FriendTests
 	{
 		string link = NewLink();
 		Start("UI_Commu", link);
-		PlayerParam.GetPlayerParam.Neku.Partner = 2;
+		PlayerParam.GetPlayerParam.Neku.Partner = PlayerParam.ePartnerType.Joshua;
 		ExchangeWithFakePeer(link, Friend("rich", 0, 12000));
 		Assert.Equal(6, PlayerParam.GetPlayerParam.Neku.Brave);
 		Assert.Equal(6, PlayerParam.GetPlayerParam.Partner.PartnerArray[1].Brave);
@@ -337,6 +348,6 @@ public class FriendTests
 		Assert.True(Shows("\"menu_helpMess_E friend_s01\""));
 		Tap(806, 42);
 		Tap(885, 35);
-		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel UI_Top: not in the scene table"));
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel UI_Top"));
 	}
 }
