@@ -25,6 +25,8 @@ public static class Scenes
 		{ "UI_Shop", () => new GameObject("UIShopLayout", typeof(UIShopLayout)) },
 		// The item and equipment screen (UITopLayout's EQUIP).
 		{ "UI", () => new GameObject("UIButtonLayout", typeof(UIButtonLayout)) },
+		{ "UI_Commu", () => new GameObject("UICommuLayout", typeof(UICommuLayout)) },
+		{ "UI_FriendList", () => new GameObject("UIFriendListLayout", typeof(UIFriendListLayout)) },
 		// The field scene (FieldManager.Enter): the field's components in the order the data flows
 		// (cursor, player body, player, camera (the scene's main camera), markers, HUD), the
 		// ground under every map (each map is the rectangle 0..1680 x 0..1120, FieldDef; the

@@ -830,10 +830,10 @@ public class UICommuLayout : MonoBehaviour
                 // 1.
                 if (PlayerParam.GetPlayerParam.Neku.Partner != 0)
                 {
-                    PlayerParam.GetPlayerParam.Partner.PartnerArray[PlayerParam.GetPlayerParam.Neku.Partner - 1].Brave += (ushort)espd;
-                    if (PlayerParam.GetPlayerParam.Partner.PartnerArray[PlayerParam.GetPlayerParam.Neku.Partner - 1].Brave > 999)
+                    PlayerParam.GetPlayerParam.Partner.PartnerArray[(int)PlayerParam.GetPlayerParam.Neku.Partner - 1].Brave += (ushort)espd;
+                    if (PlayerParam.GetPlayerParam.Partner.PartnerArray[(int)PlayerParam.GetPlayerParam.Neku.Partner - 1].Brave > 999)
                     {
-                        PlayerParam.GetPlayerParam.Partner.PartnerArray[PlayerParam.GetPlayerParam.Neku.Partner - 1].Brave = 999;
+                        PlayerParam.GetPlayerParam.Partner.PartnerArray[(int)PlayerParam.GetPlayerParam.Neku.Partner - 1].Brave = 999;
                     }
                 }
             }
