@@ -68,7 +68,8 @@ public static class Program
 		foreach (string line in EngineLoop.ScreenDump()) Console.WriteLine("  " + line);
 	}
 
-	// One event a line: FRAME down|move|up X Y, or FRAME text STRING.
+	// One event a line: FRAME down|move|up X Y, FRAME text STRING, or FRAME shake|blow (the device
+	// shaken, or blown into its microphone, for that frame).
 	private static void ReadInput(string path)
 	{
 		foreach (string raw in File.ReadAllLines(path))
@@ -81,6 +82,10 @@ public static class Program
 			{
 				string[] xy = p[2].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 				Input.AddEvent(frame, p[1], float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+			}
+			else if (p[1] == "shake" || p[1] == "blow")
+			{
+				Input.AddDeviceEvent(frame, p[1]);
 			}
 			else if (p[1] == "text")
 			{

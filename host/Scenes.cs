@@ -42,6 +42,8 @@ public static class Scenes
 				ground.size = new Vector3(1680f, 1f, 1120f);
 				new GameObject("FieldManager", typeof(FieldManager));
 			} },
+		// The battle scene: BattleManager runs the battle that BattleParam names.
+		{ BattleManager.cSceneName, () => new GameObject("BattleManager", typeof(BattleManager)) },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
 		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
 		// A scene that runs TestFontSprite's demo entry.

@@ -28,8 +28,8 @@ public class BattleParam
 	public const int cEnemySetMax = 4;
 
 	//-Member-----------------------------------------------------------------------------------
-	public eBattleID	ID;
-	public int[]		EnemySet			= new int[cEnemySetMax];
+	private eBattleID	mID;
+	public int[]		EnemySet			= { 0, -1, -1, -1 };	// until an ID is set: enemy set 0 alone
 	public int			CurrentEnemySetID;
 
 	private static BattleParam sBattleParam = new BattleParam();
@@ -40,9 +40,40 @@ public class BattleParam
 		get { return sBattleParam; }
 	}
 
+	/// <summary>
+	/// The battle about to be fought; setting it takes its enemy sets from the battle table
+	/// (Data/battle: one row per eBattleID, the enemy set of each round, -1 for none).
+	/// </summary>
+	public eBattleID ID
+	{
+		get { return mID; }
+		set
+		{
+			mID = value;
+			int[] row = Item.ItemParam.ReadTable("Data/battle")[(int)value];
+			for (int i = 0; i < cEnemySetMax; i++)
+			{
+				EnemySet[i] = row[i];
+			}
+		}
+	}
+
 	//-Method-----------------------------------------------------------------------------------
 	public static void SetBattleFlag(eBattleFlag inFlag)
 	{
 		sBattleFlag |= inFlag;
+	}
+
+	public static bool IsBattleFlag(eBattleFlag inFlag)
+	{
+		return (sBattleFlag & inFlag) != 0;
+	}
+
+	/// <summary>
+	/// The flags last one battle: the result screen clears them.
+	/// </summary>
+	public static void ClearBattleFlag()
+	{
+		sBattleFlag = 0;
 	}
 }

@@ -11,6 +11,18 @@ namespace UnityEngine
 	{
 		/// <summary>Seconds; a blank placeholder clip lasts one second.</summary>
 		public float length = 1f;
+
+		public int samples;
+
+		internal bool recording;
+
+		// A recording clip (Microphone) holds this frame's sound: full scale while the script blows, else silence.
+		public bool GetData(float[] data, int offsetSamples)
+		{
+			float level = recording && Input.IsBlowing ? 1f : 0f;
+			for (int i = 0; i < data.Length; i++) data[i] = level;
+			return true;
+		}
 	}
 
 	/// <summary>

@@ -57,6 +57,17 @@ namespace UnityEngine
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
+	/// <summary>The layers by name: Unity's built-in ones (no project layers are set).</summary>
+	public struct LayerMask
+	{
+		private static readonly string[] sBuiltIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+
+		public static int NameToLayer(string layerName)
+		{
+			return layerName == "" ? -1 : Array.IndexOf(sBuiltIn, layerName);
+		}
+	}
+
 	public struct Touch
 	{
 		public int fingerId;
@@ -78,8 +89,10 @@ namespace UnityEngine
 		private static bool sPressed;
 		private static bool sReleased;
 		private static Vector2 sPos;
+		private static bool sShake;
+		private static bool sBlow;
 
-		public static void ClearScript() { sScript.Clear(); sTouches.Clear(); sDown = false; }
+		public static void ClearScript() { sScript.Clear(); sTouches.Clear(); sDown = false; sShake = sBlow = false; }
 
 		/// <summary>Adds one event: kind is down, move or up; x, y in screen pixels.</summary>
 		public static void AddEvent(int frame, string kind, float x, float y)
@@ -93,12 +106,21 @@ namespace UnityEngine
 			sScript.Add(new Event { frame = frame, kind = "text", text = text });
 		}
 
+		/// <summary>Adds a shake of the device (kind "shake") or a blow into its microphone ("blow") for one frame.</summary>
+		public static void AddDeviceEvent(int frame, string kind)
+		{
+			sScript.Add(new Event { frame = frame, kind = kind });
+		}
+
 		internal static void BeginFrame(int frame)
 		{
 			sTouches.Clear();
+			sShake = sBlow = false;
 			foreach (Event e in sScript)
 			{
 				if (e.frame == frame && e.kind == "text") TouchScreenKeyboard.Type(e.text);
+				if (e.frame == frame && e.kind == "shake") sShake = true;
+				if (e.frame == frame && e.kind == "blow") sBlow = true;
 			}
 			sPressed = sReleased = false;
 			bool hadTouch = sDown;
@@ -129,6 +151,43 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && sDown; }
 
 		public static Vector3 mousePosition { get { return sPos; } }
+
+		// A device at rest feels gravity (1 g); a shake of the script's input, 3 g for its frame.
+		public static Vector3 acceleration { get { return sShake ? new Vector3(0f, -3f, 0f) : new Vector3(0f, -1f, 0f); } }
+
+		internal static bool IsBlowing { get { return sBlow; } }
+	}
+
+	/// <summary>
+	/// The microphone: it records silence, except a full-scale sound in the frames the script's
+	/// input blows into it.
+	/// </summary>
+	public static class Microphone
+	{
+		private static AudioClip sClip;
+		private static int sFrequency;
+
+		public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
+		{
+			sFrequency = frequency;
+			sClip = new AudioClip { length = lengthSec, samples = lengthSec * frequency, recording = true };
+			return sClip;
+		}
+
+		public static void End(string deviceName)
+		{
+			if (sClip != null) sClip.recording = false;
+			sClip = null;
+		}
+
+		public static bool IsRecording(string deviceName) { return sClip != null; }
+
+		// The sample being recorded now: one frame's worth of samples a frame, round the clip.
+		public static int GetPosition(string deviceName)
+		{
+			if (sClip == null) return 0;
+			return (int)((long)EngineLoop.Frame * sFrequency / 60 % sClip.samples);
+		}
 	}
 
 	public enum TouchScreenKeyboardType { Default }

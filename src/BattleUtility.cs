@@ -1,0 +1,60 @@
+using UnityEngine;
+
+/// <summary>
+/// Helpers of the battle: what a defeated enemy gives, and the microphone.
+/// </summary>
+public static class BattleUtility
+{
+	//-Const------------------------------------------------------------------------------------
+	/// <summary>The drop rates are in hundredths of a percent.</summary>
+	private const int cDropRateMax = 10000;
+	/// <summary>A blow into the microphone: the level of the latest samples.</summary>
+	private const float cMicLevel = 0.5f;
+	private const int cMicSamples = 256;
+	private const int cMicFrequency = 44100;
+
+	//-Member-----------------------------------------------------------------------------------
+	private static AudioClip sMicClip;
+
+	//-Method-----------------------------------------------------------------------------------
+	/// <summary>
+	/// A defeated enemy's EXP and BP go to the battle's result with the first of its drops that
+	/// comes up, and its EXP pops up.
+	/// </summary>
+	public static void GainDeadEnemy(BattleMonster inMonster)
+	{
+		ResultShare.ResultTemporaryBattle result = BattleManager.GetBattleManager.Result;
+		result.ResultExp += inMonster.Exp;
+		result.ResultTotalBP += inMonster.BP;
+		for (int i = 0; i < BattleMonster.cDropMax; i++)
+		{
+			if (Random.Range(0, cDropRateMax) < inMonster.DropRate[i])
+			{
+				result.ResultItem.Add(inMonster.DropItem[i]);
+				break;
+			}
+		}
+		BattleCommonUI.GetBattleCommonUI.EntryTechnicalExp(inMonster.Exp);
+	}
+
+	/// <summary>
+	/// The player blows into the microphone: the latest samples are loud. The microphone records
+	/// from the first call on.
+	/// </summary>
+	public static bool GetIsMicInput()
+	{
+		if (sMicClip == null || !Microphone.IsRecording(null))
+		{
+			sMicClip = Microphone.Start(null, true, 1, cMicFrequency);
+		}
+		float[] samples = new float[cMicSamples];
+		int position = Microphone.GetPosition(null) - cMicSamples;
+		sMicClip.GetData(samples, position < 0 ? 0 : position);
+		float level = 0.0f;
+		foreach (float sample in samples)
+		{
+			level = Mathf.Max(level, Mathf.Abs(sample));
+		}
+		return level >= cMicLevel;
+	}
+}
