@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The player on the battle field: HP, attack and defence from the player's data, moved by the
 /// battle's touches: a tap on the ground walks there, a drag begun on the player carries it, a
-/// slash across an enemy hits it.
+/// slash hits the enemy it goes across (a slash across none misses).
 /// </summary>
 public class BattlePlayer : BattleObject
 {
@@ -104,12 +104,14 @@ public class BattlePlayer : BattleObject
 			return;
 		}
 		BattleTouch touch = BattleTouch;
-		BattleObject slash = touch.GetSlashObject(eBattleObjectType.ENEMY);
-		if (slash != null)
+		if (touch.TouchCommand == BattleTouch.eTouchCommand.SLASH)
 		{
-			SetLookDir(slash.ScreenPosition);
+			// At the enemy it went across, else in the middle of the stroke: a miss.
+			BattleObject slash = touch.GetSlashObject(eBattleObjectType.ENEMY);
+			Vector2 pos = slash != null ? slash.ScreenPosition : touch.TouchToScreenPos - touch.SlashVector / 2;
+			SetLookDir(pos);
 			ObjectSprite.PlayAnimation((int)eAnimID.Attack, true);
-			BattleDamage.LocateDamage(BattleDamage.eDamageSrc.PLAYER, DamageParam.eDamageID.PHYSICS_S, AttackParam, slash.ScreenPosition, slash.ZOffset);
+			BattleDamage.LocateDamage(BattleDamage.eDamageSrc.PLAYER, DamageParam.eDamageID.PHYSICS_S, AttackParam, pos, slash != null ? slash.ZOffset : 0.0f);
 			mIsMove = false;
 		}
 		else if (touch.GetDragObject(eBattleObjectType.PLAYER) == this)
