@@ -193,4 +193,43 @@ public class BattleTests
 	{
 		return BattlePlayer.GetBattlePlayer.AttackParam;
 	}
+
+	[Fact]
+	public void TheTouchTellsDragsCirclesShakesAndTheMicrophoneABlow()
+	{
+		Start(null);
+		BattlePlayer player = BattlePlayer.GetBattlePlayer;
+		BattleTouch touch = player.BattleTouch;
+
+		int f = EngineLoop.Frame + 1;
+		Input.AddEvent(f, "down", player.ScreenPosition.x, 640 - player.ScreenPosition.y + 20);
+		for (int i = 1; i <= 10; i++) Input.AddEvent(f + i, "move", player.ScreenPosition.x + 10 * i, 640 - 400);
+		Run.Frames(11);
+		Assert.Equal(BattleTouch.eTouchCommand.DRAG, touch.TouchCommand);
+		Assert.Equal(new Vector2(340, 400), player.ScreenPosition);
+		Input.AddEvent(f + 11, "up", 340, 240);
+		Run.Frames(2);
+
+		f = EngineLoop.Frame + 1;
+		for (int i = 0; i <= 16; i++)
+		{
+			float a = Mathf.PI * 2 * i / 16;
+			Input.AddEvent(f + i, i == 0 ? "down" : "move", 700 + 100 * Mathf.Cos(a), 320 + 100 * Mathf.Sin(a));
+		}
+		Input.AddEvent(f + 17, "up", 700 + 100, 320);
+		Run.Frames(18);
+		Assert.Equal(BattleTouch.eTouchCommand.CIRCLE, touch.TouchCommand);
+
+		f = EngineLoop.Frame + 1;
+		Input.AddDeviceEvent(f, "shake");
+		Input.AddDeviceEvent(f + 1, "shake");
+		Input.AddDeviceEvent(f + 1, "blow");
+		Run.Frames(1);
+		Assert.Equal(BattleTouch.eTouchCommand.NONE, touch.TouchCommand);
+		Assert.False(BattleUtility.GetIsMicInput());
+		touch.IsEnableShake = true;
+		Run.Frames(1);
+		Assert.Equal(BattleTouch.eTouchCommand.SHAKE, touch.TouchCommand);
+		Assert.True(BattleUtility.GetIsMicInput());
+	}
 }
