@@ -134,6 +134,23 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ACutInHoldsTheFightUntilItEnds()
+	{
+		BattleManager manager = Start(null);
+		BattlePlayer player = BattlePlayer.GetBattlePlayer;
+		Vector2 start = player.ScreenPosition;
+		manager.SetFlag(BattleManager.eFlag.ACTIVE_CUTIN);
+		Run.Frames(1);
+		Tap(300, 500, 30);
+		Assert.Equal(start, player.ScreenPosition);
+
+		manager.DeleteFlag(BattleManager.eFlag.ACTIVE_CUTIN);
+		Run.Frames(1);
+		Tap(300, 500, 30);
+		Assert.Equal(new Vector2(300, 500), player.ScreenPosition);
+	}
+
+	[Fact]
 	public void TheDamageRuleTakesThePowerAndTheResistanceAndLeavesAtLeastOne()
 	{
 		Assert.Equal(120, BattleDamage.CalcDamage(100, 150, 20));
