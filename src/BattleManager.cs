@@ -131,7 +131,6 @@ public class BattleManager : MonoBehaviour
 		{
 			BattleBGM.SetBattleBGM();
 		}
-		SoundManager.PlaySE(SoundManager.eSELabel.SE_battle_in);
 		MonsterManager.Instance.EntryEnemySet(param.CurrentEnemySetID);
 
 		mState.Add(new StateFuncs.StateFuncBase("Start", Func_Start));
