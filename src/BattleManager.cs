@@ -179,6 +179,10 @@ public class BattleManager : MonoBehaviour
 			{
 				mRound++;
 				param.CurrentEnemySetID = param.EnemySet[mRound];
+				foreach (BattleMonster monster in EnemyList)
+				{
+					monster.ReleaseTexture();
+				}
 				EnemyList.Clear();
 				MonsterManager.Instance.EntryEnemySet(param.CurrentEnemySetID);
 			}
@@ -203,6 +207,7 @@ public class BattleManager : MonoBehaviour
 
 	private void Func_End_Init()
 	{
+		mPlayer.BattleTouch.ClearTouch();
 		Result.IsWin = !mPlayer.IsDead;
 		SetFlag(eFlag.EXIT_BATTLE);
 		if (!Result.IsWin)

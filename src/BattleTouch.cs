@@ -122,6 +122,15 @@ public class BattleTouch
 	}
 
 	/// <summary>
+	/// Drops the touch: no command until the next touch begins.
+	/// </summary>
+	public void ClearTouch()
+	{
+		TouchCommand = eTouchCommand.NONE;
+		mIsTouch = false;
+	}
+
+	/// <summary>
 	/// The stroke's direction turns through a full circle.
 	/// </summary>
 	private bool IsCircle()
