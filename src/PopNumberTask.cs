@@ -49,6 +49,7 @@ public class PopNumberTask : TaskBase
 		{
 			AnimSprite mark = inUI.BorrowSprite();
 			mark.PlayAnimation(cAttributeAnim + (int)inAttribute, true);
+			mark.SetShow(true);
 			mSpriteList.Add(mark);
 		}
 		State.Add(new StateFuncs.StateFuncBase("Pop", Func_Pop));

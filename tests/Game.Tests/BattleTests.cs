@@ -94,6 +94,7 @@ public class BattleTests
 		int damage = enemy.MaxHP - enemy.HP;
 		Assert.Equal(BattleDamage.CalcDamage(50, 100, enemy.RegSla), damage);
 		foreach (char c in damage.ToString()) Assert.True(Shows(cTouch + (c - '0') + " "));
+		Assert.True(Shows(cTouch + (40 + (int)(enemy.RegSla < 0 ? PopNumberTask.eAttribute.Weak : PopNumberTask.eAttribute.Resist)) + " "));
 
 		Slash(100, 300, 300);
 		Assert.True(Shows(cTouch + "50 "));
