@@ -177,10 +177,12 @@ public class FieldManager : MonoBehaviour
 			FieldSound.FLDSOUND_RestartBGM();
 			break;
 		}
-		// A chain battle fought its enemy sets one after another: the count shows over the player.
-		if (param.EnterMode == FieldParam.FLD_ENTERMODE.BATTLE && BattleParam.GetBattleParam.CurrentEnemySetID > 0)
+		// A chain battle fought its enemy sets one after another (the last one fought is the
+		// current enemy set): the count shows over the player.
+		int round = System.Array.IndexOf(BattleParam.GetBattleParam.EnemySet, BattleParam.GetBattleParam.CurrentEnemySetID);
+		if (param.EnterMode == FieldParam.FLD_ENTERMODE.BATTLE && round > 0)
 		{
-			FieldChain.instance.Entry(BattleParam.GetBattleParam.CurrentEnemySetID + 1);
+			FieldChain.instance.Entry(round + 1);
 		}
 		FieldSound.FLDSOUND_PlayEnvironmentSound(FieldDef.GetNpcNum((int)FieldMap.IdxToNo((FieldMap.eIdx)param.FldMap)));
 		Global.CameraFade.StartFade(new Color(1f, 1f, 1f, 0f), 0.2f);

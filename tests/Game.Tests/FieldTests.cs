@@ -163,10 +163,12 @@ public class FieldTests
 		// The pig gone; back from a chain battle of three enemy sets.
 		FieldParam param = Start(FieldParam.FLD_ENTERMODE.MENU);
 		param.PigFlg[0] = 1u << (int)FieldMap.eIdx.ce001;
-		BattleParam.GetBattleParam.CurrentEnemySetID = 2;
+		BattleParam.GetBattleParam.EnemySet = new int[] { 5, 6, 7, -1 };
+		BattleParam.GetBattleParam.CurrentEnemySetID = 7;
 		param.EnterMode = FieldParam.FLD_ENTERMODE.BATTLE;
 		FieldManager.Enter();
 		Run.Frames(3);
+		BattleParam.GetBattleParam.EnemySet = new int[] { 0, -1, -1, -1 };
 		BattleParam.GetBattleParam.CurrentEnemySetID = 0;
 		Assert.True(Shows(cUIField + "28 "));
 		Assert.True(Shows("sprite Prefabs/UI/UI_Encount/UI_Encount_BG anim 21 "));
