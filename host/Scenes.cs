@@ -46,6 +46,14 @@ public static class Scenes
 				ground.size = new Vector3(1680f, 1f, 1120f);
 				new GameObject("FieldManager", typeof(FieldManager));
 			} },
+		// The staff roll (Staff) and the ending picture (EndPictureMain, shown through the tutorial's
+		// camera); no file names their scenes, so they are named after their classes.
+		{ "Staff", () => new GameObject("Staff", typeof(Staff)) },
+		{ "EndPictureMain", () =>
+			{
+				new GameObject("TutorialCamera", typeof(Camera), typeof(TutorialCamera));
+				new GameObject("EndPictureMain", typeof(EndPictureMain));
+			} },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
 		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
 		// A scene that runs TestFontSprite's demo entry.
