@@ -46,6 +46,9 @@ public static class Scenes
 				ground.size = new Vector3(1680f, 1f, 1120f);
 				new GameObject("FieldManager", typeof(FieldManager));
 			} },
+		// The result after a battle, a sleep, the mini-game or a friend exchange
+		// (MiscParam.ResultType).
+		{ "BattleResult", () => new GameObject("BattleResult", typeof(BattleResult)) },
 		// The staff roll (Staff) and the ending picture (EndPictureMain, shown through the tutorial's
 		// camera); no file names their scenes, so they are named after their classes.
 		{ "Staff", () => new GameObject("Staff", typeof(Staff)) },

@@ -45,4 +45,17 @@ public class BattleParam
 	{
 		sBattleFlag |= inFlag;
 	}
+
+	public static bool IsBattleFlag(eBattleFlag inFlag)
+	{
+		return (sBattleFlag & inFlag) != 0;
+	}
+
+	/// <summary>
+	/// The flags last one battle: the result screen clears them.
+	/// </summary>
+	public static void ClearBattleFlag()
+	{
+		sBattleFlag = 0;
+	}
 }

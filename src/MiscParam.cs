@@ -263,6 +263,11 @@ public class MiscParam
 	public int						lastfriendexchangecount;
 	public int						getbadgepoint;
 	public int						nowfriendid		= -1;
+	/// <summary>
+	/// The points and wins of the linked mini-game's session, for the result screen.
+	/// </summary>
+	public ushort					TotalGetBP;
+	public ushort					TotalWinCount;
 
 	public MiscParam()
 	{

@@ -187,8 +187,8 @@ public class FriendTests : IDisposable
 			string otherTrace = other.StandardOutput.ReadToEnd();
 			other.WaitForExit();
 
-			Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel BattleResult: not in the scene table"));
-			Assert.Contains("LoadLevel BattleResult: not in the scene table", otherTrace);
+			Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel BattleResult"));
+			Assert.Contains("LoadLevel BattleResult\n", otherTrace);
 			Assert.Equal(ResultShare.eResultType.FriendExchange, Misc.ResultType);
 			MiscParam.ExchangeData bob = Misc.friendData[0];
 			Assert.Equal("Bob", bob.name);
