@@ -195,9 +195,11 @@ public partial class BattleResult
 		/// <summary>The badge becomes the one it evolved into.</summary>
 		public void Evolve()
 		{
+			BadgeParam.BadgeData data = BadgeParam.GetBadgeData(gain.EvoID);
 			gain.ID = (ushort)gain.EvoID;
-			lvNow = 1;
-			bpNow = 0;
+			gain.LevelOld = gain.LevelNew = lvNow = 1;
+			gain.BPOld = gain.BPNew = bpNow = 0;
+			gain.BPMax = Mathf.Min((int)ParameterUtility.CalcBadgeNextBP((ushort)data.MaxLevel, (ushort)data.LevelUpType), ushort.MaxValue);
 			spr.PlayAnim(BadgeParam.GetBadgeData(gain.ID).NameID - 1);
 		}
 
@@ -765,7 +767,7 @@ public partial class BattleResult
 				_textSleepMes.Text = MENU_RESULT_.GetMessage((int)mes);
 				_textSleepTimeMes = CreateText(TextSleepTimeMesPosX, TextSleepTimeMesPosY, SleepTextTimeMesPrio, SpriteText.Anchor_Pos.UpLeft, SpriteText.Alignment_Type.Left);
 				_textSleepTimeMes.Text = MENU_RESULT_.GetMessage((int)((days <= 1) ? MENU_RESULT_.MENU_RESULT_L.sleep_time_01a : MENU_RESULT_.MENU_RESULT_L.sleep_time_02a));
-				for (int i = 0; i < SLEEP_DAYS_MAX; i++) {
+				for (int i = 0; i < days; i++) {
 					_textSleepBp[i] = CreateText(TextSleepMesPosX, TextSleepTimeMesPosY + 40.0f + i * 32.0f, SleepTextBpPrio, SpriteText.Anchor_Pos.UpLeft, SpriteText.Alignment_Type.Left);
 				}
 				_textSleepTotalBp = CreateText(TextSleepMesPosX + 300.0f, TextSleepTimeMesPosY + 40.0f + SLEEP_DAYS_MAX * 32.0f, SleepTextTotalBpPrio, SpriteText.Anchor_Pos.Upper_Right, SpriteText.Alignment_Type.Right);
