@@ -48,6 +48,17 @@ public static class Scenes
 			} },
 		// The battle scene: BattleManager runs the battle that BattleParam names.
 		{ BattleManager.cSceneName, () => new GameObject("BattleManager", typeof(BattleManager)) },
+		// The result after a battle, a sleep, the mini-game or a friend exchange
+		// (MiscParam.ResultType).
+		{ "BattleResult", () => new GameObject("BattleResult", typeof(BattleResult)) },
+		// The staff roll (Staff) and the ending picture (EndPictureMain, shown through the tutorial's
+		// camera); no file names their scenes, so they are named after their classes.
+		{ "Staff", () => new GameObject("Staff", typeof(Staff)) },
+		{ "EndPictureMain", () =>
+			{
+				new GameObject("TutorialCamera", typeof(Camera), typeof(TutorialCamera));
+				new GameObject("EndPictureMain", typeof(EndPictureMain));
+			} },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
 		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
 		// A scene that runs TestFontSprite's demo entry.

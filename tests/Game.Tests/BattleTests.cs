@@ -73,13 +73,13 @@ public class BattleTests
 		Assert.True(enemy.IsDead);
 		Assert.Equal(0, enemy.HP);
 		Run.Frames(120);
-		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel BattleResult: not in the scene table"));
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel BattleResult"));
 		ResultShare.ResultTemporaryBattle result = ResultShare.BattleResult;
 		Assert.True(result.IsWin);
 		Assert.Equal(enemy.Exp, result.ResultExp);
 		Assert.Equal(enemy.BP, result.ResultTotalBP);
 		Assert.All(result.ResultItem, i => Assert.Contains(i, enemy.DropItem));
-		Assert.Same(result, new ResultShare(ResultShare.eResultType.Battle).Temporary);
+		Assert.Equal(result.ResultExp, BattleResult.TempBattle.ResultExp);
 		Assert.Equal(ResultShare.eResultType.Battle, Global.GetMiscParam().ResultType);
 		Assert.Equal(FieldParam.FLD_ENTERMODE.BATTLE, Global.GetFieldParam().EnterMode);
 	}
@@ -181,7 +181,7 @@ public class BattleTests
 		Assert.True(manager.IsFlag(BattleManager.eFlag.ACTIVE_GAMEOVER));
 		Run.Frames(80);
 		Assert.False(ResultShare.BattleResult.IsWin);
-		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel BattleResult: not in the scene table"));
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel BattleResult"));
 	}
 
 	[Fact]
