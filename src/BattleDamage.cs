@@ -43,6 +43,7 @@ public static class BattleDamage
 				if (IsHit(monster, inPos, inZ))
 				{
 					Damage(monster, inID, inAttack, monster.GetResist(DamageParam.GetDamageParam(inID).Kind));
+					manager.Result.ResultHit++;
 					result = eResult.HIT;
 				}
 			}
@@ -52,7 +53,7 @@ public static class BattleDamage
 			BattlePlayer player = BattlePlayer.GetBattlePlayer;
 			if (IsHit(player, inPos, inZ))
 			{
-				Damage(player, inID, inAttack, player.GetResist());
+				manager.Result.ResultDamage += Damage(player, inID, inAttack, player.GetResist());
 				result = eResult.HIT;
 			}
 		}
@@ -72,7 +73,10 @@ public static class BattleDamage
 		return inTarget.IsHitPosition(inPos) && Mathf.Abs(inZ - inTarget.ZOffset) <= inTarget.Height;
 	}
 
-	private static void Damage(BattleObject inTarget, DamageParam.eDamageID inID, BattleObject.AttackParam inAttack, int inResist)
+	/// <summary>
+	/// Deals the damage and pops its number; returns the damage.
+	/// </summary>
+	private static int Damage(BattleObject inTarget, DamageParam.eDamageID inID, BattleObject.AttackParam inAttack, int inResist)
 	{
 		DamageParam param = DamageParam.GetDamageParam(inID);
 		int value = CalcDamage(inAttack.Attack, param.Power, inResist);
@@ -86,5 +90,6 @@ public static class BattleDamage
 		{
 			BattleCommonUI.GetBattleCommonUI.EntryPopStatusAilments(inTarget);
 		}
+		return value;
 	}
 }

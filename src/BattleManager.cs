@@ -158,15 +158,16 @@ public class BattleManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The fight: the touch, the badge slot, the objects; then the end conditions: the player's
-	/// HP at 0 loses, every enemy gone wins (after the last round; before it the next round's
-	/// enemies come on).
+	/// The fight: the touch, the badge slot, the objects, its time; then the end conditions: the
+	/// player's HP at 0 loses, every enemy gone wins (after the last round; before it the next
+	/// round's enemies come on).
 	/// </summary>
 	private void Func_Fight()
 	{
 		mPlayer.BattleTouch.UpdateTouch();
 		SlotUI.UpdateSlotUI();
 		UpdateObjects();
+		Result.ResultTime += Time.deltaTime;
 
 		if (mPlayer.IsDead)
 		{
@@ -209,6 +210,7 @@ public class BattleManager : MonoBehaviour
 	{
 		mPlayer.BattleTouch.ClearTouch();
 		Result.IsWin = !mPlayer.IsDead;
+		Result.ResultRound = mRound + 1;
 		SetFlag(eFlag.EXIT_BATTLE);
 		if (!Result.IsWin)
 		{

@@ -76,6 +76,8 @@ public class BattleTests
 		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel BattleResult"));
 		ResultShare.ResultTemporaryBattle result = ResultShare.BattleResult;
 		Assert.True(result.IsWin);
+		Assert.Equal(1, result.ResultHit);
+		Assert.True(result.ResultTime > 0f);
 		Assert.Equal(enemy.Exp, result.ResultExp);
 		Assert.Equal(enemy.BP, result.ResultTotalBP);
 		Assert.All(result.ResultItem, i => Assert.Contains(i, enemy.DropItem));
