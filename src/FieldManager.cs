@@ -30,6 +30,11 @@ public class FieldManager : MonoBehaviour
 	/// </summary>
 	private PackedSprite[] mParts;
 
+	/// <summary>
+	/// The scene of the shop whose entrance the player crossed (UI_Depart or UI_Shop).
+	/// </summary>
+	private string mShopScene;
+
 	public static FieldManager instance
 	{
 		get { return mFieldManager; }
@@ -222,13 +227,36 @@ public class FieldManager : MonoBehaviour
 		Global.CameraFade.RemoveFadeEndFunction(FadeOutDelegateTop);
 	}
 
+	private void FadeOutDelegateShop()
+	{
+		Term();
+		Application.LoadLevel(mShopScene);
+		Global.CameraFade.RemoveFadeEndFunction(FadeOutDelegateShop);
+	}
+
 	/// <summary>
 	/// The player crossed an open exit line: the map changes to the line's destination, the player
-	/// stands at the same road's line there, the components follow, and the game is saved.
+	/// stands at the same road's line there, the components follow, and the game is saved. A
+	/// shop's line (a destination of 70 and up) leads to the shop instead.
 	/// </summary>
 	public void MapJump(FieldMapJump.LineDst inLineDst)
 	{
 		FieldParam param = Global.GetFieldParam();
+		if ((int)inLineDst.mDstMap >= (int)FieldMap.eIdx.ShopCe002)
+		{
+			// A shop's entrance: the field is left for the shop's floor select or the shop itself
+			// (PlayerParam.ShopID); back from it the player stands at this entrance of the map.
+			param.PlayerPos = FieldMap.GetEnterPos(param.FldMap, inLineDst.mRoad);
+			param.EnterMode = FieldParam.FLD_ENTERMODE.MENU;
+			PlayerParam.GetPlayerParam.ShopID = FieldShop.Seq_Fld_GetShopNum((int)inLineDst.mDstMap);
+			mShopScene = FieldShop.Seq_Fld_isDepartment((int)inLineDst.mDstMap) ? "UI_Depart" : "UI_Shop";
+			FieldCursor.instance.Lock(true);
+			FieldPhone.instance.Lock(true);
+			FieldPlayerCol.instance.isLock = true;
+			Global.CameraFade.StartFade(new Color(1f, 1f, 1f, 1f), 0.2f, FadeOutDelegateShop);
+			mStateFunc.SetState("Leave");
+			return;
+		}
 		param.FldMap = (int)inLineDst.mDstMap;
 		param.PlayerPos = FieldMap.GetEnterPos(param.FldMap, inLineDst.mRoad);
 		EnterMap();

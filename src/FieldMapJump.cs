@@ -78,6 +78,24 @@ public class FieldMapJump
 		Ex005_L,
 		Ex005_R,
 		Ex006_L,
+		Ce002_Shop,
+		Ce004_Shop,
+		No001_Shop,
+		No003_Shop,
+		No004_Shop,
+		No005_Shop,
+		No006_ShopUp,
+		No006_ShopDown,
+		No008_Shop,
+		No009_Shop,
+		No010_Shop,
+		Ea003_ShopL,
+		Ea003_ShopR,
+		We001_ShopL,
+		We001_ShopM,
+		We001_ShopR,
+		We003_Shop,
+		We004_Shop,
 		MapCenter,
 		MapDstPos,
 	}
@@ -101,34 +119,36 @@ public class FieldMapJump
 
 	/// <summary>
 	/// Indexed by map (FieldMap.eIdx); a map with no exits has null. Each map is one rectangle with
-	/// an exit on each side that has a road; a road's two ends are the lines of its two maps. The
-	/// shop entrances join with the shops (FieldShop).
+	/// an exit on each side that has a road; a road's two ends are the lines of its two maps. A shop's
+	/// entrance is a line on a free side of its area (the shops of one area share a side) leading to
+	/// the shop's map (70 and up, FieldShop); ShopStart is ce002's department store. ShopNo002 has
+	/// no road.
 	/// </summary>
 	public static readonly LineDst[][] cLineDstTbl = new LineDst[][]
 	{
 		/*  0 ce001 */ new LineDst[] { new LineDst(eRoad.Ce001toNo008, eLine.Ce001_L, FieldMap.eIdx.no008), new LineDst(eRoad.Ce001toCe002, eLine.Ce001_R, FieldMap.eIdx.ce002), new LineDst(eRoad.Ce001toCe003, eLine.Ce001_U, FieldMap.eIdx.ce003), new LineDst(eRoad.Ce001toCe004, eLine.Ce001_D, FieldMap.eIdx.ce004) },
-		/*  1 ce002 */ new LineDst[] { new LineDst(eRoad.Ce001toCe002, eLine.Ce002_L, FieldMap.eIdx.ce001), new LineDst(eRoad.Ce002toWe001, eLine.Ce002_R, FieldMap.eIdx.we001) },
+		/*  1 ce002 */ new LineDst[] { new LineDst(eRoad.Ce001toCe002, eLine.Ce002_L, FieldMap.eIdx.ce001), new LineDst(eRoad.Ce002toWe001, eLine.Ce002_R, FieldMap.eIdx.we001), new LineDst(eRoad.ShopStart, eLine.Ce002_Shop, FieldMap.eIdx.ShopCe002) },
 		/*  2 ce003 */ new LineDst[] { new LineDst(eRoad.Ce001toCe003, eLine.Ce003_D, FieldMap.eIdx.ce001) },
-		/*  3 ce004 */ new LineDst[] { new LineDst(eRoad.Ce001toCe004, eLine.Ce004_U, FieldMap.eIdx.ce001), new LineDst(eRoad.Ce004toSo001, eLine.Ce004_D, FieldMap.eIdx.so001) },
-		/*  4 no001 */ null,
+		/*  3 ce004 */ new LineDst[] { new LineDst(eRoad.Ce001toCe004, eLine.Ce004_U, FieldMap.eIdx.ce001), new LineDst(eRoad.Ce004toSo001, eLine.Ce004_D, FieldMap.eIdx.so001), new LineDst(eRoad.Ce004toShop, eLine.Ce004_Shop, FieldMap.eIdx.ShopCe004) },
+		/*  4 no001 */ new LineDst[] { new LineDst(eRoad.No001toShop, eLine.No001_Shop, FieldMap.eIdx.ShopNo001) },
 		/*  5 no002 */ null,
-		/*  6 no003 */ null,
-		/*  7 no004 */ null,
-		/*  8 no005 */ null,
-		/*  9 no006 */ null,
+		/*  6 no003 */ new LineDst[] { new LineDst(eRoad.No003toShop, eLine.No003_Shop, FieldMap.eIdx.ShopNo003) },
+		/*  7 no004 */ new LineDst[] { new LineDst(eRoad.No004toShop, eLine.No004_Shop, FieldMap.eIdx.ShopNo004) },
+		/*  8 no005 */ new LineDst[] { new LineDst(eRoad.No005toShop, eLine.No005_Shop, FieldMap.eIdx.ShopNo005) },
+		/*  9 no006 */ new LineDst[] { new LineDst(eRoad.No006toShopUp, eLine.No006_ShopUp, FieldMap.eIdx.ShopNo006Up), new LineDst(eRoad.No006toShopDown, eLine.No006_ShopDown, FieldMap.eIdx.ShopNo006Down) },
 		/* 10 no007 */ null,
-		/* 11 no008 */ new LineDst[] { new LineDst(eRoad.Ce001toNo008, eLine.No008_R, FieldMap.eIdx.ce001) },
-		/* 12 no009 */ null,
-		/* 13 no010 */ null,
+		/* 11 no008 */ new LineDst[] { new LineDst(eRoad.Ce001toNo008, eLine.No008_R, FieldMap.eIdx.ce001), new LineDst(eRoad.No008toShop, eLine.No008_Shop, FieldMap.eIdx.ShopNo008) },
+		/* 12 no009 */ new LineDst[] { new LineDst(eRoad.No009toShop, eLine.No009_Shop, FieldMap.eIdx.ShopNo009) },
+		/* 13 no010 */ new LineDst[] { new LineDst(eRoad.No010toShop, eLine.No010_Shop, FieldMap.eIdx.ShopNo010) },
 		/* 14 ea001 */ null,
 		/* 15 ea002 */ null,
-		/* 16 ea003 */ null,
+		/* 16 ea003 */ new LineDst[] { new LineDst(eRoad.Ea003toShopL, eLine.Ea003_ShopL, FieldMap.eIdx.ShopEa003L), new LineDst(eRoad.Ea003toShopR, eLine.Ea003_ShopR, FieldMap.eIdx.ShopEa003R) },
 		/* 17 so001 */ new LineDst[] { new LineDst(eRoad.Ce004toSo001, eLine.So001_U, FieldMap.eIdx.ce004), new LineDst(eRoad.So001toSo002, eLine.So001_D, FieldMap.eIdx.so002) },
 		/* 18 so002 */ new LineDst[] { new LineDst(eRoad.So001toSo002, eLine.So002_U, FieldMap.eIdx.so001), new LineDst(eRoad.So002toEx001, eLine.So002_D, FieldMap.eIdx.ex001) },
-		/* 19 we001 */ new LineDst[] { new LineDst(eRoad.Ce002toWe001, eLine.We001_L, FieldMap.eIdx.ce002), new LineDst(eRoad.We001toWe003, eLine.We001_R, FieldMap.eIdx.we003), new LineDst(eRoad.We001toMk001, eLine.We001_U, FieldMap.eIdx.mk001) },
+		/* 19 we001 */ new LineDst[] { new LineDst(eRoad.Ce002toWe001, eLine.We001_L, FieldMap.eIdx.ce002), new LineDst(eRoad.We001toWe003, eLine.We001_R, FieldMap.eIdx.we003), new LineDst(eRoad.We001toMk001, eLine.We001_U, FieldMap.eIdx.mk001), new LineDst(eRoad.We001toShopL, eLine.We001_ShopL, FieldMap.eIdx.ShopWe001L), new LineDst(eRoad.We001toShopM, eLine.We001_ShopM, FieldMap.eIdx.ShopWe001M), new LineDst(eRoad.We001toShopR, eLine.We001_ShopR, FieldMap.eIdx.ShopWe001R) },
 		/* 20 we002 */ null,
-		/* 21 we003 */ new LineDst[] { new LineDst(eRoad.We001toWe003, eLine.We003_L, FieldMap.eIdx.we001), new LineDst(eRoad.We003toWe004, eLine.We003_U, FieldMap.eIdx.we004), new LineDst(eRoad.We003toWe005, eLine.We003_D, FieldMap.eIdx.we005) },
-		/* 22 we004 */ new LineDst[] { new LineDst(eRoad.We003toWe004, eLine.We004_D, FieldMap.eIdx.we003) },
+		/* 21 we003 */ new LineDst[] { new LineDst(eRoad.We001toWe003, eLine.We003_L, FieldMap.eIdx.we001), new LineDst(eRoad.We003toWe004, eLine.We003_U, FieldMap.eIdx.we004), new LineDst(eRoad.We003toWe005, eLine.We003_D, FieldMap.eIdx.we005), new LineDst(eRoad.We003toShop, eLine.We003_Shop, FieldMap.eIdx.ShopWe003) },
+		/* 22 we004 */ new LineDst[] { new LineDst(eRoad.We003toWe004, eLine.We004_D, FieldMap.eIdx.we003), new LineDst(eRoad.We004toShop, eLine.We004_Shop, FieldMap.eIdx.ShopWe004) },
 		/* 23 we005 */ new LineDst[] { new LineDst(eRoad.We003toWe005, eLine.We005_U, FieldMap.eIdx.we003) },
 		/* 24 mk001 */ new LineDst[] { new LineDst(eRoad.We001toMk001, eLine.Mk001_D, FieldMap.eIdx.we001) },
 		/* 25 mk002 */ null,

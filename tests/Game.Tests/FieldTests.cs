@@ -152,6 +152,35 @@ public class FieldTests
 	}
 
 	[Fact]
+	public void AShopsEntranceLeadsToItsFloorSelectOrShopAndBackToTheEntrance()
+	{
+		// ce004's right side is the department store's entrance (shop arrow right, its label).
+		FieldParam param = Start(FieldParam.FLD_ENTERMODE.MENU, FieldMap.eIdx.ce004, 1400f, 560f);
+		Assert.True(Shows(cUIField + "11 "));
+		Assert.True(Shows("sprite Prefabs/UI/UI_Field/fname anim 44 "));
+		Touch(1700f, 560f, 60, 30);
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel UI_Depart"));
+		Assert.Equal(PlayerParam.eShopType.CE004_D, PlayerParam.GetPlayerParam.ShopID);
+		Assert.Equal((int)FieldMap.eIdx.ce004, param.FldMap);
+
+		// Back on the floor select: the field again, at the entrance, on the line without jumping.
+		int f = EngineLoop.Frame + 30;
+		Input.AddEvent(f, "down", 896, 640 - 35);
+		Input.AddEvent(f + 2, "up", 896, 640 - 35);
+		Run.Frames(90);
+		Assert.Equal("LoadLevel Field", EngineLoop.Log.Last(l => l.Contains("LoadLevel")).Split(' ', 2)[1]);
+		Assert.Equal((int)FieldMap.eIdx.ce004, param.FldMap);
+		Assert.Equal(FieldMap.GetEnterPos((int)FieldMap.eIdx.ce004, FieldMapJump.eRoad.Ce004toShop), param.PlayerPos);
+		Assert.True(param.PlayerPos.x > 1550f);
+
+		// A shop of its own (ea003's left one) opens the shop itself.
+		Start(FieldParam.FLD_ENTERMODE.MENU, FieldMap.eIdx.ea003, 300f, 560f);
+		Touch(-100f, 560f, 60, 30);
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel UI_Shop"));
+		Assert.Equal(PlayerParam.eShopType.EA003_S1, PlayerParam.GetPlayerParam.ShopID);
+	}
+
+	[Fact]
 	public void TheHudShowsClockPigChainAndTalkIconAndThePhoneLeadsToTheTopMenu()
 	{
 		// Clock (4 digits), the pig of this map, and the phone dimmed without item 705.
@@ -230,6 +259,7 @@ public class FieldTests
 			if (FieldMapJump.cLineDstTbl[map] == null) continue;
 			foreach (FieldMapJump.LineDst l in FieldMapJump.cLineDstTbl[map])
 			{
+				if ((int)l.mDstMap >= (int)FieldMap.eIdx.ShopCe002) continue;
 				Assert.Contains(FieldMapJump.cLineDstTbl[(int)l.mDstMap], b => b.mRoad == l.mRoad && (int)b.mDstMap == map);
 			}
 		}
