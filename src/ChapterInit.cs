@@ -4,10 +4,11 @@
 public class ChapterInit
 {
 	/// <summary>
-	/// Each chapter's script (ChapterB1, ...) sets its flags and roads here when it joins with the
-	/// field; the chapters in the build have none yet.
+	/// The chapter's flags start cleared and its script (ChapterB1, B2, B7 by
+	/// PlayerParam.ChapterID) sets its roads, map, first event and opening movie.
 	/// </summary>
 	public static void Init()
 	{
+		ChapterStub.Init();
 	}
 }

@@ -112,4 +112,12 @@ public static class FieldDef
 	{
 		return cMapDef[inNo].mNpcNum;
 	}
+
+	/// <summary>
+	/// The label of a map (its name) in the debug selectors.
+	/// </summary>
+	public static string GetNumber(int inNo)
+	{
+		return ((eNo)inNo).ToString();
+	}
 }

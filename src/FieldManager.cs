@@ -31,9 +31,10 @@ public class FieldManager : MonoBehaviour
 	private PackedSprite[] mParts;
 
 	/// <summary>
-	/// The scene of the shop whose entrance the player crossed (UI_Depart or UI_Shop).
+	/// The scene the field is left for: the shop whose entrance the player crossed (UI_Depart or
+	/// UI_Shop), or the chapter's movie, event or battle.
 	/// </summary>
-	private string mShopScene;
+	private string mLeaveScene;
 
 	public static FieldManager instance
 	{
@@ -194,6 +195,18 @@ public class FieldManager : MonoBehaviour
 
 	private void State_Main()
 	{
+		// The chapter's movie, events and battles lead away from the field.
+		string scene = ChapterStub.FieldEvent();
+		if (scene != null)
+		{
+			mLeaveScene = scene;
+			FieldCursor.instance.Lock(true);
+			FieldPhone.instance.Lock(true);
+			FieldPlayerCol.instance.isLock = true;
+			Global.CameraFade.StartFade(new Color(0f, 0f, 0f, 1f), 0.2f, FadeOutDelegateLeave);
+			mStateFunc.SetState("Leave");
+			return;
+		}
 		// The phone opens the top menu.
 		if (FieldPhone.instance.IsTouch())
 		{
@@ -227,11 +240,11 @@ public class FieldManager : MonoBehaviour
 		Global.CameraFade.RemoveFadeEndFunction(FadeOutDelegateTop);
 	}
 
-	private void FadeOutDelegateShop()
+	private void FadeOutDelegateLeave()
 	{
 		Term();
-		Application.LoadLevel(mShopScene);
-		Global.CameraFade.RemoveFadeEndFunction(FadeOutDelegateShop);
+		Application.LoadLevel(mLeaveScene);
+		Global.CameraFade.RemoveFadeEndFunction(FadeOutDelegateLeave);
 	}
 
 	/// <summary>
@@ -247,17 +260,19 @@ public class FieldManager : MonoBehaviour
 			// A shop's entrance: the field is left for the shop's floor select or the shop itself
 			// (PlayerParam.ShopID); back from it the player stands at this entrance of the map.
 			param.PlayerPos = FieldMap.GetEnterPos(param.FldMap, inLineDst.mRoad);
+			param.EnterRoad = (int)inLineDst.mRoad;
 			param.EnterMode = FieldParam.FLD_ENTERMODE.MENU;
 			PlayerParam.GetPlayerParam.ShopID = FieldShop.Seq_Fld_GetShopNum((int)inLineDst.mDstMap);
-			mShopScene = FieldShop.Seq_Fld_isDepartment((int)inLineDst.mDstMap) ? "UI_Depart" : "UI_Shop";
+			mLeaveScene = FieldShop.Seq_Fld_isDepartment((int)inLineDst.mDstMap) ? "UI_Depart" : "UI_Shop";
 			FieldCursor.instance.Lock(true);
 			FieldPhone.instance.Lock(true);
 			FieldPlayerCol.instance.isLock = true;
-			Global.CameraFade.StartFade(new Color(1f, 1f, 1f, 1f), 0.2f, FadeOutDelegateShop);
+			Global.CameraFade.StartFade(new Color(1f, 1f, 1f, 1f), 0.2f, FadeOutDelegateLeave);
 			mStateFunc.SetState("Leave");
 			return;
 		}
 		param.FldMap = (int)inLineDst.mDstMap;
+		param.EnterRoad = (int)inLineDst.mRoad;
 		param.PlayerPos = FieldMap.GetEnterPos(param.FldMap, inLineDst.mRoad);
 		EnterMap();
 

@@ -52,6 +52,18 @@ public class FieldMap
 	}
 
 	/// <summary>
+	/// The map of a table number (the reverse of IdxToNo).
+	/// </summary>
+	public static eIdx NoToIdx(FieldDef.eNo inNo)
+	{
+		if ((int)inNo >= (int)FieldDef.eNo.ShopCe002)
+		{
+			return (eIdx)((int)eIdx.ShopCe002 + (int)inNo - (int)FieldDef.eNo.ShopCe002);
+		}
+		return (eIdx)(int)inNo;
+	}
+
+	/// <summary>
 	/// The exit line of map inMap that the player at inPos stands on (isHit), or null. isWall: the
 	/// line's road is not open (FieldParam.RoadStatus), so it blocks instead of jumping. inMove is
 	/// the step just taken (zero when the player is only placed).

@@ -27,6 +27,18 @@ public class FieldParam
 	{
 		PARTNER_ON,
 		DARKRAMEN_CLOSE,
+		HATITOUCH_TOOL_SEARCH,
+		HATITOUCH_TOOL_STROKE,
+		HATI_NOISE,
+	}
+
+	/// <summary>
+	/// Where a movie (the Movie scene) returns to: the field, or the debug movie launcher.
+	/// </summary>
+	public enum FLASH_RETURNMODE
+	{
+		FLD,
+		FLASHSEL,
 	}
 
 	public int				FldMap;
@@ -61,11 +73,47 @@ public class FieldParam
 	/// The event the partner talks about when the player idles, -1 for none.
 	/// </summary>
 	public int					PartnerTalk	= -1;
+	/// <summary>
+	/// The road by which the player entered the current map (a FieldMapJump.eRoad), -1 for none.
+	/// </summary>
+	public int					EnterRoad	= -1;
+	/// <summary>
+	/// The talk event to play (EventList.FLD_EVENT); IsSetEvent: the field plays it when entered.
+	/// </summary>
+	public int					EventNum;
+	public bool					IsSetEvent;
+	/// <summary>
+	/// The debug event launcher: release build, cursor, table, event and map (FieldDef.eNo) chosen,
+	/// and its two switches.
+	/// </summary>
+	public bool					IsRelease;
+	public int					EventSelCursor;
+	public int					TestEventTbl;
+	public int					TestEvent;
+	public int					EventMapNo;
+	public bool					isEnableDebugButton;
+	public bool					isHideSkipButton;
+	/// <summary>
+	/// The movie to play (FlashDef.FlashTable), -1 for none; where it returns; touch skips it.
+	/// </summary>
+	public int					FlashMovie	= -1;
+	public FLASH_RETURNMODE		FlashReturnMode;
+	public bool					isEnableTouchSkip;
 	private uint				mGlobalFlg;
 
 	public bool GetGlobalFlg(FLD_GLOBAL_FLG inFlg)
 	{
 		return (mGlobalFlg & (1u << (int)inFlg)) != 0;
+	}
+
+	public void SetGlobalFlg(FLD_GLOBAL_FLG inFlg)
+	{
+		mGlobalFlg |= 1u << (int)inFlg;
+	}
+
+	public void ResetGlobalFlg(FLD_GLOBAL_FLG inFlg)
+	{
+		mGlobalFlg &= ~(1u << (int)inFlg);
 	}
 
 	public void Serialize(BinaryWriter w)
