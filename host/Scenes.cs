@@ -42,6 +42,30 @@ public static class Scenes
 				ground.size = new Vector3(1680f, 1f, 1120f);
 				new GameObject("FieldManager", typeof(FieldManager));
 			} },
+		// The event scene: the event camera (its main camera, top left at the world origin), the
+		// portraits, the background, the touch events and the talk-event player last.
+		{ "Event", () =>
+			{
+				GameObject camera = new GameObject("EventCamera", typeof(Camera), typeof(EventCamera));
+				camera.tag = "MainCamera";
+				new GameObject("EventBustShot", typeof(EventBustShot));
+				new GameObject("EventBG", typeof(EventBG));
+				new GameObject("EventTouch", typeof(EventHati), typeof(EventShinigami));
+				new GameObject("EventManager", typeof(EventManager));
+			} },
+		{ "Movie", () => new GameObject("FlashPlayer", typeof(FlashPlayer)) },
+		// The special-UI test scene: the touch events over the event camera (and the background a
+		// clean Hachi turns to the white wall) and their test menu.
+		{ "SPUIDebug", () =>
+			{
+				GameObject camera = new GameObject("EventCamera", typeof(Camera), typeof(EventCamera));
+				camera.tag = "MainCamera";
+				new GameObject("EventBG", typeof(EventBG));
+				new GameObject("EventTouch", typeof(EventHati), typeof(EventShinigami));
+				new GameObject("SPUIDebugManager", typeof(SPUIDebugManager));
+			} },
+		{ "DebugEvent", () => new GameObject("DebugEventLayout", typeof(DebugEventLayout)) },
+		{ "DebugFlash", () => new GameObject("DebugFlashLayout", typeof(DebugFlashLayout)) },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
 		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
 		// A scene that runs TestFontSprite's demo entry.
@@ -55,12 +79,26 @@ public static class Scenes
 	}
 
 	/// <summary>
+	/// The prefabs whose components the code looks up: the event's text (Prefabs/Event/Mess, _E
+	/// for English) holds a SpriteText.
+	/// </summary>
+	public static GameObject Prefab(string path)
+	{
+		if (path == "Prefabs/Event/Mess" || path == "Prefabs/Event/Mess_E")
+		{
+			return new GameObject(path.Substring(path.LastIndexOf('/') + 1), typeof(SpriteText));
+		}
+		return null;
+	}
+
+	/// <summary>
 	/// The objects of the boot scene, kept across loads: the camera with CalcCamera and UICamera,
 	/// and CameraFade.
 	/// </summary>
 	public static void Boot()
 	{
 		EngineLoop.SceneTable = Find;
+		EngineLoop.PrefabTable = Prefab;
 		EngineLoop.BuildObjects(() =>
 		{
 			GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(CalcCamera), typeof(UICamera));
