@@ -56,12 +56,12 @@ public static class ChapterStub
 	}
 
 	/// <summary>
-	/// The item is given with its notice (a line in the event).
+	/// The item is given with its notice (a trace line; the notice's art is not in the project).
 	/// </summary>
 	public static void SetItemTreasure(int inID)
 	{
 		SetItemTreasureNoEffect(inID);
-		Debug.Log("item get " + MENU_ITEMNAME_.GetMessage(Item.ItemParam.GetTypeItemIndex(inID)));
+		Debug.Log("item get " + inID);
 	}
 
 	public static void SetItemTreasureNoEffect(int inID)
@@ -100,12 +100,12 @@ public static class ChapterStub
 	}
 
 	/// <summary>
-	/// The dark ramen shop (We001's left shop) is closed: no arrow, no entry.
+	/// The dark ramen shop (We001's left shop) is closed: no arrow (FieldMarker), no entrance
+	/// (FieldMap.PlayerIsOut), whatever its road's state.
 	/// </summary>
 	public static void FldCloseDarkRamen()
 	{
 		Global.GetFieldParam().SetGlobalFlg(FieldParam.FLD_GLOBAL_FLG.DARKRAMEN_CLOSE);
-		FldInitSetRoadStatus(FieldMapJump.eRoad.We001toShopL, FieldMapJump.FLD_PASSAGE.STOPNONAMENOWALL);
 	}
 
 	/// <summary>

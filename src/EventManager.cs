@@ -74,6 +74,7 @@ public class EventManager : MonoBehaviour
 	private bool mIsSkip;
 	private TOUCHSTATUS mTouchStatus;
 	private int mTouchNext;
+	private bool mIsTouchEntered;
 	private SpriteText mMess;
 	private PackedSprite mWindow;
 	private PackedSprite mSkip;
@@ -332,18 +333,23 @@ public class EventManager : MonoBehaviour
 		{
 			mTouchStatus = TOUCHSTATUS.WAIT;
 			mTouchNext = -1;
+			mIsTouchEntered = false;
 		}
-		switch (inCmd[2])
+		// Entry is asked until the touch event stands (it starts one at its first call).
+		if (!mIsTouchEntered)
 		{
-		case "hati":
-			EventHati.instance.Entry(TOUCHKIND.BRUSH_HATI);
-			break;
-		case "hati_search":
-			EventHati.instance.Entry(TOUCHKIND.BRUSH_HATI_SERCH);
-			break;
-		default:
-			EventShinigami.instance.Entry(TOUCHKIND.SINIGAMISAN, (TOUCH_TEXT.TOUCH_TEXTL)Arg(inCmd, 1));
-			break;
+			switch (inCmd[2])
+			{
+			case "hati":
+				mIsTouchEntered = EventHati.instance.Entry(TOUCHKIND.BRUSH_HATI);
+				break;
+			case "hati_search":
+				mIsTouchEntered = EventHati.instance.Entry(TOUCHKIND.BRUSH_HATI_SERCH);
+				break;
+			default:
+				mIsTouchEntered = EventShinigami.instance.Entry(TOUCHKIND.SINIGAMISAN, (TOUCH_TEXT.TOUCH_TEXTL)Arg(inCmd, 1));
+				break;
+			}
 		}
 		if (mTouchStatus == TOUCHSTATUS.WAIT || mTouchStatus == TOUCHSTATUS.CHANGE)
 		{

@@ -83,6 +83,11 @@ public class FieldMap
 			{
 				continue;
 			}
+			// The closed dark ramen shop has no entrance (FieldMarker shows no arrow for it).
+			if (lineDst.mDstMap == eIdx.ShopWe001L && Global.GetFieldParam().GetGlobalFlg(FieldParam.FLD_GLOBAL_FLG.DARKRAMEN_CLOSE))
+			{
+				continue;
+			}
 			int line = (int)lineDst.mSrcLine - 12;
 			Vector2 arrow = FieldMapLineDst.GetArrowPos(line);
 			Vector2 inward = Inward(FieldMapLineDst.GetDir(line));
