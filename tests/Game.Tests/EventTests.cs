@@ -283,6 +283,40 @@ public class EventTests
 	}
 
 	[Fact]
+	public void AnEventsEndGivesItsRewardsOrLeadsToAComicOrAShop()
+	{
+		// B1's box: equip 556 (a badge instead if it is held), back to the field.
+		Event(EventList.FLD_EVENT.FLD_EVENT_b_01_box, PlayerParam.eChapterType.Beat_Day1);
+		Tap(480, 300, 80);
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("Log item get 556"));
+		Assert.True(ChapterStub.CheickItemEquipHave(556, 1));
+		Assert.True(ChapterStub.isFlagON((int)ChapterB1.FLG.b_01_ChapterItem_01));
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel Field"));
+
+		// B1's 004: its comic, and the next event when the field is entered again.
+		FieldParam param = Event(EventList.FLD_EVENT.FLD_EVENT_b_01_004, PlayerParam.eChapterType.Beat_Day1);
+		Tap(480, 300, 80);
+		Assert.EndsWith("LoadLevel Movie", LastLoad());
+		Assert.Equal((int)FlashDef.IDX.COMIC_B1_01, param.FlashMovie);
+		Assert.True(param.IsSetEvent);
+		Assert.Equal((int)EventList.FLD_EVENT.FLD_EVENT_b_01_004_i01, param.EventNum);
+
+		// B7's box02: the shop.
+		Event(EventList.FLD_EVENT.FLD_EVENT_b_07_box02, PlayerParam.eChapterType.Beat_Day7);
+		Tap(480, 300, 80);
+		Assert.EndsWith("LoadLevel UI_Shop", LastLoad());
+		Assert.Equal(PlayerParam.eShopType.WE001_S1, PlayerParam.GetPlayerParam.ShopID);
+
+		// B7's first choice: the second answer sets the flag of the later scene.
+		Event(EventList.FLD_EVENT.FLD_EVENT_b_07_005_i01, PlayerParam.eChapterType.Beat_Day7);
+		Tap(480, 300, 20);
+		Assert.True(Shows("text \"keyword_J B7_C01_00\""));
+		Tap(480, 360, 20);
+		Assert.True(ChapterStub.isFlagON((int)ChapterB7.FLG.b_07_005_i03));
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("Log event FLD_EVENT_b_07_005_i03"));
+	}
+
+	[Fact]
 	public void ChapterFlagsAndItemsFollowTheScriptsRules()
 	{
 		// A chapter starts with its flags cleared.
