@@ -9,13 +9,14 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	private const string Usage = "usage: Host [SCENE] [--frames N] [--input FILE] [--lang EN|JA] [--home DIR] [--dump N] [--signed-in]";
+	private const string Usage = "usage: Host [SCENE] [--frames N] [--input FILE] [--lang EN|JA] [--home DIR] [--dump N] [--signed-in] [--link DIR]";
 
 	public static int Main(string[] args)
 	{
 		string scene = "UI_Title";
 		int frames = 600;
 		int dump = -1;
+		EngineLoop.LinkChannel = Environment.GetEnvironmentVariable("GAME_LINK");
 		try
 		{
 			for (int i = 0; i < args.Length; i++)
@@ -28,6 +29,7 @@ public static class Program
 					case "--home": Application.Home = args[++i]; break;
 					case "--dump": dump = int.Parse(args[++i]); break;
 					case "--signed-in": Social.SignedIn = true; break;
+					case "--link": EngineLoop.LinkChannel = args[++i]; break;
 					default:
 						if (args[i].StartsWith("-")) throw new ArgumentException("unknown option " + args[i]);
 						scene = args[i];
@@ -68,7 +70,8 @@ public static class Program
 		foreach (string line in EngineLoop.ScreenDump()) Console.WriteLine("  " + line);
 	}
 
-	// One event a line: FRAME down|move|up X Y, or FRAME text STRING.
+	// One event a line: FRAME down|move|up X Y, FRAME text STRING, or FRAME shake|blow (the device
+	// shaken, or blown into its microphone, for that frame).
 	private static void ReadInput(string path)
 	{
 		foreach (string raw in File.ReadAllLines(path))
@@ -81,6 +84,10 @@ public static class Program
 			{
 				string[] xy = p[2].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 				Input.AddEvent(frame, p[1], float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+			}
+			else if (p[1] == "shake" || p[1] == "blow")
+			{
+				Input.AddDeviceEvent(frame, p[1]);
 			}
 			else if (p[1] == "text")
 			{

@@ -23,6 +23,10 @@ public static class Scenes
 		{ "UI_NRep", () => new GameObject("UINRepLayout", typeof(UINRepLayout)) },
 		{ "UI_Depart", () => new GameObject("UIDepartLayout", typeof(UIDepartLayout)) },
 		{ "UI_Shop", () => new GameObject("UIShopLayout", typeof(UIShopLayout)) },
+		// The item and equipment screen (UITopLayout's EQUIP).
+		{ "UI", () => new GameObject("UIButtonLayout", typeof(UIButtonLayout)) },
+		{ "UI_Commu", () => new GameObject("UICommuLayout", typeof(UICommuLayout)) },
+		{ "UI_FriendList", () => new GameObject("UIFriendListLayout", typeof(UIFriendListLayout)) },
 		// The field scene (FieldManager.Enter): the field's components in the order the data flows
 		// (cursor, player body, player, camera (the scene's main camera), markers, HUD), the
 		// ground under every map (each map is the rectangle 0..1680 x 0..1120, FieldDef; the
@@ -42,6 +46,8 @@ public static class Scenes
 				ground.size = new Vector3(1680f, 1f, 1120f);
 				new GameObject("FieldManager", typeof(FieldManager));
 			} },
+		// The battle scene: BattleManager runs the battle that BattleParam names.
+		{ BattleManager.cSceneName, () => new GameObject("BattleManager", typeof(BattleManager)) },
 		// The event scene: the event camera (its main camera, top left at the world origin), the
 		// portraits, the background, the touch events and the talk-event player last.
 		{ "Event", () =>

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 /// <summary>
 /// Badge master data, read from the table Data/badge (one row per badge id 0..303 after a header
 /// line: YenBase, YenAdd, MaxLevel, then the psychic, brand, level-up curve, class, attack, gauge,
-/// boot and reboot values, ability and trigger of the badge screen). A MaxLevel of 1 marks a badge
-/// that is only an adventure badge. PsychicsID and AbilityID 9999 are none.
+/// boot and reboot values, ability and trigger of the badge screen, and the name id). A MaxLevel of
+/// 1 marks a badge that is only an adventure badge. PsychicsID and AbilityID 9999 are none.
+/// NameID - 1 is the badge's art (Prefabs/Bay/Bay_Badge animation); LevelUpType (0..7) is its BP
+/// curve (ParameterUtility.CalcBadgeNextBP).
 /// </summary>
 public class BadgeParam
 {
@@ -49,6 +51,7 @@ public class BadgeParam
 		public int		ReBootAdd;
 		public int		AbilityID;
 		public int		PsychicsTrigger;
+		public int		NameID;
 	}
 
 	private static BadgeData[] sBadge;
@@ -66,7 +69,7 @@ public class BadgeParam
 					PsychicsID = r[3], PsychicsRank = r[4], Brand = r[5], LevelUpType = r[6], Class = (eClass)r[7],
 					AttackBase = r[8], AttackAdd = r[9], GaugeType = (eBadgeGaugeType)r[10], GaugeBase = r[11], GaugeAdd = r[12],
 					BootType = r[13], BootBase = r[14], BootAdd = r[15], ReBootType = r[16], ReBootBase = r[17], ReBootAdd = r[18],
-					AbilityID = r[19], PsychicsTrigger = r[20] };
+					AbilityID = r[19], PsychicsTrigger = r[20], NameID = r[21] };
 			}
 		}
 		return sBadge[inID];

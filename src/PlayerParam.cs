@@ -33,12 +33,16 @@ public class PlayerParam
 		BGMStart	= 1 << 0,
 	}
 
+	/// <summary>
+	/// None is 0: the screens test Partner != 0 for "has a partner" and index their per-character
+	/// tables by it (0 Neku, then Shiki, Joshua, Beat).
+	/// </summary>
 	public enum ePartnerType
 	{
+		None,
 		Shiki,
 		Joshua,
 		Beat,
-		None,
 	}
 
 	/// <summary>
@@ -168,11 +172,15 @@ public class PlayerParam
 	//-Class------------------------------------------------------------------------------------
 
 	/// <summary>
-	/// Equipped item ids; cEmptyItem is an empty slot.
+	/// Equipped item ids; cEmptyItem is an empty slot. Food is the food eaten (the item screen's
+	/// food slot), Stomack what is left of it to digest and StomackMax what can still be eaten today.
 	/// </summary>
 	public class EquipInfo
 	{
 		public ushort[] Item = { cEmptyItem, cEmptyItem, cEmptyItem, cEmptyItem };
+		public ushort	Food		= cEmptyItem;
+		public ushort	Stomack;
+		public ushort	StomackMax;
 	}
 
 	public class NekuInfo
@@ -181,8 +189,8 @@ public class PlayerParam
 		public ushort	LevelMax	= 1;
 		public uint		Exp;
 		public int		HPMax;
-		public int		AtkBase;
-		public int		DefBase;
+		public ushort	AtkBase;
+		public ushort	DefBase;
 		public eDifficultyType	Difficulty	= eDifficultyType.NORMAL;
 		public uint		Yen;
 		public ushort	Luck;
@@ -197,10 +205,11 @@ public class PlayerParam
 
 	public class PartnerInfo
 	{
-		public int		AtkBase;
-		public int		DefBase;
+		public ushort	AtkBase;
+		public ushort	DefBase;
 		public EquipInfo	Equip	= new EquipInfo();
 		public ushort	Brave;
+		public ushort	Sync;
 	}
 
 	public class PartnerData
@@ -311,7 +320,7 @@ public class PlayerParam
 	public class StockItemInfo
 	{
 		public ushort	ID	= cEmptyItem;
-		public int		Num;
+		public ushort	Num;
 		public bool		IsNowGet;
 	}
 
@@ -482,6 +491,7 @@ public class PlayerParam
 	public ShopOpenFlagData	ShopOpenFlag	= new ShopOpenFlagData();
 	public ShopCastInfo[]	ShopCast		= NewShopCast();
 	public bool[]			ShopQuestFlag	= new bool[cShopQuestMax];
+	public uint				equipEnterTime;
 
 	private static PlayerParam sPlayerParam = new PlayerParam();
 
@@ -515,11 +525,11 @@ public class PlayerParam
 	/// </summary>
 	public PartnerInfo GetPartnerInfo(ePartnerType inPartner)
 	{
-		if (inPartner < ePartnerType.Shiki || inPartner >= ePartnerType.None)
+		if (inPartner < ePartnerType.Shiki || inPartner > ePartnerType.Beat)
 		{
 			return null;
 		}
-		return Partner.PartnerArray[(int)inPartner];
+		return Partner.PartnerArray[(int)inPartner - 1];
 	}
 
 	/// <summary>
@@ -559,6 +569,7 @@ public class PlayerParam
 			w.Write(partner.DefBase);
 			WriteEquip(w, partner.Equip);
 			w.Write(partner.Brave);
+			w.Write(partner.Sync);
 		}
 		foreach (SetBadgeInfo info in DeckBadge.DeckBadgeArray)
 		{
@@ -648,6 +659,7 @@ public class PlayerParam
 		{
 			w.Write(flag);
 		}
+		w.Write(equipEnterTime);
 	}
 
 	public void Deserialize(BinaryReader r)
@@ -658,10 +670,11 @@ public class PlayerParam
 		ReadNeku(r);
 		foreach (PartnerInfo partner in Partner.PartnerArray)
 		{
-			partner.AtkBase = r.ReadInt32();
-			partner.DefBase = r.ReadInt32();
+			partner.AtkBase = r.ReadUInt16();
+			partner.DefBase = r.ReadUInt16();
 			ReadEquip(r, partner.Equip);
 			partner.Brave = r.ReadUInt16();
+			partner.Sync = r.ReadUInt16();
 		}
 		for (int i = 0; i < cDeckMax; i++)
 		{
@@ -695,7 +708,7 @@ public class PlayerParam
 		foreach (StockItemInfo info in StockItem.StockItemArray)
 		{
 			info.ID = r.ReadUInt16();
-			info.Num = r.ReadInt32();
+			info.Num = r.ReadUInt16();
 			info.IsNowGet = r.ReadBoolean();
 		}
 		for (int i = 0; i < cAbilityMax; i++)
@@ -754,6 +767,7 @@ public class PlayerParam
 		{
 			ShopQuestFlag[i] = r.ReadBoolean();
 		}
+		equipEnterTime = r.ReadUInt32();
 	}
 
 	private void WriteNeku(BinaryWriter w)
@@ -782,8 +796,8 @@ public class PlayerParam
 		Neku.LevelMax = r.ReadUInt16();
 		Neku.Exp = r.ReadUInt32();
 		Neku.HPMax = r.ReadInt32();
-		Neku.AtkBase = r.ReadInt32();
-		Neku.DefBase = r.ReadInt32();
+		Neku.AtkBase = r.ReadUInt16();
+		Neku.DefBase = r.ReadUInt16();
 		Neku.Difficulty = (eDifficultyType)r.ReadInt32();
 		Neku.Yen = r.ReadUInt32();
 		Neku.Luck = r.ReadUInt16();
@@ -828,6 +842,9 @@ public class PlayerParam
 		{
 			w.Write(id);
 		}
+		w.Write(inEquip.Food);
+		w.Write(inEquip.Stomack);
+		w.Write(inEquip.StomackMax);
 	}
 
 	private static void ReadEquip(BinaryReader r, EquipInfo inEquip)
@@ -836,5 +853,8 @@ public class PlayerParam
 		{
 			inEquip.Item[i] = r.ReadUInt16();
 		}
+		inEquip.Food = r.ReadUInt16();
+		inEquip.Stomack = r.ReadUInt16();
+		inEquip.StomackMax = r.ReadUInt16();
 	}
 }

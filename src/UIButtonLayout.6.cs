@@ -575,9 +575,8 @@ public partial class UIButtonLayout : MonoBehaviour
 				}
 			}
 			this.param.equipEnterTime = num;
-			// Index 437 is a position in the sorted itmLst, not an item ID. A nonzero count there
-			// refills stomachMax as well.
-			if (this.itmLst[437].num > 0)
+			// Holding stock item 437 (item 741) refills stomachMax as well.
+			if (this.param.StockItem.StockItemArray[437].Num > 0)
 			{
 				for (int i = 0; i < 4; i++)
 				{
@@ -774,6 +773,36 @@ public partial class UIButtonLayout : MonoBehaviour
 		ComPltNumerE,
 		ItmSortAllOffE,
 		ItmSortAllOnE,
-		ItmTxtFriendE
+		ItmTxtFriendE,
+		// Names Start uses for entries above, by what each sprite shows.
+		ItmCursor1					= ComCursor00 - 5,
+		ItmCursor2					= ComCursor01 - 5,
+		ItmCursor3					= ComCursor02 - 5,
+		ItmCursor4					= ComCursor03 - 5,
+		BasePlate2					= ItmBaseB2,
+		BaseParts5					= (int)ANIMPL_.ItmPlateNekuB,
+		StusPlayer					= ComChrNeku,
+		StusPlayerChangePartner2	= ComChrArrow,
+		ItmPartnerSelectText		= ItmTxtFriend,
+		ItmPartnerSelect01			= ComChrShiki,
+		ItmPartnerSelect02			= ComChrJoshua,
+		ItmPartnerSelect03			= ComChrBeat,
+		ItmNumPlate					= ComPltNumber,
+		ItmAbl_00_Plate				= AbiIcon,
+		ItmArrow_Left				= PlateEQ,
+		ItmArrowCursor_Left			= CursorEQ,
+		ItmDirArrow					= CursorEQWH,
+		ItmItemUse					= ItmLeftOff,
+		ItmItemThrow				= ItmRightOff,
+		CommonAllBackBtn			= ComBackOff,
+		ItmErrWindow				= ComWin,
+		ItmErrWindowBtn				= ComOkOff,
+		ItmTouchButtonLeft			= ComLeftTouch,
+		ItmTouchButtonRight			= ComRightTouch,
+		ItmScrBarCenter				= ScrBar0,
+		ItmScrBarTop				= ScrBar1,
+		ItmScrBarBottom				= ScrBar2,
+		ItmBackscreen				= (int)ANIMPL_.BlackScreen,
+		CommonAllHelpBtn			= ComHelpOff
 	}
 }

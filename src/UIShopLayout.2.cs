@@ -412,11 +412,11 @@ public partial class UIShopLayout : MonoBehaviour
                 else if (PlayerParam.GetPlayerParam.Neku.Partner != PlayerParam.ePartnerType.None &&
                          getbravemax(
                              PlayerParam.GetPlayerParam.Partner.PartnerArray[
-                                 (int)PlayerParam.GetPlayerParam.Neku.Partner].Brave,
+                                 (int)PlayerParam.GetPlayerParam.Neku.Partner - 1].Brave,
                              PlayerParam.GetPlayerParam.Neku.LevelMax) >= brave)
                 {
                     this.braveicon_spr[iconCount].gameObject.active = true;
-                    this.braveicon_spr[iconCount++].PlayAnim(partnerIcons[(int)PlayerParam.GetPlayerParam.Neku.Partner]);
+                    this.braveicon_spr[iconCount++].PlayAnim(partnerIcons[(int)PlayerParam.GetPlayerParam.Neku.Partner - 1]);
                 }
 
                 if (getbravemax(PlayerParam.GetPlayerParam.Neku.Brave,

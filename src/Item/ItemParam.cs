@@ -16,6 +16,20 @@ namespace Item
 	}
 
 	/// <summary>
+	/// Items named by their id: the "seal" treasures that raise a partner's attack (x230) or
+	/// defence (x240); x is 2 for Shiki, 3 for Joshua and 4 for Beat.
+	/// </summary>
+	public enum eItemLabel
+	{
+		item_3230	= 716,
+		item_3240	= 717,
+		item_3330	= 724,
+		item_3340	= 725,
+		item_3430	= 732,
+		item_3440	= 733,
+	}
+
+	/// <summary>
 	/// Item master data, read from the tables Data/item_equip, Data/item_food and
 	/// Data/item_treasure (one row per item after a header line, comma separated).
 	/// </summary>
@@ -33,25 +47,29 @@ namespace Item
 			public int						Defence;
 			public int						HP;
 			public PlayerParam.eBrandType	Brand;
-			public int						Brave;
-			public int						Slot;
-			public int						AbilityID;
-			public int						OpenCastID;
+			public int						TextureID;		// icon (ItemIcon animation)
+			public int						Slot;			// part 0..5: head, top, bottom, over, shoes, accessory
+			public int						Brave;			// brave it takes to wear
+			public int						AbilityID;		// AbilityParam.eAbilityID; 9999 is none
+			public int						OpenCastID;		// the shop clerk who reveals the ability, from OpenLevel on
 			public int						OpenLevel;
 		}
 
 		public class FoodData
 		{
 			public int		Price;
-			public int		Memory;
-			public int		TargetParamID;
+			public int		TextureID;
+			public int		Memory;			// stomach marks it fills
+			public int		TargetParamID;	// stat it raises (MENU_SYSTEM_ FOOD_TEXT_01 + n)
 			public int		AddValue;
-			public int		BaseSync;
+			public int		BaseSync;		// base of the sync gain
+			public int[]	PlayerSync;		// taste of each character, 0..4 (4 the best)
 		}
 
 		public class TreasureData
 		{
 			public int		Price;
+			public int		TextureID;
 		}
 
 		private static EquipData[]		sEquip;
@@ -68,19 +86,21 @@ namespace Item
 			sEquip = new EquipData[rows.Count];
 			for (int i = 0; i < rows.Count; i++)
 			{
-				sEquip[i] = new EquipData { Price = rows[i][0], Attack = rows[i][1], Defence = rows[i][2], HP = rows[i][3], Brand = (PlayerParam.eBrandType)rows[i][4], Brave = rows[i][5], Slot = rows[i][6], AbilityID = rows[i][7], OpenCastID = rows[i][8], OpenLevel = rows[i][9] };
+				sEquip[i] = new EquipData { Price = rows[i][0], Attack = rows[i][1], Defence = rows[i][2], HP = rows[i][3], Brand = (PlayerParam.eBrandType)rows[i][4],
+					TextureID = rows[i][5], Slot = rows[i][6], Brave = rows[i][7], AbilityID = rows[i][8], OpenCastID = rows[i][9], OpenLevel = rows[i][10] };
 			}
 			rows = ReadTable("Data/item_food");
 			sFood = new FoodData[rows.Count];
 			for (int i = 0; i < rows.Count; i++)
 			{
-				sFood[i] = new FoodData { Price = rows[i][0], Memory = rows[i][1], TargetParamID = rows[i][2], AddValue = rows[i][3], BaseSync = rows[i][4] };
+				sFood[i] = new FoodData { Price = rows[i][0], TextureID = rows[i][1], Memory = rows[i][2], TargetParamID = rows[i][3], AddValue = rows[i][4],
+					BaseSync = rows[i][5], PlayerSync = new int[] { rows[i][6], rows[i][7], rows[i][8], rows[i][9] } };
 			}
 			rows = ReadTable("Data/item_treasure");
 			sTreasure = new TreasureData[rows.Count];
 			for (int i = 0; i < rows.Count; i++)
 			{
-				sTreasure[i] = new TreasureData { Price = rows[i][0] };
+				sTreasure[i] = new TreasureData { Price = rows[i][0], TextureID = rows[i][1] };
 			}
 		}
 

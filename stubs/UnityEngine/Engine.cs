@@ -41,13 +41,28 @@ namespace UnityEngine
 	public static class Random
 	{
 		private static System.Random sRandom = new System.Random(0);
+		private static int sSeed;
 
-		public static int seed { set { sRandom = new System.Random(value); } }
+		public static int seed { get { return sSeed; } set { sSeed = value; sRandom = new System.Random(value); } }
 
 		public static float Range(float min, float max) { return min + (float)sRandom.NextDouble() * (max - min); }
 
 		// The maximum is exclusive, as in Unity.
 		public static int Range(int min, int max) { return max <= min ? min : sRandom.Next(min, max); }
+	}
+
+	/// <summary>
+	/// The device is the host's home folder: its name is the device name, and a hash of its full
+	/// path the unique identifier, so two hosts with two homes are two devices.
+	/// </summary>
+	public static class SystemInfo
+	{
+		public static string deviceName { get { return Path.GetFileName(Path.GetFullPath(Application.Home).TrimEnd(Path.DirectorySeparatorChar)); } }
+
+		public static string deviceUniqueIdentifier
+		{
+			get { return Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Path.GetFullPath(Application.Home)))).ToLowerInvariant(); }
+		}
 	}
 
 	public static class Debug
@@ -56,6 +71,17 @@ namespace UnityEngine
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	/// <summary>The layers by name: Unity's built-in ones (no project layers are set).</summary>
+	public struct LayerMask
+	{
+		private static readonly string[] sBuiltIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+
+		public static int NameToLayer(string layerName)
+		{
+			return layerName == "" ? -1 : Array.IndexOf(sBuiltIn, layerName);
+		}
+	}
 
 	public struct Touch
 	{
@@ -78,8 +104,10 @@ namespace UnityEngine
 		private static bool sPressed;
 		private static bool sReleased;
 		private static Vector2 sPos;
+		private static bool sShake;
+		private static bool sBlow;
 
-		public static void ClearScript() { sScript.Clear(); sTouches.Clear(); sDown = false; }
+		public static void ClearScript() { sScript.Clear(); sTouches.Clear(); sDown = false; sShake = sBlow = false; }
 
 		/// <summary>Adds one event: kind is down, move or up; x, y in screen pixels.</summary>
 		public static void AddEvent(int frame, string kind, float x, float y)
@@ -93,12 +121,21 @@ namespace UnityEngine
 			sScript.Add(new Event { frame = frame, kind = "text", text = text });
 		}
 
+		/// <summary>Adds a shake of the device (kind "shake") or a blow into its microphone ("blow") for one frame.</summary>
+		public static void AddDeviceEvent(int frame, string kind)
+		{
+			sScript.Add(new Event { frame = frame, kind = kind });
+		}
+
 		internal static void BeginFrame(int frame)
 		{
 			sTouches.Clear();
+			sShake = sBlow = false;
 			foreach (Event e in sScript)
 			{
 				if (e.frame == frame && e.kind == "text") TouchScreenKeyboard.Type(e.text);
+				if (e.frame == frame && e.kind == "shake") sShake = true;
+				if (e.frame == frame && e.kind == "blow") sBlow = true;
 			}
 			sPressed = sReleased = false;
 			bool hadTouch = sDown;
@@ -129,6 +166,43 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return button == 0 && sDown; }
 
 		public static Vector3 mousePosition { get { return sPos; } }
+
+		// A device at rest feels gravity (1 g); a shake of the script's input, 3 g for its frame.
+		public static Vector3 acceleration { get { return sShake ? new Vector3(0f, -3f, 0f) : new Vector3(0f, -1f, 0f); } }
+
+		internal static bool IsBlowing { get { return sBlow; } }
+	}
+
+	/// <summary>
+	/// The microphone: it records silence, except a full-scale sound in the frames the script's
+	/// input blows into it.
+	/// </summary>
+	public static class Microphone
+	{
+		private static AudioClip sClip;
+		private static int sFrequency;
+
+		public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
+		{
+			sFrequency = frequency;
+			sClip = new AudioClip { length = lengthSec, samples = lengthSec * frequency, recording = true };
+			return sClip;
+		}
+
+		public static void End(string deviceName)
+		{
+			if (sClip != null) sClip.recording = false;
+			sClip = null;
+		}
+
+		public static bool IsRecording(string deviceName) { return sClip != null; }
+
+		// The sample being recorded now: one frame's worth of samples a frame, round the clip.
+		public static int GetPosition(string deviceName)
+		{
+			if (sClip == null) return 0;
+			return (int)((long)EngineLoop.Frame * sFrequency / 60 % sClip.samples);
+		}
 	}
 
 	public enum TouchScreenKeyboardType { Default }
@@ -143,6 +217,9 @@ namespace UnityEngine
 		public string text;
 		public bool done;
 		public bool active;
+
+		// The script's text lines have no input field to hide.
+		public static bool hideInput { get; set; }
 
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
 		{

@@ -116,7 +116,7 @@ public class EventTests
 		Assert.True(ChapterStub.isMapJumpEnter(FieldMapJump.eRoad.Ce001toCe004));
 		Assert.Contains(EngineLoop.Log, l => l.EndsWith("Log event FLD_EVENT_b_01_003"));
 		Tap(480, 300, 80);
-		Assert.EndsWith("LoadLevel Battle: not in the scene table", LastLoad());
+		Assert.EndsWith("LoadLevel Battle", LastLoad());
 		Assert.Equal(BattleParam.eBattleID.B1_SPB_01, BattleParam.GetBattleParam.ID);
 		Assert.Equal(FieldParam.FLD_ENTERMODE.BATTLE, param.EnterMode);
 		Assert.True(param.IsSetEvent);
@@ -277,7 +277,7 @@ public class EventTests
 		Tap(480, 280, 20);
 		Assert.Contains(EngineLoop.Log, l => l.EndsWith("Log event FLD_EVENT_b_01_010_i02"));
 		Tap(480, 300, 80);
-		Assert.EndsWith("LoadLevel Battle: not in the scene table", LastLoad());
+		Assert.EndsWith("LoadLevel Battle", LastLoad());
 		Assert.Equal(BattleParam.eBattleID.B1_SPB_03, BattleParam.GetBattleParam.ID);
 		Assert.Equal((int)EventList.FLD_EVENT.FLD_EVENT_b_01_010_i04, param.EventNum);
 	}
