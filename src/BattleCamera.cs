@@ -38,6 +38,12 @@ public class BattleCamera
 		}
 	}
 
+	/// <summary>The centre of the view on the screen (of CameraDrawRect).</summary>
+	public Vector2 ScreenPosition
+	{
+		get { return CameraDrawRect.center; }
+	}
+
 	//-Method-----------------------------------------------------------------------------------
 	public void AimCamera(Vector2 inScreenPos)
 	{
