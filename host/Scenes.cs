@@ -73,7 +73,7 @@ public static class Scenes
 		{ "Movie", () => new GameObject("FlashPlayer", typeof(FlashPlayer)) },
 		// The special-UI test scene: the touch events over the event camera (and the background a
 		// clean Hachi turns to the white wall) and their test menu.
-		{ "SPUIDebug", () =>
+		{ "SPUIDebugManager", () =>
 			{
 				GameObject camera = new GameObject("EventCamera", typeof(Camera), typeof(EventCamera));
 				camera.tag = "MainCamera";
@@ -81,8 +81,8 @@ public static class Scenes
 				new GameObject("EventTouch", typeof(EventHati), typeof(EventShinigami));
 				new GameObject("SPUIDebugManager", typeof(SPUIDebugManager));
 			} },
-		{ "DebugEvent", () => new GameObject("DebugEventLayout", typeof(DebugEventLayout)) },
-		{ "DebugFlash", () => new GameObject("DebugFlashLayout", typeof(DebugFlashLayout)) },
+		{ "DebugEventLayout", () => new GameObject("DebugEventLayout", typeof(DebugEventLayout)) },
+		{ "DebugFlashLayout", () => new GameObject("DebugFlashLayout", typeof(DebugFlashLayout)) },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
 		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
 		// A scene that runs TestFontSprite's demo entry.

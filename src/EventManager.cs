@@ -198,7 +198,7 @@ public class EventManager : MonoBehaviour
 		EventCamera.instance.Term();
 		if (Global.GetFieldParam().FromDebug)
 		{
-			Application.LoadLevel("DebugEvent");
+			Application.LoadLevel("DebugEventLayout");
 		}
 		else
 		{

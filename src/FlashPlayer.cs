@@ -45,7 +45,7 @@ public class FlashPlayer : MonoBehaviour
 		Destroy(mSprite.gameObject);
 		if (Global.GetFieldParam().FlashReturnMode == FieldParam.FLASH_RETURNMODE.FLASHSEL)
 		{
-			Application.LoadLevel("DebugFlash");
+			Application.LoadLevel("DebugFlashLayout");
 		}
 		else
 		{

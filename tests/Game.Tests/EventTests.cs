@@ -213,7 +213,7 @@ public class EventTests
 	{
 		// The special-UI menu: Hachi (just looking), the cross, the menu again; Back.
 		New();
-		Run.Boot("SPUIDebug");
+		Run.Boot("SPUIDebugManager");
 		Run.Frames(5);
 		TapGUI(200, 67, 100);
 		Assert.False(Shows("GUI.Button"));
@@ -228,7 +228,7 @@ public class EventTests
 
 		// The event launcher: the last table (the checks), Start, the event, back.
 		FieldParam param = New();
-		Run.Boot("DebugEvent");
+		Run.Boot("DebugEventLayout");
 		Run.Frames(5);
 		TapGUI(26, 65);
 		Assert.True(Shows("GUI.Label (x:62, y:50, width:80, height:30) \"Check\""));
@@ -238,11 +238,11 @@ public class EventTests
 		Assert.Equal((int)EventList.FLD_EVENT.FLD_EVENT_check, param.EventNum);
 		Run.Frames(30);
 		Tap(480, 300, 60);
-		Assert.EndsWith("LoadLevel DebugEvent", LastLoad());
+		Assert.EndsWith("LoadLevel DebugEventLayout", LastLoad());
 
 		// The movie launcher: the second movie, Start, the movie, back; Back.
 		New();
-		Run.Boot("DebugFlash");
+		Run.Boot("DebugFlashLayout");
 		Run.Frames(5);
 		TapGUI(214, 65);
 		Assert.True(Shows("\"CATCH_B2\""));
@@ -250,7 +250,7 @@ public class EventTests
 		Assert.EndsWith("LoadLevel Movie", LastLoad());
 		Run.Frames(240);
 		Assert.Contains(EngineLoop.Log, l => l.EndsWith("Log movie CATCH_B2"));
-		Assert.EndsWith("LoadLevel DebugFlash", LastLoad());
+		Assert.EndsWith("LoadLevel DebugFlashLayout", LastLoad());
 		Assert.True(Shows("\"CATCH_B2\""));
 		TapGUI(430, 395);
 		Assert.EndsWith("LoadLevel Debug: not in the scene table", LastLoad());
