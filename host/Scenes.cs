@@ -46,6 +46,20 @@ public static class Scenes
 				ground.size = new Vector3(1680f, 1f, 1120f);
 				new GameObject("FieldManager", typeof(FieldManager));
 			} },
+		// The developers' debug scene that the debug screens go back to: no file holds its own
+		// class, so it holds only the boot objects.
+		{ "Debug", () => { } },
+		// The equipment prototype drawn with the immediate-mode GUI; its 18 item icons are the
+		// size of a list cell (cItemW x cItemH), which the GUI layout of the list places.
+		{ "UIBackScreen", () =>
+			{
+				UIBackScreen screen = new GameObject("UIBackScreen", typeof(UIBackScreen)).GetComponent<UIBackScreen>();
+				for (int i = 0; i < 18; i++)
+				{
+					string name = string.Format("itm_{0:000}", i);
+					typeof(UIBackScreen).GetField(name).SetValue(screen, new Texture { name = name, width = 104, height = 110 });
+				}
+			} },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
 		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
 		// A scene that runs TestFontSprite's demo entry.

@@ -152,11 +152,24 @@ namespace UnityEngine
 
 	public enum FontStyle { Normal, Bold }
 
+	/// <summary>A font asset (no glyphs: nothing is rendered).</summary>
+	public class Font : Object { }
+
 	public class GUIStyle
 	{
 		public GUIStyleState normal = new GUIStyleState();
 		public int fontSize;
 		public FontStyle fontStyle;
+		public Font font;
+	}
+
+	/// <summary>The styles of the immediate-mode GUI controls.</summary>
+	public class GUISkin
+	{
+		public GUIStyle button = new GUIStyle();
+		public GUIStyle label = new GUIStyle();
+		public GUIStyle toggle = new GUIStyle();
+		public GUIStyle textArea = new GUIStyle();
 	}
 
 	/// <summary>
@@ -178,5 +191,130 @@ namespace UnityEngine
 		public static void Label(Rect position, Texture image) { Label(position, image, null); }
 
 		public static void Label(Rect position, string text, GUIStyle style) { sDraws.Add("GUI.Label " + position + " \"" + text + "\""); }
+
+		public static void Label(Rect position, string text) { Label(position, text, null); }
+
+		public static GUISkin skin = new GUISkin();
+
+		/// <summary>
+		/// The GUI's transform of its 960x640 layout to the screen (scale and translation are used).
+		/// </summary>
+		public static Matrix4x4 matrix = Matrix4x4.identity;
+
+		/// <summary>
+		/// True on the frame a touch is released inside the control (screen pixels through the GUI
+		/// matrix, origin top left), as a tap on a phone gives a button.
+		/// </summary>
+		internal static bool Clicked(Rect position)
+		{
+			if (!Input.GetButtonUp("Fire1")) return false;
+			Vector3 m = Input.mousePosition;
+			Vector2 p = new Vector2((m.x - matrix.m03) / matrix.m00, (Screen.height - m.y - matrix.m13) / matrix.m11);
+			return position.Contains(p);
+		}
+
+		public static bool Button(Rect position, string text)
+		{
+			sDraws.Add("GUI.Button " + position + " \"" + text + "\"");
+			return Clicked(position);
+		}
+
+		public static bool Toggle(Rect position, bool value, string text)
+		{
+			sDraws.Add("GUI.Toggle " + position + " " + (value ? "[x]" : "[ ]") + " \"" + text + "\"");
+			return Clicked(position) ? !value : value;
+		}
+
+		public static bool Button(Rect position, Texture image)
+		{
+			sDraws.Add("GUI.Button " + position + " texture " + image?.name);
+			return Clicked(position);
+		}
+
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend = true)
+		{
+			sDraws.Add("GUI.DrawTexture " + position + " texture " + image?.name);
+		}
+	}
+
+	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+
+	/// <summary>
+	/// Automatic layout of the immediate-mode GUI: areas, horizontal rows, buttons and labels placed
+	/// one after another (a control is 12 pixels a character plus 20 wide and 30 high).
+	/// </summary>
+	public static class GUILayout
+	{
+		private class Group { public Rect area; public float x; public float y; public bool horizontal; public float rowHeight; public float top; public float width; }
+
+		private static readonly Stack<Group> sGroups = new Stack<Group>();
+		private const float cHeight = 30f;
+
+		public static void BeginArea(Rect screenRect)
+		{
+			sGroups.Push(new Group { area = screenRect, x = screenRect.x, y = screenRect.y });
+		}
+
+		public static void EndArea() { sGroups.Pop(); }
+
+		public static void BeginHorizontal(string style)
+		{
+			Group g = sGroups.Peek();
+			sGroups.Push(new Group { area = g.area, x = g.x, y = g.y, horizontal = true });
+		}
+
+		public static void EndHorizontal()
+		{
+			Group row = sGroups.Pop();
+			Group g = sGroups.Peek();
+			g.y = row.y + row.rowHeight;
+		}
+
+		public static void BeginHorizontal() { BeginHorizontal(null); }
+
+		public static void BeginVertical()
+		{
+			Group g = sGroups.Peek();
+			sGroups.Push(new Group { area = g.area, x = g.x, y = g.y, top = g.y });
+		}
+
+		/// <summary>A column inside a row moves the row on by its widest control.</summary>
+		public static void EndVertical()
+		{
+			Group column = sGroups.Pop();
+			Group g = sGroups.Peek();
+			if (g.horizontal) { g.x += column.width; g.rowHeight = Mathf.Max(g.rowHeight, column.y - column.top); } else g.y = column.y;
+		}
+
+		public static void Space(float pixels)
+		{
+			Group g = sGroups.Peek();
+			if (g.horizontal) g.x += pixels; else g.y += pixels;
+		}
+
+		private static Rect Next(string text)
+		{
+			Group g = sGroups.Peek();
+			Rect r = new Rect(g.x, g.y, g.horizontal ? text.Length * 12f + 20f : g.area.width, cHeight);
+			if (g.horizontal) { g.x += r.width; g.rowHeight = cHeight; } else g.y += cHeight;
+			return r;
+		}
+
+		/// <summary>An image control is the image's size.</summary>
+		private static Rect Next(Texture image)
+		{
+			Group g = sGroups.Peek();
+			Rect r = new Rect(g.x, g.y, image.width, image.height);
+			if (g.horizontal) { g.x += r.width; g.rowHeight = Mathf.Max(g.rowHeight, r.height); } else { g.y += r.height; g.width = Mathf.Max(g.width, r.width); }
+			return r;
+		}
+
+		public static bool Button(string text) { return GUI.Button(Next(text), text); }
+
+		public static bool Button(Texture image) { return GUI.Button(Next(image), image); }
+
+		public static void Label(Texture image) { GUI.Label(Next(image), image); }
+
+		public static void Label(string text) { GUI.Label(Next(text), text); }
 	}
 }
