@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	private const string Usage = "usage: Host [SCENE] [--frames N] [--input FILE] [--lang EN|JA] [--home DIR] [--dump N] [--signed-in] [--link DIR]";
+	private const string Usage = "usage: Host [SCENE] [--frames N] [--input FILE] [--lang EN|JA] [--home DIR] [--dump N] [--signed-in] [--link DIR] [--move-h]";
 
 	public static int Main(string[] args)
 	{
@@ -30,6 +30,8 @@ public static class Program
 					case "--dump": dump = int.Parse(args[++i]); break;
 					case "--signed-in": Social.SignedIn = true; break;
 					case "--link": EngineLoop.LinkChannel = args[++i]; break;
+					// The horizontal layout switch, as the Bay screen's background leaves it.
+					case "--move-h": Global.GUIMoveH = true; break;
 					default:
 						if (args[i].StartsWith("-")) throw new ArgumentException("unknown option " + args[i]);
 						scene = args[i];
