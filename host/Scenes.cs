@@ -60,11 +60,58 @@ public static class Scenes
 					typeof(UIBackScreen).GetField(name).SetValue(screen, new Texture { name = name, width = 104, height = 110 });
 				}
 			} },
+		{ "UIShowOnly", UIShowOnlyScene },
 		// The test scene of TestCube: a cube that shows SystemFontRenderer text and spins.
 		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
 		// A scene that runs TestFontSprite's demo entry.
 		{ "TestFontSprite", () => EngineLoop.RunCode(TestFontSprite.EntryTestFontSprite) },
 	};
+
+	/// <summary>
+	/// The equipment prototype drawn with sprite buttons. Its camera sees the 960x640 layout one
+	/// unit a pixel with the screen's centre at the origin; a button whose offset is zero lies on
+	/// the camera's plane, nearer than its near plane, and is not drawn (the screen hides a button
+	/// so). The list, the mesh and the slot buttons stand at the origin and their offsets place
+	/// them; the others stand at their place in the layout (centre, y down) and an offset with a
+	/// depth shows them. The back button, the portraits and their plates are always in view.
+	/// </summary>
+	private static void UIShowOnlyScene()
+	{
+		GameObject camera = new GameObject("UIShowOnlyCamera", typeof(Camera));
+		camera.tag = "MainCamera";
+		camera.GetComponent<Camera>().orthographicSize = 320f;
+		UIShowOnly screen = new GameObject("UIShowOnly", typeof(UIShowOnly)).GetComponent<UIShowOnly>();
+		Action<string, float, float, float, float, float> button = (name, x, y, z, w, h) =>
+		{
+			System.Reflection.FieldInfo field = typeof(UIShowOnly).GetField(name);
+			SpriteRoot b = (SpriteRoot)new GameObject(name, field.FieldType).GetComponent(field.FieldType);
+			b.transform.position = new Vector3(x - 480f, 320f - y, z);
+			b.width = w;
+			b.height = h;
+			field.SetValue(screen, b);
+		};
+		button("backbutton", 896, 33, 10, 108, 66);
+		button("playerbtn_neku", 116, 134, 10, 144, 112);
+		button("playerbtn_shiki", 116, 134, 10, 144, 112);
+		button("plate_neku", 480, 157, 11, 960, 178);
+		button("plate_shiki", 480, 157, 11, 960, 178);
+		for (int i = 0; i < 36; i++) button(string.Format("itm_{0:000}", i), 480, 320, 0, 92, 92);
+		button("itm_mesh", 480, 320, 0, 100, 100);
+		for (int i = 0; i < 18; i++) button(string.Format("bitm_{0:000}", i), 480, 320, 0, 92, 92);
+		button("bitm_mesh", 480, 320, 0, 100, 100);
+		string[] sorts = { "all", "head", "top", "btm", "over", "shoe", "acce", "food", "etc" };
+		for (int i = 0; i < 9; i++) button("sortbtn_" + sorts[i], 544 + 48 * i, 615, 0, 48, 50);
+		foreach (string arrow in new[] { "eq", "rm", "ng" })
+		{
+			button("com_arr_" + arrow + "_f", 330, 187, 0, 26, 38);
+			for (int i = 1; i <= 4; i++) button("com_arr_" + arrow + "_" + i, 572 + 108 * (i - 1), 187, 0, 26, 38);
+		}
+		for (int i = 0; i < 18; i++) button(string.Format("pitm_{0:000}", i), 256, 475, 0, 92, 92);
+		for (int i = 0; i < 13; i++) button(string.Format("brand_{0:000}", i), 256, 475, 0, 160, 70);
+		for (int i = 1; i <= 3; i++) button("panel_00" + i, 256, 475, 0, 512, 230);
+		for (int i = 1; i <= 3; i++) button("panelb_00" + i, 256, 617, 0, 128, 48);
+		button("ItemNumber", 400, 400, 10, 0, 0);
+	}
 
 	public static Action Find(string name)
 	{
@@ -83,6 +130,7 @@ public static class Scenes
 		{
 			GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(CalcCamera), typeof(UICamera));
 			camera.tag = "MainCamera";
+			camera.transform.position = new Vector3(0f, 0f, -1000f);
 			GameObject fade = new GameObject("CameraFade", typeof(CameraFade));
 			UnityEngine.Object.DontDestroyOnLoad(camera);
 			UnityEngine.Object.DontDestroyOnLoad(fade);

@@ -118,7 +118,17 @@ public class SpriteRoot : MonoBehaviour
 
 	internal bool IsVisible
 	{
-		get { return !mHidden && mColor.a > 0f && gameObject.activeInHierarchy; }
+		get { return !mHidden && mColor.a > 0f && gameObject.activeInHierarchy && !NearerThanCamera; }
+	}
+
+	/// <summary>The sprite lies in front of its camera's near plane, where it is not drawn.</summary>
+	private bool NearerThanCamera
+	{
+		get
+		{
+			Camera cam = Camera.main ?? CalcCamera;
+			return cam != null && cam.WorldToScreenPoint(transform.position + mOffset).z < cam.nearClipPlane;
+		}
 	}
 
 	protected virtual string Describe()

@@ -48,6 +48,8 @@ namespace UnityEngine
 		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z); }
 
 		public Color backgroundColor;
+		/// <summary>What lies nearer than this along the view (z) is not drawn.</summary>
+		public float nearClipPlane = 0.3f;
 		public RenderTexture targetTexture;
 		public int cullingMask = -1;
 
