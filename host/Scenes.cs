@@ -46,6 +46,8 @@ public static class Scenes
 				ground.size = new Vector3(1680f, 1f, 1120f);
 				new GameObject("FieldManager", typeof(FieldManager));
 			} },
+		// The battle scene: BattleManager runs the battle that BattleParam names.
+		{ BattleManager.cSceneName, () => new GameObject("BattleManager", typeof(BattleManager)) },
 		// The developers' debug scene that the debug screens go back to: no file holds its own
 		// class, so it holds only the boot objects.
 		{ "Debug", () => { } },
