@@ -30,6 +30,8 @@ public class UITouchControl
 	// フリック速度の減衰(1フレーム毎)と、フリック終了とみなす速度
 	private	const	float		FlickDecay			=	0.95f;
 	private	const	float		FlickStopMag		=	0.5f;
+	// 振ったとみなす加速度(g)
+	private	const	float		ShakeAcceleration	=	2.0f;
 
 	/// <summary>The finger's state (see eTouchState).</summary>
 	public	eTouchState			State				{ get; private set; }
@@ -298,10 +300,10 @@ public class UITouchControl
 		return mFlickMagY;
 	}
 
-	/// <summary>Whether the device was shaken. The stand-in has no accelerometer: always false.</summary>
+	/// <summary>Whether the device is being shaken: its acceleration reaches 2 g this frame.</summary>
 	public bool GetShakeState()
 	{
-		return false;
+		return Input.acceleration.magnitude >= ShakeAcceleration;
 	}
 
 	//-------------------------------------------------------------------------------

@@ -77,6 +77,9 @@ public class DebugTests
 		Tap(116, 134, 60);
 		Assert.True(Shows("texture itm_plate_shiki"));
 		Assert.DoesNotContain(EngineLoop.ScreenDump(), l => l.Contains("y:86, width:92"));
+		Input.AddDeviceEvent(EngineLoop.Frame + 1, "shake");
+		Run.Frames(40);
+		Assert.True(Shows("texture itm_plate_neku"));
 
 		Tap(890, 33, 120);
 		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel Debug"));
