@@ -187,12 +187,12 @@ namespace UnityEngine
 		{
 			Texture2D t = image as Texture2D;
 			string what = t != null && t.width == 1 && t.height == 1 ? "colour " + t.GetPixel(0, 0) : "texture " + image?.name;
-			sDraws.Add("GUI.Label " + position + " " + what);
+			sDraws.Add("GUI.Label " + Place(position) + " " + what);
 		}
 
 		public static void Label(Rect position, Texture image) { Label(position, image, null); }
 
-		public static void Label(Rect position, string text, GUIStyle style) { sDraws.Add("GUI.Label " + position + " \"" + text + "\""); }
+		public static void Label(Rect position, string text, GUIStyle style) { sDraws.Add("GUI.Label " + Place(position) + " \"" + text + "\""); }
 
 		public static void Label(Rect position, string text) { Label(position, text, null); }
 
@@ -207,6 +207,17 @@ namespace UnityEngine
 		/// True on the frame a touch is released inside the control (screen pixels through the GUI
 		/// matrix, origin top left), as a tap on a phone gives a button.
 		/// </summary>
+		/// <summary>
+		/// The origin of the current GUILayout area: controls inside an area are placed relative
+		/// to it.
+		/// </summary>
+		internal static Vector2 sOrigin;
+
+		private static Rect Place(Rect position)
+		{
+			return new Rect(position.x + sOrigin.x, position.y + sOrigin.y, position.width, position.height);
+		}
+
 		internal static bool Clicked(Rect position)
 		{
 			if (!Input.GetButtonUp("Fire1")) return false;
@@ -217,33 +228,37 @@ namespace UnityEngine
 
 		public static bool Button(Rect position, string text)
 		{
+			position = Place(position);
 			sDraws.Add("GUI.Button " + position + " \"" + text + "\"");
 			return Clicked(position);
 		}
 
 		public static bool Toggle(Rect position, bool value, string text)
 		{
+			position = Place(position);
 			sDraws.Add("GUI.Toggle " + position + " " + (value ? "[x]" : "[ ]") + " \"" + text + "\"");
 			return Clicked(position) ? !value : value;
 		}
 
 		public static bool Button(Rect position, Texture image)
 		{
+			position = Place(position);
 			sDraws.Add("GUI.Button " + position + " texture " + image?.name);
 			return Clicked(position);
 		}
 
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend = true)
 		{
-			sDraws.Add("GUI.DrawTexture " + position + " texture " + image?.name);
+			sDraws.Add("GUI.DrawTexture " + Place(position) + " texture " + image?.name);
 		}
 	}
 
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
 	/// <summary>
-	/// Automatic layout of the immediate-mode GUI: areas, horizontal rows, buttons and labels placed
-	/// one after another (a control is 12 pixels a character plus 20 wide and 30 high).
+	/// Automatic layout of the immediate-mode GUI: areas (their controls, GUI's too, are placed
+	/// relative to the area), horizontal rows, buttons and labels placed one after another (a
+	/// control is 12 pixels a character plus 20 wide and 30 high).
 	/// </summary>
 	public static class GUILayout
 	{
@@ -254,10 +269,15 @@ namespace UnityEngine
 
 		public static void BeginArea(Rect screenRect)
 		{
-			sGroups.Push(new Group { area = screenRect, x = screenRect.x, y = screenRect.y });
+			sGroups.Push(new Group { area = screenRect });
+			GUI.sOrigin = new Vector2(screenRect.x, screenRect.y);
 		}
 
-		public static void EndArea() { sGroups.Pop(); }
+		public static void EndArea()
+		{
+			sGroups.Pop();
+			GUI.sOrigin = Vector2.zero;
+		}
 
 		public static void BeginHorizontal(string style)
 		{
