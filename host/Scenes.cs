@@ -75,7 +75,9 @@ public static class Scenes
 	/// the camera's plane, nearer than its near plane, and is not drawn (the screen hides a button
 	/// so). The list, the mesh and the slot buttons stand at the origin and their offsets place
 	/// them; the others stand at their place in the layout (centre, y down) and an offset with a
-	/// depth shows them. The back button, the portraits and their plates are always in view.
+	/// depth shows them. The back button, the portraits and their plates are always in view. The
+	/// detail panel's pictures, brands and the item number stand in the panel (where their art
+	/// puts them is not known).
 	/// </summary>
 	private static void UIShowOnlyScene()
 	{
@@ -83,7 +85,7 @@ public static class Scenes
 		camera.tag = "MainCamera";
 		camera.GetComponent<Camera>().orthographicSize = 320f;
 		UIShowOnly screen = new GameObject("UIShowOnly", typeof(UIShowOnly)).GetComponent<UIShowOnly>();
-		Action<string, float, float, float, float, float> button = (name, x, y, z, w, h) =>
+		Action<string, float, float, float, float, float> place = (name, x, y, z, w, h) =>
 		{
 			System.Reflection.FieldInfo field = typeof(UIShowOnly).GetField(name);
 			SpriteRoot b = (SpriteRoot)new GameObject(name, field.FieldType).GetComponent(field.FieldType);
@@ -92,27 +94,27 @@ public static class Scenes
 			b.height = h;
 			field.SetValue(screen, b);
 		};
-		button("backbutton", 896, 33, 10, 108, 66);
-		button("playerbtn_neku", 116, 134, 10, 144, 112);
-		button("playerbtn_shiki", 116, 134, 10, 144, 112);
-		button("plate_neku", 480, 157, 11, 960, 178);
-		button("plate_shiki", 480, 157, 11, 960, 178);
-		for (int i = 0; i < 36; i++) button(string.Format("itm_{0:000}", i), 480, 320, 0, 92, 92);
-		button("itm_mesh", 480, 320, 0, 100, 100);
-		for (int i = 0; i < 18; i++) button(string.Format("bitm_{0:000}", i), 480, 320, 0, 92, 92);
-		button("bitm_mesh", 480, 320, 0, 100, 100);
+		place("backbutton", 896, 33, 10, 108, 66);
+		place("playerbtn_neku", 116, 134, 10, 144, 112);
+		place("playerbtn_shiki", 116, 134, 10, 144, 112);
+		place("plate_neku", 480, 157, 11, 960, 178);
+		place("plate_shiki", 480, 157, 11, 960, 178);
+		for (int i = 0; i < 36; i++) place(string.Format("itm_{0:000}", i), 480, 320, 0, 92, 92);
+		place("itm_mesh", 480, 320, 0, 100, 100);
+		for (int i = 0; i < 18; i++) place(string.Format("bitm_{0:000}", i), 480, 320, 0, 92, 92);
+		place("bitm_mesh", 480, 320, 0, 100, 100);
 		string[] sorts = { "all", "head", "top", "btm", "over", "shoe", "acce", "food", "etc" };
-		for (int i = 0; i < 9; i++) button("sortbtn_" + sorts[i], 544 + 48 * i, 615, 0, 48, 50);
+		for (int i = 0; i < 9; i++) place("sortbtn_" + sorts[i], 544 + 48 * i, 615, 0, 48, 50);
 		foreach (string arrow in new[] { "eq", "rm", "ng" })
 		{
-			button("com_arr_" + arrow + "_f", 330, 187, 0, 26, 38);
-			for (int i = 1; i <= 4; i++) button("com_arr_" + arrow + "_" + i, 572 + 108 * (i - 1), 187, 0, 26, 38);
+			place("com_arr_" + arrow + "_f", 330, 187, 0, 26, 38);
+			for (int i = 1; i <= 4; i++) place("com_arr_" + arrow + "_" + i, 572 + 108 * (i - 1), 187, 0, 26, 38);
 		}
-		for (int i = 0; i < 18; i++) button(string.Format("pitm_{0:000}", i), 256, 475, 0, 92, 92);
-		for (int i = 0; i < 13; i++) button(string.Format("brand_{0:000}", i), 256, 475, 0, 160, 70);
-		for (int i = 1; i <= 3; i++) button("panel_00" + i, 256, 475, 0, 512, 230);
-		for (int i = 1; i <= 3; i++) button("panelb_00" + i, 256, 617, 0, 128, 48);
-		button("ItemNumber", 400, 400, 10, 0, 0);
+		for (int i = 0; i < 18; i++) place(string.Format("pitm_{0:000}", i), 256, 475, 0, 92, 92);
+		for (int i = 0; i < 13; i++) place(string.Format("brand_{0:000}", i), 256, 475, 0, 160, 70);
+		for (int i = 1; i <= 3; i++) place("panel_00" + i, 256, 475, 0, 512, 230);
+		for (int i = 1; i <= 3; i++) place("panelb_00" + i, 256, 617, 0, 128, 48);
+		place("ItemNumber", 400, 400, 10, 0, 0);
 	}
 
 	public static Action Find(string name)
