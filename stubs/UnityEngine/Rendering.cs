@@ -48,6 +48,8 @@ namespace UnityEngine
 		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z); }
 
 		public Color backgroundColor;
+		/// <summary>What lies nearer than this along the view (z) is not drawn.</summary>
+		public float nearClipPlane = 0.3f;
 		public RenderTexture targetTexture;
 		public int cullingMask = -1;
 
@@ -185,7 +187,7 @@ namespace UnityEngine
 		{
 			Texture2D t = image as Texture2D;
 			string what = t != null && t.width == 1 && t.height == 1 ? "colour " + t.GetPixel(0, 0) : "texture " + image?.name;
-			sDraws.Add("GUI.Label " + position + " " + what);
+			sDraws.Add("GUI.Label " + Place(position) + " " + what);
 		}
 
 		public static void Label(Rect position, Texture image) { Label(position, image, null); }
@@ -194,7 +196,9 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text) { Label(position, text, null); }
 
-		public static GUISkin skin = new GUISkin();
+		internal static readonly GUISkin sDefaultSkin = new GUISkin();
+
+		public static GUISkin skin = sDefaultSkin;
 
 		/// <summary>
 		/// The GUI's transform of its 960x640 layout to the screen (scale and translation are used).
@@ -237,7 +241,21 @@ namespace UnityEngine
 			sDraws.Add("GUI.Toggle " + position + " " + (value ? "[x]" : "[ ]") + " \"" + text + "\"");
 			return Clicked(position) ? !value : value;
 		}
+
+		public static bool Button(Rect position, Texture image)
+		{
+			position = Place(position);
+			sDraws.Add("GUI.Button " + position + " texture " + image?.name);
+			return Clicked(position);
+		}
+
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend = true)
+		{
+			sDraws.Add("GUI.DrawTexture " + Place(position) + " texture " + image?.name);
+		}
 	}
+
+	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
 	/// <summary>
 	/// Automatic layout of the immediate-mode GUI: areas (their controls, GUI's too, are placed
@@ -246,7 +264,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class GUILayout
 	{
-		private class Group { public Rect area; public float x; public float y; public bool horizontal; public float rowHeight; }
+		private class Group { public Rect area; public float x; public float y; public bool horizontal; public float rowHeight; public float top; public float width; }
 
 		private static readonly Stack<Group> sGroups = new Stack<Group>();
 		private const float cHeight = 30f;
@@ -276,6 +294,22 @@ namespace UnityEngine
 			g.y = row.y + row.rowHeight;
 		}
 
+		public static void BeginHorizontal() { BeginHorizontal(null); }
+
+		public static void BeginVertical()
+		{
+			Group g = sGroups.Peek();
+			sGroups.Push(new Group { area = g.area, x = g.x, y = g.y, top = g.y });
+		}
+
+		/// <summary>A column inside a row moves the row on by its widest control.</summary>
+		public static void EndVertical()
+		{
+			Group column = sGroups.Pop();
+			Group g = sGroups.Peek();
+			if (g.horizontal) { g.x += column.width; g.rowHeight = Mathf.Max(g.rowHeight, column.y - column.top); } else g.y = column.y;
+		}
+
 		public static void Space(float pixels)
 		{
 			Group g = sGroups.Peek();
@@ -290,7 +324,20 @@ namespace UnityEngine
 			return r;
 		}
 
+		/// <summary>An image control is the image's size.</summary>
+		private static Rect Next(Texture image)
+		{
+			Group g = sGroups.Peek();
+			Rect r = new Rect(g.x, g.y, image.width, image.height);
+			if (g.horizontal) { g.x += r.width; g.rowHeight = Mathf.Max(g.rowHeight, r.height); } else { g.y += r.height; g.width = Mathf.Max(g.width, r.width); }
+			return r;
+		}
+
 		public static bool Button(string text) { return GUI.Button(Next(text), text); }
+
+		public static bool Button(Texture image) { return GUI.Button(Next(image), image); }
+
+		public static void Label(Texture image) { GUI.Label(Next(image), image); }
 
 		public static void Label(string text) { GUI.Label(Next(text), text); }
 	}

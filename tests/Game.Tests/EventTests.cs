@@ -224,7 +224,7 @@ public class EventTests
 		Assert.True(Shows("sprite Prefabs/UI/SpecialUI/Shinigami anim 0 "));
 		Tap(890, 110, 100);
 		TapGUI(200, 347);
-		Assert.EndsWith("LoadLevel Debug: not in the scene table", LastLoad());
+		Assert.EndsWith("LoadLevel Debug", LastLoad());
 
 		// The event launcher: the last table (the checks), Start, the event, back.
 		FieldParam param = New();
@@ -253,7 +253,7 @@ public class EventTests
 		Assert.EndsWith("LoadLevel DebugFlashLayout", LastLoad());
 		Assert.True(Shows("\"CATCH_B2\""));
 		TapGUI(430, 395);
-		Assert.EndsWith("LoadLevel Debug: not in the scene table", LastLoad());
+		Assert.EndsWith("LoadLevel Debug", LastLoad());
 	}
 
 	[Fact]
