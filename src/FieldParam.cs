@@ -63,6 +63,14 @@ public class FieldParam
 	public int					PartnerTalk	= -1;
 	private uint				mGlobalFlg;
 
+	/// <summary>
+	/// Replaces the field's state with a new one (as Global.SetFieldParam).
+	/// </summary>
+	public static FieldParam SetFieldParam
+	{
+		set { Global.SetFieldParam(value); }
+	}
+
 	public bool GetGlobalFlg(FLD_GLOBAL_FLG inFlg)
 	{
 		return (mGlobalFlg & (1u << (int)inFlg)) != 0;

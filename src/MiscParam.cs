@@ -24,6 +24,24 @@ public class MiscParam
 	}
 
 	/// <summary>
+	/// Why the linked mini-game ended, shown to the player as a number in the error window.
+	/// </summary>
+	public enum COMERR_
+	{
+		NONE,
+		DISCONNECTED,
+		DISCON_FROM_PARENT,
+		KEY_DISCON_PARENT,
+		KEY_DISCON_CHILD,
+		TIMEOUT,
+	}
+
+	/// <summary>
+	/// Players of the mini-game (OtosuGame_BP entries).
+	/// </summary>
+	public const int cOtosuPlayerMax	= 4;
+
+	/// <summary>
 	/// Game Center achievements, in the order of achievestr.
 	/// </summary>
 	[Flags]
@@ -216,6 +234,11 @@ public class MiscParam
 		sMiscParam = inParam;
 	}
 
+	public static MiscParam SetMiscParam
+	{
+		set { sMiscParam = value; }
+	}
+
 	/// <summary>
 	/// Id of the esper point leaderboard; set by makeGameCenterText.
 	/// </summary>
@@ -263,6 +286,20 @@ public class MiscParam
 	public int						lastfriendexchangecount;
 	public int						getbadgepoint;
 	public int						nowfriendid		= -1;
+	/// <summary>
+	/// The mini-game (UI_MbsRank and Bay): linked play or alone, the players, this host's number
+	/// (0 the host), the stage the host chose, the round of single play (31 the practice), each
+	/// player's points, the points and wins of the linked session, and the last link error.
+	/// </summary>
+	public bool						IS_TUSIN;
+	public ushort					TusinMenu_Num_Player;
+	public ushort					TusinMenu_SelfPlayerNum;
+	public ushort					TusinMenu_SelMap;
+	public ushort					OtosuGame_Single_RoundNum;
+	public ushort[]					OtosuGame_BP	= new ushort[cOtosuPlayerMax];
+	public ushort					TotalGetBP;
+	public ushort					TotalWinCount;
+	public COMERR_					CommErrCode;
 
 	public MiscParam()
 	{

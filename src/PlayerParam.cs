@@ -508,6 +508,11 @@ public class PlayerParam
 		sPlayerParam = inParam;
 	}
 
+	public static PlayerParam SetPlayerParam
+	{
+		set { sPlayerParam = value; }
+	}
+
 	//-Method-----------------------------------------------------------------------------------
 
 	private static ShopCastInfo[] NewShopCast()

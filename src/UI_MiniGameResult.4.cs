@@ -281,7 +281,7 @@ public partial class UI_MiniGameResult : MonoBehaviour
 			// Reload on reaching 0, so the decrement above never starts from 0.
 			if (wkU16a == 0)
 			{
-				wkU16a = OtosuMenuObj.PARENT_LIFE_TIME;
+				wkU16a = PARENT_LIFE_TIME;
 			}
 			return UI_MiniGameResult.RETPRC.PRC_CONTINUE;
 		}

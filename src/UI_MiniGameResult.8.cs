@@ -638,7 +638,6 @@ public partial class UI_MiniGameResult : MonoBehaviour
     }
 
 
-    delegate void SeqMgrFunc();
     public void Seq_OtosuMenuMulti1()
     {
         // Stat 0 runs the init, stat 1 runs the per-frame loop, and stat 2 or any value out of
