@@ -27,8 +27,13 @@ public static class Scenes
 		{ "UI", () => new GameObject("UIButtonLayout", typeof(UIButtonLayout)) },
 		{ "UI_Commu", () => new GameObject("UICommuLayout", typeof(UICommuLayout)) },
 		{ "UI_FriendList", () => new GameObject("UIFriendListLayout", typeof(UIFriendListLayout)) },
-		// The mini-game menus and the save-data screens, as MiscParam.mbsMenuKind says.
-		{ "UI_MbsRank", () => new GameObject("UI_MiniGameResult", typeof(UI_MiniGameResult)) },
+		// The mini-game menus and the save-data screens, as MiscParam.mbsMenuKind says; a run that
+		// starts here (frame 0) enters as the top menu's mini-game button does.
+		{ "UI_MbsRank", () =>
+			{
+				if (EngineLoop.Frame == 0) MiscParam.GetMiscParam.mbsMenuKind = MiscParam.MBSMENU_.MULTIENTER;
+				new GameObject("UI_MiniGameResult", typeof(UI_MiniGameResult));
+			} },
 		// The field scene (FieldManager.Enter): the field's components in the order the data flows
 		// (cursor, player body, player, camera (the scene's main camera), markers, HUD), the
 		// ground under every map (each map is the rectangle 0..1680 x 0..1120, FieldDef; the

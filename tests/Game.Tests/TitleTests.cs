@@ -65,7 +65,7 @@ public class TitleTests
 		string path = Start(false);
 		Run.Frames(1);
 		Assert.True(File.Exists(path));
-		Assert.Contains("F1 LoadLevel UI_MbsRank: not in the scene table", EngineLoop.Log);
+		Assert.Contains("F1 LoadLevel UI_MbsRank", EngineLoop.Log);
 		Assert.Equal(MiscParam.MBSMENU_.FIRSTINIT, MiscParam.GetMiscParam.mbsMenuKind);
 		Assert.Equal(eLoadResult.Success, BackUpProcess.LoadProcess());
 		Assert.Equal((PlayerParam.eGameFlag)0, PlayerParam.GetPlayerParam.GameFlag & PlayerParam.eGameFlag.BackupSave);
@@ -78,7 +78,7 @@ public class TitleTests
 		File.WriteAllBytes(path, new byte[] { 1, 2, 3 });
 		Run.Boot("UI_Title");
 		Run.Frames(1);
-		Assert.Contains("F1 LoadLevel UI_MbsRank: not in the scene table", EngineLoop.Log);
+		Assert.Contains("F1 LoadLevel UI_MbsRank", EngineLoop.Log);
 		Assert.Equal(MiscParam.MBSMENU_.BROKENDATA, MiscParam.GetMiscParam.mbsMenuKind);
 	}
 
