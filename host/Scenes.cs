@@ -34,6 +34,13 @@ public static class Scenes
 				if (EngineLoop.Frame == 0) MiscParam.GetMiscParam.mbsMenuKind = MiscParam.MBSMENU_.MULTIENTER;
 				new GameObject("UI_MiniGameResult", typeof(UI_MiniGameResult));
 			} },
+		// The badge mini-game: its camera (DebugCamera, which BayBg sizes) and BayBg, alone or
+		// linked as MiscParam.IS_TUSIN says.
+		{ "Bay", () =>
+			{
+				new GameObject("DebugCamera", typeof(Camera));
+				new GameObject("BayBg", typeof(BayBg));
+			} },
 		// The field scene (FieldManager.Enter): the field's components in the order the data flows
 		// (cursor, player body, player, camera (the scene's main camera), markers, HUD), the
 		// ground under every map (each map is the rectangle 0..1680 x 0..1120, FieldDef; the

@@ -368,7 +368,7 @@ public class MbsRankTests
 			RunUntil(() => Loaded("Bay"), 4000);
 			string otherTrace = other.StandardOutput.ReadToEnd();
 			other.WaitForExit();
-			Assert.Contains("LoadLevel Bay: not in the scene table", otherTrace);
+			Assert.Contains(otherTrace.Split('\n'), l => l.TrimEnd().EndsWith("LoadLevel Bay"));
 			Assert.True(Loaded("Bay"));
 			Assert.True(Misc.IS_TUSIN);
 			Assert.Equal(3, Misc.TusinMenu_SelMap);
