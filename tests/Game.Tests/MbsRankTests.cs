@@ -66,7 +66,7 @@ public class MbsRankTests
 	// The role buttons (layout centres).
 	private const float cCloseX = 885, cCloseY = 45, cRoleX = 480, cHostY = 234, cJoinY = 374, cPracticeY = 514;
 
-	private static Process StartOtherHost(string link, string[] script, int frames)
+	internal static Process StartOtherHost(string link, string[] script, int frames)
 	{
 		string home = Path.Combine(Path.GetTempPath(), "game-mbs-" + Path.GetRandomFileName());
 		Directory.CreateDirectory(Path.Combine(home, "Documents"));
@@ -85,7 +85,7 @@ public class MbsRankTests
 	// A linked partner played by the test on the link socket: it greets the game's socket (opened
 	// by the menu before the round, as CommOpenRoom or CommSearchParent leave it), sends packets as
 	// GameKitControl frames them, and reads the headers the game sends.
-	private sealed class FakePeer : IDisposable
+	internal sealed class FakePeer : IDisposable
 	{
 		private readonly Socket mSocket = new Socket(AddressFamily.Unix, SocketType.Dgram, ProtocolType.Unspecified);
 		private readonly EndPoint mGame;
