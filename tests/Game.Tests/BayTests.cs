@@ -88,7 +88,7 @@ public class BayTests
 		string[] script = { "60 down 480 320", "62 up 480 320", "150 down 480 320", "152 up 480 320",
 			"240 down 480 320", "242 up 480 320", "340 down 480 406", "342 up 480 406",
 			"700 down 568 372", "702 up 568 372" };
-		using (Process other = MbsRankTests.StartOtherHost(link, script, 1500))
+		using (Process other = MbsRankTests.StartOtherHost(link, script, 2200))
 		{
 			string home = Path.Combine(Path.GetTempPath(), "game-bay-" + Path.GetRandomFileName());
 			Directory.CreateDirectory(Path.Combine(home, "Documents"));
