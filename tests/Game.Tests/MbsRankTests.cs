@@ -201,7 +201,7 @@ public class MbsRankTests
 	}
 
 	[Fact]
-	public void TheLinkedRankingsHostEndGoesToTheMarbleSlashResultAndAGuestToldAgainGoesToTheStageSelect()
+	public void TheLinkedRankingsHostEndShowsTheSessionInTheMarbleSlashResultAndAGuestToldAgainGoesToTheStageSelect()
 	{
 		using (FakePeer peer = StartLinkedResult(0, 300, 100))
 		{
@@ -216,6 +216,9 @@ public class MbsRankTests
 			Assert.Equal(300, Misc.TotalGetBP);
 			Assert.Equal(1, Misc.TotalWinCount);
 			Assert.True(Misc.IsMbsWin);
+			Run.Frames(400);
+			Assert.True(Shows("text \"1\"", "at (402, 190)"));
+			Assert.True(Shows("text \"300\"", "at (352, 242)"));
 		}
 
 		using (FakePeer peer = StartLinkedResult(1, 300, 100))
