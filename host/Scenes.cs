@@ -27,6 +27,20 @@ public static class Scenes
 		{ "UI", () => new GameObject("UIButtonLayout", typeof(UIButtonLayout)) },
 		{ "UI_Commu", () => new GameObject("UICommuLayout", typeof(UICommuLayout)) },
 		{ "UI_FriendList", () => new GameObject("UIFriendListLayout", typeof(UIFriendListLayout)) },
+		// The mini-game menus and the save-data screens, as MiscParam.mbsMenuKind says; a run that
+		// starts here (frame 0) enters as the top menu's mini-game button does.
+		{ "UI_MbsRank", () =>
+			{
+				if (EngineLoop.Frame == 0) MiscParam.GetMiscParam.mbsMenuKind = MiscParam.MBSMENU_.MULTIENTER;
+				new GameObject("UI_MiniGameResult", typeof(UI_MiniGameResult));
+			} },
+		// The badge mini-game: its camera (DebugCamera, which BayBg sizes) and BayBg, alone or
+		// linked as MiscParam.IS_TUSIN says.
+		{ "Bay", () =>
+			{
+				new GameObject("DebugCamera", typeof(Camera));
+				new GameObject("BayBg", typeof(BayBg));
+			} },
 		// The field scene (FieldManager.Enter): the field's components in the order the data flows
 		// (cursor, player body, player, camera (the scene's main camera), markers, HUD), the
 		// ground under every map (each map is the rectangle 0..1680 x 0..1120, FieldDef; the

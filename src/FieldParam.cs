@@ -101,6 +101,14 @@ public class FieldParam
 	public bool					isEnableTouchSkip;
 	private uint				mGlobalFlg;
 
+	/// <summary>
+	/// Replaces the field's state with a new one (as Global.SetFieldParam).
+	/// </summary>
+	public static FieldParam SetFieldParam
+	{
+		set { Global.SetFieldParam(value); }
+	}
+
 	public bool GetGlobalFlg(FLD_GLOBAL_FLG inFlg)
 	{
 		return (mGlobalFlg & (1u << (int)inFlg)) != 0;
