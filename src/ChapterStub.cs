@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The chapter scripting API. Flags: the story flags of the current chapter (the ChapterBn.FLG
-/// values). The chapter scripts (ChapterB1, B2, B7, by PlayerParam.ChapterID) set up the field
+/// values), kept in the save (PlayerParam.ChapterFlag). The chapter scripts (ChapterB1, B2, B7, by PlayerParam.ChapterID) set up the field
 /// (Init), start events as the player walks (PreMove, Move; the field asks FieldEvent each frame)
 /// and go on when an event ends (EventEnd): to the next event, a choice, a battle, a movie or a
 /// shop.
@@ -13,7 +13,10 @@ public static class ChapterStub
 	public const int cFlagMax = 64;
 
 	//-Member-----------------------------------------------------------------------------------
-	private static bool[] sFlag = new bool[cFlagMax];
+	private static bool[] sFlag
+	{
+		get { return PlayerParam.GetPlayerParam.ChapterFlag; }
+	}
 
 	/// <summary>
 	/// The scene an ending event leads to (null: the field), the mail the phone holds, the chance
@@ -295,7 +298,7 @@ public static class ChapterStub
 	/// </summary>
 	public static void Init()
 	{
-		sFlag = new bool[cFlagMax];
+		System.Array.Clear(sFlag, 0, cFlagMax);
 		sNextScene = null;
 		sMailEvent = -1;
 		sEncountRatio = 0;

@@ -483,6 +483,7 @@ public class PlayerParam
 	public ChapterQuestData	ChapterQuest	= new ChapterQuestData();
 	public eFieldType		MenuMap;
 	public ushort			TutorialCount;			// tutorial scenes seen so far
+	public bool[]			ChapterFlag		= new bool[ChapterStub.cFlagMax];	// the current chapter's story flags
 	public MenuMapFlagData	MenuMapFlags	= new MenuMapFlagData();
 	public TrendData		Trend			= new TrendData();
 	public float			TotalPlayTime;
@@ -638,6 +639,10 @@ public class PlayerParam
 		}
 		w.Write((int)MenuMap);
 		w.Write(TutorialCount);
+		foreach (bool flag in ChapterFlag)
+		{
+			w.Write(flag);
+		}
 		foreach (eMenuMapFlag flag in MenuMapFlags.MenuMapFlagArray)
 		{
 			w.Write((int)flag);
@@ -746,6 +751,10 @@ public class PlayerParam
 		}
 		MenuMap = (eFieldType)r.ReadInt32();
 		TutorialCount = r.ReadUInt16();
+		for (int i = 0; i < ChapterStub.cFlagMax; i++)
+		{
+			ChapterFlag[i] = r.ReadBoolean();
+		}
 		for (int i = 0; i < (int)eFieldType.MAX; i++)
 		{
 			MenuMapFlags.MenuMapFlagArray[i] = (eMenuMapFlag)r.ReadInt32();

@@ -26,6 +26,7 @@ public class SaveLoadTests
 		Global.GetFieldParam().PigFlg[1] = 0x80000001;
 		MiscParam.GetMiscParam.friendData[3].uniqueID = "friend";
 		MiscParam.GetMiscParam.AchieveBackup = MiscParam.eAchievement.ClearBeat;
+		ChapterStub.SetFlag(5);
 		Assert.Equal(eSaveResult.Success, BackUpProcess.SaveProcess());
 
 		Global.SetPlayerParam(new PlayerParam());
@@ -38,6 +39,7 @@ public class SaveLoadTests
 		Assert.Equal(0x80000001, Global.GetFieldParam().PigFlg[1]);
 		Assert.Equal("friend", MiscParam.GetMiscParam.friendData[3].uniqueID);
 		Assert.Equal(MiscParam.eAchievement.ClearBeat, MiscParam.GetMiscParam.AchieveBackup);
+		Assert.True(ChapterStub.isFlagON(5));
 	}
 
 	[Fact]

@@ -160,9 +160,9 @@ public class TopTests
 			Global.GetFieldParam().FldMap = 41;
 		})));
 
-		ChapterStub.SetFlag(4);
 		Assert.False(File.Exists(Start(p =>
 		{
+			ChapterStub.SetFlag(4);
 			p.ChapterID = PlayerParam.eChapterType.Beat_Day5;
 			Global.GetFieldParam().FldMap = 9;
 		})));
