@@ -22,6 +22,11 @@ public class AnimSprite
 		get { return mSprite; }
 	}
 
+	public Transform transform
+	{
+		get { return mSprite.transform; }
+	}
+
 	public int CurAnimIndex
 	{
 		get { return mCurAnimIndex; }

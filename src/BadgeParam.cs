@@ -28,6 +28,54 @@ public class BadgeParam
 		PAIR	= 4,
 	}
 
+	/// <summary>
+	/// The psychic a badge gives in battle (BadgeData.PsychicsID; 9999 none). The letter says what
+	/// boots it: P a held touch or drag, T a tap, S a slash, C a circle, M a shake or the microphone.
+	/// </summary>
+	public enum ePsychicsType
+	{
+		FIREWORKS_P,
+		PSYCHOBOMB_T,
+		ICEBIND_P,
+		ROCKBIND_T,
+		BLACKHOLE_C,
+		SWEEPER_P,
+		OBSBOMB_P,
+		STRIKESPEAR_S,
+		THRUSTLANCE_T,
+		VOLCANICUPPER_S,
+		VORTEXSABER_C,
+		VORTEXSABER_M,
+		FIREBARRIER_T,
+		WATERBARRIER_T,
+		DARKBARRIER_T,
+		MAX,
+	}
+
+	/// <summary>
+	/// The rank of a badge's psychic (BadgeData.PsychicsRank).
+	/// </summary>
+	public enum ePsychicsRank
+	{
+		B,
+		A,
+		S,
+		X,
+		MAX,
+	}
+
+	/// <summary>
+	/// The columns of a psychic's rank values (Data/psychics_rank) where they have a meaning of
+	/// their own; otherwise each psychic reads them by index.
+	/// </summary>
+	public enum ePsychicsRankValue
+	{
+		HOLD_TIME,
+		SIGN_UP,
+		BARRIER_VALUE,
+		MAX,
+	}
+
 	public class BadgeData
 	{
 		public int		YenBase;
@@ -55,6 +103,11 @@ public class BadgeParam
 	}
 
 	private static BadgeData[] sBadge;
+
+	//-Member-----------------------------------------------------------------------------------
+	/// <summary>The psychic of a badge in battle and its rank.</summary>
+	public ePsychicsType	PsychicsID;
+	public ePsychicsRank	PsychicsRank;
 
 	public static BadgeData GetBadgeData(int inID)
 	{

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Damage put down at a point of the field: it hits the objects of the other side standing there
 /// (the player's attacks hit enemies, the enemies' the player), takes their HP by the damage rule,
-/// gives the damage's status ailment, and pops up the numbers; where nothing stands, a miss.
+/// gives the damage's status ailment, and pops up the numbers; where nothing stands, a miss
+/// (the caller shows it if it wants).
 /// </summary>
 public static class BattleDamage
 {
@@ -40,7 +41,7 @@ public static class BattleDamage
 		{
 			foreach (BattleMonster monster in manager.EnemyList)
 			{
-				if (IsHit(monster, inPos, inZ))
+				if (IsHit(monster, inAttack, inPos, inZ))
 				{
 					Damage(monster, inID, inAttack, monster.GetResist(DamageParam.GetDamageParam(inID).Kind));
 					manager.Result.ResultHit++;
@@ -51,26 +52,32 @@ public static class BattleDamage
 		else
 		{
 			BattlePlayer player = BattlePlayer.GetBattlePlayer;
-			if (IsHit(player, inPos, inZ))
+			if (IsHit(player, inAttack, inPos, inZ))
 			{
 				manager.Result.ResultDamage += Damage(player, inID, inAttack, player.GetResist());
 				result = eResult.HIT;
 			}
 		}
-		if (result == eResult.MISS)
-		{
-			BattleCommonUI.GetBattleCommonUI.EntryPopMessage(PopMessageTask.eType.MISS, inPos, inZ);
-		}
 		return result;
 	}
 
-	private static bool IsHit(BattleObject inTarget, Vector2 inPos, float inZ)
+	/// <summary>
+	/// A point attack hits what stands at the point; one with a hit box of its own (ReSizeAttack)
+	/// what its box reaches.
+	/// </summary>
+	private static bool IsHit(BattleObject inTarget, BattleObject.AttackParam inAttack, Vector2 inPos, float inZ)
 	{
 		if (inTarget.HP == 0 || inTarget.IsFlag(BattleObject.eFlag.IGNORE))
 		{
 			return false;
 		}
-		return inTarget.IsHitPosition(inPos) && Mathf.Abs(inZ - inTarget.ZOffset) <= inTarget.Height;
+		Vector3 size = inAttack.ReSizeAttack;
+		if (size == Vector3.zero)
+		{
+			return inTarget.IsHitPosition(inPos) && Mathf.Abs(inZ - inTarget.ZOffset) <= inTarget.Height;
+		}
+		Vector2 sub = inPos - inTarget.ScreenPosition;
+		return Mathf.Abs(sub.x) <= size.x + inTarget.Thick && Mathf.Abs(sub.y) <= size.y + inTarget.Thick / 2 && Mathf.Abs(inZ - inTarget.ZOffset) <= size.z;
 	}
 
 	/// <summary>

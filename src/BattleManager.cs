@@ -71,6 +71,8 @@ public class BattleManager : MonoBehaviour
 	public TaskManager PsychicsTaskManager { get; private set; }
 	/// <summary>The enemies of the round (BattleMonster).</summary>
 	public ArrayList EnemyList { get; private set; }
+	/// <summary>The obstacles on the field (BattleObs).</summary>
+	public ArrayList ObstacleList { get; private set; }
 	public BadgeSlotUI SlotUI { get; private set; }
 	/// <summary>What the battle has won so far.</summary>
 	public ResultShare.ResultTemporaryBattle Result { get; private set; }
@@ -97,6 +99,14 @@ public class BattleManager : MonoBehaviour
 		return (mFlag & inFlag) != 0;
 	}
 
+	/// <summary>
+	/// The player gets HP back, up to its MaxHP.
+	/// </summary>
+	public void GainPlayerHP(int inValue)
+	{
+		mPlayer.HP = Mathf.Min(mPlayer.HP + inValue, mPlayer.MaxHP);
+	}
+
 	/// <summary>The battle is over and its result set.</summary>
 	public bool IsSetBattleEndResult()
 	{
@@ -116,6 +126,7 @@ public class BattleManager : MonoBehaviour
 		BattleTaskManager = new TaskManager();
 		PsychicsTaskManager = new TaskManager();
 		EnemyList = new ArrayList();
+		ObstacleList = new ArrayList();
 		Result = new ResultShare.ResultTemporaryBattle();
 		new BattleField();
 		new BattleCamera();
@@ -250,6 +261,10 @@ public class BattleManager : MonoBehaviour
 		foreach (BattleMonster monster in EnemyList)
 		{
 			monster.UpdateObject();
+		}
+		foreach (BattleObs obs in ObstacleList)
+		{
+			obs.UpdateObject();
 		}
 		BattleCamera.GetBattleCamera.UpdateCamera();
 	}

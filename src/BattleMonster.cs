@@ -58,6 +58,8 @@ public class BattleMonster : BattleObject
 	}
 
 	public int MonsterId { get; private set; }
+	/// <summary>The enemy code's monster that moves it; null for none.</summary>
+	public elledex.Monster Monster { get; set; }
 	public int Exp { get; set; }
 	public int BP { get; set; }
 	public int RegSla { get; set; }
@@ -113,7 +115,7 @@ public class BattleMonster : BattleObject
 	/// <summary>
 	/// Dies: the battle gets what it leaves, and it leaves the screen after its death animation.
 	/// </summary>
-	protected override void SetDead()
+	protected override void DoDead()
 	{
 		ObjectSprite.PlayAnimation((int)eAnimID.Dead, true);
 		mDeadFrame = cDeadFrame;

@@ -69,11 +69,35 @@ public class BattleObject
 
 	//-Class------------------------------------------------------------------------------------
 	/// <summary>
-	/// What an attack carries: the attack value of its attacker.
+	/// What an attack carries: the attack value of its attacker; a hit box of its own size
+	/// (ReSizeAttack: half width, half depth, height; zero for a point); whether it also hits an
+	/// object passing through the field's edge (IsLossRessObject) and is a finishing hit with an
+	/// aura (IsAttackAura).
 	/// </summary>
 	public class AttackParam
 	{
 		public int Attack;
+		public bool IsLossRessObject;
+		public Vector3 ReSizeAttack;
+		public bool IsAttackAura;
+	}
+
+	/// <summary>
+	/// Whether it collides with the others' bodies; a dash passes through with it asleep.
+	/// </summary>
+	public class Collision
+	{
+		public bool IsSleep { get; private set; }
+
+		public void DisableCollision()
+		{
+			IsSleep = true;
+		}
+
+		public void EnabelCollision()
+		{
+			IsSleep = false;
+		}
 	}
 
 	//-Const------------------------------------------------------------------------------------
@@ -94,6 +118,7 @@ public class BattleObject
 	public BattleObject(eBattleObjectType inType)
 	{
 		Type = inType;
+		CollisionInfo = new Collision();
 	}
 
 	public eBattleObjectType Type { get; private set; }
@@ -109,6 +134,9 @@ public class BattleObject
 	public int MaxHP { get; set; }
 	public eAilmentsType AilmentsStatus { get; private set; }
 	public AnimSprite ObjectSprite { get; protected set; }
+	/// <summary>Which psychic holds it while CATCH is set.</summary>
+	public PsychicUtility.ePsychicCatchPriority PsychicCatchPriority { get; set; }
+	public Collision CollisionInfo { get; private set; }
 
 	/// <summary>Where its sprite stands: the foot lifted by its height above the ground.</summary>
 	public Vector2 DrawPosition
@@ -246,11 +274,7 @@ public class BattleObject
 			mDamageFrame = cDamageFrame;
 			break;
 		case eRequestType.DEAD:
-			if (!IsDead)
-			{
-				SetFlag(eFlag.DEAD);
-				SetDead();
-			}
+			SetDead();
 			break;
 		}
 	}
@@ -259,7 +283,19 @@ public class BattleObject
 	{
 	}
 
-	protected virtual void SetDead()
+	/// <summary>
+	/// Dies, once: the DEAD flag, then what its kind does at its death.
+	/// </summary>
+	public void SetDead()
+	{
+		if (!IsDead)
+		{
+			SetFlag(eFlag.DEAD);
+			DoDead();
+		}
+	}
+
+	protected virtual void DoDead()
 	{
 	}
 

@@ -58,6 +58,29 @@ public class BattleParam
 		}
 	}
 
+	/// <summary>
+	/// The player has all six badges set and each is a black one: a dark barrier of rank B.
+	/// </summary>
+	public bool IsBadgeBlackSix
+	{
+		get
+		{
+			foreach (PlayerParam.SetBadgeInfo info in PlayerParam.GetPlayerParam.SetBadge.SetBadgeArray)
+			{
+				if (info.ID == PlayerParam.cEmptyBadge)
+				{
+					return false;
+				}
+				BadgeParam.BadgeData data = BadgeParam.GetBadgeData(info.ID);
+				if (data.PsychicsID != (int)BadgeParam.ePsychicsType.DARKBARRIER_T || data.PsychicsRank != (int)BadgeParam.ePsychicsRank.B)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+	}
+
 	//-Method-----------------------------------------------------------------------------------
 	public static void SetBattleFlag(eBattleFlag inFlag)
 	{

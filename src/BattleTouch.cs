@@ -50,6 +50,12 @@ public class BattleTouch
 	public Vector2 SlashVector { get; private set; }
 	public bool IsEnableShake { get; set; }
 
+	/// <summary>A touch is down (not one left to the badge slot).</summary>
+	public bool IsTouch
+	{
+		get { return mIsTouch; }
+	}
+
 	//-Method-----------------------------------------------------------------------------------
 	/// <summary>
 	/// Reads this frame's touch. A command lasts the frame it is made in (DRAG: while held).
@@ -155,7 +161,7 @@ public class BattleTouch
 	}
 
 	/// <summary>
-	/// The object at a point of the screen: a living enemy first, then the player.
+	/// The object at a point of the screen: a living enemy first, then an obstacle, then the player.
 	/// </summary>
 	private static BattleObject FindObject(Vector2 inPos)
 	{
@@ -165,6 +171,13 @@ public class BattleTouch
 			if (!monster.IsDead && monster.IsHitPosition(inPos))
 			{
 				return monster;
+			}
+		}
+		foreach (BattleObs obs in manager.ObstacleList)
+		{
+			if (obs.IsHitPosition(inPos))
+			{
+				return obs;
 			}
 		}
 		BattlePlayer player = BattlePlayer.GetBattlePlayer;

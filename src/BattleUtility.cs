@@ -15,6 +15,8 @@ public static class BattleUtility
 
 	//-Member-----------------------------------------------------------------------------------
 	private static AudioClip sMicClip;
+	/// <summary>The sprites that a time stop holds.</summary>
+	private static System.Collections.Generic.List<PackedSprite> sTimeStopSpriteList = new System.Collections.Generic.List<PackedSprite>();
 
 	//-Method-----------------------------------------------------------------------------------
 	/// <summary>
@@ -35,6 +37,27 @@ public static class BattleUtility
 			}
 		}
 		BattleCommonUI.GetBattleCommonUI.EntryTechnicalExp(inMonster.Exp);
+	}
+
+	public static void AddTimeStopSprite(PackedSprite inSprite)
+	{
+		sTimeStopSpriteList.Add(inSprite);
+	}
+
+	public static void RemoveTimeStopSprite(PackedSprite inSprite)
+	{
+		sTimeStopSpriteList.Remove(inSprite);
+	}
+
+	/// <summary>
+	/// A battle sound at a point of the world; none while the game is over.
+	/// </summary>
+	public static void BattlePlaySE3D(SoundManager.eSELabel inLabel, Vector3 inPosition)
+	{
+		if (!BattleManager.GetBattleManager.IsFlag(BattleManager.eFlag.ACTIVE_GAMEOVER))
+		{
+			SoundManager.PlaySE3D(inLabel, inPosition);
+		}
 	}
 
 	/// <summary>

@@ -59,6 +59,14 @@ public class PopNumberTask : TaskBase
 
 	//-Method-----------------------------------------------------------------------------------
 	/// <summary>
+	/// The player's HP coming back: a green number over the player.
+	/// </summary>
+	public static void EntryPlayerRecovery(BattlePlayer inPlayer, int inValue)
+	{
+		BattleCommonUI.GetBattleCommonUI.EntryPopNumber(inPlayer, inValue, eColor.Green, eAttribute.Normal, 1.0f);
+	}
+
+	/// <summary>
 	/// Digit sprites of a number from the pool, shown, playing baseAnim + digit.
 	/// </summary>
 	public static List<AnimSprite> BorrowDigits(BattleCommonUI inUI, int inNumber, int inBaseAnim, float inScale)

@@ -42,6 +42,8 @@ public class AutoSpriteBase : SpriteBase
 
 	protected bool mAnimating;
 
+	protected bool mSuperPaused;
+
 	public void PlayAnim(int index)
 	{
 		PlayAnim(index, 0);
@@ -65,6 +67,17 @@ public class AutoSpriteBase : SpriteBase
 		mAnimating = false;
 	}
 
+	/// <summary>Holds the animation where it is until SuperUnpauseAnim.</summary>
+	public void SuperPauseAnim()
+	{
+		mSuperPaused = true;
+	}
+
+	public void SuperUnpauseAnim()
+	{
+		mSuperPaused = false;
+	}
+
 	public bool IsAnimating()
 	{
 		return mAnimating;
@@ -77,7 +90,7 @@ public class AutoSpriteBase : SpriteBase
 
 	protected virtual void Update()
 	{
-		if (!mAnimating) return;
+		if (!mAnimating || mSuperPaused) return;
 		mCurAnim.mTime += Time.deltaTime;
 		if (mCurAnim.mTime >= mCurAnim.GetDuration() - 1e-4f) mAnimating = false;
 	}

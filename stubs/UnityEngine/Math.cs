@@ -15,6 +15,15 @@ namespace UnityEngine
 		public static Vector2 up { get { return new Vector2(0, 1); } }
 		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 
+		/// <summary>The angle between two vectors in degrees, 0..180.</summary>
+		public static float Angle(Vector2 from, Vector2 to)
+		{
+			float m = from.magnitude * to.magnitude;
+			if (m < 1e-10f) return 0f;
+			float c = Dot(from, to) / m;
+			return (float)(Math.Acos(c < -1f ? -1f : (c > 1f ? 1f : c)) * 180.0 / Math.PI);
+		}
+
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
 
@@ -62,6 +71,8 @@ namespace UnityEngine
 		}
 
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+
+		public void Normalize() { this = normalized; }
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
