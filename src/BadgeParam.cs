@@ -31,25 +31,26 @@ public class BadgeParam
 	/// <summary>
 	/// The psychic a badge gives in battle (BadgeData.PsychicsID; 9999 none). The letter says what
 	/// boots it: P a held touch or drag, T a tap, S a slash, C a circle, M a shake or the microphone.
+	/// Ids 7 and 15 (which no badge of the table has) are none.
 	/// </summary>
 	public enum ePsychicsType
 	{
-		FIREWORKS_P,
-		PSYCHOBOMB_T,
-		ICEBIND_P,
-		ROCKBIND_T,
-		BLACKHOLE_C,
-		SWEEPER_P,
-		OBSBOMB_P,
-		STRIKESPEAR_S,
-		THRUSTLANCE_T,
-		VOLCANICUPPER_S,
-		VORTEXSABER_C,
-		VORTEXSABER_M,
-		FIREBARRIER_T,
-		WATERBARRIER_T,
-		DARKBARRIER_T,
-		MAX,
+		FIREWORKS_P		= 0,
+		PSYCHOBOMB_T	= 1,
+		ICEBIND_P		= 2,
+		ROCKBIND_T		= 3,
+		BLACKHOLE_C		= 4,
+		SWEEPER_P		= 5,
+		OBSBOMB_P		= 6,
+		STRIKESPEAR_S	= 8,
+		THRUSTLANCE_T	= 9,
+		VOLCANICUPPER_S	= 10,
+		VORTEXSABER_C	= 11,
+		VORTEXSABER_M	= 12,
+		FIREBARRIER_T	= 13,
+		WATERBARRIER_T	= 14,
+		DARKBARRIER_T	= 16,
+		MAX				= 17,
 	}
 
 	/// <summary>

@@ -56,6 +56,9 @@ public class BattleTouch
 		get { return mIsTouch; }
 	}
 
+	/// <summary>The touch is down and has not moved this frame.</summary>
+	public bool IsPush { get; private set; }
+
 	//-Method-----------------------------------------------------------------------------------
 	/// <summary>
 	/// Reads this frame's touch. A command lasts the frame it is made in (DRAG: while held).
@@ -63,6 +66,7 @@ public class BattleTouch
 	public void UpdateTouch()
 	{
 		TouchCommand = eTouchCommand.NONE;
+		IsPush = false;
 		if (IsEnableShake && Input.acceleration.magnitude >= cShakeAcceleration)
 		{
 			TouchCommand = eTouchCommand.SHAKE;
@@ -121,9 +125,13 @@ public class BattleTouch
 				}
 			}
 		}
-		else if (mIsDrag)
+		else
 		{
-			TouchCommand = eTouchCommand.DRAG;
+			IsPush = touch.phase != TouchPhase.Moved;
+			if (mIsDrag)
+			{
+				TouchCommand = eTouchCommand.DRAG;
+			}
 		}
 	}
 

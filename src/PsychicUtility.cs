@@ -75,11 +75,11 @@ public static class PsychicUtility
 
 	//-Method-----------------------------------------------------------------------------------
 	/// <summary>
-	/// The player's touch is down (held or dragged), not in the badge slot.
+	/// The player's touch is held down where it is (not moving this frame), not in the badge slot.
 	/// </summary>
 	public static bool CheckTouchPush(BattlePlayer inPlayer)
 	{
-		return inPlayer.BattleTouch.IsTouch;
+		return inPlayer.BattleTouch.IsPush;
 	}
 
 	/// <summary>
