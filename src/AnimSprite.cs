@@ -84,7 +84,7 @@ public class AnimSprite
 	/// </summary>
 	public void PlayAnimation(int inIndex, bool inIsForce)
 	{
-		if (!inIsForce && inIndex == mCurAnimIndex)
+		if (!inIsForce && inIndex == mCurAnimIndex && mSprite.IsAnimating())
 		{
 			return;
 		}

@@ -62,8 +62,8 @@ public static class BattleDamage
 	}
 
 	/// <summary>
-	/// A point attack hits what stands at the point; one with a hit box of its own (ReSizeAttack)
-	/// what its box reaches.
+	/// A point attack hits what is drawn at the point (lifted by its height) within its height;
+	/// one with a hit box of its own (ReSizeAttack) what its box reaches.
 	/// </summary>
 	private static bool IsHit(BattleObject inTarget, BattleObject.AttackParam inAttack, Vector2 inPos, float inZ)
 	{
@@ -74,7 +74,7 @@ public static class BattleDamage
 		Vector3 size = inAttack.ReSizeAttack;
 		if (size == Vector3.zero)
 		{
-			return inTarget.IsHitPosition(inPos) && Mathf.Abs(inZ - inTarget.ZOffset) <= inTarget.Height;
+			return inTarget.IsHitPosition(new Vector2(inPos.x, inPos.y - inZ)) && Mathf.Abs(inZ - inTarget.ZOffset) <= inTarget.Height;
 		}
 		Vector2 sub = inPos - inTarget.ScreenPosition;
 		return Mathf.Abs(sub.x) <= size.x + inTarget.Thick && Mathf.Abs(sub.y) <= size.y + inTarget.Thick / 2 && Mathf.Abs(inZ - inTarget.ZOffset) <= size.z;

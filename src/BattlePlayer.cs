@@ -65,6 +65,8 @@ public class BattlePlayer : BattleObject
 	private const float cHeight = 120.0f;
 	/// <summary>Walking speed in pixels a frame at ReviseMove 100.</summary>
 	private const float cMoveSpeed = 6.0f;
+	/// <summary>What a jump's upward speed loses a frame.</summary>
+	private const float cGravityCof = 1.0f;
 	/// <summary>Defence counts as that much resistance in percent, up to this.</summary>
 	private const int cResistMax = 90;
 	private static readonly Vector2 cStartPosition = new Vector2(240.0f, 480.0f);
@@ -89,6 +91,7 @@ public class BattlePlayer : BattleObject
 		ReviseMove = 100;
 		Thick = cThick;
 		Height = cHeight;
+		GravityCof = cGravityCof;
 		ScreenPosition = cStartPosition;
 		Dir = eBattleObjectDir.RIGHT;
 		BattleTouch = new BattleTouch();

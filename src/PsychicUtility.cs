@@ -103,7 +103,7 @@ public static class PsychicUtility
 	/// </summary>
 	public static void DamagePhysics(PsychicsBase inPsychics, BattleObject inObject, DamageParam.eDamageID inID)
 	{
-		BattleDamage.LocateDamage(BattleDamage.eDamageSrc.PLAYER, inID, inPsychics.AttackParam, inObject.DrawPosition, inObject.ZOffset);
+		BattleDamage.LocateDamage(BattleDamage.eDamageSrc.PLAYER, inID, inPsychics.AttackParam, inObject.ScreenPosition, inObject.ZOffset);
 	}
 
 	/// <summary>

@@ -186,6 +186,7 @@ public class PsychicTests
 		BattleDamage.LocateDamage(BattleDamage.eDamageSrc.ENEMY, DamageParam.eDamageID.PHYSICS_S, new BattleObject.AttackParam { Attack = player.MaxHP / 2 }, player.ScreenPosition, 0f);
 		int hp = player.HP;
 		int heal = player.MaxHP * Psychic().RankParam.RankValue[(int)BadgeParam.ePsychicsRankValue.BARRIER_VALUE] / 100;
+		Assert.True(heal > 0);
 		Tap(Above(player));
 		Assert.Equal(hp + heal, player.HP);
 		Run.Frames(Psychic().RankParam.RankValue[(int)BadgeParam.ePsychicsRankValue.SIGN_UP]);
