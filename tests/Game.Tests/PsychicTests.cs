@@ -172,6 +172,30 @@ public class PsychicTests
 	}
 
 	[Fact]
+	public void AVortexSaberSpinsOnceOnACircleAndKeepsSpinningWhileTheDeviceIsShaken()
+	{
+		BattleMonster enemy = Start(BadgeParam.ePsychicsType.VORTEXSABER_C);
+		BattlePlayer player = BattlePlayer.GetBattlePlayer;
+		Tap(new Vector2(590, 400), 70);
+		Circle(new Vector2(400, 250), 60);
+		int hit = BattleManager.GetBattleManager.Result.ResultHit;
+		Assert.True(hit > 0);
+		Assert.Null(player.Psychics);
+		Assert.Equal(enemy.MaxHP - hit * BattleDamage.CalcDamage(Psychic().AttackParam.Attack, DamageParam.GetDamageParam(DamageParam.eDamageID.SWORD_06).Power, enemy.RegSla), enemy.HP);
+
+		Start(BadgeParam.ePsychicsType.VORTEXSABER_M);
+		player = BattlePlayer.GetBattlePlayer;
+		int f = EngineLoop.Frame + 1;
+		for (int i = 0; i < 90; i++) Input.AddDeviceEvent(f + i, "shake");
+		Run.Frames(80);
+		Assert.Same(Psychic(), player.Psychics);
+		Assert.Equal(0, player.CommandReserve.Result);
+		Run.Frames(40);
+		Assert.Null(player.Psychics);
+		Assert.False(Psychic().IsAddTaskManager);
+	}
+
+	[Fact]
 	public void AFireBarrierBurnsWhatTouchesThePlayerAndAWaterBarrierHeals()
 	{
 		BattleMonster enemy = Start(BadgeParam.ePsychicsType.FIREBARRIER_T);
