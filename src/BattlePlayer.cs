@@ -5,9 +5,9 @@ using UnityEngine;
 /// The player on the battle field: HP, attack and defence from the player's data, moved by the
 /// battle's touches: a tap on the ground walks there, a drag begun on the player carries it, a
 /// slash hits the enemy it goes across (a slash across none misses). The psychics of its equipped
-/// badges (PlayerParam's set badges) come first: the first whose badge has uses left and whose
-/// gesture this frame's touch makes boots, one at a time; a sword psychic then moves the player
-/// through its attack (Psychics) until it ends.
+/// badges (PlayerParam's set badges) come first: the first not running whose badge has uses left
+/// and whose gesture this frame's touch makes boots; a sword psychic then moves the player through
+/// its attack (Psychics) until it ends.
 /// </summary>
 public class BattlePlayer : BattleObject
 {
@@ -143,7 +143,7 @@ public class BattlePlayer : BattleObject
 	}
 
 	/// <summary>
-	/// A handle for a psychic in use; no other psychic boots until it is let go.
+	/// A handle for a psychic in use; a sword move lasts while its handle is held.
 	/// </summary>
 	public int SetUsePsychics()
 	{
@@ -273,15 +273,11 @@ public class BattlePlayer : BattleObject
 	}
 
 	/// <summary>
-	/// Boots the first psychic of the badges whose badge has uses left and whose gesture the touch
-	/// makes, while no psychic is in use; a sword psychic starts its move.
+	/// Boots the first psychic of the badges that is not running, whose badge has uses left and
+	/// whose gesture the touch makes; a sword psychic starts its move.
 	/// </summary>
 	private bool BootPsychics()
 	{
-		if (mUseHandleList.Count > 0)
-		{
-			return false;
-		}
 		foreach (BattleBadge badge in mBadgeList)
 		{
 			PsychicsBase psychics = badge.Psychics;

@@ -240,4 +240,13 @@ public class PsychicTests
 		Assert.Null(BattleManager.GetBattleManager.PsychicsTaskManager.FindTask("Sweeper"));
 		Assert.Null(BattleManager.GetBattleManager.PsychicsTaskManager.FindTask("BlackHole"));
 	}
+
+	[Fact]
+	public void TheFireworksHeldFromATouchDownLeaveItsTapToTheRockBind()
+	{
+		BattleMonster enemy = Start(BadgeParam.ePsychicsType.FIREWORKS_P, BadgeParam.ePsychicsType.ROCKBIND_T);
+		Tap(Above(enemy));
+		Assert.True(PsychicUtility.IsCatchObject(enemy, PsychicUtility.ePsychicCatchPriority.ELEMENTBIND));
+		Assert.False(Psychic(0).IsAddTaskManager);
+	}
 }
