@@ -41,7 +41,7 @@ public static class BattleDamage
 		{
 			foreach (BattleMonster monster in manager.EnemyList)
 			{
-				if (IsHit(monster, inAttack, inPos, inZ))
+				if (IsHit(monster, inPos, inZ, inAttack))
 				{
 					Damage(monster, inID, inAttack, monster.GetResist(DamageParam.GetDamageParam(inID).Kind));
 					manager.Result.ResultHit++;
@@ -52,7 +52,7 @@ public static class BattleDamage
 		else
 		{
 			BattlePlayer player = BattlePlayer.GetBattlePlayer;
-			if (IsHit(player, inAttack, inPos, inZ))
+			if (IsHit(player, inPos, inZ, inAttack))
 			{
 				manager.Result.ResultDamage += Damage(player, inID, inAttack, player.GetResist());
 				result = eResult.HIT;
@@ -62,22 +62,17 @@ public static class BattleDamage
 	}
 
 	/// <summary>
-	/// A point attack hits what is drawn at the point (lifted by its height) within its height;
-	/// one with a hit box of its own (ReSizeAttack) what its box reaches.
+	/// The attack (at its point lifted by its height, and over its size when it has one) reaches
+	/// the target.
 	/// </summary>
-	private static bool IsHit(BattleObject inTarget, BattleObject.AttackParam inAttack, Vector2 inPos, float inZ)
+	private static bool IsHit(BattleObject inTarget, Vector2 inPos, float inZ, BattleObject.AttackParam inAttack)
 	{
-		if (inTarget.HP == 0 || inTarget.IsFlag(BattleObject.eFlag.IGNORE))
+		if (inTarget.HP == 0 || inTarget.IsFlag(BattleObject.eFlag.IGNORE) || inTarget.CollisionInfo.IsSleep)
 		{
 			return false;
 		}
-		Vector3 size = inAttack.ReSizeAttack;
-		if (size == Vector3.zero)
-		{
-			return inTarget.IsHitPosition(new Vector2(inPos.x, inPos.y - inZ)) && Mathf.Abs(inZ - inTarget.ZOffset) <= inTarget.Height;
-		}
-		Vector2 sub = inPos - inTarget.ScreenPosition;
-		return Mathf.Abs(sub.x) <= size.x + inTarget.Thick && Mathf.Abs(sub.y) <= size.y + inTarget.Thick / 2 && Mathf.Abs(inZ - inTarget.ZOffset) <= size.z;
+		Vector2 size = new Vector2(inAttack.ReSizeAttack.x, inAttack.ReSizeAttack.y);
+		return inTarget.IsHitPosition(new Vector2(inPos.x, inPos.y - inZ), size) && Mathf.Abs(inZ - inTarget.ZOffset) <= inTarget.Height;
 	}
 
 	/// <summary>

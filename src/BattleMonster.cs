@@ -57,9 +57,9 @@ public class BattleMonster : BattleObject
 		UpdateSprite();
 	}
 
+	/// <summary>Its enemy (null: it only stands, takes damage and dies).</summary>
+	public elledex.Monster Monster { get; private set; }
 	public int MonsterId { get; private set; }
-	/// <summary>The enemy code's monster that moves it; null for none.</summary>
-	public elledex.Monster Monster { get; set; }
 	public int Exp { get; set; }
 	public int BP { get; set; }
 	public int RegSla { get; set; }

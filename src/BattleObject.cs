@@ -69,10 +69,9 @@ public class BattleObject
 
 	//-Class------------------------------------------------------------------------------------
 	/// <summary>
-	/// What an attack carries: the attack value of its attacker; a hit box of its own size
-	/// (ReSizeAttack: half width, half depth, height; zero for a point); whether it also hits an
-	/// object passing through the field's edge (IsLossRessObject) and is a finishing hit with an
-	/// aura (IsAttackAura).
+	/// What an attack carries: the attack value of its attacker, the size of its hit (ReSizeAttack:
+	/// half width and half height), whether it also hits an object passing through the field's edge
+	/// (IsLossRessObject) and is a finishing hit with an aura (IsAttackAura).
 	/// </summary>
 	public class AttackParam
 	{
@@ -83,7 +82,7 @@ public class BattleObject
 	}
 
 	/// <summary>
-	/// Whether it collides with the others' bodies; a dash passes through with it asleep.
+	/// Whether it can be hit: asleep, no attack reaches it.
 	/// </summary>
 	public class Collision
 	{
@@ -200,8 +199,16 @@ public class BattleObject
 	/// </summary>
 	public bool IsHitPosition(Vector2 inPos)
 	{
+		return IsHitPosition(inPos, Vector2.zero);
+	}
+
+	/// <summary>
+	/// Whether an area of the screen (a point and its half size) touches it.
+	/// </summary>
+	public bool IsHitPosition(Vector2 inPos, Vector2 inHalfSize)
+	{
 		Vector2 draw = DrawPosition;
-		return Mathf.Abs(inPos.x - draw.x) <= Thick && inPos.y <= draw.y + Thick / 2 && inPos.y >= draw.y - Height;
+		return Mathf.Abs(inPos.x - draw.x) <= Thick + inHalfSize.x && inPos.y - inHalfSize.y <= draw.y + Thick / 2 && inPos.y + inHalfSize.y >= draw.y - Height;
 	}
 
 	/// <summary>

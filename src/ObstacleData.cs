@@ -1,5 +1,5 @@
 /// <summary>
-/// The kinds of obstacle that stand on the battle field (BattleObs).
+/// The kinds of obstacle on the battle field.
 /// </summary>
 public class ObstacleData
 {

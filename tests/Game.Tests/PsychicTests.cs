@@ -147,10 +147,10 @@ public class PsychicTests
 	public void APressureMineOnAnObstacleBlastsTheEnemyThatComesToItAndThrowsIt()
 	{
 		BattleMonster enemy = Start(BadgeParam.ePsychicsType.OBSBOMB_P);
-		BattleObs obs = BattleObs.EntryBattleObs(ObstacleData.eObstacleType.Obstacle10, new Vector3(520, 320, 0));
+		BattleObs obs = BattleObs.EntryBattleObs(ObstacleData.eObstacleType.Obstacle10, new Vector3(530, 320, 0));
 		Drag(Above(obs), new Vector2(-6, 0), 4, 10, 40);
 		Assert.Contains(EngineLoop.Log, l => l.Contains("SE_psy_objbomb01_04"));
-		Assert.NotEqual(new Vector2(520, 320), obs.ScreenPosition);
+		Assert.NotEqual(new Vector2(530, 320), obs.ScreenPosition);
 		int damage = BattleDamage.CalcDamage(Psychic().AttackParam.Attack, DamageParam.GetDamageParam(DamageParam.eDamageID.OBSBOMB_P).Power, enemy.RegPsy);
 		Assert.True(enemy.MaxHP - enemy.HP >= damage);
 	}
