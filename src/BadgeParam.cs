@@ -50,7 +50,6 @@ public class BadgeParam
 		FIREBARRIER_T	= 13,
 		WATERBARRIER_T	= 14,
 		DARKBARRIER_T	= 16,
-		MAX				= 17,
 	}
 
 	/// <summary>
@@ -74,7 +73,6 @@ public class BadgeParam
 		HOLD_TIME,
 		SIGN_UP,
 		BARRIER_VALUE,
-		MAX,
 	}
 
 	public class BadgeData
