@@ -22,6 +22,11 @@ public class AnimSprite
 		get { return mSprite; }
 	}
 
+	public Transform transform
+	{
+		get { return mSprite.transform; }
+	}
+
 	public int CurAnimIndex
 	{
 		get { return mCurAnimIndex; }
@@ -79,7 +84,7 @@ public class AnimSprite
 	/// </summary>
 	public void PlayAnimation(int inIndex, bool inIsForce)
 	{
-		if (!inIsForce && inIndex == mCurAnimIndex)
+		if (!inIsForce && inIndex == mCurAnimIndex && mSprite.IsAnimating())
 		{
 			return;
 		}

@@ -28,6 +28,53 @@ public class BadgeParam
 		PAIR	= 4,
 	}
 
+	/// <summary>
+	/// The psychic a badge gives in battle (BadgeData.PsychicsID; 9999 none). The letter says what
+	/// boots it: P a held touch or drag, T a tap, S a slash, C a circle, M a shake or the microphone.
+	/// Ids 7 and 15 (which no badge of the table has) are none.
+	/// </summary>
+	public enum ePsychicsType
+	{
+		FIREWORKS_P		= 0,
+		PSYCHOBOMB_T	= 1,
+		ICEBIND_P		= 2,
+		ROCKBIND_T		= 3,
+		BLACKHOLE_C		= 4,
+		SWEEPER_P		= 5,
+		OBSBOMB_P		= 6,
+		STRIKESPEAR_S	= 8,
+		THRUSTLANCE_T	= 9,
+		VOLCANICUPPER_S	= 10,
+		VORTEXSABER_C	= 11,
+		VORTEXSABER_M	= 12,
+		FIREBARRIER_T	= 13,
+		WATERBARRIER_T	= 14,
+		DARKBARRIER_T	= 16,
+	}
+
+	/// <summary>
+	/// The rank of a badge's psychic (BadgeData.PsychicsRank).
+	/// </summary>
+	public enum ePsychicsRank
+	{
+		B,
+		A,
+		S,
+		X,
+		MAX,
+	}
+
+	/// <summary>
+	/// The columns of a psychic's rank values (Data/psychics_rank) where they have a meaning of
+	/// their own; otherwise each psychic reads them by index.
+	/// </summary>
+	public enum ePsychicsRankValue
+	{
+		HOLD_TIME,
+		SIGN_UP,
+		BARRIER_VALUE,
+	}
+
 	public class BadgeData
 	{
 		public int		YenBase;
@@ -55,6 +102,11 @@ public class BadgeParam
 	}
 
 	private static BadgeData[] sBadge;
+
+	//-Member-----------------------------------------------------------------------------------
+	/// <summary>The psychic of a badge in battle and its rank.</summary>
+	public ePsychicsType	PsychicsID;
+	public ePsychicsRank	PsychicsRank;
 
 	public static BadgeData GetBadgeData(int inID)
 	{

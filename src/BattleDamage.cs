@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Damage put down at a point of the field: it hits the objects of the other side standing there
 /// (the player's attacks hit enemies, the enemies' the player), takes their HP by the damage rule,
-/// gives the damage's status ailment, and pops up the numbers; where nothing stands, a miss.
+/// gives the damage's status ailment, and pops up the numbers; where nothing stands, a miss
+/// (the caller shows it if it wants).
 /// </summary>
 public static class BattleDamage
 {
@@ -40,7 +41,7 @@ public static class BattleDamage
 		{
 			foreach (BattleMonster monster in manager.EnemyList)
 			{
-				if (IsHit(monster, inPos, inZ))
+				if (IsHit(monster, inPos, inZ, inAttack))
 				{
 					Damage(monster, inID, inAttack, monster.GetResist(DamageParam.GetDamageParam(inID).Kind));
 					manager.Result.ResultHit++;
@@ -51,26 +52,27 @@ public static class BattleDamage
 		else
 		{
 			BattlePlayer player = BattlePlayer.GetBattlePlayer;
-			if (IsHit(player, inPos, inZ))
+			if (IsHit(player, inPos, inZ, inAttack))
 			{
 				manager.Result.ResultDamage += Damage(player, inID, inAttack, player.GetResist());
 				result = eResult.HIT;
 			}
 		}
-		if (result == eResult.MISS)
-		{
-			BattleCommonUI.GetBattleCommonUI.EntryPopMessage(PopMessageTask.eType.MISS, inPos, inZ);
-		}
 		return result;
 	}
 
-	private static bool IsHit(BattleObject inTarget, Vector2 inPos, float inZ)
+	/// <summary>
+	/// The attack (at its point lifted by its height, and over its size when it has one) reaches
+	/// the target.
+	/// </summary>
+	private static bool IsHit(BattleObject inTarget, Vector2 inPos, float inZ, BattleObject.AttackParam inAttack)
 	{
-		if (inTarget.HP == 0 || inTarget.IsFlag(BattleObject.eFlag.IGNORE))
+		if (inTarget.HP == 0 || inTarget.IsFlag(BattleObject.eFlag.IGNORE) || inTarget.CollisionInfo.IsSleep)
 		{
 			return false;
 		}
-		return inTarget.IsHitPosition(inPos) && Mathf.Abs(inZ - inTarget.ZOffset) <= inTarget.Height;
+		Vector2 size = new Vector2(inAttack.ReSizeAttack.x, inAttack.ReSizeAttack.y);
+		return inTarget.IsHitPosition(new Vector2(inPos.x, inPos.y - inZ), size) && Mathf.Abs(inZ - inTarget.ZOffset) <= inTarget.Height;
 	}
 
 	/// <summary>

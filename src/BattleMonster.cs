@@ -57,6 +57,8 @@ public class BattleMonster : BattleObject
 		UpdateSprite();
 	}
 
+	/// <summary>Its enemy (null: it only stands, takes damage and dies).</summary>
+	public elledex.Monster Monster { get; private set; }
 	public int MonsterId { get; private set; }
 	public int Exp { get; set; }
 	public int BP { get; set; }
@@ -113,7 +115,7 @@ public class BattleMonster : BattleObject
 	/// <summary>
 	/// Dies: the battle gets what it leaves, and it leaves the screen after its death animation.
 	/// </summary>
-	protected override void SetDead()
+	protected override void DoDead()
 	{
 		ObjectSprite.PlayAnimation((int)eAnimID.Dead, true);
 		mDeadFrame = cDeadFrame;

@@ -50,6 +50,15 @@ public class BattleTouch
 	public Vector2 SlashVector { get; private set; }
 	public bool IsEnableShake { get; set; }
 
+	/// <summary>A touch is down (not one left to the badge slot).</summary>
+	public bool IsTouch
+	{
+		get { return mIsTouch; }
+	}
+
+	/// <summary>The touch is down and has not moved this frame.</summary>
+	public bool IsPush { get; private set; }
+
 	//-Method-----------------------------------------------------------------------------------
 	/// <summary>
 	/// Reads this frame's touch. A command lasts the frame it is made in (DRAG: while held).
@@ -57,6 +66,7 @@ public class BattleTouch
 	public void UpdateTouch()
 	{
 		TouchCommand = eTouchCommand.NONE;
+		IsPush = false;
 		if (IsEnableShake && Input.acceleration.magnitude >= cShakeAcceleration)
 		{
 			TouchCommand = eTouchCommand.SHAKE;
@@ -115,9 +125,13 @@ public class BattleTouch
 				}
 			}
 		}
-		else if (mIsDrag)
+		else
 		{
-			TouchCommand = eTouchCommand.DRAG;
+			IsPush = touch.phase != TouchPhase.Moved;
+			if (mIsDrag)
+			{
+				TouchCommand = eTouchCommand.DRAG;
+			}
 		}
 	}
 
@@ -155,7 +169,7 @@ public class BattleTouch
 	}
 
 	/// <summary>
-	/// The object at a point of the screen: a living enemy first, then the player.
+	/// The object at a point of the screen: a living enemy first, then an obstacle, then the player.
 	/// </summary>
 	private static BattleObject FindObject(Vector2 inPos)
 	{
@@ -165,6 +179,13 @@ public class BattleTouch
 			if (!monster.IsDead && monster.IsHitPosition(inPos))
 			{
 				return monster;
+			}
+		}
+		foreach (BattleObs obs in manager.ObstacleList)
+		{
+			if (obs.IsHitPosition(inPos))
+			{
+				return obs;
 			}
 		}
 		BattlePlayer player = BattlePlayer.GetBattlePlayer;
