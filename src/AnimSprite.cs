@@ -10,6 +10,7 @@ public class AnimSprite
 	//-Member-----------------------------------------------------------------------------------
 	private PackedSprite mSprite;
 	private int mCurAnimIndex = -1;
+	private string mCurAnimName;
 	private bool mIsActive = true;
 
 	public AnimSprite(PackedSprite inSprite)
@@ -84,12 +85,32 @@ public class AnimSprite
 			return;
 		}
 		mCurAnimIndex = inIndex;
+		mCurAnimName = null;
 		mSprite.PlayAnim(inIndex);
 	}
 
 	public void PlayAnimation(int inIndex)
 	{
 		PlayAnimation(inIndex, false);
+	}
+
+	/// <summary>
+	/// Plays an animation by its name; as by index.
+	/// </summary>
+	public void PlayAnimation(string inName, bool inIsForce)
+	{
+		if (!inIsForce && inName == mCurAnimName)
+		{
+			return;
+		}
+		mCurAnimName = inName;
+		mCurAnimIndex = -1;
+		mSprite.PlayAnim(inName);
+	}
+
+	public void PlayAnimation(string inName)
+	{
+		PlayAnimation(inName, false);
 	}
 
 	public bool IsAnimating()

@@ -57,7 +57,7 @@ public static class BattleDamage
 				result = eResult.HIT;
 			}
 		}
-		if (result == eResult.MISS)
+		if (result == eResult.MISS && inSrc == eDamageSrc.PLAYER)
 		{
 			BattleCommonUI.GetBattleCommonUI.EntryPopMessage(PopMessageTask.eType.MISS, inPos, inZ);
 		}
@@ -66,7 +66,7 @@ public static class BattleDamage
 
 	private static bool IsHit(BattleObject inTarget, Vector2 inPos, float inZ)
 	{
-		if (inTarget.HP == 0 || inTarget.IsFlag(BattleObject.eFlag.IGNORE))
+		if (inTarget.HP == 0 || inTarget.IsFlag(BattleObject.eFlag.IGNORE) || inTarget.CollisionInfo.IsSleep)
 		{
 			return false;
 		}

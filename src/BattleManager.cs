@@ -71,6 +71,8 @@ public class BattleManager : MonoBehaviour
 	public TaskManager PsychicsTaskManager { get; private set; }
 	/// <summary>The enemies of the round (BattleMonster).</summary>
 	public ArrayList EnemyList { get; private set; }
+	/// <summary>The obstacles on the field (BattleObs).</summary>
+	public ArrayList ObstacleList { get; private set; }
 	public BadgeSlotUI SlotUI { get; private set; }
 	/// <summary>What the battle has won so far.</summary>
 	public ResultShare.ResultTemporaryBattle Result { get; private set; }
@@ -97,6 +99,12 @@ public class BattleManager : MonoBehaviour
 		return (mFlag & inFlag) != 0;
 	}
 
+	/// <summary>The field scrolls in at the start (the battle has no scroll).</summary>
+	public bool IsStartScroll
+	{
+		get { return false; }
+	}
+
 	/// <summary>The battle is over and its result set.</summary>
 	public bool IsSetBattleEndResult()
 	{
@@ -116,6 +124,7 @@ public class BattleManager : MonoBehaviour
 		BattleTaskManager = new TaskManager();
 		PsychicsTaskManager = new TaskManager();
 		EnemyList = new ArrayList();
+		ObstacleList = new ArrayList();
 		Result = new ResultShare.ResultTemporaryBattle();
 		new BattleField();
 		new BattleCamera();
@@ -251,6 +260,11 @@ public class BattleManager : MonoBehaviour
 		{
 			monster.UpdateObject();
 		}
+		foreach (BattleObs obs in ObstacleList)
+		{
+			obs.UpdateObject();
+		}
+		MonsterManager.Instance.UpdateFiber();
 		BattleCamera.GetBattleCamera.UpdateCamera();
 	}
 

@@ -69,11 +69,33 @@ public class BattleObject
 
 	//-Class------------------------------------------------------------------------------------
 	/// <summary>
-	/// What an attack carries: the attack value of its attacker.
+	/// What an attack carries: the attack value of its attacker, raised and lowered by its
+	/// status, and the size of its hit.
 	/// </summary>
 	public class AttackParam
 	{
 		public int Attack;
+		public int AttackUp;
+		public int AttackDown;
+		public Vector3 ReSizeAttack;
+	}
+
+	/// <summary>
+	/// Whether it can be hit: asleep, no attack reaches it.
+	/// </summary>
+	public class Collision
+	{
+		public bool IsSleep { get; private set; }
+
+		public void DisableCollision()
+		{
+			IsSleep = true;
+		}
+
+		public void EnabelCollision()
+		{
+			IsSleep = false;
+		}
 	}
 
 	//-Const------------------------------------------------------------------------------------
@@ -94,6 +116,7 @@ public class BattleObject
 	public BattleObject(eBattleObjectType inType)
 	{
 		Type = inType;
+		CollisionInfo = new Collision();
 	}
 
 	public eBattleObjectType Type { get; private set; }
@@ -102,13 +125,14 @@ public class BattleObject
 	public eBattleObjectDir Dir { get; set; }
 	public float Thick { get; protected set; }
 	public float Height { get; protected set; }
-	/// <summary>Upward speed in pixels a frame; GravityCof takes it down each frame.</summary>
+	/// <summary>Falling speed in pixels a frame (below 0 it rises); GravityCof adds to it each frame.</summary>
 	public float Gravity { get; set; }
 	public float GravityCof { get; set; }
 	public int HP { get; set; }
 	public int MaxHP { get; set; }
 	public eAilmentsType AilmentsStatus { get; private set; }
 	public AnimSprite ObjectSprite { get; protected set; }
+	public Collision CollisionInfo { get; private set; }
 
 	/// <summary>Where its sprite stands: the foot lifted by its height above the ground.</summary>
 	public Vector2 DrawPosition
@@ -139,11 +163,11 @@ public class BattleObject
 	}
 
 	/// <summary>
-	/// The upward speed that lands a jump after inFrames frames under inGravityCof.
+	/// The speed (rising: below 0) that lands a jump after inFrames frames under inGravityCof.
 	/// </summary>
 	public static float SetCountGravity(int inFrames, float inGravityCof)
 	{
-		return inGravityCof * inFrames / 2.0f;
+		return -inGravityCof * inFrames / 2.0f;
 	}
 
 	public bool IsFlag(eFlag inFlag)
@@ -182,6 +206,13 @@ public class BattleObject
 	public void ReceiveDamage(int inDamage)
 	{
 		HP = Mathf.Max(HP - inDamage, 0);
+		if (IsFlag(eFlag.GAUGE_BS))
+		{
+			// On the boss gauge: the bosses share its HP.
+			BattleParam param = BattleParam.GetBattleParam;
+			param.BossNowHP = Mathf.Max(param.BossNowHP - inDamage, 0);
+			HP = param.BossNowHP;
+		}
 		SetRequest(HP == 0 ? eRequestType.DEAD : eRequestType.DAMAGE);
 	}
 
@@ -272,10 +303,10 @@ public class BattleObject
 	/// </summary>
 	public void UpdatePhysics()
 	{
-		if (ZOffset > 0f || Gravity > 0f)
+		if (ZOffset > 0f || Gravity < 0f)
 		{
-			ZOffset += Gravity;
-			Gravity -= GravityCof;
+			ZOffset -= Gravity;
+			Gravity += GravityCof;
 			if (ZOffset <= 0f)
 			{
 				ZOffset = 0f;

@@ -31,6 +31,9 @@ public class BattleParam
 	private eBattleID	mID;
 	public int[]		EnemySet			= { 0, -1, -1, -1 };	// until an ID is set: enemy set 0 alone
 	public int			CurrentEnemySetID;
+	public bool			IsBossBattle;								// the bosses share one HP gauge
+	public int			BossMaxHP;
+	public int			BossNowHP;
 
 	private static BattleParam sBattleParam = new BattleParam();
 	private static eBattleFlag sBattleFlag;

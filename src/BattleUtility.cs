@@ -15,6 +15,13 @@ public static class BattleUtility
 
 	//-Member-----------------------------------------------------------------------------------
 	private static AudioClip sMicClip;
+	/// <summary>The bosses on the shared boss gauge.</summary>
+	private static System.Collections.Generic.List<BattleMonster> sBossList = new System.Collections.Generic.List<BattleMonster>();
+
+	public static System.Collections.Generic.List<BattleMonster> BossList
+	{
+		get { return sBossList; }
+	}
 
 	//-Method-----------------------------------------------------------------------------------
 	/// <summary>
@@ -35,6 +42,29 @@ public static class BattleUtility
 			}
 		}
 		BattleCommonUI.GetBattleCommonUI.EntryTechnicalExp(inMonster.Exp);
+	}
+
+	/// <summary>
+	/// A boss goes on the shared boss gauge (once).
+	/// </summary>
+	public static void AddBossList(BattleMonster inMonster)
+	{
+		if (!sBossList.Contains(inMonster))
+		{
+			sBossList.Add(inMonster);
+		}
+	}
+
+	/// <summary>
+	/// A boss is defeated: off the gauge; the last one off ends the boss battle.
+	/// </summary>
+	public static void DefeatBossList(BattleMonster inMonster)
+	{
+		sBossList.Remove(inMonster);
+		if (sBossList.Count == 0)
+		{
+			BattleParam.GetBattleParam.IsBossBattle = false;
+		}
 	}
 
 	/// <summary>

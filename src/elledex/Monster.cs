@@ -364,15 +364,15 @@ namespace elledex
 		/// </summary>
 		protected struct DeadExp1Data
 	    {
-	    	public string	prefab;
-	    	public int      ptn_num;
-		    public float	x, y;
+	    	public string	exp1_PrefabName;
+	    	public int      exp1_DeadAnimID;
+		    public float	exp1_OffsetX, exp1_OffsetY;
 		
 		    public DeadExp1Data(string prefab, int ptn_num, float x, float y) {
-			    this.prefab   = prefab;
-			    this.ptn_num  = ptn_num;
-			    this.x = x;
-			    this.y = y;
+			    this.exp1_PrefabName = prefab;
+			    this.exp1_DeadAnimID = ptn_num;
+			    this.exp1_OffsetX = x;
+			    this.exp1_OffsetY = y;
 		    }
 		}
 		/// <summary>
@@ -522,18 +522,6 @@ namespace elledex
 
 
         private bool _exp1_isFirst;  //exp1掕淎俵俥偵拞抦偺倅倅倅
-
-        /// <summary>
-        /// No values are given, so the members number 0 to 3 in the order written. Reordering them
-        /// changes any stored number.
-        /// </summary>
-        public enum BTLENM_AURA
-        {
-            BTLENM_AURA_NORMAL,	//捠忢
-		    BTLENM_AURA_IGNORE,	//柫妝
-		    BTLENM_AURA_DARKNESS,	//埆柤拞敾掕柫妝
-		    BTLENM_AURA_REVERSE,	//捠忢敾掕敾掕柫妝
-        }
 
         //僼儔僌
         protected const int BTLENMSHOT_MGPTN_ALWAYS = 0;

@@ -75,10 +75,18 @@ public class AutoSpriteBase : SpriteBase
 		return mCurAnim;
 	}
 
+	/// <summary>The animation goes on by itself each frame (false: UpdateAnim drives it).</summary>
+	public bool AutoAnimation { get; set; } = true;
+
 	protected virtual void Update()
 	{
+		if (AutoAnimation) UpdateAnim(Time.deltaTime);
+	}
+
+	public void UpdateAnim(float time)
+	{
 		if (!mAnimating) return;
-		mCurAnim.mTime += Time.deltaTime;
+		mCurAnim.mTime += time;
 		if (mCurAnim.mTime >= mCurAnim.GetDuration() - 1e-4f) mAnimating = false;
 	}
 

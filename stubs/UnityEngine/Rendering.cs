@@ -106,6 +106,10 @@ namespace UnityEngine
 		public void SetFloat(string propertyName, float value) { mFloats[propertyName] = value; }
 	}
 
+	public class Shader : Object
+	{
+	}
+
 	public class Texture : Object
 	{
 		private static int sNextNativeID;
