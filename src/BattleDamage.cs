@@ -40,7 +40,7 @@ public static class BattleDamage
 		{
 			foreach (BattleMonster monster in manager.EnemyList)
 			{
-				if (IsHit(monster, inPos, inZ))
+				if (IsHit(monster, inPos, inZ, inAttack))
 				{
 					Damage(monster, inID, inAttack, monster.GetResist(DamageParam.GetDamageParam(inID).Kind));
 					manager.Result.ResultHit++;
@@ -51,7 +51,7 @@ public static class BattleDamage
 		else
 		{
 			BattlePlayer player = BattlePlayer.GetBattlePlayer;
-			if (IsHit(player, inPos, inZ))
+			if (IsHit(player, inPos, inZ, inAttack))
 			{
 				manager.Result.ResultDamage += Damage(player, inID, inAttack, player.GetResist());
 				result = eResult.HIT;
@@ -64,13 +64,17 @@ public static class BattleDamage
 		return result;
 	}
 
-	private static bool IsHit(BattleObject inTarget, Vector2 inPos, float inZ)
+	/// <summary>
+	/// The attack (at its point, and over its size when it has one) reaches the target.
+	/// </summary>
+	private static bool IsHit(BattleObject inTarget, Vector2 inPos, float inZ, BattleObject.AttackParam inAttack)
 	{
 		if (inTarget.HP == 0 || inTarget.IsFlag(BattleObject.eFlag.IGNORE) || inTarget.CollisionInfo.IsSleep)
 		{
 			return false;
 		}
-		return inTarget.IsHitPosition(inPos) && Mathf.Abs(inZ - inTarget.ZOffset) <= inTarget.Height;
+		Vector2 size = new Vector2(inAttack.ReSizeAttack.x, inAttack.ReSizeAttack.y);
+		return inTarget.IsHitPosition(inPos, size) && Mathf.Abs(inZ - inTarget.ZOffset) <= inTarget.Height;
 	}
 
 	/// <summary>

@@ -196,8 +196,16 @@ public class BattleObject
 	/// </summary>
 	public bool IsHitPosition(Vector2 inPos)
 	{
+		return IsHitPosition(inPos, Vector2.zero);
+	}
+
+	/// <summary>
+	/// Whether an area of the screen (a point and its half size) touches it.
+	/// </summary>
+	public bool IsHitPosition(Vector2 inPos, Vector2 inHalfSize)
+	{
 		Vector2 draw = DrawPosition;
-		return Mathf.Abs(inPos.x - draw.x) <= Thick && inPos.y <= draw.y + Thick / 2 && inPos.y >= draw.y - Height;
+		return Mathf.Abs(inPos.x - draw.x) <= Thick + inHalfSize.x && inPos.y - inHalfSize.y <= draw.y + Thick / 2 && inPos.y + inHalfSize.y >= draw.y - Height;
 	}
 
 	/// <summary>

@@ -102,4 +102,143 @@ public class EnemyTests
 		Assert.True(player.HP < hp);
 		Assert.True(manager.Result.ResultDamage > 0);
 	}
+
+	// An enemy that fires one bullet pattern of each fiber kind at the player on its first frame.
+	private class Gunner : elledex.Monster
+	{
+		private readonly string mKind;
+		private int mFrame;
+
+		public Gunner(string inKind, float x, float y) : base(0, x, y)
+		{
+			mKind = inKind;
+		}
+
+		public override void OnStart()
+		{
+			base.OnStart("Prefabs/Enemy/ENM000");
+		}
+
+		protected override void boot()
+		{
+			BtlEnm_Init();
+			BtlEnm_SetFlipH(false);
+			Next(0, Main);
+			Next(1, Draw);
+		}
+
+		private void Main()
+		{
+			if (mFrame++ == 0)
+			{
+				Fire();
+			}
+			BtlEnm_Main();
+		}
+
+		private void Draw()
+		{
+			BtlEnm_DrawEasy(mSprite, Vector3.zero);
+		}
+
+		private BTLENMSHOT Shot()
+		{
+			BTLENMSHOT shot = new BTLENMSHOT();
+			BtlEnmShot_Init(ref shot, "Prefabs/Enemy/ENM_Shot", 0, DamageParam.eDamageID.OTAMA_UG_0);
+			return shot;
+		}
+
+		private void Fire()
+		{
+			Vector3 ply = _ply;
+			switch (mKind)
+			{
+			case "single": BtlEnmShot_Single_Entry(Shot(), new Vector3(-8, 0, 0), false); break;
+			case "shotgun": BtlEnmShot_ShotGun_Entry(Shot(), 180, 8, 10, 3); break;
+			case "wave": BtlEnmShot_Wave_Entry(Shot(), 180, 8, 10, 10); break;
+			case "machinegun": BtlEnmShot_MachineGun_Entry(Shot(), 8, 3, 10); break;
+			case "option": BtlEnmShot_Option_EntryEx(Shot(), 8, 120, 240, 0, 0); break;
+			case "focus": BtlEnmShot_Focus_Entry(Shot(), 180, 8, 0, 0, ply); break;
+			case "charge":
+				{
+					BTLENMSHOT shot = Shot();
+					shot.pos.z = 60;
+					BtlEnmShot_Charge_Entry(shot, Shot(), new Vector3(-8, 0, -2));
+				}
+				break;
+			case "blossom": BtlEnmShot_Blossom_Entry(Shot(), 180, 8, 0, 0); break;
+			case "blur": BtlEnmShot_Blur_Entry(Shot(), 1, 0.01f); break;
+			case "homing": BtlEnmShot_Homing_Entry(Shot(), 180, 8, 8, 10, 60); break;
+			case "windmill": BtlEnmShot_WindMill_Entry(Shot(), 8, 180, 0, 1, 10, 3, 1); break;
+			case "generator":
+				{
+					BTLENMSHOT shot = Shot();
+					BtlEnmShot_SetEndFlg(ref shot, BTLENMSHOT_ENDFLG_CNT);
+					BtlEnmShot_Generator_Entry(shot, 180, 4, 0.5f, Shot(), 180, 0, 8, 10, 60, 1);
+				}
+				break;
+			case "rapidslow": BtlEnmShot_RapidSlow_Entry(Shot(), 8, 180, 10, 3, Shot(), 4, 180, 10, 3, 10); break;
+			case "spiral": BtlEnmShot_Spiral_Entry(Shot(), 180, 8, 0, 0, 1); break;
+			case "split":
+				{
+					SHOT_SPLIT arg;
+					arg.shotP = Shot(); arg.shotC = Shot(); arg.time = 20; arg.pos = ply + new Vector3(0, 0, 60);
+					arg.flat = 1; arg.wait = 5; arg.num = 8; arg.adh = 2; arg.adv = 4; arg.dec = 0;
+					BtlEnmShot_Split_EntryEx(arg);
+				}
+				break;
+			case "burst":
+				{
+					SHOT_BURST arg = new SHOT_BURST();
+					arg.shotP = Shot(); arg.shotC = Shot(); arg.time = 20; arg.pos = ply + new Vector3(0, 0, 60);
+					arg.wait1 = 5; arg.num1 = 8; arg.adh1 = 2; arg.adv1 = 4; arg.wait2 = 10; arg.num2 = 8; arg.adh2 = 2; arg.adv2 = 4; arg.flat = 1;
+					BtlEnmShot_Burst_EntryEx(arg);
+				}
+				break;
+			case "rootlaser":
+				{
+					SHOT_ROOTLASER arg = new SHOT_ROOTLASER();
+					arg.shot = Shot(); arg.shot_seq = 0; arg.root = Shot(); arg.root_seq = 0; arg.joint = 0; arg.size = 16;
+					arg.min = new Vector2(2, 1); arg.max = new Vector2(4, 1); arg.speed = 16; arg.wait = 5; arg.lsrWait = 5;
+					arg.rtMov = 0; arg.sndIdx1 = -1; arg.sndIdx2 = -1; arg.rtStart = -1;
+					BtlEnmShot_RootLaser_EntryEx(arg);
+				}
+				break;
+			}
+		}
+	}
+
+	[Theory]
+	[InlineData("single", true)]
+	[InlineData("shotgun", true)]
+	[InlineData("wave", true)]
+	[InlineData("machinegun", true)]
+	[InlineData("option", true)]
+	[InlineData("focus", true)]
+	[InlineData("charge", true)]
+	[InlineData("blossom", true)]
+	[InlineData("blur", false)]
+	[InlineData("homing", true)]
+	[InlineData("windmill", true)]
+	[InlineData("generator", true)]
+	[InlineData("rapidslow", true)]
+	[InlineData("spiral", true)]
+	[InlineData("split", true)]
+	[InlineData("burst", true)]
+	[InlineData("rootlaser", true)]
+	public void EachBulletPatternFliesHitsThePlayerAndEnds(string inKind, bool inIsHit)
+	{
+		BattleManager manager = Start(0);
+		BattlePlayer player = BattlePlayer.GetBattlePlayer;
+		int hp = player.HP;
+		int fibers = MonsterManager.Instance.FiberManager.Count;
+		Gunner gunner = new Gunner(inKind, player.ScreenPosition.x + 240, player.ScreenPosition.y);
+		MonsterManager.Instance.EntryMonster(gunner);
+
+		// (The blur is a trail: it fades where it is and hits nothing.)
+		Run.Frames(300);
+		Assert.Equal(inIsHit, player.HP < hp);
+		Assert.Equal(inIsHit, manager.Result.ResultDamage > 0);
+		Assert.Equal(fibers + 1, MonsterManager.Instance.FiberManager.Count);
+	}
 }
