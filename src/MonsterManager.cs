@@ -77,6 +77,8 @@ public class MonsterManager
 		case 0:
 		case cENM000a:
 			return new ENM000(inParamID, inPos.x, inPos.y);
+		case (int)EnemyData.EnemyKind.BOS_15_16:
+			return new BOSS15(inParamID, inPos.x, inPos.y);
 		}
 		return null;
 	}

@@ -7,6 +7,7 @@ namespace elledex
 	public class BOSS15 : Monster
 	{
 		//-Const------------------------------------------------------------------------------------
+		private const string cPrefab = "Prefabs/Boss/Boss15";
 		/// <summary>It turns red (enraged) at this HP percent or below.</summary>
 		private const int cRedPercent = 50;
 
@@ -15,6 +16,11 @@ namespace elledex
 		}
 
 		//-Method-----------------------------------------------------------------------------------
+		public override void OnStart()
+		{
+			base.OnStart(cPrefab);
+		}
+
 		/// <summary>It is red: its HP at half or below.</summary>
 		public bool BtlBoss1516_IsRed()
 		{

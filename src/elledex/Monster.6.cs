@@ -376,15 +376,12 @@ namespace elledex
 			mNoise.Hide(true);
 		}
 
-		/// <summary>Its damage voice.</summary>
 		public virtual void OnDamage()
 		{
-			BtlSnd_PlaySE(S_GetSnd().damage, _obj_x);
 		}
 
 		public virtual void OnBlow()
 		{
-			BtlSnd_PlaySE(S_GetSnd().damage, _obj_x);
 		}
 
 		public virtual void OnDead()

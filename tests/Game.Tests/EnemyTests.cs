@@ -90,8 +90,8 @@ public class EnemyTests
 	public void VersionAHurtsThePlayerDirectlyWhileItCircles()
 	{
 		BattleManager manager = Start(40);
-		BattleMonster[] enemies = manager.EnemyList.Cast<BattleMonster>().ToArray();
-		Assert.Equal(2, enemies.Length);
+		BattleMonster enemy = Assert.Single(manager.EnemyList.Cast<BattleMonster>());
+		Assert.Contains(EngineLoop.ScreenDump(), l => l.StartsWith("sprite Prefabs/Enemy/ENM000a anim ENM000a_00_IdleMove "));
 		BattlePlayer player = BattlePlayer.GetBattlePlayer;
 		int hp = player.HP;
 
@@ -240,5 +240,202 @@ public class EnemyTests
 		Assert.Equal(inIsHit, player.HP < hp);
 		Assert.Equal(inIsHit, manager.Result.ResultDamage > 0);
 		Assert.Equal(fibers + 1, MonsterManager.Instance.FiberManager.Count);
+	}
+
+	// An enemy whose frames the test gives (Step: false ends it), with its common procedures at hand.
+	private class Probe : elledex.Monster
+	{
+		public System.Func<Probe, bool> Step;
+
+		public Probe(int inParamID, float x, float y) : base(inParamID, x, y)
+		{
+		}
+
+		public override void OnStart()
+		{
+			base.OnStart("Prefabs/Enemy/ENM000");
+		}
+
+		public override void OnDead()
+		{
+			mNextState = StateDead;
+		}
+
+		public bool IsDying
+		{
+			get { return mNextState == StateDead; }
+		}
+
+		protected override void boot()
+		{
+			BtlEnm_Init();
+			BtlAnm_SetTable(new[] { "Idle", "Damage", "Jump", "JumpLoop", "JumpFall", "Lifted", "LiftedEnd" }, 7);
+			Next(0, () => { if (!Step(this)) Kill(); BtlEnm_Main(); });
+			Next(1, () => BtlEnm_DrawEasy(mSprite, Vector3.zero));
+		}
+
+		protected override void settle()
+		{
+			global::BattleMonster.RemoveMonster(global::BattleMonster.WORLD_ID.UG, this);
+		}
+
+		public bool Guard(int inLimit) { return BtlEnm_ProcGuard(inLimit, 0); }
+		public bool Walk(Vector3 inPos) { return BtlEnmHuman_ProcMove(0, inPos, 4.0f); }
+		public bool DeadExp() { return BtlEnm_ProcDeadExp1(); }
+		public void AuraEntry(elledex.Monster inUG) { BtlEnmAura_Entry(inUG, this); }
+		public void AuraPass() { BtlEnmAura_Pass(); }
+		public void SetBossBattle() { BtlMgr_SetBossBattle(); }
+		public void AddBossBattle() { BtlMgr_AddBossBattle(); }
+		public void GetBossBattleHP() { BtlMgr_GetBossBattleHP(); }
+	}
+
+	private static Probe Entry(int inParamID, Vector2 inPos, System.Func<Probe, bool> inStep)
+	{
+		Probe probe = new Probe(inParamID, inPos.x, inPos.y) { Step = inStep };
+		MonsterManager.Instance.EntryMonster(probe);
+		return probe;
+	}
+
+	[Fact]
+	public void ADefeatedBossLeavesThroughItsExitExplosion()
+	{
+		BattleManager manager = Start(0);
+		Probe boss = Entry((int)EnemyData.EnemyKind.GKO_RYG, new Vector2(500, 400), p => !p.IsDying || p.DeadExp());
+		boss.BattleMonster.HP = 1;
+		manager.EnemyList.Cast<BattleMonster>().First().HP = 0;
+		manager.EnemyList.Cast<BattleMonster>().First().SetRequest(BattleObject.eRequestType.DEAD);
+		Vector2 at = boss.BattleMonster.ScreenPosition;
+		int f = EngineLoop.Frame + 1;
+		Input.AddEvent(f, "down", at.x - 80, 640 - at.y + 20);
+		for (int j = 1; j <= 4; j++) Input.AddEvent(f + j, "move", at.x - 80 + 40 * j, 640 - at.y + 20);
+		Input.AddEvent(f + 5, "up", at.x + 80, 640 - at.y + 20);
+		Run.Frames(8);
+		Assert.True(boss.BattleMonster.IsDead);
+
+		// The boss's death animation (row 0: ENM003a, animation 0) plays beside it, then it is gone.
+		Assert.Contains(EngineLoop.ScreenDump(), l => l.StartsWith("sprite Prefabs/Enemy/ENM003a anim 0"));
+		Assert.False(boss.BattleMonster.IsLeave);
+		Run.Frames(60);
+		Assert.DoesNotContain(EngineLoop.ScreenDump(), l => l.StartsWith("sprite Prefabs/Enemy/ENM003a"));
+		Assert.True(boss.BattleMonster.IsLeave);
+		Assert.True(boss.BattleMonster.CollisionInfo.IsSleep);
+		Run.Frames(120);
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel BattleResult"));
+	}
+
+	[Fact]
+	public void EveryFifthBallPassWhileTheUndergroundBossIsRedStartsItsSpecialSequence()
+	{
+		BattleManager manager = Start(0);
+		elledex.Monster ug = MonsterManager.Instance.MonsterFactory((int)EnemyData.EnemyKind.BOS_15_16, new Vector2(700, 300));
+		MonsterManager.Instance.EntryMonster(ug);
+		Probe rg = Entry((int)EnemyData.EnemyKind.BOS_RYG, new Vector2(700, 500), p => true);
+		rg.AuraEntry(ug);
+		Run.Frames(2);
+
+		// Four passes: not red (full HP), no sequence.
+		for (int i = 0; i < 4; i++)
+		{
+			rg.AuraPass();
+			Run.Frames(2);
+			Assert.Equal(i + 1, rg._btlEnmAura.ballPass);
+			Assert.True(rg._btlEnmAura.ballPassTime > 0f);
+			while (rg._btlEnmAura.ballPassTime > 0f) Run.Frames(20);
+		}
+		// A pass while the pass time runs does not count.
+		rg.AuraPass();
+		Run.Frames(2);
+		rg.AuraPass();
+		Run.Frames(2);
+		Assert.Equal(5, rg._btlEnmAura.ballPass);
+		while (rg._btlEnmAura.ballPassTime > 0f) Run.Frames(20);
+		Assert.Null(manager.BattleTaskManager.FindTask("BtlSpeSiniTask"));
+
+		// Red (half HP or less): the tenth pass starts the sequence and the count starts again.
+		ug.BattleMonster.HP = ug.BattleMonster.MaxHP / 2;
+		for (int i = 0; i < 5; i++)
+		{
+			rg.AuraPass();
+			Run.Frames(2);
+			while (rg._btlEnmAura.ballPassTime > 0f && i < 4) Run.Frames(20);
+		}
+		Assert.Equal(0, rg._btlEnmAura.ballPass);
+		Assert.NotNull(manager.BattleTaskManager.FindTask("BtlSpeSiniTask"));
+		Assert.True(manager.IsFlag(BattleManager.eFlag.FORBID_CUTIN));
+		Assert.True(manager.IsFlag(BattleManager.eFlag.ACTIVE_AURA));
+		Run.Frames(130);
+		Assert.False(manager.IsFlag(BattleManager.eFlag.ACTIVE_AURA));
+		Assert.False(manager.IsFlag(BattleManager.eFlag.FORBID_PAUSE));
+	}
+
+	[Fact]
+	public void TheGreenBallIsStunnedByAStunningHitAndCaughtAndLetGo()
+	{
+		BattleManager manager = Start(0);
+		BattleMonster enemy = Assert.Single(manager.EnemyList.Cast<BattleMonster>());
+		Drag(new Vector2(240, 460), new Vector2(40, 600), 40);
+
+		// A hit while a stun is on: damage, then it stays stunned (no jump) until the stun ends.
+		// (A slash while it jumps finds its collision asleep: then again.)
+		for (int i = 0; i < 20 && Plays("SE_otama_rollingdamage") == 0; i++)
+		{
+			enemy.ClearStatusAilments();
+			enemy.SetAilments(BattleObject.eAilmentsType.Stun);
+			Vector2 at = enemy.ScreenPosition;
+			int f = EngineLoop.Frame + 1;
+			Input.AddEvent(f, "down", at.x - 80, 640 - at.y + 20);
+			for (int j = 1; j <= 4; j++) Input.AddEvent(f + j, "move", at.x - 80 + 40 * j, 640 - at.y + 20);
+			Input.AddEvent(f + 5, "up", at.x + 80, 640 - at.y + 20);
+			Run.Frames(8);
+		}
+		Assert.Equal(1, Plays("SE_otama_rollingdamage"));
+		Run.Frames(40);
+		Vector2 stunned = enemy.ScreenPosition;
+		Run.Frames(60);
+		Assert.Equal(stunned, enemy.ScreenPosition);
+
+		// Caught (a psychic's hold): its lifted animation; let go: its lifted end, then it wanders.
+		enemy.SetFlag(BattleObject.eFlag.CATCH);
+		Run.Frames(3);
+		Assert.Contains(EngineLoop.ScreenDump(), l => l.StartsWith("sprite Prefabs/Enemy/ENM000 anim ENM000_00_Lifted "));
+		enemy.DeleteFlag(BattleObject.eFlag.CATCH);
+		Run.Frames(3);
+		Assert.Contains(EngineLoop.ScreenDump(), l => l.StartsWith("sprite Prefabs/Enemy/ENM000 anim ENM000_00_LiftedEnd "));
+		Run.Frames(60);
+		Assert.Contains(EngineLoop.ScreenDump(), l => l.StartsWith("sprite Prefabs/Enemy/ENM000 anim ENM000_00_IdleMove "));
+	}
+
+	[Fact]
+	public void AnEnemyGuardsWalksLikeAHumanAndBossesShareOneHPGauge()
+	{
+		BattleManager manager = Start(0);
+		Drag(new Vector2(240, 460), new Vector2(40, 600), 2);
+		bool guarded = false;
+		Probe guard = Entry(0, new Vector2(500, 400), p => { guarded |= p.BattleMonster.IsFlag(BattleObject.eFlag.GUARD); return p.Guard(30); });
+		Vector3 target = new Vector3(400, 500, 0);
+		Probe walker = Entry(0, new Vector2(700, 400), p => p.Walk(target));
+		Run.Frames(300);
+		Assert.True(guarded);
+		Assert.False(guard.BattleMonster.IsFlag(BattleObject.eFlag.GUARD));
+		Assert.True(guard.BattleMonster.IsLeave);
+		Assert.True((new Vector2(400, 500) - walker.BattleMonster.ScreenPosition).magnitude < 8f);
+
+		// Two bosses on one gauge: a hit on either takes it down for both.
+		Probe a = Entry((int)EnemyData.EnemyKind.BOS_MK1, new Vector2(300, 300), p => true);
+		Probe b = Entry((int)EnemyData.EnemyKind.BOS_MK2, new Vector2(800, 550), p => { p.GetBossBattleHP(); return true; });
+		Run.Frames(2);
+		a.SetBossBattle();
+		b.AddBossBattle();
+		int max = BattleParam.GetBattleParam.BossMaxHP;
+		Assert.Equal(a.BattleMonster.MaxHP, max);
+		Vector2 at = a.BattleMonster.ScreenPosition;
+		int f = EngineLoop.Frame + 1;
+		Input.AddEvent(f, "down", at.x - 80, 640 - at.y + 20);
+		for (int j = 1; j <= 4; j++) Input.AddEvent(f + j, "move", at.x - 80 + 40 * j, 640 - at.y + 20);
+		Input.AddEvent(f + 5, "up", at.x + 80, 640 - at.y + 20);
+		Run.Frames(8);
+		Assert.Equal(max - 1, BattleParam.GetBattleParam.BossNowHP);
+		Assert.Equal(max - 1, a.BattleMonster.HP);
+		Assert.Equal(max - 1, b.BattleMonster.HP);
 	}
 }
