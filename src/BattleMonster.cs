@@ -48,7 +48,6 @@ public class BattleMonster : BattleObject
 	//-Member-----------------------------------------------------------------------------------
 	private int mDeadFrame;
 	private bool mIsLeave;
-	private bool mIsCatch;
 
 	/// <summary>
 	/// A monster of the noise report's record inMonsterId at a point of the field.
@@ -236,19 +235,6 @@ public class BattleMonster : BattleObject
 		}
 		if (Monster != null)
 		{
-			// Caught (a psychic holds it: CATCH) and let go reach its enemy as events.
-			if (IsFlag(eFlag.CATCH) != mIsCatch)
-			{
-				mIsCatch = !mIsCatch;
-				if (mIsCatch)
-				{
-					Monster.OnCatch();
-				}
-				else
-				{
-					Monster.OnThrow();
-				}
-			}
 			return;
 		}
 		if (!IsFlag(eFlag.DAMAGE))

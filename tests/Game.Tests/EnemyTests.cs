@@ -394,11 +394,14 @@ public class EnemyTests
 		Run.Frames(60);
 		Assert.Equal(stunned, enemy.ScreenPosition);
 
-		// Caught (a psychic's hold): its lifted animation; let go: its lifted end, then it wanders.
+		// Caught (as a psychic's hold does: CATCH and OnCatch): its lifted animation; let go
+		// (OnThrow): its lifted end, then it wanders.
 		enemy.SetFlag(BattleObject.eFlag.CATCH);
+		enemy.Monster.OnCatch();
 		Run.Frames(3);
 		Assert.Contains(EngineLoop.ScreenDump(), l => l.StartsWith("sprite Prefabs/Enemy/ENM000 anim ENM000_00_Lifted "));
 		enemy.DeleteFlag(BattleObject.eFlag.CATCH);
+		enemy.Monster.OnThrow();
 		Run.Frames(3);
 		Assert.Contains(EngineLoop.ScreenDump(), l => l.StartsWith("sprite Prefabs/Enemy/ENM000 anim ENM000_00_LiftedEnd "));
 		Run.Frames(60);
