@@ -69,13 +69,16 @@ public class BattleObject
 
 	//-Class------------------------------------------------------------------------------------
 	/// <summary>
-	/// What an attack carries: the attack value of its attacker, the size of its hit (ReSizeAttack:
-	/// half width and half height), whether it also hits an object passing through the field's edge
-	/// (IsLossRessObject) and is a finishing hit with an aura (IsAttackAura).
+	/// What an attack carries: the attack value of its attacker, raised and lowered by its
+	/// status, the size of its hit (ReSizeAttack: half width and half height), whether it also hits
+	/// an object passing through the field's edge (IsLossRessObject) and is a finishing hit with an
+	/// aura (IsAttackAura).
 	/// </summary>
 	public class AttackParam
 	{
 		public int Attack;
+		public int AttackUp;
+		public int AttackDown;
 		public bool IsLossRessObject;
 		public Vector3 ReSizeAttack;
 		public bool IsAttackAura;
@@ -126,7 +129,7 @@ public class BattleObject
 	public eBattleObjectDir Dir { get; set; }
 	public float Thick { get; protected set; }
 	public float Height { get; protected set; }
-	/// <summary>Upward speed in pixels a frame; GravityCof takes it down each frame.</summary>
+	/// <summary>Falling speed in pixels a frame (below 0 it rises); GravityCof adds to it each frame.</summary>
 	public float Gravity { get; set; }
 	public float GravityCof { get; set; }
 	public int HP { get; set; }
@@ -166,11 +169,11 @@ public class BattleObject
 	}
 
 	/// <summary>
-	/// The upward speed that lands a jump after inFrames frames under inGravityCof.
+	/// The speed (rising: below 0) that lands a jump after inFrames frames under inGravityCof.
 	/// </summary>
 	public static float SetCountGravity(int inFrames, float inGravityCof)
 	{
-		return inGravityCof * inFrames / 2.0f;
+		return -inGravityCof * inFrames / 2.0f;
 	}
 
 	public bool IsFlag(eFlag inFlag)
@@ -217,6 +220,13 @@ public class BattleObject
 	public void ReceiveDamage(int inDamage)
 	{
 		HP = Mathf.Max(HP - inDamage, 0);
+		if (IsFlag(eFlag.GAUGE_BS))
+		{
+			// On the boss gauge: the bosses share its HP.
+			BattleParam param = BattleParam.GetBattleParam;
+			param.BossNowHP = Mathf.Max(param.BossNowHP - inDamage, 0);
+			HP = param.BossNowHP;
+		}
 		SetRequest(HP == 0 ? eRequestType.DEAD : eRequestType.DAMAGE);
 	}
 
@@ -315,10 +325,10 @@ public class BattleObject
 	/// </summary>
 	public void UpdatePhysics()
 	{
-		if (ZOffset > 0f || Gravity > 0f)
+		if (ZOffset > 0f || Gravity < 0f)
 		{
-			ZOffset += Gravity;
-			Gravity -= GravityCof;
+			ZOffset -= Gravity;
+			Gravity += GravityCof;
 			if (ZOffset <= 0f)
 			{
 				ZOffset = 0f;

@@ -115,7 +115,8 @@ public static class PsychicUtility
 	}
 
 	/// <summary>
-	/// Catches a living object unless a psychic of a higher priority holds it.
+	/// Catches a living object unless a psychic of a higher priority holds it; an enemy hears that
+	/// it is caught (OnCatch) when it was not held yet.
 	/// </summary>
 	public static void SetCatchObject(BattleObject inObject, ePsychicCatchPriority inPriority)
 	{
@@ -123,12 +124,17 @@ public static class PsychicUtility
 		{
 			return;
 		}
+		bool isCaught = inObject.IsFlag(BattleObject.eFlag.CATCH);
 		inObject.SetFlag(BattleObject.eFlag.CATCH);
 		inObject.PsychicCatchPriority = inPriority;
+		if (!isCaught && MonsterOf(inObject) != null)
+		{
+			MonsterOf(inObject).OnCatch();
+		}
 	}
 
 	/// <summary>
-	/// Lets the object go if that priority holds it.
+	/// Lets the object go if that priority holds it; an enemy hears that it is let go (OnThrow).
 	/// </summary>
 	public static void ReleaseCatchObject(BattleObject inObject, ePsychicCatchPriority inPriority)
 	{
@@ -136,7 +142,20 @@ public static class PsychicUtility
 		{
 			inObject.DeleteFlag(BattleObject.eFlag.CATCH);
 			inObject.PsychicCatchPriority = ePsychicCatchPriority.MIN;
+			if (MonsterOf(inObject) != null)
+			{
+				MonsterOf(inObject).OnThrow();
+			}
 		}
+	}
+
+	/// <summary>
+	/// The enemy code's monster of an object (null for the player, an obstacle or a plain enemy).
+	/// </summary>
+	private static elledex.Monster MonsterOf(BattleObject inObject)
+	{
+		BattleMonster monster = inObject as BattleMonster;
+		return monster != null ? monster.Monster : null;
 	}
 
 	/// <summary>

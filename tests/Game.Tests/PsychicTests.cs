@@ -8,8 +8,14 @@ public class PsychicTests
 	private const int cReady = 62;
 
 	// New player data with the badges of these psychics set, in a new home; a battle with enemy
-	// set 0 alone (one enemy at 600,320) run to the fight.
+	// set 3 (one enemy at 600,320 that stands: its class is not joined) run to the fight.
 	private static BattleMonster Start(params BadgeParam.ePsychicsType[] inTypes)
+	{
+		return Start(3, inTypes);
+	}
+
+	// The same with the first enemy of that enemy set.
+	private static BattleMonster Start(int inEnemySet, params BadgeParam.ePsychicsType[] inTypes)
 	{
 		string home = Path.Combine(Path.GetTempPath(), "game-psy-" + Path.GetRandomFileName());
 		Directory.CreateDirectory(Path.Combine(home, "Documents"));
@@ -23,7 +29,7 @@ public class PsychicTests
 			PlayerParam.GetPlayerParam.SetBadge.SetBadgeArray[i].Level = 1;
 		}
 		BattleParam.ClearBattleFlag();
-		BattleParam.GetBattleParam.EnemySet = new int[] { 0, -1, -1, -1 };
+		BattleParam.GetBattleParam.EnemySet = new int[] { inEnemySet, -1, -1, -1 };
 		Run.Boot("Battle");
 		Run.Frames(cReady);
 		return (BattleMonster)BattleManager.GetBattleManager.EnemyList[0];
@@ -239,6 +245,19 @@ public class PsychicTests
 		Stroke(new[] { new Vector2(400, 250) }, 70, 0);
 		Assert.Null(BattleManager.GetBattleManager.PsychicsTaskManager.FindTask("Sweeper"));
 		Assert.Null(BattleManager.GetBattleManager.PsychicsTaskManager.FindTask("BlackHole"));
+	}
+
+	[Fact]
+	public void ARockBindLiftsTheGreenBallAndLetsItGo()
+	{
+		BattleMonster enemy = Start(0, BadgeParam.ePsychicsType.ROCKBIND_T);
+		Tap(Above(enemy));
+		Assert.True(PsychicUtility.IsCatchObject(enemy, PsychicUtility.ePsychicCatchPriority.ELEMENTBIND));
+		Assert.Contains(EngineLoop.ScreenDump(), l => l.StartsWith("sprite Prefabs/Enemy/ENM000 anim ENM000_00_Lifted "));
+		// The bind's own animation, its hold, then the let go: the ball's lifted end.
+		Run.Frames(Psychic().RankParam.RankValue[(int)BadgeParam.ePsychicsRankValue.HOLD_TIME] + 50);
+		Assert.False(enemy.IsFlag(BattleObject.eFlag.CATCH));
+		Assert.Contains(EngineLoop.ScreenDump(), l => l.StartsWith("sprite Prefabs/Enemy/ENM000 anim ENM000_00_LiftedEnd "));
 	}
 
 	[Fact]

@@ -13,6 +13,9 @@ public static class Run
 	{
 		EngineLoop.Reset();
 		EngineLoop.TraceSink = null;
+		// As in a new process, the native BGM player starts with no sounds (the tests' boots would
+		// otherwise fill its 63 slots with the BGMs of earlier runs).
+		BGMObject.InitBGMModule();
 		Scenes.Boot();
 		if (scene != null) EngineLoop.LoadScene(scene);
 	}
