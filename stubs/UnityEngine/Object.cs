@@ -12,6 +12,13 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
 
+	public class ExecuteInEditMode : Attribute { }
+
+	public class AddComponentMenu : Attribute
+	{
+		public AddComponentMenu(string menuName) { }
+	}
+
 	public class Object
 	{
 		private static int sNextID;

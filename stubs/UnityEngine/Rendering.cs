@@ -49,6 +49,8 @@ namespace UnityEngine
 
 		public Color backgroundColor;
 		public RenderTexture targetTexture;
+		/// <summary>Width over height of the screen.</summary>
+		public float aspect { get { return (float)pixelWidth / pixelHeight; } }
 		public int cullingMask = -1;
 
 		// There is no renderer: a render draws nothing.
@@ -83,6 +85,9 @@ namespace UnityEngine
 		public Vector2[] uv = new Vector2[0];
 		public int[] triangles = new int[0];
 
+		/// <summary>No lighting: the normals are not kept.</summary>
+		public void RecalculateNormals() { }
+
 		public void Clear()
 		{
 			vertices = new Vector3[0];
@@ -104,6 +109,35 @@ namespace UnityEngine
 		private readonly System.Collections.Generic.Dictionary<string, float> mFloats = new System.Collections.Generic.Dictionary<string, float>();
 
 		public void SetFloat(string propertyName, float value) { mFloats[propertyName] = value; }
+
+		public float GetFloat(string propertyName) { float v; return mFloats.TryGetValue(propertyName, out v) ? v : 0f; }
+
+		private readonly System.Collections.Generic.Dictionary<string, Vector4> mVectors = new System.Collections.Generic.Dictionary<string, Vector4>();
+
+		public void SetVector(string propertyName, Vector4 value) { mVectors[propertyName] = value; }
+
+		public Vector4 GetVector(string propertyName) { Vector4 v; return mVectors.TryGetValue(propertyName, out v) ? v : new Vector4(0, 0, 0, 0); }
+
+		private readonly System.Collections.Generic.Dictionary<string, Texture> mTextures = new System.Collections.Generic.Dictionary<string, Texture>();
+
+		public void SetTexture(string propertyName, Texture value) { mTextures[propertyName] = value; }
+
+		public Texture GetTexture(string propertyName) { Texture t; return mTextures.TryGetValue(propertyName, out t) ? t : null; }
+	}
+
+	/// <summary>
+	/// Draws a texture into another through a material: there are no pixels; the destination
+	/// takes the source's size and the material it was drawn with.
+	/// </summary>
+	public static class Graphics
+	{
+		public static void Blit(Texture source, RenderTexture dest, Material mat)
+		{
+			if (dest == null) return;
+			dest.width = source != null ? source.width : Screen.width;
+			dest.height = source != null ? source.height : Screen.height;
+			dest.BlitMaterial = mat;
+		}
 	}
 
 	public class Shader : Object
@@ -121,7 +155,11 @@ namespace UnityEngine
 		public int GetNativeTextureID() { return mNativeID; }
 	}
 
-	public class RenderTexture : Texture { }
+	public class RenderTexture : Texture
+	{
+		/// <summary>The material the last Graphics.Blit into it drew with.</summary>
+		public Material BlitMaterial;
+	}
 
 	public enum TextureFormat { ARGB32 }
 
