@@ -73,8 +73,8 @@ public class CutInCharaLv3 : CutInChara
 {
 	//-Const------------------------------------------------------------------------------------
 	/// <summary>The table: animations 0..cTableLength-1; the card game's set is cCardAnim.</summary>
-	private const int cTableLength = 3;
-	private const int cCardAnim = 3;
+	private const int cTableLength = 2;
+	private const int cCardAnim = 2;
 
 	//-Member-----------------------------------------------------------------------------------
 	private int mTableIndex;

@@ -194,11 +194,11 @@ public class SPEffUsefulSplashEnm
 			this.mLoopCount++;
 			this.mMonsterIterator.Reset();
 		}
-		// Going to Reject destroys the list, yet the code below may still add a splash on this
-		// same call.
+		// Going to Reject destroys the list: no splash is added after it.
 		if (this.mLoopCount >= this.mNumLoop || this.mNoizeCount >= this.mMaxCount)
 		{
 			this.mStateFunc.SetState("Reject");
+			return;
 		}
 		if (this.mMonsterIterator.HasNext)
 		{

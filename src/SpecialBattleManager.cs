@@ -21,10 +21,10 @@ public class SpecialBattleManager : TaskBase
 
 	//-Const------------------------------------------------------------------------------------
 	public const string cTaskName = "SpecialBattleManager";
-	/// <summary>Splashes: one on an enemy every cSplashInterval frames, cSplashMax at most, one round.</summary>
+	/// <summary>Splashes: one on an enemy every cSplashInterval frames, cSplashMax at most, cSplashLoop rounds.</summary>
 	private const int cSplashInterval = 6;
 	private const int cSplashMax = 8;
-	private const int cSplashLoop = 1;
+	private const int cSplashLoop = 4;
 	/// <summary>Frames the splashes run.</summary>
 	private const int cSplashFrame = 90;
 	private const float cSplashZ = 10.0f;
