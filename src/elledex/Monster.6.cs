@@ -731,10 +731,14 @@ namespace elledex
 
 		/// <summary>
 		/// Its sprite where it is (its place plus an offset), facing its way, with its flash or
-		/// blink; none while it is not shown.
+		/// blink; none while it is not shown. Its noise, while shown, stands where it is.
 		/// </summary>
 		public void BtlEnm_DrawEasy(AnimSprite anm, Vector3 offset)
 		{
+			if (mNoise != null && mNoise.IsActive())
+			{
+				BtlAnm_SetPos(mNoise, _obj, mBattleMonster.Priority);
+			}
 			if (anm == null)
 			{
 				return;

@@ -79,6 +79,10 @@ public class EnemyTests
 		Assert.True(enemy.IsDead);
 		Run.Frames(5);
 		Assert.Equal(1, Plays("SE_otama_voc_dying"));
+		Vector2 draw = enemy.DrawPosition - BattleCamera.GetBattleCamera.CameraOffset;
+		string noise = EngineLoop.ScreenDump().Single(l => l.StartsWith("sprite Prefabs/Enemy/ENM_Noise "));
+		float[] xy = noise.Substring(noise.LastIndexOf('(') + 1).TrimEnd(')').Split(',').Select(float.Parse).ToArray();
+		Assert.True(Mathf.Abs(xy[0] - draw.x) <= 1f && Mathf.Abs(xy[1] - draw.y) <= 1f);
 		Run.Frames(200);
 		Assert.True(enemy.IsLeave);
 		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel BattleResult"));
