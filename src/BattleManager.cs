@@ -107,6 +107,12 @@ public class BattleManager : MonoBehaviour
 		mPlayer.HP = Mathf.Min(mPlayer.HP + inValue, mPlayer.MaxHP);
 	}
 
+	/// <summary>The field scrolls in at the start (the battle has no scroll).</summary>
+	public bool IsStartScroll
+	{
+		get { return false; }
+	}
+
 	/// <summary>The battle is over and its result set.</summary>
 	public bool IsSetBattleEndResult()
 	{
@@ -266,6 +272,7 @@ public class BattleManager : MonoBehaviour
 		{
 			obs.UpdateObject();
 		}
+		MonsterManager.Instance.UpdateFiber();
 		BattleCamera.GetBattleCamera.UpdateCamera();
 	}
 

@@ -13,6 +13,11 @@ public static class Run
 	{
 		EngineLoop.Reset();
 		EngineLoop.TraceSink = null;
+		// As in a new process, the native BGM player starts with no sounds (the tests' boots would
+		// otherwise fill its 63 slots with the BGMs of earlier runs).
+		BGMObject.InitBGMModule();
+		// The enemies seed their random numbers from the clock; a test run takes one fixed seed.
+		typeof(elledex.Monster).GetField("seed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 1);
 		Scenes.Boot();
 		if (scene != null) EngineLoop.LoadScene(scene);
 	}
