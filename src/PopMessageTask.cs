@@ -45,14 +45,8 @@ public class PopMessageTask : TaskBase
 
 	private void Func_Pop()
 	{
-		if (State.Count < cRiseFrame)
+		if (PopNumberTask.UpdatePop(State.Count, mSpriteList, ref mPosition, BattleCommonUI.GetBattleCommonUI, cRiseFrame, cRiseSpeed, cLifeFrame))
 		{
-			mPosition.y -= cRiseSpeed;
-			PopNumberTask.PlaceSprites(mSpriteList, mPosition);
-		}
-		if (State.Count >= cLifeFrame)
-		{
-			PopNumberTask.ReturnSprites(BattleCommonUI.GetBattleCommonUI, mSpriteList);
 			RemoveTask();
 		}
 	}

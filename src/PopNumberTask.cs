@@ -105,6 +105,25 @@ public class PopNumberTask : TaskBase
 		inList.Clear();
 	}
 
+	/// <summary>
+	/// A pop's frame: its sprites rise for inRiseFrame frames, then at inLifeFrame go back to the
+	/// pool; true once they have.
+	/// </summary>
+	public static bool UpdatePop(int inCount, List<AnimSprite> inList, ref Vector2 ioPosition, BattleCommonUI inUI, int inRiseFrame, float inRiseSpeed, int inLifeFrame)
+	{
+		if (inCount < inRiseFrame)
+		{
+			ioPosition.y -= inRiseSpeed;
+			PlaceSprites(inList, ioPosition);
+		}
+		if (inCount >= inLifeFrame)
+		{
+			ReturnSprites(inUI, inList);
+			return true;
+		}
+		return false;
+	}
+
 	public override void UpdateTask()
 	{
 		State.Update();
@@ -112,14 +131,8 @@ public class PopNumberTask : TaskBase
 
 	private void Func_Pop()
 	{
-		if (State.Count < cRiseFrame)
+		if (UpdatePop(State.Count, mSpriteList, ref mPosition, mUI, cRiseFrame, cRiseSpeed, cLifeFrame))
 		{
-			mPosition.y -= cRiseSpeed;
-			PlaceSprites(mSpriteList, mPosition);
-		}
-		if (State.Count >= cLifeFrame)
-		{
-			ReturnSprites(mUI, mSpriteList);
 			RemoveTask();
 		}
 	}

@@ -41,14 +41,8 @@ public class PopTechnicalExpTask : TaskBase
 
 	private void Func_Pop()
 	{
-		if (State.Count < cRiseFrame)
+		if (PopNumberTask.UpdatePop(State.Count, mSpriteList, ref mPosition, mUI, cRiseFrame, cRiseSpeed, cLifeFrame))
 		{
-			mPosition.y -= cRiseSpeed;
-			PopNumberTask.PlaceSprites(mSpriteList, mPosition);
-		}
-		if (State.Count >= cLifeFrame)
-		{
-			PopNumberTask.ReturnSprites(mUI, mSpriteList);
 			RemoveTask();
 		}
 	}
