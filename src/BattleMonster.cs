@@ -63,8 +63,7 @@ public class BattleMonster : BattleObject
 	{
 		Monster = inMonster;
 		MonsterId = inMonsterId;
-		string[] report = ReportRow(inMonsterId);
-		int[] param = Item.ItemParam.ReadTable("Data/noize_param")[int.Parse(report[0])];
+		int[] param = Item.ItemParam.ReadTable("Data/noize_param")[GetParamRow(inMonsterId)];
 		BP = param[0];
 		Exp = param[1];
 		MaxHP = HP = param[2];
@@ -93,7 +92,7 @@ public class BattleMonster : BattleObject
 		}
 		else
 		{
-			SpritePrefab.PrefabInfo info = BattleManager.GetBattleManager.BattlePrefab.AddSpritePrefab(report[1], report[1]);
+			SpritePrefab.PrefabInfo info = BattleManager.GetBattleManager.BattlePrefab.AddSpritePrefab(UINRepLayout.NrepGbl_.PrefabList[inMonsterId], UINRepLayout.NrepGbl_.PrefabList[inMonsterId]);
 			ObjectSprite = new AnimSprite(info.CreateSprite(Vector3.zero));
 			ObjectSprite.PlayAnimation((int)eAnimID.Idle);
 		}
@@ -178,7 +177,7 @@ public class BattleMonster : BattleObject
 	/// </summary>
 	public static int GetParamRow(int inMonsterId)
 	{
-		return int.Parse(ReportRow(inMonsterId)[0]);
+		return UINRepLayout.NrepGbl_.GetEnmParam(inMonsterId);
 	}
 
 	/// <summary>Its shadow is not drawn.</summary>
@@ -190,15 +189,6 @@ public class BattleMonster : BattleObject
 	/// <summary>The status ailment's timer (its battle object's update runs it).</summary>
 	public void UpdateStatus()
 	{
-	}
-
-	/// <summary>
-	/// A noise report record: its enemy table row and its sprite prefab.
-	/// </summary>
-	private static string[] ReportRow(int inMonsterId)
-	{
-		TextAsset text = Resources.Load("Data/noize_report") as TextAsset;
-		return text.text.Split('\n')[1 + inMonsterId].Trim().Split(',');
 	}
 
 	/// <summary>
