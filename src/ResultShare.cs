@@ -200,7 +200,7 @@ public class ResultShare
 	private static ResultTemporarySleep MakeSleep()
 	{
 		ResultTemporarySleep t = new ResultTemporarySleep();
-		string save = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(Application.dataPath)), "Documents", "game.dat");
+		string save = SaveLoad.BackUpProcess.GetSaveDataPath(SaveLoad.BackUpProcess.sFileName);
 		if (File.Exists(save))
 		{
 			int days = (DateTime.Now.Date - File.GetLastWriteTime(save).Date).Days;

@@ -13,7 +13,7 @@ namespace SaveLoad
 		/// <summary>
 		/// 保存データのファイル名
 		/// </summary>
-		const string sFileName = "game.dat";
+		internal const string sFileName = "game.dat";
 
 		/// <summary>
 		/// バックアップファイルの最初につける魔法の数字（自由）
@@ -31,7 +31,7 @@ namespace SaveLoad
 		/// </summary>
 		/// <param name="inFileName">保存データのファイル名</param>
 		/// <returns></returns>
-		static string GetSaveDataPath(string inFileName)
+		internal static string GetSaveDataPath(string inFileName)
 		{
 			// マニュアルによるとDataのあるディレクトリに。
 			string s = Application.dataPath.Substring(0, Application.dataPath.Length - ("/Data".Length));
