@@ -530,13 +530,16 @@ public class EventShinigami : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A status-only exit leaves isStarted and isCompEntry as they are.
+	/// A status-only exit (the cross) reports the status alone; like the CHECK exit it clears
+	/// isStarted, so a later Entry can start again.
 	/// </summary>
 	public void ExitProc( EventManager.TOUCHSTATUS status )
 	{
 		hasStatus = true;
 		hasCheck = false;
 		endStatus = status;
+		isCompEntry = false;
+		isStarted = false;
 		
 		
 		Global.CameraFade.SetScreenOverlayColor( new Color( 0, 0,0,0 ));

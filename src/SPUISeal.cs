@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A sticker of the touch events on the right edge of the screen: × (exit), search, stroke, and
-/// the brush (LICH). Its sprite (Prefabs/UI/SpecialUI/SPUISeal) plays animation type * 2, plus 1
+/// A sticker of the touch events on the right edge of the screen: × (exit), search, the brush
+/// (LICH) and stroke. Hachi's stickers come before STROKE (the Reaper's), which its clean-up
+/// loop stops short of. Its sprite (Prefabs/UI/SpecialUI/SPUISeal) plays animation type * 2, plus 1
 /// while it is the chosen one.
 /// </summary>
 public class SPUISeal : TouchSeal
@@ -11,8 +12,8 @@ public class SPUISeal : TouchSeal
 	{
 		EXIT,
 		SEARCH,
-		STROKE,
 		LICH,
+		STROKE,
 		NUM,
 		NO_SEAL,
 	}
@@ -27,8 +28,8 @@ public class SPUISeal : TouchSeal
 	{
 		new Vector2(890, 70),	// EXIT
 		new Vector2(890, 190),	// SEARCH
-		new Vector2(890, 310),	// STROKE
 		new Vector2(890, 310),	// LICH
+		new Vector2(890, 310),	// STROKE
 	};
 
 	private PackedSprite mSprite;

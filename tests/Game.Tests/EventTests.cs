@@ -257,6 +257,19 @@ public class EventTests
 	}
 
 	[Fact]
+	public void AReaperCancelledByTheCrossLetsTheNextReaperStart()
+	{
+		New();
+		Run.Boot("SPUIDebugManager");
+		Run.Frames(5);
+		TapGUI(200, 147, 100);
+		Tap(890, 110, 100);
+		TapGUI(200, 227, 100);
+		Assert.True(Shows("sprite Prefabs/UI/SpecialUI/Shinigami anim 0 "));
+		Assert.True(Shows("text \"touch_text_J d02_q02_question\""));
+	}
+
+	[Fact]
 	public void BeatsFirstDaysChoiceBranchesToABattleOrTheNextEvent()
 	{
 		Event(EventList.FLD_EVENT.FLD_EVENT_b_01_010_i01, PlayerParam.eChapterType.Beat_Day1);
