@@ -11,7 +11,7 @@ namespace UnityEngine
 	{
 		private const string LibraryName = "libgamenative.so";
 		private static IntPtr sHandle;
-		private static IntPtr sSoundUpdate;
+		private static IntPtr sSoundUpdate, sLinkFrame;
 		private static readonly TraceSink sTrace = line => EngineLoop.Trace(Marshal.PtrToStringUTF8(line));
 
 		[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
@@ -59,6 +59,7 @@ namespace UnityEngine
 					sHandle = NativeLibrary.Load(Path.Combine(AppContext.BaseDirectory, LibraryName));
 					Marshal.GetDelegateForFunctionPointer<SetTraceFn>(NativeLibrary.GetExport(sHandle, "StandIn_SetTrace"))(sTrace);
 					sSoundUpdate = NativeLibrary.GetExport(sHandle, "SdSoundSystem_Update");
+					sLinkFrame = NativeLibrary.GetExport(sHandle, "StandIn_LinkFrame");
 					SetLinkChannel(sLinkChannel);
 				}
 				return sHandle;
@@ -72,10 +73,14 @@ namespace UnityEngine
 			if (sHandle != IntPtr.Zero) Marshal.GetDelegateForFunctionPointer<TextSetFn>(NativeLibrary.GetExport(sHandle, "StandIn_SetLinkChannel"))(dir);
 		}
 
-		/// <summary>The sound plugin's update timer fires once a frame, once the game uses it.</summary>
+		/// <summary>
+		/// The sound plugin's update timer fires once a frame, once the game uses it; the link's
+		/// session reports a peer's close between frames.
+		/// </summary>
 		internal static void Tick()
 		{
 			if (sSoundUpdate != IntPtr.Zero) Marshal.GetDelegateForFunctionPointer<IntFn>(sSoundUpdate)();
+			if (sLinkFrame != IntPtr.Zero) Marshal.GetDelegateForFunctionPointer<Action>(sLinkFrame)();
 		}
 
 		/// <summary>The text last rendered into a texture by the font plugin, for the screen dump.</summary>

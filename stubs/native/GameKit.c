@@ -6,7 +6,8 @@
    carries the game's packets both ways, one receive buffer at a time, until either side closes it.
    Only two hosts share a channel, so every player index names the one peer. While nothing has
    arrived, a poll of the buffer waits up to 1 ms, as the radio takes time to answer: the two hosts'
-   frames keep in step closely enough for the game's timeouts. */
+   frames keep in step closely enough for the game's timeouts. The peer's close is seen from the
+   next frame (StandIn_LinkFrame), as a device's session reports it between frames. */
 #include <dirent.h>
 #include <errno.h>
 #include <poll.h>
@@ -38,7 +39,7 @@
 static char channel[sizeof(((struct sockaddr_un *)0)->sun_path) - 32];
 static int sock = -1;
 static struct sockaddr_un self, peer;
-static int paired, peer_closed;
+static int paired, peer_closed, peer_closing;
 static char my_name[128], peer_name[128];
 static unsigned char buffer[MAX_PACKET];
 static int buffer_length, buffer_ready;
@@ -118,9 +119,17 @@ static void pump(void)
 		memcpy(buffer, packet + 1, (size_t)buffer_length);
 		buffer_ready = 1;
 	} else if (packet[0] == MSG_BYE) {
-		peer_closed = 1;
-		standin_trace("link: %s closed the link", peer_name);
+		peer_closing = 1;
 	}
+}
+
+/* Called by the engine stand-in at the start of each frame. */
+void StandIn_LinkFrame(void)
+{
+	if (!peer_closing) return;
+	peer_closing = 0;
+	peer_closed = 1;
+	standin_trace("link: %s closed the link", peer_name);
 }
 
 void _finalizeComm(void)
@@ -130,7 +139,7 @@ void _finalizeComm(void)
 	close(sock);
 	unlink(self.sun_path);
 	sock = -1;
-	paired = peer_closed = buffer_ready = buffer_length = last_sent_length = 0;
+	paired = peer_closed = peer_closing = buffer_ready = buffer_length = last_sent_length = 0;
 	standin_trace("link: closed");
 }
 

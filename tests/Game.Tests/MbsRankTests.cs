@@ -379,4 +379,27 @@ public class MbsRankTests
 			Assert.Equal(2, Misc.TusinMenu_Num_Player);
 		}
 	}
+
+	[Fact]
+	public void TheHostsEndAfterALinkedRoundReachesTheResultAsTheGuestLeaves()
+	{
+		string link = Path.Combine(Path.GetTempPath(), "link-" + Path.GetRandomFileName());
+		// The other host: Host, stage 3, its badge flicked off the floor in Bay, End on the ranking.
+		string[] script = { "60 down 480 320", "62 up 480 320", "120 down 480 320", "122 up 480 320",
+			"200 down 480 320", "202 up 480 320", "300 down 480 406", "302 up 480 406",
+			"600 down 710 372", "602 up 710 372", "660 down 710 372", "662 up 710 372",
+			"900 down 600 340", "960 move 400 340", "1020 up 400 340", "1500 down 240 78", "1502 up 240 78" };
+		using (Process other = StartOtherHost(link, script, 1600))
+		{
+			Start(MiscParam.MBSMENU_.MULTIENTER, null, link);
+			ToRoleSelect();
+			Tap(cRoleX, cJoinY, 1);
+			RunUntil(() => Loaded("BattleResult"), 20000);
+			string[] otherTrace = other.StandardOutput.ReadToEnd().Split('\n');
+			other.WaitForExit();
+			Assert.True(Loaded("BattleResult"));
+			Assert.Contains(otherTrace, l => l.TrimEnd().EndsWith("LoadLevel BattleResult"));
+			Assert.DoesNotContain(otherTrace, l => l.Contains("ERROR_2"));
+		}
+	}
 }
