@@ -29,7 +29,7 @@ public class BadgeParam
 	}
 
 	/// <summary>
-	/// The psychic a badge gives in battle (BadgeData.PsychicsID; 9999 none). The letter says what
+	/// The psychic a badge gives in battle (BadgeData.PsychicsID; None 9999). The letter says what
 	/// boots it: P a held touch or drag, T a tap, S a slash, C a circle, M a shake or the microphone.
 	/// Ids 7 and 15 (which no badge of the table has) are none.
 	/// </summary>
@@ -50,6 +50,7 @@ public class BadgeParam
 		FIREBARRIER_T	= 13,
 		WATERBARRIER_T	= 14,
 		DARKBARRIER_T	= 16,
+		None			= 9999,
 	}
 
 	/// <summary>
@@ -80,7 +81,7 @@ public class BadgeParam
 		public int		YenBase;
 		public int		YenAdd;
 		public int		MaxLevel;
-		public int		PsychicsID;
+		public ePsychicsType	PsychicsID;
 		public int		PsychicsRank;
 		public int		Brand;
 		public int		LevelUpType;
@@ -118,7 +119,7 @@ public class BadgeParam
 			{
 				int[] r = rows[i];
 				sBadge[i] = new BadgeData { YenBase = r[0], YenAdd = r[1], MaxLevel = r[2],
-					PsychicsID = r[3], PsychicsRank = r[4], Brand = r[5], LevelUpType = r[6], Class = (eClass)r[7],
+					PsychicsID = (ePsychicsType)r[3], PsychicsRank = r[4], Brand = r[5], LevelUpType = r[6], Class = (eClass)r[7],
 					AttackBase = r[8], AttackAdd = r[9], GaugeType = (eBadgeGaugeType)r[10], GaugeBase = r[11], GaugeAdd = r[12],
 					BootType = r[13], BootBase = r[14], BootAdd = r[15], ReBootType = r[16], ReBootBase = r[17], ReBootAdd = r[18],
 					AbilityID = r[19], PsychicsTrigger = r[20], NameID = r[21] };

@@ -75,7 +75,7 @@ public class BattleParam
 					return false;
 				}
 				BadgeParam.BadgeData data = BadgeParam.GetBadgeData(info.ID);
-				if (data.PsychicsID != (int)BadgeParam.ePsychicsType.DARKBARRIER_T || data.PsychicsRank != (int)BadgeParam.ePsychicsRank.B)
+				if (data.PsychicsID != BadgeParam.ePsychicsType.DARKBARRIER_T || data.PsychicsRank != (int)BadgeParam.ePsychicsRank.B)
 				{
 					return false;
 				}

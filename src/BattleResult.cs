@@ -369,6 +369,9 @@ public partial class BattleResult : MonoBehaviour
 
 	private bool _beltStartFlag;
 
+	[DllImport("__Internal", EntryPoint = "_SubstringString")]
+	extern public static string _SubstringString(string text, int length);
+
 	private void ScreenAdjustInit()
 	{
 		Camera camera = CalcCamera.GetCamera;

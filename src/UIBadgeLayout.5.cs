@@ -340,6 +340,14 @@ public partial class UIBadgeLayout : MonoBehaviour
     }
 
     /// <summary>
+    /// NumDivide2_frm for a frame count given as an int (the shop's gauge).
+    /// </summary>
+    public static Vector2 NumDivide2_frm(int inum)
+    {
+        return NumDivide2_frm((ushort)inum);
+    }
+
+    /// <summary>
     /// Splits inum into a whole part (inum / 60) and one digit of the remainder in tenths. For
     /// example, 150 gives x = 2 and remainder 30, which becomes 30 × 100 / 60 = 50, so y = 5.
     /// Inputs of 6040 or more are capped at 99 and 9.

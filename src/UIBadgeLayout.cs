@@ -371,6 +371,14 @@ public partial class UIBadgeLayout : MonoBehaviour
 	};
 	
 	/// <summary>
+	/// The recovery amount for a badge ID given as an int (the shop's item index).
+	/// </summary>
+	public static ushort Global_GetBadgeRecoveryParam(int iid)
+	{
+		return Global_GetBadgeRecoveryParam((ushort)iid);
+	}
+
+	/// <summary>
 	/// Static lookup of the recovery amount for a badge ID. Any ID not listed returns 0, so callers
 	/// can't tell an unknown ID from a badge that restores nothing.
 	/// </summary>

@@ -300,6 +300,11 @@ public partial class UINRepLayout : MonoBehaviour
 	{
 		private const float movew = 32f;
 
+		/// <summary>
+		/// The screen's main frame distance, which the hop's x subtracts.
+		/// </summary>
+		private const float mainframe_distance = 16f;
+
 		private PackedSprite spr;
 
 		private float animcount;
@@ -471,9 +476,9 @@ public partial class UINRepLayout : MonoBehaviour
 			this.mBaseOffsetY = 0f;
 		}
 		this.isJP = (Global.LanguageType == Global.eLanguageType.JA);
-		// This is a static field, so it is reset here on every Start. Otherwise a previous
+		// It is reset here on every Start. Otherwise a previous
 		// non-Japanese run would leave a 4-unit text shift in place.
-		UINRepLayout.langtextofsy = 0f;
+		this.langtextofsy = 0f;
 		if (!this.isJP)
 		{
 			if (getCamera.pixelWidth >= 1024f)
@@ -484,7 +489,7 @@ public partial class UINRepLayout : MonoBehaviour
 			{
 				this.textsize = 38f;
 			}
-			UINRepLayout.langtextofsy = 4f;
+			this.langtextofsy = 4f;
 			// The width is scaled in place, so it grows again each time Start runs on the same
 			// instance.
 			this.mTextAreaWidth *= this.mBaseScaleW;

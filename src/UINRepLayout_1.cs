@@ -22,7 +22,7 @@ public partial class UINRepLayout : MonoBehaviour
 				mDetailDrawID = Nr_Work.nrID;
 				// The shown number is one-based: id 0 shows "1" and id 95 shows "96".
 				this.numbertext.Text = "[#000000]" + (Nr_Work.nrID + 1);
-				this.numbertext.transform.position = this.calcoffset(new Vector3(74f, 76f + langtextofsy, onframe_distance));
+				this.numbertext.transform.position = this.calcoffset(new Vector3(74f, 76f + this.langtextofsy, this.onframe_distance));
 				this.numbertext.Hide(false);
 				this.nametext.Text = "[#000000]" + MENU_NOIZENAME_.GetMessage(Nr_Work.nrID);
 				string message = MENU_NOIZEHELP_.GetMessage(Nr_Work.nrID);
@@ -33,7 +33,7 @@ public partial class UINRepLayout : MonoBehaviour
 					message = "[#000000]" + message;
 				}
 				this.infotext.Text = message;
-				this.nametext.transform.position = this.calcoffset(new Vector3(316f, 76f + langtextofsy, onframe_distance));
+				this.nametext.transform.position = this.calcoffset(new Vector3(316f, 76f + this.langtextofsy, this.onframe_distance));
 				this.nametext.Hide(false);
 				// Called before the old sprite is deleted and before any new AnimTask.Entry below,
 				// so entries are only made for the freshly created sprite.
@@ -70,58 +70,58 @@ public partial class UINRepLayout : MonoBehaviour
 				// index. Level, count, drop flags and best time come from s_NrepGlbPrm indexed
 				// directly by nrID, so the two tables use different keys.
 				int enmParam = NrepGbl_.GetEnmParam(Nr_Work.nrID);
-				this.paramtext[0].Text = "[#000000]" + mParamData[enmParam].hitpnt;
+				this.paramtext[0].Text = "[#000000]" + this.mParamData[enmParam].hitpnt;
 				this.paramtext[0].SetAnchor(SpriteText.Anchor_Pos.Upper_Right);
 				this.paramtext[0].SetAlignment(SpriteText.Alignment_Type.Right);
-				this.paramtext[0].transform.position = this.calcoffset(new Vector3(530f, 112f + langtextofsy, 14.9f));
+				this.paramtext[0].transform.position = this.calcoffset(new Vector3(530f, 112f + this.langtextofsy, 14.9f));
 				this.paramtext[0].Hide(false);
-				this.paramtext[1].Text = "[#000000]" + mParamData[enmParam].atk;
+				this.paramtext[1].Text = "[#000000]" + this.mParamData[enmParam].atk;
 				this.paramtext[1].SetAnchor(SpriteText.Anchor_Pos.Upper_Right);
 				this.paramtext[1].SetAlignment(SpriteText.Alignment_Type.Right);
-				this.paramtext[1].transform.position = this.calcoffset(new Vector3(530f, 146f + langtextofsy, 14.9f));
+				this.paramtext[1].transform.position = this.calcoffset(new Vector3(530f, 146f + this.langtextofsy, 14.9f));
 				this.paramtext[1].Hide(false);
 				// Shows resistance as the distance from NREPREG_MAX, clamped to 0..NREPREG_MAX.
 				// For example, if NREPREG_MAX were 100, a regSla of 30 shows "70%", and a negative
 				// value shows "100%".
-				int num = Mathf.Clamp(NREPREG_MAX - mParamData[enmParam].regSla, 0, NREPREG_MAX);
+				int num = Mathf.Clamp(NREPREG_MAX - this.mParamData[enmParam].regSla, 0, NREPREG_MAX);
 				this.paramtext[2].Text = "[#000000]" + num + "%";
 				this.paramtext[2].SetAnchor(SpriteText.Anchor_Pos.Upper_Right);
 				this.paramtext[2].SetAlignment(SpriteText.Alignment_Type.Right);
-				this.paramtext[2].transform.position = this.calcoffset(new Vector3(530f, 180f + langtextofsy, 14.9f));
+				this.paramtext[2].transform.position = this.calcoffset(new Vector3(530f, 180f + this.langtextofsy, 14.9f));
 				this.paramtext[2].Hide(false);
-				int num2 = Mathf.Clamp(NREPREG_MAX - mParamData[enmParam].regPsy, 0, NREPREG_MAX);
+				int num2 = Mathf.Clamp(NREPREG_MAX - this.mParamData[enmParam].regPsy, 0, NREPREG_MAX);
 				this.paramtext[3].Text = "[#000000]" + num2 + "%";
 				this.paramtext[3].SetAnchor(SpriteText.Anchor_Pos.Upper_Right);
 				this.paramtext[3].SetAlignment(SpriteText.Alignment_Type.Right);
-				this.paramtext[3].transform.position = this.calcoffset(new Vector3(530f, 214f + langtextofsy, 14.9f));
+				this.paramtext[3].transform.position = this.calcoffset(new Vector3(530f, 214f + this.langtextofsy, 14.9f));
 				this.paramtext[3].Hide(false);
-				this.paramtext[4].Text = "[#000000]" + mParamData[enmParam].bp;
+				this.paramtext[4].Text = "[#000000]" + this.mParamData[enmParam].bp;
 				this.paramtext[4].SetAnchor(SpriteText.Anchor_Pos.Upper_Right);
 				this.paramtext[4].SetAlignment(SpriteText.Alignment_Type.Right);
-				this.paramtext[4].transform.position = this.calcoffset(new Vector3(530f, 248f + langtextofsy, 14.9f));
+				this.paramtext[4].transform.position = this.calcoffset(new Vector3(530f, 248f + this.langtextofsy, 14.9f));
 				this.paramtext[4].Hide(false);
-				this.paramtext[5].Text = "[#000000]" + mParamData[enmParam].exp;
+				this.paramtext[5].Text = "[#000000]" + this.mParamData[enmParam].exp;
 				this.paramtext[5].SetAnchor(SpriteText.Anchor_Pos.Upper_Right);
 				this.paramtext[5].SetAlignment(SpriteText.Alignment_Type.Right);
-				this.paramtext[5].transform.position = this.calcoffset(new Vector3(530f, 282f + langtextofsy, 14.9f));
+				this.paramtext[5].transform.position = this.calcoffset(new Vector3(530f, 282f + this.langtextofsy, 14.9f));
 				this.paramtext[5].Hide(false);
 				this.paramtext[6].Text = "[#000000]" + this.s_NrepGlbPrm[Nr_Work.nrID].lv;
 				this.paramtext[6].SetAnchor(SpriteText.Anchor_Pos.Upper_Right);
 				this.paramtext[6].SetAlignment(SpriteText.Alignment_Type.Right);
-				this.paramtext[6].transform.position = this.calcoffset(new Vector3(530f, 316f + langtextofsy, 14.9f));
+				this.paramtext[6].transform.position = this.calcoffset(new Vector3(530f, 316f + this.langtextofsy, 14.9f));
 				this.paramtext[6].Hide(false);
 				this.paramtext[7].Text = "[#000000]" + this.s_NrepGlbPrm[Nr_Work.nrID].num;
 				this.paramtext[7].SetAnchor(SpriteText.Anchor_Pos.Upper_Right);
 				this.paramtext[7].SetAlignment(SpriteText.Alignment_Type.Right);
-				this.paramtext[7].transform.position = this.calcoffset(new Vector3(530f, 352f + langtextofsy, 14.9f));
+				this.paramtext[7].transform.position = this.calcoffset(new Vector3(530f, 352f + this.langtextofsy, 14.9f));
 				this.paramtext[7].Hide(false);
 				// Each drp bit gates one item and the rows run in reverse: bit 8 with item[3] is
 				// the top row, and bit 1 with item[0] is the bottom row. S_GetItemFont gets the
 				// masked value, which is either 0 or that single bit, not a bool.
-				this.getitemtext[0].Text = "[#1C1C1C]" + this.S_GetItemFont((ushort)(this.s_NrepGlbPrm[Nr_Work.nrID].drp & 8), mParamData[enmParam].item[3]);
-				this.getitemtext[1].Text = "[#1C1C1C]" + this.S_GetItemFont((ushort)(this.s_NrepGlbPrm[Nr_Work.nrID].drp & 4), mParamData[enmParam].item[2]);
-				this.getitemtext[2].Text = "[#1C1C1C]" + this.S_GetItemFont((ushort)(this.s_NrepGlbPrm[Nr_Work.nrID].drp & 2), mParamData[enmParam].item[1]);
-				this.getitemtext[3].Text = "[#1C1C1C]" + this.S_GetItemFont((ushort)(this.s_NrepGlbPrm[Nr_Work.nrID].drp & 1), mParamData[enmParam].item[0]);
+				this.getitemtext[0].Text = "[#1C1C1C]" + this.S_GetItemFont((ushort)(this.s_NrepGlbPrm[Nr_Work.nrID].drp & 8), this.mParamData[enmParam].item[3]);
+				this.getitemtext[1].Text = "[#1C1C1C]" + this.S_GetItemFont((ushort)(this.s_NrepGlbPrm[Nr_Work.nrID].drp & 4), this.mParamData[enmParam].item[2]);
+				this.getitemtext[2].Text = "[#1C1C1C]" + this.S_GetItemFont((ushort)(this.s_NrepGlbPrm[Nr_Work.nrID].drp & 2), this.mParamData[enmParam].item[1]);
+				this.getitemtext[3].Text = "[#1C1C1C]" + this.S_GetItemFont((ushort)(this.s_NrepGlbPrm[Nr_Work.nrID].drp & 1), this.mParamData[enmParam].item[0]);
 				this.S_FontDraw_Per_GetLuck();
 				// Shows the player's current Luck in white beside the drop rate button, so it only
 				// refreshes when the selection changes.
@@ -200,8 +200,8 @@ public partial class UINRepLayout : MonoBehaviour
 						// plus 39 otherwise.
 						this.detailpage_spr[0].PlayAnim(this.mDetailActivePage + ((!this.isJP) ? 39 : 23));
 						this.detailpage_spr[1].PlayAnim(num6 + ((!this.isJP) ? 39 : 23));
-						this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, maskeditem_distance));
-						this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f, 398f, maskeditem_distance));
+						this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, this.maskeditem_distance));
+						this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f, 398f, this.maskeditem_distance));
 						this.detailpage_spr[0].Hide(false);
 						this.detailpage_spr[1].Hide(false);
 						// Page 0 content (the two buttons, item rows, rates and luck) moves with
@@ -212,32 +212,32 @@ public partial class UINRepLayout : MonoBehaviour
 						{
 							this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 394f, 406f, 18.999f));
 							this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 242f, 406f, 18.999f));
-							this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-							this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 532f, 554f + langtextofsy, 18.999f));
+							this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+							this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 532f, 554f + this.langtextofsy, 18.999f));
 							for (int i = 0; i < 4; i++)
 							{
 								// The four item rows sit at y = 458, 490, 522 and 554, plus
 								// langtextofsy.
-								this.getitemtext[i].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + i * 32 - 8) + langtextofsy, 18.999f));
+								this.getitemtext[i].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + i * 32 - 8) + this.langtextofsy, 18.999f));
 								this.getitemtext[i].Hide(false);
-								this.persenttext[i].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + mainframe_distance, (float)(466 + i * 32 - 8) + langtextofsy, 18.999f));
+								this.persenttext[i].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + this.mainframe_distance, (float)(466 + i * 32 - 8) + this.langtextofsy, 18.999f));
 								this.persenttext[i].Hide(false);
 							}
-							this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + langtextofsy, 18.999f));
+							this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 						}
 						else
 						{
 							this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 394f, 406f, 18.999f));
 							this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 242f, 406f, 18.999f));
-							this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-							this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + langtextofsy, 18.999f));
+							this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+							this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + this.langtextofsy, 18.999f));
 							for (int j = 0; j < 4; j++)
 							{
-								this.getitemtext[j].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 148f, (float)(466 + j * 32 - 8) + langtextofsy, 18.999f));
+								this.getitemtext[j].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 148f, (float)(466 + j * 32 - 8) + this.langtextofsy, 18.999f));
 								this.getitemtext[j].Hide(false);
-								this.persenttext[j].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 532f + mainframe_distance, (float)(466 + j * 32 - 8) + langtextofsy, 18.999f));
+								this.persenttext[j].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 532f + this.mainframe_distance, (float)(466 + j * 32 - 8) + this.langtextofsy, 18.999f));
 								this.persenttext[j].Hide(false);
-								this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 234f, 410f + langtextofsy, 18.999f));
+								this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 							}
 						}
 						this.defaultbtn_spr.Hide(false);
@@ -255,39 +255,39 @@ public partial class UINRepLayout : MonoBehaviour
 						}
 						this.detailpage_spr[0].PlayAnim(this.mDetailActivePage + ((!this.isJP) ? 39 : 23));
 						this.detailpage_spr[1].PlayAnim(num7 + ((!this.isJP) ? 39 : 23));
-						this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, maskeditem_distance));
-						this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f, 398f, maskeditem_distance));
+						this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, this.maskeditem_distance));
+						this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f, 398f, this.maskeditem_distance));
 						this.detailpage_spr[0].Hide(false);
 						this.detailpage_spr[1].Hide(false);
 						if (this.mDetailActivePage == 0)
 						{
 							this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 394f, 406f, 18.999f));
 							this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 242f, 406f, 18.999f));
-							this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-							this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 532f, 554f + langtextofsy, 18.999f));
+							this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+							this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 532f, 554f + this.langtextofsy, 18.999f));
 							for (int k = 0; k < 4; k++)
 							{
-								this.getitemtext[k].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + k * 32 - 8) + langtextofsy, 18.999f));
+								this.getitemtext[k].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + k * 32 - 8) + this.langtextofsy, 18.999f));
 								this.getitemtext[k].Hide(false);
-								this.persenttext[k].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + mainframe_distance, (float)(466 + k * 32 - 8) + langtextofsy, 18.999f));
+								this.persenttext[k].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + this.mainframe_distance, (float)(466 + k * 32 - 8) + this.langtextofsy, 18.999f));
 								this.persenttext[k].Hide(false);
 							}
-							this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + langtextofsy, 18.999f));
+							this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 						}
 						else
 						{
 							this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 394f, 406f, 18.999f));
 							this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 242f, 406f, 18.999f));
-							this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-							this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + langtextofsy, 18.999f));
+							this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+							this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + this.langtextofsy, 18.999f));
 							for (int l = 0; l < 4; l++)
 							{
-								this.getitemtext[l].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 148f, (float)(466 + l * 32 - 8) + langtextofsy, 18.999f));
+								this.getitemtext[l].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 148f, (float)(466 + l * 32 - 8) + this.langtextofsy, 18.999f));
 								this.getitemtext[l].Hide(false);
-								this.persenttext[l].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 532f + mainframe_distance, (float)(466 + l * 32 - 8) + langtextofsy, 18.999f));
+								this.persenttext[l].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 532f + this.mainframe_distance, (float)(466 + l * 32 - 8) + this.langtextofsy, 18.999f));
 								this.persenttext[l].Hide(false);
 							}
-							this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 234f, 410f + langtextofsy, 18.999f));
+							this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 						}
 						this.defaultbtn_spr.Hide(false);
 						this.dropratebtn_spr.Hide(false);
@@ -305,39 +305,39 @@ public partial class UINRepLayout : MonoBehaviour
 					}
 					this.detailpage_spr[0].PlayAnim(this.mDetailActivePage + ((!this.isJP) ? 39 : 23));
 					this.detailpage_spr[1].PlayAnim(num8 + ((!this.isJP) ? 39 : 23));
-					this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, maskeditem_distance));
-					this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f, 398f, maskeditem_distance));
+					this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, this.maskeditem_distance));
+					this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f, 398f, this.maskeditem_distance));
 					this.detailpage_spr[0].Hide(false);
 					this.detailpage_spr[1].Hide(false);
 					if (this.mDetailActivePage == 0)
 					{
 						this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 394f, 406f, 18.999f));
 						this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 242f, 406f, 18.999f));
-						this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-						this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 532f, 554f + langtextofsy, 18.999f));
+						this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+						this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 532f, 554f + this.langtextofsy, 18.999f));
 						for (int m = 0; m < 4; m++)
 						{
-							this.getitemtext[m].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + m * 32 - 8) + langtextofsy, 18.999f));
+							this.getitemtext[m].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + m * 32 - 8) + this.langtextofsy, 18.999f));
 							this.getitemtext[m].Hide(false);
-							this.persenttext[m].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + mainframe_distance, (float)(466 + m * 32 - 8) + langtextofsy, 18.999f));
+							this.persenttext[m].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + this.mainframe_distance, (float)(466 + m * 32 - 8) + this.langtextofsy, 18.999f));
 							this.persenttext[m].Hide(false);
-							this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + langtextofsy, 18.999f));
+							this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 						}
 					}
 					else
 					{
 						this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 394f, 406f, 18.999f));
 						this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 242f, 406f, 18.999f));
-						this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-						this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + langtextofsy, 18.999f));
+						this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+						this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + this.langtextofsy, 18.999f));
 						for (int n = 0; n < 4; n++)
 						{
-							this.getitemtext[n].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 148f, (float)(466 + n * 32 - 8) + langtextofsy, 18.999f));
+							this.getitemtext[n].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 148f, (float)(466 + n * 32 - 8) + this.langtextofsy, 18.999f));
 							this.getitemtext[n].Hide(false);
-							this.persenttext[n].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 532f + mainframe_distance, (float)(466 + n * 32 - 8) + langtextofsy, 18.999f));
+							this.persenttext[n].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 532f + this.mainframe_distance, (float)(466 + n * 32 - 8) + this.langtextofsy, 18.999f));
 							this.persenttext[n].Hide(false);
 						}
-						this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 234f, 410f + langtextofsy, 18.999f));
+						this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 					}
 					this.defaultbtn_spr.Hide(false);
 					this.dropratebtn_spr.Hide(false);
@@ -368,39 +368,39 @@ public partial class UINRepLayout : MonoBehaviour
 					}
 					this.detailpage_spr[0].PlayAnim(this.mDetailActivePage + ((!this.isJP) ? 39 : 23));
 					this.detailpage_spr[1].PlayAnim(num9 + ((!this.isJP) ? 39 : 23));
-					this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, maskeditem_distance));
-					this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f, 398f, maskeditem_distance));
+					this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, this.maskeditem_distance));
+					this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f, 398f, this.maskeditem_distance));
 					this.detailpage_spr[0].Hide(false);
 					this.detailpage_spr[1].Hide(false);
 					if (this.mDetailActivePage == 0)
 					{
 						this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 394f, 406f, 18.999f));
 						this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 242f, 406f, 18.999f));
-						this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-						this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 532f, 554f + langtextofsy, 18.999f));
+						this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+						this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 532f, 554f + this.langtextofsy, 18.999f));
 						for (int num10 = 0; num10 < 4; num10++)
 						{
-							this.getitemtext[num10].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + num10 * 32 - 8) + langtextofsy, 18.999f));
+							this.getitemtext[num10].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + num10 * 32 - 8) + this.langtextofsy, 18.999f));
 							this.getitemtext[num10].Hide(false);
-							this.persenttext[num10].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + mainframe_distance, (float)(466 + num10 * 32 - 8) + langtextofsy, 18.999f));
+							this.persenttext[num10].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + this.mainframe_distance, (float)(466 + num10 * 32 - 8) + this.langtextofsy, 18.999f));
 							this.persenttext[num10].Hide(false);
 						}
-						this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + langtextofsy, 18.999f));
+						this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 					}
 					else
 					{
 						this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 394f, 406f, 18.999f));
 						this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 242f, 406f, 18.999f));
-						this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-						this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + langtextofsy, 18.999f));
+						this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+						this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + this.langtextofsy, 18.999f));
 						for (int num11 = 0; num11 < 4; num11++)
 						{
-							this.getitemtext[num11].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 148f, (float)(466 + num11 * 32 - 8) + langtextofsy, 18.999f));
+							this.getitemtext[num11].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 148f, (float)(466 + num11 * 32 - 8) + this.langtextofsy, 18.999f));
 							this.getitemtext[num11].Hide(false);
-							this.persenttext[num11].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 532f + mainframe_distance, (float)(466 + num11 * 32 - 8) + langtextofsy, 18.999f));
+							this.persenttext[num11].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 532f + this.mainframe_distance, (float)(466 + num11 * 32 - 8) + this.langtextofsy, 18.999f));
 							this.persenttext[num11].Hide(false);
 						}
-						this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 234f, 410f + langtextofsy, 18.999f));
+						this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 					}
 					this.defaultbtn_spr.Hide(false);
 					this.dropratebtn_spr.Hide(false);
@@ -422,7 +422,7 @@ public partial class UINRepLayout : MonoBehaviour
 				else
 				{
 					this.detailpage_spr[0].PlayAnim(this.mDetailActivePage + ((!this.isJP) ? 39 : 23));
-					this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(-6f, 398f, maskeditem_distance));
+					this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(-6f, 398f, this.maskeditem_distance));
 					this.detailpage_spr[0].Hide(false);
 					this.detailpage_spr[1].Hide(true);
 					if (this.mDetailActivePage == 0)
@@ -435,12 +435,12 @@ public partial class UINRepLayout : MonoBehaviour
 						this.besttimetext.Hide(true);
 						for (int num12 = 0; num12 < 4; num12++)
 						{
-							this.getitemtext[num12].transform.position = this.calcoffset(new Vector3(142f, (float)(466 + num12 * 32 - 8) + langtextofsy, 18.999f));
+							this.getitemtext[num12].transform.position = this.calcoffset(new Vector3(142f, (float)(466 + num12 * 32 - 8) + this.langtextofsy, 18.999f));
 							this.getitemtext[num12].Hide(false);
-							this.persenttext[num12].transform.position = this.calcoffset(new Vector3(542f, (float)(466 + num12 * 32 - 8) + langtextofsy, 18.999f));
+							this.persenttext[num12].transform.position = this.calcoffset(new Vector3(542f, (float)(466 + num12 * 32 - 8) + this.langtextofsy, 18.999f));
 							this.persenttext[num12].Hide(false);
 						}
-						this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + langtextofsy, 18.999f));
+						this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 						this.dropratetext.Hide(false);
 					}
 					else
@@ -449,9 +449,9 @@ public partial class UINRepLayout : MonoBehaviour
 						this.dropratebtn_spr.Hide(true);
 						// On page 1 at rest the info text uses floating_distance for x instead of
 						// the 30 - mainframe_distance used while sliding.
-						this.infotext.transform.position = this.calcoffset(new Vector3(floating_distance, 434f + langtextofsy, 18.999f));
+						this.infotext.transform.position = this.calcoffset(new Vector3(this.floating_distance, 434f + this.langtextofsy, 18.999f));
 						this.infotext.Hide(false);
-						this.besttimetext.transform.position = this.calcoffset(new Vector3(526f, 554f + langtextofsy, 18.999f));
+						this.besttimetext.transform.position = this.calcoffset(new Vector3(526f, 554f + this.langtextofsy, 18.999f));
 						this.besttimetext.Hide(false);
 						for (int num13 = 0; num13 < 4; num13++)
 						{
@@ -471,39 +471,39 @@ public partial class UINRepLayout : MonoBehaviour
 				}
 				this.detailpage_spr[0].PlayAnim(this.mDetailActivePage + ((!this.isJP) ? 39 : 23));
 				this.detailpage_spr[1].PlayAnim(num14 + ((!this.isJP) ? 39 : 23));
-				this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, maskeditem_distance));
-				this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f, 398f, maskeditem_distance));
+				this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, this.maskeditem_distance));
+				this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f, 398f, this.maskeditem_distance));
 				this.detailpage_spr[0].Hide(false);
 				this.detailpage_spr[1].Hide(false);
 				if (this.mDetailActivePage == 0)
 				{
 					this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 394f, 406f, 18.999f));
 					this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 242f, 406f, 18.999f));
-					this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-					this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 532f, 554f + langtextofsy, 18.999f));
+					this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+					this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 532f, 554f + this.langtextofsy, 18.999f));
 					for (int num15 = 0; num15 < 4; num15++)
 					{
-						this.getitemtext[num15].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + num15 * 32 - 8) + langtextofsy, 18.999f));
+						this.getitemtext[num15].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + num15 * 32 - 8) + this.langtextofsy, 18.999f));
 						this.getitemtext[num15].Hide(false);
-						this.persenttext[num15].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + mainframe_distance, (float)(466 + num15 * 32 - 8) + langtextofsy, 18.999f));
+						this.persenttext[num15].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + this.mainframe_distance, (float)(466 + num15 * 32 - 8) + this.langtextofsy, 18.999f));
 						this.persenttext[num15].Hide(false);
 					}
-					this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + langtextofsy, 18.999f));
+					this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 				}
 				else
 				{
 					this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 394f, 406f, 18.999f));
 					this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f + 242f, 406f, 18.999f));
-					this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-					this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + langtextofsy, 18.999f));
+					this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+					this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + this.langtextofsy, 18.999f));
 					for (int num16 = 0; num16 < 4; num16++)
 					{
-						this.getitemtext[num16].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 148f, (float)(466 + num16 * 32 - 8) + langtextofsy, 18.999f));
+						this.getitemtext[num16].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 148f, (float)(466 + num16 * 32 - 8) + this.langtextofsy, 18.999f));
 						this.getitemtext[num16].Hide(false);
-						this.persenttext[num16].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 532f + mainframe_distance, (float)(466 + num16 * 32 - 8) + langtextofsy, 18.999f));
+						this.persenttext[num16].transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 532f + this.mainframe_distance, (float)(466 + num16 * 32 - 8) + this.langtextofsy, 18.999f));
 						this.persenttext[num16].Hide(false);
 					}
-					this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 234f, 410f + langtextofsy, 18.999f));
+					this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 564f - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 				}
 				this.defaultbtn_spr.Hide(false);
 				this.dropratebtn_spr.Hide(false);
@@ -520,39 +520,39 @@ public partial class UINRepLayout : MonoBehaviour
 				}
 				this.detailpage_spr[0].PlayAnim(this.mDetailActivePage + ((!this.isJP) ? 39 : 23));
 				this.detailpage_spr[1].PlayAnim(num17 + ((!this.isJP) ? 39 : 23));
-				this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, maskeditem_distance));
-				this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f, 398f, maskeditem_distance));
+				this.detailpage_spr[0].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f, 398f, this.maskeditem_distance));
+				this.detailpage_spr[1].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f, 398f, this.maskeditem_distance));
 				this.detailpage_spr[0].Hide(false);
 				this.detailpage_spr[1].Hide(false);
 				if (this.mDetailActivePage == 0)
 				{
 					this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 394f, 406f, 18.999f));
 					this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 242f, 406f, 18.999f));
-					this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-					this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 532f, 554f + langtextofsy, 18.999f));
+					this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+					this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 532f, 554f + this.langtextofsy, 18.999f));
 					for (int num18 = 0; num18 < 4; num18++)
 					{
-						this.getitemtext[num18].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + num18 * 32 - 8) + langtextofsy, 18.999f));
+						this.getitemtext[num18].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 148f, (float)(466 + num18 * 32 - 8) + this.langtextofsy, 18.999f));
 						this.getitemtext[num18].Hide(false);
-						this.persenttext[num18].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + mainframe_distance, (float)(466 + num18 * 32 - 8) + langtextofsy, 18.999f));
+						this.persenttext[num18].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f + this.mainframe_distance, (float)(466 + num18 * 32 - 8) + this.langtextofsy, 18.999f));
 						this.persenttext[num18].Hide(false);
 					}
-					this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + langtextofsy, 18.999f));
+					this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 				}
 				else
 				{
 					this.defaultbtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 394f, 406f, 18.999f));
 					this.dropratebtn_spr.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f + 242f, 406f, 18.999f));
-					this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - mainframe_distance, 434f + langtextofsy, 18.999f));
-					this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + langtextofsy, 18.999f));
+					this.infotext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs + 30f - this.mainframe_distance, 434f + this.langtextofsy, 18.999f));
+					this.besttimetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 6f + 532f, 554f + this.langtextofsy, 18.999f));
 					for (int num19 = 0; num19 < 4; num19++)
 					{
-						this.getitemtext[num19].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 148f, (float)(466 + num19 * 32 - 8) + langtextofsy, 18.999f));
+						this.getitemtext[num19].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 148f, (float)(466 + num19 * 32 - 8) + this.langtextofsy, 18.999f));
 						this.getitemtext[num19].Hide(false);
-						this.persenttext[num19].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 532f + mainframe_distance, (float)(466 + num19 * 32 - 8) + langtextofsy, 18.999f));
+						this.persenttext[num19].transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 532f + this.mainframe_distance, (float)(466 + num19 * 32 - 8) + this.langtextofsy, 18.999f));
 						this.persenttext[num19].Hide(false);
 					}
-					this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 234f, 410f + langtextofsy, 18.999f));
+					this.dropratetext.transform.position = this.calcoffset(new Vector3(this.mDetailXofs - 564f - 6f + 234f, 410f + this.langtextofsy, 18.999f));
 				}
 				this.defaultbtn_spr.Hide(false);
 				this.dropratebtn_spr.Hide(false);

@@ -130,7 +130,7 @@ public partial class UIShopLayout : MonoBehaviour
 
                 // Psychics take priority over ability. AbilityID 9999 means neither applies and
                 // shows the placeholder text.
-                if (BadgeParam.GetBadgeData((int)typeItemIndex).PsychicsID != 9999)
+                if (BadgeParam.GetBadgeData((int)typeItemIndex).PsychicsID != BadgeParam.ePsychicsType.None)
                 {
                     this.detailtext[1].Text = "[#000000]" + MENU_BDGPSY_.GetMessage(0 +
                         (int)BadgeParam.GetBadgeData((int)typeItemIndex).PsychicsID);
@@ -148,13 +148,13 @@ public partial class UIShopLayout : MonoBehaviour
 
                 // A badge with a recovery value shows that instead of attack. A zero attack base
                 // shows text 57.
-                if (UIBadgeLayout.Global_GetBadgeRecoveryParam(typeItemIndex) > 0)
+                if (UIBadgeLayout.Global_GetBadgeRecoveryParam((int)typeItemIndex) > 0)
                 {
                     this.detailtext[2].Text = "[#000000]" + UITextControl.Sprintf(
                                                   MENU_SYSTEM_.GetMessage(265),
                                                   new object[]
                                                   {
-                                                      (uint)UIBadgeLayout.Global_GetBadgeRecoveryParam(typeItemIndex),
+                                                      (uint)UIBadgeLayout.Global_GetBadgeRecoveryParam((int)typeItemIndex),
                                                   });
                 }
                 else if (BadgeParam.GetBadgeData((int)typeItemIndex).AttackBase == 0)
@@ -217,7 +217,7 @@ public partial class UIShopLayout : MonoBehaviour
                         UIBadgeLayout.S_GetLimit(
                             (ushort)BadgeParam.GetBadgeData((int)typeItemIndex).GaugeBase,
                             (ushort)BadgeParam.GetBadgeData((int)typeItemIndex).GaugeAdd, 1);
-                    Vector2 gaugeSplit = UIBadgeLayout.NumDivide2_frm(gaugeFrames);
+                    Vector2 gaugeSplit = UIBadgeLayout.NumDivide2_frm((int)gaugeFrames);
                     this.detailtext[3].Text = "[#000000]" + UITextControl.Sprintf(
                                                   MENU_SYSTEM_.GetMessage(58),
                                                   new object[]
@@ -394,8 +394,8 @@ public partial class UIShopLayout : MonoBehaviour
                 };
 
                 // After clear, every partner whose brave can reach the requirement gets an icon,
-                // in reverse partner order. Before clear, only the current partner is checked, if
-                // there is one.
+                // in reverse partner order. Before clear, only the current partner is checked, and
+                // Partner 0 means none.
                 if (this.Sh_Work.isclearflag)
                 {
                     for (int l = 2; l >= 0; l--)
@@ -409,7 +409,7 @@ public partial class UIShopLayout : MonoBehaviour
                         }
                     }
                 }
-                else if (PlayerParam.GetPlayerParam.Neku.Partner != PlayerParam.ePartnerType.None &&
+                else if ((int)PlayerParam.GetPlayerParam.Neku.Partner != 0 &&
                          getbravemax(
                              PlayerParam.GetPlayerParam.Partner.PartnerArray[
                                  (int)PlayerParam.GetPlayerParam.Neku.Partner - 1].Brave,

@@ -40,7 +40,7 @@ public class PsychicTests
 	{
 		for (ushort i = 0; ; i++)
 		{
-			if (BadgeParam.GetBadgeData(i).PsychicsID == (int)inType) return i;
+			if (BadgeParam.GetBadgeData(i).PsychicsID == inType) return i;
 		}
 	}
 
