@@ -163,6 +163,24 @@ public static class ChapterStub
 	}
 
 	/// <summary>
+	/// A map jump between field maps rolls the encounter ratio (a percent; 0 never fights). On a
+	/// hit the battle is one enemy set of Data/enemy_set: the row of the map jumped to
+	/// (FieldMap.eIdx), counted round the table's rows. The field is entered again after it.
+	/// </summary>
+	public static bool MapJumpEncount(FieldMap.eIdx inMap)
+	{
+		if (Random.Range(0, 100) >= sEncountRatio)
+		{
+			return false;
+		}
+		BattleParam param = BattleParam.GetBattleParam;
+		param.EnemySet = new int[] { (int)inMap % Item.ItemParam.ReadTable("Data/enemy_set").Count, -1, -1, -1 };
+		param.CurrentEnemySetID = param.EnemySet[0];
+		Global.GetFieldParam().EnterMode = FieldParam.FLD_ENTERMODE.BATTLE;
+		return true;
+	}
+
+	/// <summary>
 	/// The passers-by and the noise symbols of the field start again: the field has no event
 	/// passers-by, and its noise symbols are the pigs, whose defeat bits (FieldParam.PigFlg) stay.
 	/// </summary>
@@ -216,8 +234,9 @@ public static class ChapterStub
 	}
 
 	/// <summary>
-	/// The ending event leads to the battle inID (its enemy sets from BattleParam); the field is
-	/// entered again after it.
+	/// The ending event leads to the battle inID (its enemy sets from BattleParam), through the
+	/// tutorial's pictures (TutorialScene goes on to Battle) where TutorialManager has some for it;
+	/// the field is entered again after it.
 	/// </summary>
 	public static void EventToBattle(BattleParam.eBattleID inID)
 	{
@@ -225,7 +244,7 @@ public static class ChapterStub
 		param.ID = inID;
 		param.CurrentEnemySetID = param.EnemySet[0];
 		Global.GetFieldParam().EnterMode = FieldParam.FLD_ENTERMODE.BATTLE;
-		sNextScene = "Battle";
+		sNextScene = TutorialManager.getBattleGraphicNum(inID) > 0 ? "TutorialScene" : "Battle";
 	}
 
 	public static void EventToComicEvent(FlashDef.IDX inIdx)
@@ -314,7 +333,8 @@ public static class ChapterStub
 
 	/// <summary>
 	/// The field asks each frame of its main state: the chapter's opening movie, the event set for
-	/// the field's entry, then PreMove and Move. Returns the scene to go to (null: stay).
+	/// the field's entry, then PreMove and Move, then (none of these pending) the mail the chapter
+	/// set, once. Returns the scene to go to (null: stay).
 	/// </summary>
 	public static string FieldEvent()
 	{
@@ -337,6 +357,11 @@ public static class ChapterStub
 			case PlayerParam.eChapterType.Beat_Day1:	if (!ChapterB1.PreMove()) ChapterB1.Move();	break;
 			case PlayerParam.eChapterType.Beat_Day2:	if (!ChapterB2.PreMove()) ChapterB2.Move();	break;
 			case PlayerParam.eChapterType.Beat_Day7:	if (!ChapterB7.PreMove()) ChapterB7.Move();	break;
+			}
+			if (sNextScene == null && sMailEvent >= 0)
+			{
+				MoveToEvent((EventList.FLD_EVENT)sMailEvent);
+				sMailEvent = -1;
 			}
 		}
 		return sNextScene;

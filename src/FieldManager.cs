@@ -201,12 +201,7 @@ public class FieldManager : MonoBehaviour
 		string scene = ChapterStub.FieldEvent();
 		if (scene != null)
 		{
-			mLeaveScene = scene;
-			FieldCursor.instance.Lock(true);
-			FieldPhone.instance.Lock(true);
-			FieldPlayerCol.instance.isLock = true;
-			Global.CameraFade.StartFade(new Color(0f, 0f, 0f, 1f), 0.2f, FadeOutDelegateLeave);
-			mStateFunc.SetState("Leave");
+			Leave(scene, new Color(0f, 0f, 0f, 1f));
 			return;
 		}
 		// The phone opens the top menu.
@@ -235,6 +230,19 @@ public class FieldManager : MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// The field is left for inScene after a fade to inColor; the player's input stops.
+	/// </summary>
+	private void Leave(string inScene, Color inColor)
+	{
+		mLeaveScene = inScene;
+		FieldCursor.instance.Lock(true);
+		FieldPhone.instance.Lock(true);
+		FieldPlayerCol.instance.isLock = true;
+		Global.CameraFade.StartFade(inColor, 0.2f, FadeOutDelegateLeave);
+		mStateFunc.SetState("Leave");
+	}
+
 	private void FadeOutDelegateTop()
 	{
 		Term();
@@ -252,7 +260,9 @@ public class FieldManager : MonoBehaviour
 	/// <summary>
 	/// The player crossed an open exit line: the map changes to the line's destination, the player
 	/// stands at the same road's line there, the components follow, and the game is saved. A
-	/// shop's line (a destination of 70 and up) leads to the shop instead.
+	/// shop's line (a destination of 70 and up) leads to the shop instead. A battle that the
+	/// chapter's encounter ratio brings on (ChapterStub.MapJumpEncount) comes first; the field is
+	/// entered again at the new map after it.
 	/// </summary>
 	public void MapJump(FieldMapJump.LineDst inLineDst)
 	{
@@ -265,17 +275,17 @@ public class FieldManager : MonoBehaviour
 			param.EnterRoad = (int)inLineDst.mRoad;
 			param.EnterMode = FieldParam.FLD_ENTERMODE.MENU;
 			PlayerParam.GetPlayerParam.ShopID = FieldShop.Seq_Fld_GetShopNum((int)inLineDst.mDstMap);
-			mLeaveScene = FieldShop.Seq_Fld_isDepartment((int)inLineDst.mDstMap) ? "UI_Depart" : "UI_Shop";
-			FieldCursor.instance.Lock(true);
-			FieldPhone.instance.Lock(true);
-			FieldPlayerCol.instance.isLock = true;
-			Global.CameraFade.StartFade(new Color(1f, 1f, 1f, 1f), 0.2f, FadeOutDelegateLeave);
-			mStateFunc.SetState("Leave");
+			Leave(FieldShop.Seq_Fld_isDepartment((int)inLineDst.mDstMap) ? "UI_Depart" : "UI_Shop", new Color(1f, 1f, 1f, 1f));
 			return;
 		}
 		param.FldMap = (int)inLineDst.mDstMap;
 		param.EnterRoad = (int)inLineDst.mRoad;
 		param.PlayerPos = FieldMap.GetEnterPos(param.FldMap, inLineDst.mRoad);
+		if (ChapterStub.MapJumpEncount(inLineDst.mDstMap))
+		{
+			Leave("Battle", new Color(1f, 1f, 1f, 1f));
+			return;
+		}
 		EnterMap();
 
 		FieldCamera.instance.MapChange();
@@ -297,8 +307,8 @@ public class FieldManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The current map becomes known (its name shows on the arrows that lead to it), its depth
-	/// frame is taken and its parts are placed.
+	/// The current map becomes known (its name shows on the arrows that lead to it) and, as an
+	/// area, the top menu's current one; its depth frame is taken and its parts are placed.
 	/// </summary>
 	private void EnterMap()
 	{
@@ -307,6 +317,7 @@ public class FieldManager : MonoBehaviour
 		if (System.Enum.TryParse(((FieldMap.eIdx)param.FldMap).ToString(), out area))
 		{
 			PlayerParam.GetPlayerParam.MenuMapFlags.MenuMapFlagArray[(int)area] |= PlayerParam.eMenuMapFlag.HelpEnable;
+			PlayerParam.GetPlayerParam.MenuMap = area;
 		}
 		FieldPri.Setup_Pri();
 

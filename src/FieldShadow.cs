@@ -1,8 +1,8 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Shaded ground of the field maps: where it lies and the tint a character takes in it, per map.
-/// The maps of the field (each one lit rectangle, FieldDef) have no shaded ground.
 /// </summary>
 public class FieldShadow
 {
@@ -11,8 +11,28 @@ public class FieldShadow
 	/// </summary>
 	public static Color[] DarkColor = NewDarkColor();
 
+	/// <summary>
+	/// The shaded rectangles (Data/field_shadow: the map as FieldMap.eIdx, then x0, y0, x1, y1 in
+	/// field units, edges included).
+	/// </summary>
+	private static List<int[]> sShadowRect;
+
+	/// <summary>
+	/// True when inFieldPos lies in a shaded rectangle of the current map.
+	/// </summary>
 	public static bool IsShadow(Vector2 inFieldPos)
 	{
+		if (sShadowRect == null)
+		{
+			sShadowRect = Item.ItemParam.ReadTable("Data/field_shadow");
+		}
+		foreach (int[] rect in sShadowRect)
+		{
+			if (rect[0] == Global.GetFieldParam().FldMap && inFieldPos.x >= rect[1] && inFieldPos.y >= rect[2] && inFieldPos.x <= rect[3] && inFieldPos.y <= rect[4])
+			{
+				return true;
+			}
+		}
 		return false;
 	}
 

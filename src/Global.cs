@@ -31,11 +31,14 @@ public class Global
 	public class Variable
 	{
 		/// <summary>
-		/// Orthographic size of the game camera (480 on a phone).
+		/// The device's camera size as its readers tell the layouts apart: 480 is the 1024x768
+		/// layout, 420 the 1280x720 camera, any other the 960x640 phone. The screen is the phone:
+		/// half its 640-pixel height (the boot camera's own orthographic size, CalcCamera's, is half
+		/// the screen's width, 480, and tells no device).
 		/// </summary>
 		public float CameraSize
 		{
-			get { return CalcCamera.GetCamera.orthographicSize; }
+			get { return 320f; }
 		}
 	}
 

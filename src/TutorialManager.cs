@@ -575,49 +575,8 @@ public class TutorialManager : MonoBehaviour
 
     void setBattleGraphicNum()
     {
-        mGraphicNumber = 1;
-        switch (mTutID)
-        {
-        case BattleParam.eBattleID.E1_SPB_01:
-            mGraphicNumber = 1;
-            break;
-        case BattleParam.eBattleID.E1_SPB_02:
-            mGraphicNumber = 2;
-            break;
-        case BattleParam.eBattleID.TUTORIAL_02:
-            mGraphicNumber = 3;
-            break;
-        case BattleParam.eBattleID.E1_SPB_03:
-            mGraphicNumber = 4;
-            break;
-        case BattleParam.eBattleID.E1_SPB_04:
-            mGraphicNumber = 5;
-            break;
-        case BattleParam.eBattleID.E1_SPB_05:
-            mGraphicNumber = 6;
-            break;
-        case BattleParam.eBattleID.TUTORIAL_06:
-            mGraphicNumber = 7;
-            break;
-        case BattleParam.eBattleID.TUTORIAL_07:
-            mGraphicNumber = 8;
-            break;
-        case BattleParam.eBattleID.TUTORIAL_08:
-            mGraphicNumber = 9;
-            break;
-        case BattleParam.eBattleID.E3_SPB_01:
-            mGraphicNumber = 10;
-            break;
-        case BattleParam.eBattleID.R1_SPB_03:
-            mGraphicNumber = 11;
-            break;
-        case BattleParam.eBattleID.B1_SPB_03:
-            mGraphicNumber = 12;
-            break;
-        default:
-            mGraphicNumber = 1;
-            break;
-        }
+        // A battle without pictures of its own shows the first scene.
+        mGraphicNumber = Mathf.Max(getBattleGraphicNum(mTutID), 1);
 
         // Stores the scene just reached so the help menu can later replay every scene up to it.
         PlayerParam.GetPlayerParam.TutorialCount = (ushort)mGraphicNumber;
@@ -634,6 +593,42 @@ public class TutorialManager : MonoBehaviour
         mMaxIndex = sceneGraphicsNum[mGraphicNumber - 1];
         mGraphicNumber = graphUseNum + 1;
         mCurrentIndex = 0;
+    }
+
+    /// <summary>
+    /// The tutorial scene (1 to 12) shown before the battle inID; 0 for a battle that has none.
+    /// </summary>
+    public static int getBattleGraphicNum(BattleParam.eBattleID inID)
+    {
+        switch (inID)
+        {
+        case BattleParam.eBattleID.E1_SPB_01:
+            return 1;
+        case BattleParam.eBattleID.E1_SPB_02:
+            return 2;
+        case BattleParam.eBattleID.TUTORIAL_02:
+            return 3;
+        case BattleParam.eBattleID.E1_SPB_03:
+            return 4;
+        case BattleParam.eBattleID.E1_SPB_04:
+            return 5;
+        case BattleParam.eBattleID.E1_SPB_05:
+            return 6;
+        case BattleParam.eBattleID.TUTORIAL_06:
+            return 7;
+        case BattleParam.eBattleID.TUTORIAL_07:
+            return 8;
+        case BattleParam.eBattleID.TUTORIAL_08:
+            return 9;
+        case BattleParam.eBattleID.E3_SPB_01:
+            return 10;
+        case BattleParam.eBattleID.R1_SPB_03:
+            return 11;
+        case BattleParam.eBattleID.B1_SPB_03:
+            return 12;
+        default:
+            return 0;
+        }
     }
 
     string getGraphAdress()

@@ -148,4 +148,11 @@ public class Sprite : SpriteRoot
 		height = h;
 		material = mat;
 	}
+
+	// The screen names the texture that the sprite shows.
+	protected override string Describe()
+	{
+		if (material == null || material.mainTexture == null) return base.Describe();
+		return base.Describe() + " texture " + material.mainTexture.name;
+	}
 }

@@ -1,6 +1,6 @@
 // Replacement for the third-party sprite/GUI library: the base sprite (SpriteRoot, SpriteBase),
 // written from the game's calls. Art is a blank placeholder; hide/show, colour, offset and anchor
-// are kept, and the host's screen dump lists the visible sprites and texts.
+// are kept, and the host's screen dump lists the visible sprites (with their alpha and tint) and texts.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -145,7 +145,9 @@ public class SpriteRoot : MonoBehaviour
 				if (!s.IsVisible) continue;
 				Vector2 p = s.ScreenPosition;
 				if (p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height) continue;
-				yield return string.Format("{0} at ({1:F0}, {2:F0}){3}", s.Describe(), p.x, p.y, s.mColor.a < 1f ? string.Format(" alpha {0:F2}", s.mColor.a) : "");
+				Color c = s.mColor;
+				string tint = c.r < 1f || c.g < 1f || c.b < 1f ? string.Format(" tint {0:F2} {1:F2} {2:F2}", c.r, c.g, c.b) : "";
+				yield return string.Format("{0}{1} at ({2:F0}, {3:F0}){4}", s.Describe(), tint, p.x, p.y, c.a < 1f ? string.Format(" alpha {0:F2}", c.a) : "");
 			}
 		}
 	}

@@ -106,7 +106,9 @@ public class EventTests
 		Assert.Contains(EngineLoop.Log, l => l.EndsWith("Log event FLD_EVENT_b_01_001"));
 		for (int i = 0; i < 5; i++) Tap(480, 300, 40);
 		Run.Frames(40);
-		Assert.Contains(EngineLoop.Log, l => l.EndsWith("Log mail FLD_EVENT_b_01_mail01"));
+		// Then the mail it set (one line).
+		Run.Frames(40);
+		Tap(480, 300, 80);
 		Assert.EndsWith("LoadLevel Field", LastLoad());
 		Run.Frames(10);
 
@@ -277,9 +279,40 @@ public class EventTests
 		Tap(480, 280, 20);
 		Assert.Contains(EngineLoop.Log, l => l.EndsWith("Log event FLD_EVENT_b_01_010_i02"));
 		Tap(480, 300, 80);
-		Assert.EndsWith("LoadLevel Battle", LastLoad());
 		Assert.Equal(BattleParam.eBattleID.B1_SPB_03, BattleParam.GetBattleParam.ID);
 		Assert.Equal((int)EventList.FLD_EVENT.FLD_EVENT_b_01_010_i04, param.EventNum);
+	}
+
+	[Fact]
+	public void AChapterBattleWithTutorialPicturesShowsThemFirst()
+	{
+		// B1_SPB_03 (the first answer of B1_C01): TutorialManager's scene 12, one picture, then OK.
+		Event(EventList.FLD_EVENT.FLD_EVENT_b_01_010_i02, PlayerParam.eChapterType.Beat_Day1);
+		Tap(480, 300, 80);
+		Assert.EndsWith("LoadLevel TutorialScene", LastLoad());
+		Run.Frames(60);
+		Assert.True(Shows("sprite TutorialTex texture tutBG_00016 "));
+		// OK at the centre of its icon (screen 889, 38).
+		TapGUI(889, 640 - 38, 100);
+		Assert.EndsWith("LoadLevel Battle", LastLoad());
+		Assert.Equal(12, PlayerParam.GetPlayerParam.TutorialCount);
+	}
+
+	[Fact]
+	public void TheMailAChapterSetPlaysOnceWhenTheFieldIsNextFree()
+	{
+		// B1's 001 sets the first mail; the field plays it after 001, then forgets it.
+		FieldParam param = Event(EventList.FLD_EVENT.FLD_EVENT_b_01_001, PlayerParam.eChapterType.Beat_Day1);
+		param.FlashMovie = -1;
+		param.IsSetEvent = false;
+		for (int i = 0; i < 5; i++) Tap(480, 300, 40);
+		Run.Frames(40);
+		Assert.EndsWith("LoadLevel Event", LastLoad());
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("Log event FLD_EVENT_b_01_mail01"));
+		Tap(480, 300, 80);
+		Assert.EndsWith("LoadLevel Field", LastLoad());
+		Run.Frames(60);
+		Assert.EndsWith("LoadLevel Field", LastLoad());
 	}
 
 	[Fact]

@@ -152,6 +152,43 @@ public class FieldTests
 	}
 
 	[Fact]
+	public void TheTopMenuShowsTheAreaWalkedInto()
+	{
+		Start(FieldParam.FLD_ENTERMODE.MENU, FieldMap.eIdx.ce001, 1400f, 560f);
+		Touch(1700f, 560f, 60);
+		ParameterUtility.ItemGet(705, ParameterUtility.eItemGetFlag.Default);
+		Run.Frames(1);
+		Vector2 cam = FieldCamera.instance.GetPos();
+		Touch(cam.x + 420f - 55f, cam.y + 280f - 45f, 2, 60);
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel UI_Top"));
+		Assert.True(Shows(" ce002\""));
+	}
+
+	[Fact]
+	public void AMapJumpRollsTheChaptersEncounterRatioForABattleAtTheNewMap()
+	{
+		// Every jump fights: enemy set 1 (ce002's map number), then the field again on ce002.
+		FieldParam param = Start(FieldParam.FLD_ENTERMODE.MENU, FieldMap.eIdx.ce001, 1400f, 560f);
+		ChapterStub.FldSetMapJumpEncountRatio(100);
+		Touch(1700f, 560f, 60, 30);
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel Battle"));
+		Assert.Equal(new[] { 1, -1, -1, -1 }, BattleParam.GetBattleParam.EnemySet);
+		Assert.Equal(FieldParam.FLD_ENTERMODE.BATTLE, param.EnterMode);
+		Assert.Equal((int)FieldMap.eIdx.ce002, param.FldMap);
+		FieldManager.Enter();
+		Run.Frames(3);
+		Assert.True(Shows("sprite Prefabs/Field/ce002_bg "));
+
+		// A ratio of 0 never fights (off the entrance line first, then back across it).
+		ChapterStub.FldSetMapJumpEncountRatio(0);
+		Touch(400f, 560f, 30);
+		Touch(-100f, 560f, 90, 30);
+		Assert.Equal((int)FieldMap.eIdx.ce001, param.FldMap);
+		Assert.Equal("LoadLevel Field", EngineLoop.Log.Last(l => l.Contains("LoadLevel")).Split(' ', 2)[1]);
+		BattleParam.GetBattleParam.EnemySet = new int[] { 0, -1, -1, -1 };
+	}
+
+	[Fact]
 	public void AShopsEntranceLeadsToItsFloorSelectOrShopAndBackToTheEntrance()
 	{
 		// ce004's right side is the department store's entrance (shop arrow right, its label).

@@ -42,6 +42,19 @@ public class TutorialTests
 	}
 
 	[Fact]
+	public void ATapOnTheCentreOfNextTurnsThePage()
+	{
+		Global.SetPlayerParam(new PlayerParam());
+		BattleParam.GetBattleParam.ID = BattleParam.eBattleID.E3_SPB_01;
+		Start(false);
+		int f = EngineLoop.Frame + 1;
+		Input.AddEvent(f, "down", 889, 38);
+		Input.AddEvent(f + 2, "up", 889, 38);
+		Run.Frames(10);
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("plays Menu_Msystem_execute"));
+	}
+
+	[Fact]
 	public void TheHelpTutorialShowsEveryPageSoFarThenTheTopMenu()
 	{
 		Global.SetPlayerParam(new PlayerParam());
