@@ -598,37 +598,52 @@ public class TutorialManager : MonoBehaviour
     /// <summary>
     /// The tutorial scene (1 to 12) shown before the battle inID; 0 for a battle that has none.
     /// </summary>
-    public static int getBattleGraphicNum(BattleParam.eBattleID inID)
+    public static int getBattleGraphicNum(BattleParam.eBattleID mTutID)
     {
-        switch (inID)
+        int mGraphicNumber = 0;
+        switch (mTutID)
         {
         case BattleParam.eBattleID.E1_SPB_01:
-            return 1;
+            mGraphicNumber = 1;
+            break;
         case BattleParam.eBattleID.E1_SPB_02:
-            return 2;
+            mGraphicNumber = 2;
+            break;
         case BattleParam.eBattleID.TUTORIAL_02:
-            return 3;
+            mGraphicNumber = 3;
+            break;
         case BattleParam.eBattleID.E1_SPB_03:
-            return 4;
+            mGraphicNumber = 4;
+            break;
         case BattleParam.eBattleID.E1_SPB_04:
-            return 5;
+            mGraphicNumber = 5;
+            break;
         case BattleParam.eBattleID.E1_SPB_05:
-            return 6;
+            mGraphicNumber = 6;
+            break;
         case BattleParam.eBattleID.TUTORIAL_06:
-            return 7;
+            mGraphicNumber = 7;
+            break;
         case BattleParam.eBattleID.TUTORIAL_07:
-            return 8;
+            mGraphicNumber = 8;
+            break;
         case BattleParam.eBattleID.TUTORIAL_08:
-            return 9;
+            mGraphicNumber = 9;
+            break;
         case BattleParam.eBattleID.E3_SPB_01:
-            return 10;
+            mGraphicNumber = 10;
+            break;
         case BattleParam.eBattleID.R1_SPB_03:
-            return 11;
+            mGraphicNumber = 11;
+            break;
         case BattleParam.eBattleID.B1_SPB_03:
-            return 12;
+            mGraphicNumber = 12;
+            break;
         default:
-            return 0;
+            mGraphicNumber = 0;
+            break;
         }
+        return mGraphicNumber;
     }
 
     string getGraphAdress()
