@@ -575,7 +575,32 @@ public class TutorialManager : MonoBehaviour
 
     void setBattleGraphicNum()
     {
-        mGraphicNumber = 1;
+        // A battle without pictures of its own shows the first scene.
+        mGraphicNumber = Mathf.Max(getBattleGraphicNum(mTutID), 1);
+
+        // Stores the scene just reached so the help menu can later replay every scene up to it.
+        PlayerParam.GetPlayerParam.TutorialCount = (ushort)mGraphicNumber;
+        int graphUseNum = 0;
+
+        for( int scene = 0 ; scene < mGraphicNumber - 1 ; scene ++)
+        {
+            graphUseNum += sceneGraphicsNum[scene];
+        }
+
+        // Battle mode shows only this scene's pictures. mGraphicNumber then becomes the first
+        // global picture number. For example, scene 10 gives 3+8 = 11 earlier pictures, so it
+        // starts at 12 and shows 2 pages.
+        mMaxIndex = sceneGraphicsNum[mGraphicNumber - 1];
+        mGraphicNumber = graphUseNum + 1;
+        mCurrentIndex = 0;
+    }
+
+    /// <summary>
+    /// The tutorial scene (1 to 12) shown before the battle inID; 0 for a battle that has none.
+    /// </summary>
+    public static int getBattleGraphicNum(BattleParam.eBattleID mTutID)
+    {
+        int mGraphicNumber = 0;
         switch (mTutID)
         {
         case BattleParam.eBattleID.E1_SPB_01:
@@ -615,25 +640,10 @@ public class TutorialManager : MonoBehaviour
             mGraphicNumber = 12;
             break;
         default:
-            mGraphicNumber = 1;
+            mGraphicNumber = 0;
             break;
         }
-
-        // Stores the scene just reached so the help menu can later replay every scene up to it.
-        PlayerParam.GetPlayerParam.TutorialCount = (ushort)mGraphicNumber;
-        int graphUseNum = 0;
-
-        for( int scene = 0 ; scene < mGraphicNumber - 1 ; scene ++)
-        {
-            graphUseNum += sceneGraphicsNum[scene];
-        }
-
-        // Battle mode shows only this scene's pictures. mGraphicNumber then becomes the first
-        // global picture number. For example, scene 10 gives 3+8 = 11 earlier pictures, so it
-        // starts at 12 and shows 2 pages.
-        mMaxIndex = sceneGraphicsNum[mGraphicNumber - 1];
-        mGraphicNumber = graphUseNum + 1;
-        mCurrentIndex = 0;
+        return mGraphicNumber;
     }
 
     string getGraphAdress()
