@@ -300,6 +300,8 @@ public class EventTests
 	public void AChapterBattleWithTutorialPicturesShowsThemFirst()
 	{
 		// B1_SPB_03 (the first answer of B1_C01): TutorialManager's scene 12, one picture, then OK.
+		// Not the help's tutorial, which another test's top menu may have left asked for.
+		TutorialManager.IsHelpTutorial = false;
 		Event(EventList.FLD_EVENT.FLD_EVENT_b_01_010_i02, PlayerParam.eChapterType.Beat_Day1);
 		Tap(480, 300, 80);
 		Assert.EndsWith("LoadLevel TutorialScene", LastLoad());
