@@ -116,6 +116,16 @@ public static class Scenes
 		{ "TestCube", () => new GameObject("TestCube", typeof(MeshFilter), typeof(MeshRenderer), typeof(SystemFontRenderer), typeof(TestCube)) },
 		// A scene that runs TestFontSprite's demo entry.
 		{ "TestFontSprite", () => EngineLoop.RunCode(TestFontSprite.EntryTestFontSprite) },
+		// The screen effects, each on a camera as the editor adds it (Reset first), named after its
+		// class; the mesh ring draws for the main camera, which holds the post effects' manager.
+		{ "RadialDistortion_Expansion", () => new GameObject("Camera", typeof(Camera), typeof(RadialDistortion_Expansion)) },
+		{ "RadialDistortion_Reduction", () => new GameObject("Camera", typeof(Camera), typeof(RadialDistortion_Reduction)).GetComponent<RadialDistortion_Reduction>().Reset() },
+		{ "RadialDistortion_Mesh", () =>
+			{
+				GameObject camera = new GameObject("Camera", typeof(Camera), typeof(PostEffectMngr));
+				camera.tag = "MainCamera";
+				new GameObject("RadialDistortion_Mesh", typeof(RadialDistortion_Mesh));
+			} },
 	};
 
 	/// <summary>

@@ -127,6 +127,19 @@ public class BadgeSlotUI
 		return !result;
 	}
 	
+	/// <summary>
+	/// A touch began on the slot: the partner's special attack starts at level 3 (not without a
+	/// partner, while cut-ins are forbidden, or while a special runs).
+	/// </summary>
+	public void TouchSlot()
+	{
+		PlayerParam.ePartnerType partner = PlayerParam.GetPlayerParam.Neku.Partner;
+		if(partner != PlayerParam.ePartnerType.None && !BattleManager.GetBattleManager.IsFlag(BattleManager.eFlag.FORBID_CUTIN))
+		{
+			SpecialBattleManager.EntrySpecial((SpecialBattleManager.ePartnerType)System.Enum.Parse(typeof(SpecialBattleManager.ePartnerType), partner.ToString(), true), 3);
+		}
+	}
+
 	public static bool IsBadgeSlotScope(Touch inTouch)
 	{
 		BattleManager bm = BattleManager.GetBattleManager;

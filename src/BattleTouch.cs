@@ -5,7 +5,8 @@ using UnityEngine;
 /// The battle's touch input, read once a frame from the engine's touches (screen pixels of the
 /// 960x640 layout, y down): a tap (CLICK), a drag (DRAG, while held), a fast stroke let go
 /// (SLASH), a stroke that turns a full circle (CIRCLE), and a shake of the device (SHAKE, while
-/// IsEnableShake). A touch that begins in the badge slot is left to the slot.
+/// IsEnableShake). A touch that begins in the badge slot is left to the slot (the partner's
+/// special attack).
 /// </summary>
 public class BattleTouch
 {
@@ -81,6 +82,10 @@ public class BattleTouch
 		if (touch.phase == TouchPhase.Began)
 		{
 			mIsIgnore = BadgeSlotUI.IsBadgeSlotScope(touch);
+			if (mIsIgnore)
+			{
+				BattleManager.GetBattleManager.SlotUI.TouchSlot();
+			}
 			mIsTouch = !mIsIgnore;
 			mIsDrag = false;
 			mTouchFrame = 0;

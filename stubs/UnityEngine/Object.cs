@@ -232,6 +232,8 @@ namespace UnityEngine
 	{
 		internal bool mAwoken;
 		internal bool mStarted;
+		/// <summary>An image effect: the material its last OnRenderImage drew with.</summary>
+		internal Material mDrawnWith;
 		internal List<EngineLoop.Routine> mRoutines = new List<EngineLoop.Routine>();
 
 		// There is no immediate-mode GUI layout pass; the flag is kept only.

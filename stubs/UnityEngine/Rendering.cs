@@ -125,6 +125,15 @@ namespace UnityEngine
 		public void SetTexture(string propertyName, Texture value) { mTextures[propertyName] = value; }
 
 		public Texture GetTexture(string propertyName) { Texture t; return mTextures.TryGetValue(propertyName, out t) ? t : null; }
+
+		/// <summary>Its vector and float values, as the screen dump shows them.</summary>
+		internal string Values()
+		{
+			System.Text.StringBuilder b = new System.Text.StringBuilder();
+			foreach (KeyValuePair<string, Vector4> v in mVectors) b.AppendFormat(" {0} ({1:F3}, {2:F3}, {3:F3}, {4:F3})", v.Key, v.Value.x, v.Value.y, v.Value.z, v.Value.w);
+			foreach (KeyValuePair<string, float> f in mFloats) b.AppendFormat(" {0} {1:F3}", f.Key, f.Value);
+			return b.ToString();
+		}
 	}
 
 	/// <summary>

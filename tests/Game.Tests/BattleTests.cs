@@ -187,6 +187,27 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void BeatsSecondBattleCanBeLostToVersionAInItsSecondRound()
+	{
+		BattleManager manager = Start(BattleParam.eBattleID.B1_SPB_02, 100000);
+		foreach (BattleMonster enemy in manager.EnemyList.Cast<BattleMonster>().ToList())
+		{
+			BattleDamage.LocateDamage(BattleDamage.eDamageSrc.PLAYER, DamageParam.eDamageID.PHYSICS_S, player(), enemy.ScreenPosition, 0f);
+		}
+		Run.Frames(40);
+		Assert.Equal(40, BattleParam.GetBattleParam.CurrentEnemySetID);
+
+		// The player left where it stands: the green ball clings and hurts it until its HP is 0.
+		BattlePlayer target = BattlePlayer.GetBattlePlayer;
+		for (int i = 0; i < 200 && !manager.IsSetBattleEndResult(); i++) Run.Frames(60);
+		Assert.Equal(0, target.HP);
+		Assert.True(manager.IsFlag(BattleManager.eFlag.ACTIVE_GAMEOVER));
+		Run.Frames(80);
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("LoadLevel BattleResult"));
+		Assert.False(ResultShare.BattleResult.IsWin);
+	}
+
+	[Fact]
 	public void EveryEnemyOfARoundDefeatedBringsOnTheNextRoundAndOnlyTheLastWins()
 	{
 		BattleManager manager = Start(BattleParam.eBattleID.B1_SPB_01, 100000);

@@ -29,21 +29,34 @@ public class SpecialTests
 		return EngineLoop.ScreenDump().Count(l => l.StartsWith(what));
 	}
 
+	// A tap on the badge slot (the sprite at layout (36, 604)).
+	private static void TapSlot()
+	{
+		int f = EngineLoop.Frame + 1;
+		Input.AddEvent(f, "down", 36, 36);
+		Input.AddEvent(f + 2, "up", 36, 36);
+	}
+
 	[Fact]
-	public void TheSpecialAttackCatchesAndFreezesTheEnemiesSplashesThemAndPutsThemBack()
+	public void ATouchOnTheBadgeSlotStartsThePartnersSpecialItCatchesFreezesSplashesAndPutsTheEnemiesBack()
 	{
 		BattleManager manager = Start();
 		BattleMonster enemy = Assert.Single(manager.EnemyList.Cast<BattleMonster>());
 		Run.Frames(10);
-		Vector2 at = enemy.ScreenPosition;
 
-		Assert.True(SpecialBattleManager.EntrySpecial(SpecialBattleManager.ePartnerType.SHIKI, 3));
-		Assert.False(SpecialBattleManager.EntrySpecial(SpecialBattleManager.ePartnerType.SHIKI, 3));
+		// Without a partner the slot does nothing; with Beat it starts his special.
+		TapSlot();
+		Run.Frames(4);
+		Assert.Null(manager.BattleTaskManager.FindTask(SpecialBattleManager.cTaskName));
+		Vector2 at = enemy.ScreenPosition;
+		PlayerParam.GetPlayerParam.Neku.Partner = PlayerParam.ePartnerType.Beat;
+		TapSlot();
 		Run.Frames(2);
 		Vector2 frozen = enemy.ScreenPosition;
 		Assert.True(manager.IsFlag(BattleManager.eFlag.ACTIVE_SPECIAL));
+		Assert.Equal(SpecialBattleManager.ePartnerType.BEAT, SpecialBattleManager.GetPartnerType);
 		Assert.Equal(SPBattleFeatSub.BTLSPCL_NOISE_STAT.BTLSPL_NOISE_CATCH, SPBattleFeatSub.getInstance().GetSpclNoiseStat());
-		Assert.Equal(0, Shows("sprite Prefabs/Battle/BattleTouch anim 140"));
+		Assert.Equal(0, Shows("sprite Prefabs/Battle/BattleTouch anim 14"));
 
 		// The cut-in (with the voices), then the splashes on the enemy and around the screen.
 		Run.Frames(100);
@@ -56,7 +69,7 @@ public class SpecialTests
 		Assert.Null(manager.BattleTaskManager.FindTask(SpecialBattleManager.cTaskName));
 		Assert.Equal(SPBattleFeatSub.BTLSPCL_NOISE_STAT.BTLSPL_NOISE_UNKNOWN, SPBattleFeatSub.getInstance().GetSpclNoiseStat());
 		Assert.Equal(0, Shows("sprite Prefabs/Battle/Special/SPSplash"));
-		Assert.Equal(1, Shows("sprite Prefabs/Battle/BattleTouch anim 140"));
+		Assert.Equal(1, Shows("sprite Prefabs/Battle/BattleTouch anim 14"));
 		Assert.Equal(at, enemy.ScreenPosition);
 	}
 
