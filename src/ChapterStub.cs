@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -25,6 +26,26 @@ public static class ChapterStub
 	private static string sNextScene;
 	private static int sMailEvent = -1;
 	private static int sEncountRatio;
+
+	/// <summary>
+	/// An event character placed on the field (FldEventNpcInit): its feet, its event, the height
+	/// of its talk icon over the feet.
+	/// </summary>
+	private class EventNpc
+	{
+		public PackedSprite	mSprite;
+		public int			mTalkIcon;
+		public Vector2		mPos;
+		public int			mEvent;
+		public float		mHeight;
+	}
+
+	/// <summary>
+	/// Height of an event character, as the player's (FieldPlayer).
+	/// </summary>
+	private const float cEventNpcHeight = 96f;
+	private static List<int[]> sEventNpcTbl;
+	private static List<EventNpc> sEventNpc = new List<EventNpc>();
 
 	//-Method-----------------------------------------------------------------------------------
 	public static void SetFlag(int inFlag)
@@ -120,11 +141,11 @@ public static class ChapterStub
 	}
 
 	/// <summary>
-	/// The bridge of ex002 is a part of that map's picture, as FldBrakeSaruwataCafe; the roads
-	/// over it are the chapter's own settings.
+	/// The bridge of ex002 is made: the road across it, Ex002toEx003, opens.
 	/// </summary>
 	public static void FldEx002BridgeMake()
 	{
+		FldInitSetRoadStatus(FieldMapJump.eRoad.Ex002toEx003, FieldMapJump.FLD_PASSAGE.ALLPASS);
 	}
 
 	public static void FldInitSetMap(FieldMap.eIdx inMap)
@@ -181,13 +202,74 @@ public static class ChapterStub
 	}
 
 	/// <summary>
-	/// The passers-by and the noise symbols of the field start again: the field has no event
-	/// passers-by, and its noise symbols are the pigs, whose defeat bits (FieldParam.PigFlg) stay.
+	/// The field's event characters are placed again: those of Data/field_event_npc (the chapter as
+	/// PlayerParam.eChapterType, the map as FieldMap.eIdx, x, y, the event as EventList.FLD_EVENT,
+	/// the flag after which the character stands and the flag that sends it away, -1 for none) of
+	/// the current chapter and map, each a placeholder sprite with the TALK icon over it. Called in
+	/// another scene (a chapter script's event end), it only takes them away: the field places
+	/// them when it is entered.
 	/// </summary>
 	public static void FldEventNpcInit()
 	{
+		foreach (EventNpc npc in sEventNpc)
+		{
+			if (npc.mSprite)
+			{
+				Object.Destroy(npc.mSprite.gameObject);
+				FieldTalkIcon.instance.Leave(npc.mTalkIcon);
+			}
+		}
+		sEventNpc.Clear();
+		if (!FieldManager.instance)
+		{
+			return;
+		}
+		if (sEventNpcTbl == null)
+		{
+			sEventNpcTbl = Item.ItemParam.ReadTable("Data/field_event_npc");
+		}
+		foreach (int[] row in sEventNpcTbl)
+		{
+			if (row[0] != (int)PlayerParam.GetPlayerParam.ChapterID || row[1] != Global.GetFieldParam().FldMap
+			 || (row[5] >= 0 && isFlagOFF(row[5])) || (row[6] >= 0 && isFlagON(row[6])))
+			{
+				continue;
+			}
+			EventNpc npc = new EventNpc();
+			npc.mPos = new Vector2(row[2], row[3]);
+			npc.mEvent = row[4];
+			float scale = FieldManager.instance.GetScale(npc.mPos.y);
+			npc.mSprite = PackedSprite.Instantiate(PackedSprite.LoadFromResource("Prefabs/Field/EventNpc"), FieldManager.FieldToWorldPos(npc.mPos, FieldPri.GetPriority(npc.mPos.y)), Quaternion.identity);
+			npc.mSprite.CalcCamera = CalcCamera.GetCamera;
+			npc.mSprite.transform.localScale = new Vector3(scale, scale, 1);
+			npc.mHeight = cEventNpcHeight * scale + 20f;
+			npc.mTalkIcon = FieldTalkIcon.instance.Entry(npc.mPos, npc.mHeight, FieldTalkIcon.TALKICON_ANM.TALK);
+			sEventNpc.Add(npc);
+		}
 	}
 
+	/// <summary>
+	/// The event of the event character at screen point inScrPos, -1 for none. A character is
+	/// touched as the player is (FieldPlayer): 48 units to each side of its feet, from the feet to
+	/// 72 above its talk icon.
+	/// </summary>
+	public static int FldEventNpcAt(Vector3 inScrPos)
+	{
+		Vector2 pos = FieldManager.WorldToFieldPos(Camera.main.ScreenToWorldPoint(inScrPos));
+		foreach (EventNpc npc in sEventNpc)
+		{
+			if (Mathf.Abs(pos.x - npc.mPos.x) < 48f && pos.y > npc.mPos.y && pos.y < npc.mPos.y + npc.mHeight + 72f)
+			{
+				return npc.mEvent;
+			}
+		}
+		return -1;
+	}
+
+	/// <summary>
+	/// The noise symbols of the field start again: they are the pigs, whose defeat bits
+	/// (FieldParam.PigFlg) stay.
+	/// </summary>
 	public static void FldNoiseSymbolInit()
 	{
 	}
@@ -333,8 +415,8 @@ public static class ChapterStub
 
 	/// <summary>
 	/// The field asks each frame of its main state: the chapter's opening movie, the event set for
-	/// the field's entry, then PreMove and Move, then (none of these pending) the mail the chapter
-	/// set, once. Returns the scene to go to (null: stay).
+	/// the field's entry, then PreMove and Move, then (none of these pending) the event of the
+	/// event character tapped, else the mail the chapter set, once. Returns the scene to go to (null: stay).
 	/// </summary>
 	public static string FieldEvent()
 	{
@@ -358,7 +440,13 @@ public static class ChapterStub
 			case PlayerParam.eChapterType.Beat_Day2:	if (!ChapterB2.PreMove()) ChapterB2.Move();	break;
 			case PlayerParam.eChapterType.Beat_Day7:	if (!ChapterB7.PreMove()) ChapterB7.Move();	break;
 			}
-			if (sNextScene == null && sMailEvent >= 0)
+			// A tap on an event character starts its event (FieldCursor does not walk to it).
+			int npcEvent = Input.GetButtonDown("Fire1") ? FldEventNpcAt(Input.mousePosition) : -1;
+			if (sNextScene == null && npcEvent >= 0)
+			{
+				MoveToEvent((EventList.FLD_EVENT)npcEvent);
+			}
+			else if (sNextScene == null && sMailEvent >= 0)
 			{
 				MoveToEvent((EventList.FLD_EVENT)sMailEvent);
 				sMailEvent = -1;

@@ -141,6 +141,10 @@ public class FieldCursor : MonoBehaviour
         {
             return;
         }
+        if (ChapterStub.FldEventNpcAt(lScrPos) >= 0)    // An event character: the field starts its event.
+        {
+            return;
+        }
 
         // Converted with Camera.main, which is taken to be the field camera.
         lScrPos = Camera.main.ScreenToWorldPoint(lScrPos);

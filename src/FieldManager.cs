@@ -170,6 +170,7 @@ public class FieldManager : MonoBehaviour
 		FieldWall.instance.DoStart();
 		FieldCockpit.instance.Entry();
 		FieldPhone.instance.Lock(false);
+		ChapterStub.FldEventNpcInit();
 
 		FieldParam param = Global.GetFieldParam();
 		switch (param.EnterMode)
@@ -292,6 +293,7 @@ public class FieldManager : MonoBehaviour
 		FieldMarker.instance.MapChange();
 		FieldWall.instance.MapChange();
 		FieldTalkIcon.instance.LeaveAll();
+		ChapterStub.FldEventNpcInit();
 		FieldPlayerCol.instance.DoStart();
 		FieldPlayer.instance.DoStart();
 

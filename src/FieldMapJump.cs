@@ -16,7 +16,7 @@ public class FieldMapJump
 		We001toShopR, We003toShop, We004toShop,
 		Ce001toCe002, Ce001toCe003, Ce001toCe004, Ce001toNo008, Ce002toWe001, Ce004toSo001, So001toSo002,
 		So002toEx001, We001toWe003, We003toWe004, We003toWe005, We001toMk001, Ex002toEx003, Ex003toEx004,
-		Ex004toEx005, Ex005toEx006,
+		Ex004toEx005, Ex005toEx006, Ex001toEx002,
 	}
 
 	/// <summary>
@@ -70,6 +70,8 @@ public class FieldMapJump
 		We005_U,
 		Mk001_D,
 		Ex001_U,
+		Ex001_D,
+		Ex002_L,
 		Ex002_R,
 		Ex003_L,
 		Ex003_R,
@@ -164,8 +166,8 @@ public class FieldMapJump
 		/* 35 mk012 */ null,
 		/* 36 mk013 */ null,
 		/* 37 mk014 */ null,
-		/* 38 ex001 */ new LineDst[] { new LineDst(eRoad.So002toEx001, eLine.Ex001_U, FieldMap.eIdx.so002) },
-		/* 39 ex002 */ new LineDst[] { new LineDst(eRoad.Ex002toEx003, eLine.Ex002_R, FieldMap.eIdx.ex003) },
+		/* 38 ex001 */ new LineDst[] { new LineDst(eRoad.So002toEx001, eLine.Ex001_U, FieldMap.eIdx.so002), new LineDst(eRoad.Ex001toEx002, eLine.Ex001_D, FieldMap.eIdx.ex002) },
+		/* 39 ex002 */ new LineDst[] { new LineDst(eRoad.Ex001toEx002, eLine.Ex002_L, FieldMap.eIdx.ex001), new LineDst(eRoad.Ex002toEx003, eLine.Ex002_R, FieldMap.eIdx.ex003) },
 		/* 40 ex003 */ new LineDst[] { new LineDst(eRoad.Ex002toEx003, eLine.Ex003_L, FieldMap.eIdx.ex002), new LineDst(eRoad.Ex003toEx004, eLine.Ex003_R, FieldMap.eIdx.ex004) },
 		/* 41 ex004 */ new LineDst[] { new LineDst(eRoad.Ex003toEx004, eLine.Ex004_L, FieldMap.eIdx.ex003), new LineDst(eRoad.Ex004toEx005, eLine.Ex004_R, FieldMap.eIdx.ex005) },
 		/* 42 ex005 */ new LineDst[] { new LineDst(eRoad.Ex004toEx005, eLine.Ex005_L, FieldMap.eIdx.ex004), new LineDst(eRoad.Ex005toEx006, eLine.Ex005_R, FieldMap.eIdx.ex006) },

@@ -44,6 +44,8 @@ public static class FieldMapLineDst
 		/* We005_U  */ new LineInfo(new Vector2( 840, 1080), FieldMapJump.eDir.U),
 		/* Mk001_D  */ new LineInfo(new Vector2( 840,   40), FieldMapJump.eDir.D),
 		/* Ex001_U  */ new LineInfo(new Vector2( 840, 1080), FieldMapJump.eDir.U),
+		/* Ex001_D  */ new LineInfo(new Vector2( 840,   40), FieldMapJump.eDir.D),
+		/* Ex002_L  */ new LineInfo(new Vector2(  40,  560), FieldMapJump.eDir.L),
 		/* Ex002_R  */ new LineInfo(new Vector2(1640,  560), FieldMapJump.eDir.R),
 		/* Ex003_L  */ new LineInfo(new Vector2(  40,  560), FieldMapJump.eDir.L),
 		/* Ex003_R  */ new LineInfo(new Vector2(1640,  560), FieldMapJump.eDir.R),

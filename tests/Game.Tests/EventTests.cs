@@ -314,6 +314,43 @@ public class EventTests
 	}
 
 	[Fact]
+	public void ATapOnAnEventCharacterPlaysItsEventUntilItsFlagSendsItAway()
+	{
+		// Beat's day 1 on ce001: b_01_w01a's character (Data/field_event_npc, at 1100, 700).
+		FieldParam param = New(PlayerParam.eChapterType.Beat_Day1);
+		param.FlashMovie = -1;
+		param.IsSetEvent = false;
+		param.EnterMode = FieldParam.FLD_ENTERMODE.MENU;
+		param.PlayerPos = new Vector2(840f, 560f);
+		Run.Boot(null);
+		FieldManager.Enter();
+		Run.Frames(20);
+		Assert.True(Shows("sprite Prefabs/Field/EventNpc "));
+		Assert.True(Shows("sprite Prefabs/UI/UI_Field/UI_Field anim 15 "));
+		// Beside it the tap walks; on it, its event plays, and the field is entered where it was left.
+		Walk(1200f, 640f, 2, 120);
+		Assert.EndsWith("LoadLevel Field", LastLoad());
+		Vector2 left = param.PlayerPos;
+		Assert.True(left.x > 1100f);
+		Walk(1100f, 760f, 2, 20);
+		Assert.EndsWith("LoadLevel Event", LastLoad());
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("Log event FLD_EVENT_b_01_w01a"));
+		Tap(480, 300, 80);
+		Assert.EndsWith("LoadLevel Field", LastLoad());
+		Assert.Equal(left, param.PlayerPos);
+		Assert.True(Shows("sprite Prefabs/Field/EventNpc "));
+
+		// w01c (after the battle it leads to) sets b_01_w01: the character is gone.
+		ChapterStub.FldInitSetEvent(EventList.FLD_EVENT.FLD_EVENT_b_01_w01c);
+		Run.Frames(20);
+		Tap(480, 300, 80);
+		Assert.True(ChapterStub.isFlagON((int)ChapterB1.FLG.b_01_w01));
+		Assert.EndsWith("LoadLevel Field", LastLoad());
+		Assert.False(Shows("sprite Prefabs/Field/EventNpc "));
+		Assert.False(Shows("sprite Prefabs/UI/UI_Field/UI_Field anim 15 "));
+	}
+
+	[Fact]
 	public void TheMailAChapterSetPlaysOnceWhenTheFieldIsNextFree()
 	{
 		// B1's 001 sets the first mail; the field plays it after 001, then forgets it.
