@@ -392,6 +392,13 @@ public class EventTests
 		Assert.EndsWith("LoadLevel UI_Shop", LastLoad());
 		Assert.Equal(PlayerParam.eShopType.WE001_S1, PlayerParam.GetPlayerParam.ShopID);
 
+		// B7's 004 makes the bridge of ex002: the road to ex003 that Init closed opens.
+		FieldParam b7 = Event(EventList.FLD_EVENT.FLD_EVENT_b_07_004, PlayerParam.eChapterType.Beat_Day7);
+		Assert.Equal(FieldMapJump.FLD_PASSAGE.STOP, b7.RoadStatus[(int)FieldMapJump.eRoad.Ex002toEx003]);
+		Tap(480, 300, 20);
+		Assert.Equal(FieldMapJump.FLD_PASSAGE.ALLPASS, b7.RoadStatus[(int)FieldMapJump.eRoad.Ex002toEx003]);
+		Assert.Contains(EngineLoop.Log, l => l.EndsWith("Log event FLD_EVENT_b_07_004_i01"));
+
 		// B7's first choice: the second answer sets the flag of the later scene.
 		Event(EventList.FLD_EVENT.FLD_EVENT_b_07_005_i01, PlayerParam.eChapterType.Beat_Day7);
 		Tap(480, 300, 20);
