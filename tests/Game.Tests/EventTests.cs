@@ -340,11 +340,13 @@ public class EventTests
 		Assert.Equal(left, param.PlayerPos);
 		Assert.True(Shows("sprite Prefabs/Field/EventNpc "));
 
-		// w01c (after the battle it leads to) sets b_01_w01: the character is gone.
+		// w01c (after the battle it leads to) sets b_01_w01 and opens ce002: the character is gone.
+		Assert.Equal(FieldMapJump.FLD_PASSAGE.STOP, param.RoadStatus[(int)FieldMapJump.eRoad.Ce001toCe002]);
 		ChapterStub.FldInitSetEvent(EventList.FLD_EVENT.FLD_EVENT_b_01_w01c);
 		Run.Frames(20);
 		Tap(480, 300, 80);
 		Assert.True(ChapterStub.isFlagON((int)ChapterB1.FLG.b_01_w01));
+		Assert.Equal(FieldMapJump.FLD_PASSAGE.ALLPASS, param.RoadStatus[(int)FieldMapJump.eRoad.Ce001toCe002]);
 		Assert.EndsWith("LoadLevel Field", LastLoad());
 		Assert.False(Shows("sprite Prefabs/Field/EventNpc "));
 		Assert.False(Shows("sprite Prefabs/UI/UI_Field/UI_Field anim 15 "));
