@@ -416,7 +416,8 @@ public static class ChapterStub
 	/// <summary>
 	/// The field asks each frame of its main state: the chapter's opening movie, the event set for
 	/// the field's entry, then PreMove and Move, then (none of these pending) the event of the
-	/// event character tapped, else the mail the chapter set, once. Returns the scene to go to (null: stay).
+	/// event character tapped, else the mail the chapter set, once. Returns the scene to go to
+	/// (null: stay).
 	/// </summary>
 	public static string FieldEvent()
 	{
