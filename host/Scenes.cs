@@ -43,7 +43,7 @@ public static class Scenes
 			} },
 		// The field scene (FieldManager.Enter): the field's components in the order the data flows
 		// (cursor, player body, player, camera (the scene's main camera), markers, HUD), the
-		// ground under every map (each map is the rectangle 0..1680 x 0..1120, FieldDef; the
+		// ground under the map (FieldManager fits it to each map's rectangle, FieldDef; the
 		// player's body walks the XZ plane) and FieldManager last.
 		{ FieldManager.cSceneName, () =>
 			{

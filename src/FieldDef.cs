@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Per map table number (FieldMap.IdxToNo): the camera's clamp frame, the frame that depth
 /// priorities span, and the passers-by the map holds. Every map is the rectangle 0..1680 x
-/// 0..1120 in field units (y up): the camera centre stays half a view (420 x 280) inside it.
+/// 0..1120 in field units (y up), but ex004 and ex006 are 0..2240 wide: the camera centre stays
+/// half a view (420 x 280) inside it.
 /// </summary>
 public static class FieldDef
 {
@@ -70,9 +71,9 @@ public static class FieldDef
 		/* ex001        */ new MapDef(new Rect(420, 280, 840, 560), new Rect(0, 0, 1680, 1120),  0),
 		/* ex002        */ new MapDef(new Rect(420, 280, 840, 560), new Rect(0, 0, 1680, 1120),  0),
 		/* ex003        */ new MapDef(new Rect(420, 280, 840, 560), new Rect(0, 0, 1680, 1120),  0),
-		/* ex004        */ new MapDef(new Rect(420, 280, 840, 560), new Rect(0, 0, 1680, 1120),  0),
+		/* ex004        */ new MapDef(new Rect(420, 280, 1400, 560), new Rect(0, 0, 2240, 1120),  0),
 		/* ex005        */ new MapDef(new Rect(420, 280, 840, 560), new Rect(0, 0, 1680, 1120),  0),
-		/* ex006        */ new MapDef(new Rect(420, 280, 840, 560), new Rect(0, 0, 1680, 1120),  0),
+		/* ex006        */ new MapDef(new Rect(420, 280, 1400, 560), new Rect(0, 0, 2240, 1120),  0),
 		/* ex007        */ new MapDef(new Rect(420, 280, 840, 560), new Rect(0, 0, 1680, 1120),  0),
 		/* ShopCe002    */ new MapDef(new Rect(420, 280, 840, 560), new Rect(0, 0, 1680, 1120),  0),
 		/* ShopCe004    */ new MapDef(new Rect(420, 280, 840, 560), new Rect(0, 0, 1680, 1120),  0),

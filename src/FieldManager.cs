@@ -310,7 +310,8 @@ public class FieldManager : MonoBehaviour
 
 	/// <summary>
 	/// The current map becomes known (its name shows on the arrows that lead to it) and, as an
-	/// area, the top menu's current one; its depth frame is taken and its parts are placed.
+	/// area, the top menu's current one; its depth frame is taken, the ground fitted to it and its
+	/// parts are placed.
 	/// </summary>
 	private void EnterMap()
 	{
@@ -322,6 +323,11 @@ public class FieldManager : MonoBehaviour
 			PlayerParam.GetPlayerParam.MenuMap = area;
 		}
 		FieldPri.Setup_Pri();
+		// The scene's ground covers the map's frame: the player walks up to its edges and no further.
+		Rect frame = FieldDef.GetPriFrame((int)FieldMap.IdxToNo((FieldMap.eIdx)param.FldMap));
+		BoxCollider ground = GameObject.Find("FieldGround").GetComponent<BoxCollider>();
+		ground.center = new Vector3(frame.center.x, 0f, frame.center.y);
+		ground.size = new Vector3(frame.width, 1f, frame.height);
 
 		if (mParts != null)
 		{
