@@ -126,6 +126,11 @@ public class FieldTests
 		Touch(1800f, 800f, 30);
 		Assert.True(Global.GetFieldParam().PlayerPos.x <= 1680f);
 		Assert.DoesNotContain(EngineLoop.Log, l => l.EndsWith("plays SE_mapjump_guard"));
+
+		// ex004 is 2240 wide: its ground goes on past 1680.
+		Start(FieldParam.FLD_ENTERMODE.MENU, FieldMap.eIdx.ex004, 1600f, 800f);
+		Touch(1900f, 800f, 40);
+		Assert.True(Global.GetFieldParam().PlayerPos.x > 1700f);
 	}
 
 	[Fact]
