@@ -55,9 +55,7 @@ public static class Scenes
 				new GameObject("FieldMarker", typeof(FieldMarker));
 				new GameObject("FieldWall", typeof(FieldWall));
 				new GameObject("FieldUI", typeof(FieldChain), typeof(FieldCockpit), typeof(FieldPhone), typeof(FieldSave), typeof(FieldTalkIcon), typeof(FieldBadge), typeof(FieldScan));
-				BoxCollider ground = new GameObject("FieldGround", typeof(BoxCollider)).GetComponent<BoxCollider>();
-				ground.center = new Vector3(840f, 0f, 560f);
-				ground.size = new Vector3(1680f, 1f, 1120f);
+				new GameObject("FieldGround", typeof(BoxCollider));
 				new GameObject("FieldManager", typeof(FieldManager));
 			} },
 		// The battle scene: BattleManager runs the battle that BattleParam names.
