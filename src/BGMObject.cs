@@ -99,7 +99,7 @@ public class BGMObject : SoundObject
 		yield return downLoadObject;
 		
 		// ダウンロード完了
-		if(downLoadObject != null) {
+		if(downLoadObject != null && string.IsNullOrEmpty(downLoadObject.error)) {
 			// The bytes are copied into unmanaged memory because the engine keeps a pointer to
 			// them. That memory must stay allocated until the sound is destroyed, and Update frees
 			// it.

@@ -88,5 +88,8 @@ namespace UnityEngine
 		}
 
 		public byte[] bytes { get; private set; }
+
+		/// <summary>Null: a download here gives bytes in every case (see above), so none fails.</summary>
+		public string error { get { return null; } }
 	}
 }
