@@ -194,9 +194,9 @@ namespace BlackHoleChild
 			SpeedMax		= ParentPsychics.RankParam.RankValue[3] * cDeadLength;			// 飛び散る速度(ブラックホールの中心)
 			
 			// Speed falls linearly from SpeedMax at the centre toward SpeedMin; e.g. SpeedMin 3,
-			// SpeedMax 15, Range 30 give slope -1.2 and offset 123, so speed is 123 at distance 0.
-			SlopeOfEquation		= (SpeedMax-SpeedMin) / -Range * 3.0f;					// 一次関数の傾き
-			OffsetOfEquation	= SpeedMax - SlopeOfEquation * Range * 3.0f;	// 一次関数のオフセット値
+			// SpeedMax 15, Range 30 give slope -0.4 and offset 15, so speed is 15 at distance 0.
+			SlopeOfEquation		= (SpeedMax-SpeedMin) / -Range;					// 一次関数の傾き
+			OffsetOfEquation	= SpeedMax;	// 一次関数のオフセット値
 			
 			CenterSprite = new AnimSprite( inPrefabInfo.CreateSprite(Vector2.zero) );
 			CenterSprite.Hide(true);

@@ -137,6 +137,9 @@ public class PsychicTests
 	{
 		BattleMonster enemy = Start(BadgeParam.ePsychicsType.BLACKHOLE_C);
 		Circle(enemy.ScreenPosition - new Vector2(0, 192), 10);
+		// The pull runs from the rank's minimum speed at its range to its maximum at the centre.
+		Assert.False(enemy.IsDead);
+		Run.Frames(40);
 		Assert.True(enemy.IsDead);
 		Assert.Equal(enemy.Exp, BattleManager.GetBattleManager.Result.ResultExp);
 
