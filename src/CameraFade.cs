@@ -130,6 +130,7 @@ public class CameraFade : MonoBehaviour
 		{
 			FadeFrame = 0;
 			LimitFrame = 0;
+			TargetScreenOverlayColor		=	newScreenOverlayColor;
 			SetScreenOverlayColor( newScreenOverlayColor );
 			if( inFadeEndDelegate != null )
 			{
@@ -190,7 +191,7 @@ public class CameraFade : MonoBehaviour
 	public bool IsFade()
 	{
 		// True until the current colour equals the last target exactly; an instant fade also sets
-		// no target here.
+		// the target.
 		return CurrentScreenOverlayColor != TargetScreenOverlayColor;
 	}
 }

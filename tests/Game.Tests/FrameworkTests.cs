@@ -93,5 +93,11 @@ public class FrameworkTests
 		Assert.Equal(1, ended);
 		Run.Frames(5);
 		Assert.Equal(1, ended);
+
+		// A fade of no length in the middle of another ends it at the new colour.
+		CameraFade.Instance.StartFade(Color.black, 0.1f);
+		Run.Frames(2);
+		CameraFade.Instance.StartFade(Color.white, 0f);
+		Assert.False(CameraFade.Instance.IsFade());
 	}
 }
