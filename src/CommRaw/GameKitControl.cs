@@ -941,6 +941,7 @@ namespace CommRaw
 					touchstock[i] = new TouchState();
 				}
 			}
+			players[0].Copy( players[4] );
 			if( MiscParam.GetMiscParam.MyAccount != string.Empty && MiscParam.GetMiscParam.MyAccount != null )
 			{
 				_openPicker( (int)CommMode.MBSPARENT, MiscParam.GetMiscParam.MyAccount );
