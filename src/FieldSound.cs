@@ -231,10 +231,9 @@ public class FieldSound
 
 		// シナリオ進行状況で、使用するBGMのテーブル番号を決定
 		int iScenarioFlag = (int)PlayerParam.GetPlayerParam.ChapterID;
-		// Chapters above 22 reuse the tables from the start: chapter 25 uses table 3. Values 22
-		// and 45 or more fall outside the table.
-		if( iScenarioFlag > 22 )
-			iScenarioFlag -= 22;
+		// Chapters from 22 on reuse the tables from the start: chapter 25 uses table 3.
+		if( iScenarioFlag >= 22 )
+			iScenarioFlag %= 22;
 
 		int[] BgmSet = _fld_bgm[ iScenarioFlag ];
 
