@@ -39,6 +39,7 @@ public class LoadingIndicator : MonoBehaviour
 		else if (IsDraw == true)
 		{
 			IsSet = false;
+			IsDraw = false;
 		}
 	}
 
