@@ -206,6 +206,7 @@ public class SPEffUsefulSplashEnm
 			Vector2 screenPosition = next.ScreenPosition;
 			SPEffectOneSplash item = new SPEffectOneSplash(4, this.mPartnerType, this.mZOffset, screenPosition);
 			this.mSplashList.Add(item);
+			this.mNoizeCount++;
 			// BG_city_ambiL is used as the no-sound marker.
 			if (this.mSeLabel != SoundManager.eSELabel.BG_city_ambiL)
 			{
