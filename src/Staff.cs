@@ -850,7 +850,7 @@ public class Staff : MonoBehaviour
                     switch (_fadeKind)
                     {
                         case FADE_KIND.CHANGE:
-                            _fadeColor += _fadeColorV;
+                            _fadeColor += _fadeColorV * (Time.deltaTime * DELTA_SEC);
                             // The level is clamped at 1 and the state goes back to IDLE on the
                             // same Update. The last colour write below still uses the clamped
                             // value.
@@ -864,7 +864,7 @@ public class Staff : MonoBehaviour
                             _sprChange[_partNumber, _changeNumber].Color = new Color(_fadeColor, _fadeColor, _fadeColor, _fadeColor);
                             break;
                         case FADE_KIND.NAME:
-                            _fadeColor += _fadeColorV;
+                            _fadeColor += _fadeColorV * (Time.deltaTime * DELTA_SEC);
                             if (_fadeColor >= 1.0f)
                             {
                                 _fadeColor = 1.0f;
@@ -875,7 +875,7 @@ public class Staff : MonoBehaviour
                             _sprName[_nameNumber].Color = new Color(_fadeColor, _fadeColor, _fadeColor, _fadeColor);
                             break;
                         case FADE_KIND.CHANGE_NAME:
-                            _fadeColor += _fadeColorV;
+                            _fadeColor += _fadeColorV * (Time.deltaTime * DELTA_SEC);
                             if (_fadeColor >= 1.0f)
                             {
                                 _fadeColor = 1.0f;
@@ -887,7 +887,7 @@ public class Staff : MonoBehaviour
                             _sprName[_nameNumber].Color = new Color(_fadeColor, _fadeColor, _fadeColor, _fadeColor);
                             break;
                         case FADE_KIND.PART:
-                            _fadeColor += _fadeColorV;
+                            _fadeColor += _fadeColorV * (Time.deltaTime * DELTA_SEC);
                             if (_fadeColor >= 1.0f)
                             {
                                 _fadeColor = 1.0f;
@@ -912,7 +912,7 @@ public class Staff : MonoBehaviour
                     switch (_fadeKind)
                     {
                         case FADE_KIND.CHANGE:
-                            _fadeColor -= _fadeColorV;
+                            _fadeColor -= _fadeColorV * (Time.deltaTime * DELTA_SEC);
                             if (_fadeColor <= 0f)
                             {
                                 _fadeColor = 0f;
@@ -931,7 +931,7 @@ public class Staff : MonoBehaviour
                             }
                             break;
                         case FADE_KIND.NAME:
-                            _fadeColor -= _fadeColorV;
+                            _fadeColor -= _fadeColorV * (Time.deltaTime * DELTA_SEC);
                             if (_fadeColor <= 0f)
                             {
                                 _fadeColor = 0f;
@@ -947,7 +947,7 @@ public class Staff : MonoBehaviour
                             }
                             break;
                         case FADE_KIND.CHANGE_NAME:
-                            _fadeColor -= _fadeColorV;
+                            _fadeColor -= _fadeColorV * (Time.deltaTime * DELTA_SEC);
                             if (_fadeColor <= 0f)
                             {
                                 _fadeColor = 0f;
@@ -971,7 +971,7 @@ public class Staff : MonoBehaviour
                             }
                             break;
                         case FADE_KIND.PART:
-                            _fadeColor -= _fadeColorV;
+                            _fadeColor -= _fadeColorV * (Time.deltaTime * DELTA_SEC);
                             if (_fadeColor <= 0f)
                             {
                                 _fadeColor = 0f;
@@ -1007,7 +1007,7 @@ public class Staff : MonoBehaviour
                             }
                             break;
                         case FADE_KIND.PART_NAME:
-                            _fadeColor -= _fadeColorV;
+                            _fadeColor -= _fadeColorV * (Time.deltaTime * DELTA_SEC);
                             if (_fadeColor <= 0f)
                             {
                                 _fadeColor = 0f;
