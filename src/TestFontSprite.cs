@@ -83,10 +83,10 @@ public class TestFontSprite : MonoBehaviour
         Transform transform = Camera.main.transform;
         // Quad corners are rotated by the main camera's orientation, so the quad faces the camera,
         // but only as it was at this moment.
-        this.Vertices[0] = base.transform.position + transform.TransformDirection(this.LocalVertices[0]);
-        this.Vertices[1] = base.transform.position + transform.TransformDirection(this.LocalVertices[1]);
-        this.Vertices[2] = base.transform.position + transform.TransformDirection(this.LocalVertices[2]);
-        this.Vertices[3] = base.transform.position + transform.TransformDirection(this.LocalVertices[3]);
+        this.Vertices[0] = transform.TransformDirection(this.LocalVertices[0]);
+        this.Vertices[1] = transform.TransformDirection(this.LocalVertices[1]);
+        this.Vertices[2] = transform.TransformDirection(this.LocalVertices[2]);
+        this.Vertices[3] = transform.TransformDirection(this.LocalVertices[3]);
         this.RenderMesh.Clear();
         this.RenderMesh.vertices = this.Vertices;
         this.RenderMesh.colors = this.Colors;
