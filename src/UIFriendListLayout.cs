@@ -2803,7 +2803,7 @@ public class UIFriendListLayout : MonoBehaviour
 			for (int i = 0; i < 9; i++) {
 				rank_text[i].Hide(true);
 			}
-			chara_spr[0].Hide(true);
+			if (chara_spr[0]) chara_spr[0].Hide(true);
 			detail_text[1].Hide(true);
 			tweet_spr[0].Hide(true);
 			tweet_spr[1].Hide(true);
@@ -2896,7 +2896,7 @@ public class UIFriendListLayout : MonoBehaviour
 			rank_text[i].gameObject.active = false;
 		}
 		for (int i = 0; i < 3; i++) {
-			chara_spr[i].gameObject.active = false;
+			if (chara_spr[i]) chara_spr[i].gameObject.active = false;
 		}
 		for (int i = 0; i < 6; i++) {
 			rank_spr[i].gameObject.active = false;
@@ -3154,7 +3154,7 @@ public class UIFriendListLayout : MonoBehaviour
 					case -1:
 						mItemListTop-=240.0f * Time.deltaTime;
 						if ((drugofs < (70.0f/2))&&((mItemListTop % 70) > (70.0f/2))) {
-							mItemListTop = (int)(mItemListTop / 70) * platedis;
+							mItemListTop = ((int)(mItemListTop / 70) + 1) * platedis;
 							mScrollDir = 0;
 						}
 						break;
@@ -3167,7 +3167,7 @@ public class UIFriendListLayout : MonoBehaviour
 						} else {
 							mItemListTop-=240.0f * Time.deltaTime;
 							if ((mItemListTop % 70) > (70.0f/2)) {
-								mItemListTop = (int)(mItemListTop / 70) * platedis;
+								mItemListTop = ((int)(mItemListTop / 70) + 1) * platedis;
 							}
 						}
 						break;
@@ -3325,7 +3325,7 @@ public class UIFriendListLayout : MonoBehaviour
 							rank_text[i].gameObject.active = true;
 						}
 						for (int i = 0; i < 3; i++) {
-							chara_spr[i].gameObject.active = true;
+							if (chara_spr[i]) chara_spr[i].gameObject.active = true;
 						}
 						for (int i = 0; i < 6; i++) {
 							rank_spr[i].gameObject.active = true;
@@ -3404,7 +3404,7 @@ public class UIFriendListLayout : MonoBehaviour
 									rank_text[i].gameObject.active = true;
 								}
 								for (int i = 0; i < 3; i++) {
-									chara_spr[i].gameObject.active = true;
+									if (chara_spr[i]) chara_spr[i].gameObject.active = true;
 								}
 								for (int i = 0; i < 6; i++) {
 									rank_spr[i].gameObject.active = true;
@@ -3614,7 +3614,7 @@ public class UIFriendListLayout : MonoBehaviour
 						rank_text[i].gameObject.active = true;
 					}
 					for (int i = 0; i < 3; i++) {
-						chara_spr[i].gameObject.active = true;
+						if (chara_spr[i]) chara_spr[i].gameObject.active = true;
 					}
 					for (int i = 0; i < 6; i++) {
 						rank_spr[i].gameObject.active = true;
