@@ -610,7 +610,7 @@ public partial class UI_MiniGameResult : MonoBehaviour
                     if (Random.Range(0, 2) == 0)
                     {
                         OtosuMenuObj.retrycount = 0f;
-                        wkU16b = 20;
+                        wkU16b = 10;
                         CommRaw.GameKitControl.SendPickerKindParent();
                     }
                     break;
