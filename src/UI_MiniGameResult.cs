@@ -338,7 +338,8 @@ public partial class UI_MiniGameResult : MonoBehaviour {
 		/* Constructor.   */
 		public PRCSEQ()	{
 			// The default constructor gives a Main table of PROC_MAXBOOT entries, which Copy
-			// fills. The second constructor keeps the given array, which can be any length.
+			// replaces with a copy of the source's. The second constructor keeps the given array,
+			// which can be any length.
 			Main = new PRCFUNC[PROC_MAXBOOT];
 		}
 
@@ -367,11 +368,8 @@ public partial class UI_MiniGameResult : MonoBehaviour {
 		public void Copy(PRCSEQ iSeq)
 		{
 			Init = iSeq.Init;
-			// Copies exactly PROC_MAXBOOT entries, so both Main arrays must have at least that
-			// length.
-			for(int i = 0; i < PROC_MAXBOOT; i++) {
-				Main[i] = iSeq.Main[i];
-			}
+			// Copies the source Main table into a new array of the same length.
+			Main = (iSeq.Main == null) ? null : (PRCFUNC[])iSeq.Main.Clone();
 			Regr = iSeq.Regr;
 			Draw = iSeq.Draw;
 			Term = iSeq.Term;
@@ -404,7 +402,7 @@ public partial class UI_MiniGameResult : MonoBehaviour {
 		/****************************************/
 		public void Copy(PrcLayer iLayer)
 		{
-			// Function tables are copied entry by entry into this layer's own array, so later
+			// Function tables are copied into a new array of this layer's own, so later
 			// changes to the source array do not reach this layer.
 			SeqTbl.Copy(iLayer.SeqTbl);
 			crtStep = iLayer.crtStep;
@@ -834,9 +832,10 @@ public partial class UI_MiniGameResult : MonoBehaviour {
 		/****************************************/
 		public void QueNextProcsetCls(PRCSEQ iseq,params object[] args) {
 			// After QueNextProcset, crt_dpth points at the copied layer, so Term and Init here
-			// apply to that copy and not to the layer that holds iseq.Main.
+			// apply to the layer below it, which holds iseq.Main.
 			QueNextProcset(iseq.Main);
-			PrcLayer pLayer = prc_layer[crt_dpth];
+			PrcLayer pLayer = prc_layer[crt_dpth - 1];
+			pLayer.SeqTbl.Init = iseq.Init;
 			pLayer.SeqTbl.Term = iseq.Term;
 			S_InvokeInit(pLayer, args);
 		}
