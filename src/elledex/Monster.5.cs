@@ -1259,7 +1259,7 @@ namespace elledex {
 					}
 				}
 
-				_shot.hit = mMonster.BtlDmg_DisplayID((DamageParam.eDamageID)_shot.dmgID, new Vector2(_shot.pos.x, _shot.pos.y + _shot.pos.z));
+				_shot.hit = mMonster.BtlDmg_DisplayID((DamageParam.eDamageID)_shot.dmgID, new Vector2(_shot.pos.x, _shot.pos.y - _shot.pos.z));
 
 				mMonster.BtlAnm_Main(_anm);
 			}
