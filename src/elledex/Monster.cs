@@ -697,7 +697,7 @@ namespace elledex
             _BtlAnm_Name = anim;
             if (this.mSprite != null)
             {
-                this.mSprite.PlayAnimation(this._BtlAnm_Name);
+                this.mSprite.PlayAnimation(this._BtlAnm_Name, inIsSetAnim);
             }
         }
 
