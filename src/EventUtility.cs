@@ -19,7 +19,7 @@ public class EventUtility
 	/// </summary>
 	public static float WgtToPri(EventDef.SORT inWgt)
 	{
-		return -(float)(int)inWgt;
+		return -(float)inWgt;
 	}
 
 	/// <summary>

@@ -21,7 +21,7 @@ public partial class UIButtonLayout : MonoBehaviour {
 
         // hpAdd is recomputed from the current partner on every call, so it follows a partner
         // switch.
-        Me_Work.status[0].hpAdd = Me_Work.ME_GetHpAdd((ushort)(int)param.Neku.Partner);
+        Me_Work.status[0].hpAdd = Me_Work.ME_GetHpAdd((ushort)param.Neku.Partner);
         statusnumspr[5].gameObject.active = true;
         if(Me_Work.status[0].hpAdd<0) {
             // Negative gains are shown red with an explicit minus on the absolute value. Zero and
@@ -621,11 +621,11 @@ public partial class UIButtonLayout : MonoBehaviour {
         float a,b;
         if(cursoranimcount>=0.2f) {
             float x = 0.2f - (cursoranimcount - 0.2f);
-            a = (float)8f * (x/0.2f);
-            b = (float)8f * (x/0.2f);
+            a = 8f * (x/0.2f);
+            b = 8f * (x/0.2f);
         }else{
-            a = (float)8f * (cursoranimcount/0.2f);
-            b = (float)8f * (cursoranimcount/0.2f);
+            a = 8f * (cursoranimcount/0.2f);
+            b = 8f * (cursoranimcount/0.2f);
         }
 
         CursorSpr[0].SetOffset(new Vector3( -a, b, 0f));

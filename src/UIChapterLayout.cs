@@ -2011,7 +2011,7 @@ public class UIChapterLayout : MonoBehaviour
 			helpwin_spr[(int)HELPOBJ_.LEFTBTN].PlayAnim((int)ANIMHLP_.HelpLeftLck);
 		}
 		
-		if( helpPage == (int)3)
+		if( helpPage == 3)
 		{
 			helpwin_spr[(int)HELPOBJ_.RIGHTBTN].PlayAnim((int)ANIMHLP_.HelpRightLck);
 		}
@@ -2108,7 +2108,7 @@ public class UIChapterLayout : MonoBehaviour
 				helpwin_spr[(int)HELPOBJ_.TOPBTN].PlayAnim(isJP ? (int)ANIMHLP_.HelpTopOff : (int)ANIMHLP_.HelpTopOffE);
 			}
 		}
-		if( helpPage < (int)3)
+		if( helpPage < 3)
 		{
 			if( mUITouch.isClickRect(calctouchoffset(new Rect(720, 574, 132, 48))) )
 			{
