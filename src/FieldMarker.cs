@@ -291,7 +291,7 @@ public class FieldMarker : MonoBehaviour
 	{
 		// If the map has no line table, nothing is built and mMarker keeps its previous value,
 		// while num stays at the 0 that Start or MapChange set.
-		int fldMap = (int)Global.GetFieldParam().FldMap;
+		int fldMap = Global.GetFieldParam().FldMap;
 		if (FieldMapJump.cLineDstTbl[fldMap] == null)
 		{
 			return;
@@ -439,7 +439,7 @@ public class FieldMarker : MonoBehaviour
 
 	public static int GetNameAnimEx()
 	{
-		return (int)cName[(int)Global.GetFieldParam().FldMap];
+		return (int)cName[Global.GetFieldParam().FldMap];
 	}
 
 	public static int GetNameAnim(FieldMap.eIdx inMap)

@@ -163,9 +163,9 @@ public class FieldPlayerCol : MonoBehaviour
 				{
 					if (flag)
 					{
-						// Destinations below 70 on a wall line block the player; higher values
+						// Destinations other than shops on a wall line block the player; shops
 						// take no action here.
-						if ((int)lineDst.mDstMap < 70)
+						if (lineDst.mDstMap < FieldMap.eIdx.ShopCe002)
 						{
 							Global.GetFieldParam().PlayerPos = playerPos;
 							Global.GetFieldParam().PlayerVec = Vector2.zero;
@@ -199,11 +199,11 @@ public class FieldPlayerCol : MonoBehaviour
 					{
 						// Chapter and flag conditions hold the player on certain exits until the
 						// story flag is set.
-						if (PlayerParam.GetPlayerParam.ChapterID == PlayerParam.eChapterType.Shiki_Day2 && (int)Global.GetFieldParam().FldMap == 17 && lineDst.mDstMap == FieldMap.eIdx.ce004 && ChapterStub.isFlagOFF(44))
+						if (PlayerParam.GetPlayerParam.ChapterID == PlayerParam.eChapterType.Shiki_Day2 && Global.GetFieldParam().FldMap == 17 && lineDst.mDstMap == FieldMap.eIdx.ce004 && ChapterStub.isFlagOFF(44))
 						{
 							return;
 						}
-						if (PlayerParam.GetPlayerParam.ChapterID == PlayerParam.eChapterType.Joshua_Day1 && (int)Global.GetFieldParam().FldMap == 3 && (int)lineDst.mDstMap == 0 && ChapterStub.isFlagOFF(35))
+						if (PlayerParam.GetPlayerParam.ChapterID == PlayerParam.eChapterType.Joshua_Day1 && Global.GetFieldParam().FldMap == 3 && lineDst.mDstMap == FieldMap.eIdx.ce001 && ChapterStub.isFlagOFF(35))
 						{
 							return;
 						}
