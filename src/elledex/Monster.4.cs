@@ -715,9 +715,9 @@ namespace elledex {
 			{
 			Vector2     wkVec;
 
-				// The angle step is the octal literal 011, which is 9 degrees, so sample i sits at
-				// i*9 degrees on the ellipse.
-				wkVec = BtlMath_Ellipse_Deg( i * 011, Length, Flat );
+				// The angle step is 11 degrees (C# has no octal literals), so sample i sits at
+				// i*11 degrees on the ellipse.
+				wkVec = BtlMath_Ellipse_Deg( i * 11, Length, Flat );
 				wkVec.x += pos.x;
 				wkVec.y += pos.y;
 
