@@ -63,6 +63,8 @@ public class ChapterB1 {
 		}
 
 		// 各道の状態初期化設定
+		// Every road is closed first, then the shop roads and the opening route are opened.
+		ChapterStub.FldInitSetRoadAllSet( FieldMapJump.FLD_PASSAGE.STOP );
 		ChapterStub.FldInitSetRoadStatus(	FieldMapJump.eRoad.ShopStart,		FieldMapJump.FLD_PASSAGE.ALLPASS );
 		ChapterStub.FldInitSetRoadStatus(	FieldMapJump.eRoad.Ce004toShop,		FieldMapJump.FLD_PASSAGE.ALLPASS );
 		ChapterStub.FldInitSetRoadStatus(	FieldMapJump.eRoad.No001toShop,		FieldMapJump.FLD_PASSAGE.ALLPASS );
@@ -77,8 +79,6 @@ public class ChapterB1 {
 
 		ChapterStub.FldInitSetRoadStatus(	FieldMapJump.eRoad.Ea003toShopL,	FieldMapJump.FLD_PASSAGE.ALLPASS );
 		ChapterStub.FldInitSetRoadStatus(	FieldMapJump.eRoad.Ea003toShopR,	FieldMapJump.FLD_PASSAGE.ALLPASS );
-		// The order matters: the shop roads are opened before FldInitSetRoadAllSet(STOP) below.
-		// Whether they survive that call depends on what it resets.
 		ChapterStub.FldCloseDarkRamen();
 
 		ChapterStub.FldInitSetRoadStatus(	FieldMapJump.eRoad.We001toShopM,	FieldMapJump.FLD_PASSAGE.ALLPASS );
@@ -87,9 +87,6 @@ public class ChapterB1 {
 		ChapterStub.FldInitSetRoadStatus(	FieldMapJump.eRoad.We004toShop,		FieldMapJump.FLD_PASSAGE.ALLPASS );
 		ChapterStub.FldInitSetMap( FieldMap.eIdx.ce001 );
 		ChapterStub.FldInitSetEvent( EventList.FLD_EVENT.FLD_EVENT_b_01_001 );
-
-		// Every road is closed here, then only the opening route is reopened below.
-		ChapterStub.FldInitSetRoadAllSet( FieldMapJump.FLD_PASSAGE.STOP );
 
 		ChapterStub.FldInitSetRoadStatus(	FieldMapJump.eRoad.Ce001toCe004,	FieldMapJump.FLD_PASSAGE.ALLPASS );
 

@@ -8,6 +8,8 @@ public class ChapterB2
 		{
 			ChapterStub.SetFlag(0);
 		}
+		// Every road is closed first, then the shop roads and the opening route are opened.
+		ChapterStub.FldInitSetRoadAllSet(FieldMapJump.FLD_PASSAGE.STOP);
 		ChapterStub.FldInitSetRoadStatus(FieldMapJump.eRoad.ShopStart, FieldMapJump.FLD_PASSAGE.ALLPASS);
 		ChapterStub.FldInitSetRoadStatus(FieldMapJump.eRoad.Ce004toShop, FieldMapJump.FLD_PASSAGE.ALLPASS);
 		ChapterStub.FldInitSetRoadStatus(FieldMapJump.eRoad.No001toShop, FieldMapJump.FLD_PASSAGE.ALLPASS);
@@ -28,9 +30,6 @@ public class ChapterB2
 		ChapterStub.FldInitSetRoadStatus(FieldMapJump.eRoad.We004toShop, FieldMapJump.FLD_PASSAGE.ALLPASS);
 		ChapterStub.FldInitSetMap(FieldMap.eIdx.ce001);
 		ChapterStub.FldInitSetEvent(EventList.FLD_EVENT.FLD_EVENT_b_02_001);
-		// Closes every road after the shop roads above were opened, so the call order decides what
-		// stays open. Check that the shop roads still pass after this before moving lines.
-		ChapterStub.FldInitSetRoadAllSet(FieldMapJump.FLD_PASSAGE.STOP);
 		ChapterStub.FldInitSetRoadStatus(FieldMapJump.eRoad.Ce001toCe002, FieldMapJump.FLD_PASSAGE.ALLPASS);
 		ChapterStub.FldInitSetRoadStatus(FieldMapJump.eRoad.Ce001toCe004, FieldMapJump.FLD_PASSAGE.ALLPASS);
 		ChapterStub.FldInitSetRoadStatus(FieldMapJump.eRoad.Ce004toSo001, FieldMapJump.FLD_PASSAGE.ALLPASS);

@@ -91,9 +91,10 @@ public class EventTests
 	[Fact]
 	public void BeatsFirstDayRunsItsOpeningEventsWalkAndBattleFromTheField()
 	{
-		// Init: ce001, the opening movie and event, every road closed but the way south.
+		// Init: ce001, the opening movie and event, the shops open, every other road closed but the way south.
 		FieldParam param = New(PlayerParam.eChapterType.Beat_Day1);
 		Assert.Equal((int)FieldMap.eIdx.ce001, param.FldMap);
+		Assert.Equal(FieldMapJump.FLD_PASSAGE.ALLPASS, param.RoadStatus[(int)FieldMapJump.eRoad.Ce004toShop]);
 		Assert.Equal(FieldMapJump.FLD_PASSAGE.STOP, param.RoadStatus[(int)FieldMapJump.eRoad.Ce001toCe002]);
 		Assert.Equal(FieldMapJump.FLD_PASSAGE.ALLPASS, param.RoadStatus[(int)FieldMapJump.eRoad.Ce001toCe004]);
 		Run.Boot(null);
@@ -437,6 +438,10 @@ public class EventTests
 		Assert.False(ChapterStub.CheickItemTreasureHave(712, 2));
 		ChapterB7.Init();
 		Assert.True(ChapterStub.isFlagON((int)ChapterB7.FLG.b_07_GameClear));
+		// B2 opens the shops and its route; the other roads stay closed.
+		param = New(PlayerParam.eChapterType.Beat_Day2);
+		Assert.Equal(FieldMapJump.FLD_PASSAGE.ALLPASS, param.RoadStatus[(int)FieldMapJump.eRoad.We001toShopM]);
+		Assert.Equal(FieldMapJump.FLD_PASSAGE.STOP, param.RoadStatus[(int)FieldMapJump.eRoad.Ce002toWe001]);
 
 		// Badges: a master badge to the adventure badges, a stock one to the stock.
 		ChapterStub.SetMasterBadge(253);
