@@ -179,8 +179,8 @@ public partial class UIBadgeLayout : MonoBehaviour
 				}
 			}
 			int num = 0;
-			// Stock holds 256 entries. The org copy made at the end of each pass is what gets
-			// written back on save.
+			// Stock holds 256 entries. The badges are packed from 0 and the rest cleared; the org
+			// copy is what gets written back on save.
 			for (int i = 0; i < 256; i++)
 			{
 				ushort id = this.param.StockBadge.StockBadgeArray[i].ID;
@@ -237,11 +237,9 @@ public partial class UIBadgeLayout : MonoBehaviour
 					{
 						this.stkLst[num].sc = PlayerParam.eBadgeSlotType.Main;
 					}
+					this.orgStkLst[num].Copy(this.stkLst[num]);
+					num++;
 				}
-				// This copy runs for empty save slots too, so it must stay outside the ID check to
-				// keep stkLst and orgStkLst on the same index.
-				this.orgStkLst[num].Copy(this.stkLst[num]);
-				num++;
 			}
 			while (num < 256)
 			{
@@ -312,9 +310,9 @@ public partial class UIBadgeLayout : MonoBehaviour
 					{
 						this.mstLst[num].sc = PlayerParam.eBadgeSlotType.Main;
 					}
+					this.orgMstLst[num].Copy(this.mstLst[num]);
+					num++;
 				}
-				this.orgMstLst[num].Copy(this.mstLst[num]);
-				num++;
 			}
 			while (num < UIBadgeLayout.MSTBDG_MAX)
 			{

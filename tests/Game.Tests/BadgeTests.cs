@@ -300,6 +300,23 @@ public class BadgeTests
 	}
 
 	[Fact]
+	public void ALoadPacksTheSavedBadgesAndClearsWhatTheLastLoadLeft()
+	{
+		PlayerParam p = Player();
+		object w = Work(p);
+		p.StockBadge.StockBadgeArray[1].ID = 65535;
+		p.MasterBadge.MasterBadgeArray[0].ID = 65535;
+		Call(w, "MB_LoadGlobalBadgeData");
+		ushort[] stock = { 5, 2, 3, 3, 3, 10, 11, 12, 13, 14, 15, 16, 65535 };
+		for (int i = 0; i < stock.Length; i++)
+		{
+			Assert.Equal(stock[i], Get(Item(w, "orgStkLst", i), "id"));
+		}
+		Assert.Equal((ushort)280, Get(Item(w, "orgMstLst", 0), "id"));
+		Assert.Equal((ushort)65535, Get(Item(w, "orgMstLst", 1), "id"));
+	}
+
+	[Fact]
 	public void TheClassLimitAllowsOneHumanAndCountsMatchingPsychicsForTwoAndThreeCountBadges()
 	{
 		PlayerParam p = Player();
