@@ -688,11 +688,11 @@ namespace elledex {
 			if( obj.ScreenPosition.y + div2 < vec.y - d ) return false;
 
 			//	Z 
-			if( obj.ZOffset < vec.z - h ) return false;
+			if( obj.ZOffset > vec.z + h ) return false;
 
-			// The Z test needs the object's whole span, from ZOffset to ZOffset+Height, to lie
-			// within vec.z±h. It is containment, not just overlap.
-			if( obj.ZOffset + height > vec.z + h ) return false;
+			// Like X and Y, the Z test is an overlap: the object's span, from ZOffset to
+			// ZOffset+Height, meets vec.z±h.
+			if( obj.ZOffset + height < vec.z - h ) return false;
 
 			return true;
         }

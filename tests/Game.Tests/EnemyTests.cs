@@ -427,6 +427,10 @@ public class EnemyTests
 		Assert.False(guard.BattleMonster.IsFlag(BattleObject.eFlag.GUARD));
 		Assert.True(guard.BattleMonster.IsLeave);
 		Assert.True((new Vector2(400, 500) - walker.BattleMonster.ScreenPosition).magnitude < 8f);
+		// The hit test takes a box that meets the walker's 96-high body, not only one that holds all of it.
+		Vector2 foot = walker.BattleMonster.ScreenPosition;
+		Assert.True(walker.BtlObj_IsHit(walker.BattleMonster, new Vector3(foot.x, foot.y, 40), 8, 8, 8));
+		Assert.False(walker.BtlObj_IsHit(walker.BattleMonster, new Vector3(foot.x, foot.y, 200), 8, 8, 8));
 
 		// Two bosses on one gauge: a hit on either takes it down for both.
 		Probe a = Entry((int)EnemyData.EnemyKind.BOS_MK1, new Vector2(300, 300), p => true);
